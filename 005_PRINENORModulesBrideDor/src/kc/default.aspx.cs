@@ -1,0 +1,24 @@
+using System;
+using System.Web;
+using System.Web.Security;
+using System.Web.UI;
+using System.Web.UI.WebControls;
+using System.Web.UI.WebControls.WebParts;
+using System.Web.UI.HtmlControls;
+using PRINENOR.Utils;
+using PRINENOR.Modules.BrideDor.Core.Business.KC;
+using PRINENOR.Modules.BrideDor.Admin.HeadNotices;
+using PRINENOR.Modules.BrideDor.Core.Model.KC;
+
+namespace PRINENOR.Modules.BrideDor.kc
+{
+    public partial class default_ : PRINENOR.Modules.BrideDor.WebBase.BasePage
+    {
+        /// <summary>
+        /// The page has no server-side logic; its content comes from the markup.
+        /// </summary>
+        protected void Page_Load(object sender, EventArgs e)
+        {
+        }
+    }
+}

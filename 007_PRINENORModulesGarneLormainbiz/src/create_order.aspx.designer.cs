@@ -1,0 +1,13 @@
+namespace PRINENOR.Modules.GarneLor.mainbiz
+{
+    public partial class create_order
+    {
+        protected global::System.Web.UI.HtmlControls.HtmlForm Form1;
+
+        protected global::System.Web.UI.WebControls.Label lblAppointmentInfo;
+
+        protected global::System.Web.UI.WebControls.DropDownList ddlCustomerQuantity;
+
+        protected global::System.Web.UI.WebControls.HiddenField hfTableNo;
+    }
+}

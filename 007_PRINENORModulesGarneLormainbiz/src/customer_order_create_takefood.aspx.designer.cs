@@ -1,0 +1,19 @@
+namespace PRINENOR.Modules.GarneLor.mainbiz
+{
+    public partial class customer_order_create_takefood
+    {
+        protected global::System.Web.UI.HtmlControls.HtmlForm Form1;
+
+        protected global::System.Web.UI.WebControls.Repeater rpFoodCategories;
+
+        protected global::System.Web.UI.HtmlControls.HtmlAnchor categoryName;
+
+        protected global::System.Web.UI.WebControls.Repeater myRepeater;
+
+        protected global::System.Web.UI.WebControls.HiddenField hfTableNo;
+
+        protected global::System.Web.UI.WebControls.HiddenField hfItemCategory;
+
+        protected global::System.Web.UI.WebControls.HiddenField hfItemType;
+    }
+}

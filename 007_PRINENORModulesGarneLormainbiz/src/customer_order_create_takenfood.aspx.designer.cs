@@ -1,0 +1,11 @@
+namespace PRINENOR.Modules.GarneLor.mainbiz
+{
+    public partial class customer_order_create_takenfood
+    {
+        protected global::System.Web.UI.HtmlControls.HtmlForm Form1;
+
+        protected global::System.Web.UI.WebControls.HiddenField hfTableNo;
+
+        protected global::System.Web.UI.WebControls.HiddenField hfCustomerQuantity;
+    }
+}

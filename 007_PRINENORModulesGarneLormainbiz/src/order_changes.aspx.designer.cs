@@ -1,0 +1,11 @@
+namespace PRINENOR.Modules.GarneLor.mainbiz
+{
+    public partial class order_changes
+    {
+        protected global::System.Web.UI.HtmlControls.HtmlForm Form1;
+        protected global::System.Web.UI.WebControls.Repeater myRepeater;
+        protected global::System.Web.UI.WebControls.Label lblHidden;
+        protected global::System.Web.UI.WebControls.HiddenField hfKey;
+        protected global::System.Web.UI.WebControls.HiddenField hfTableNo;
+    }
+}

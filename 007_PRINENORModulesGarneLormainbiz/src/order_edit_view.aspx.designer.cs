@@ -1,0 +1,15 @@
+namespace PRINENOR.Modules.GarneLor.mainbiz
+{
+    public partial class order_edit_view
+    {
+        protected global::System.Web.UI.HtmlControls.HtmlForm Form1;
+
+        protected global::System.Web.UI.WebControls.Label lblOrderChangeApplyCount;
+
+        protected global::System.Web.UI.WebControls.HiddenField hfKey;
+
+        protected global::System.Web.UI.WebControls.HiddenField hfTableNo;
+
+        protected global::System.Web.UI.WebControls.HiddenField hfDataVersionNum;
+    }
+}
