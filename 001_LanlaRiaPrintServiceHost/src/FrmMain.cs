@@ -7,7 +7,6 @@ using System.Windows.Forms;
 using System.ServiceModel;
 using LanlaRia.PrintService.Core;
 using LanlaRia.PrintService.Main.ClassLib.Business.Basic;
-using LanlaRia.PrintService.Main.ClassLib.Business.Print;
 using LanlaRia.PrintService.Main.ClassLib.Business.MainBiz;
 using LanlaRia.PrintService.Main.Biz;
 using System.Globalization;
@@ -56,7 +55,7 @@ namespace LanlaRia.PrintService.Host
             {
                 // Context.ServiceConfigInfo is set only after a successful load. Every later step
                 // in Load and every tick depends on it.
-                if (!ServiceConfig.LoadServiceConfig(ref scInfo))
+                if (!ServiceConfig.LoadServiceConfig(out scInfo))
                 {
                     throw new Exception("加载服务配置信息失败！");
                 }
@@ -947,7 +946,7 @@ namespace LanlaRia.PrintService.Host
             LanlaRia.PrintService.Core.ServiceConfigInfo scInfo = null;
             // The config is reread on every login, so a password changed through
             // FrmChangeManagePassword applies without restarting.
-            if (!LanlaRia.PrintService.Core.ServiceConfig.LoadServiceConfig(ref scInfo))
+            if (!LanlaRia.PrintService.Core.ServiceConfig.LoadServiceConfig(out scInfo))
             {
                 MessageBox.Show("读取密码失败！");
                 return;

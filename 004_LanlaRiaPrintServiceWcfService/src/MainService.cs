@@ -47,7 +47,7 @@ namespace LanlaRia.PrintService.WcfService
             {
                 string[] bills=null;
                 // An unknown bizType matches no case and falls through silently after the request
-                // has been logged; WM_ORDERPEICAI_STAT has no case here.
+                // has been logged.
                 switch(bizType)
                 {
                     //门店消费的充值订单打印
@@ -58,7 +58,7 @@ namespace LanlaRia.PrintService.WcfService
                     //门店消费的消费单打印
                     case BizType.CONSUMECHARGE:
                         Frm_Consume_Charge_Bill_Print consume = new Frm_Consume_Charge_Bill_Print();
-                        consume.Print(billNo);
+                        consume.Print(int.Parse(billNo));
                         break;
                     case BizType.ORDERPEICAI:
                         // Split never returns null or an empty array, so the guard below always
@@ -86,6 +86,9 @@ namespace LanlaRia.PrintService.WcfService
                             }
                         }
                         break; 
+                    case BizType.WM_ORDERPEICAI_STAT:
+                        new Frm_WM_Order_Peicai_Stat_Print().Print(billNo);
+                        break;
                 }               
             }
             catch (Exception ex)

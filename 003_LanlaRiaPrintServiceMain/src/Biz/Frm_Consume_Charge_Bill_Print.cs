@@ -11,6 +11,7 @@ using LanlaRia.PrintService.Core;
 using LanlaRia.PrintService.Main.ClassLib.Business;
 using LanlaRia.PrintService.Main.ClassLib.Business.Consume;
 using LanlaRia.PrintService.Main.ClassLib.Business.MainBiz;
+using LanlaRia.PrintService.Main.ClassLib.Business.Basic;
 using LanlaRia.PrintService.Main.ClassLib.Model;
 
 using LanlaRia.PrintService.Main.ClassLib;
@@ -301,13 +302,13 @@ namespace LanlaRia.PrintService.Main.Biz
 			Report.FetchRecord += new _IGridppReportEvents_FetchRecordEventHandler(Report_FetchRecord);
 			try
 			{
-				if (string.IsNullOrEmpty(Context.ServiceConfigInfo.ConsumeChargeBillPrinter))
+				if (string.IsNullOrEmpty(Context.ServiceConfigInfo.ConsumeBillPrinter))
 				{	// 打印机名为空
 					Log.WritePrintLog("单号为 " + bizNo + " 的消费记录打印失败：打印机名为空！");
 				}
 				else
 				{
-					Report.Printer.PrinterName = Context.ServiceConfigInfo.ConsumeChargeBillPrinter;
+					Report.Printer.PrinterName = Context.ServiceConfigInfo.ConsumeBillPrinter;
 					// Both branches print the same report, so IsReversed changes nothing on the
 					// bill.
 					if (!chargeInfo.IsReversed)

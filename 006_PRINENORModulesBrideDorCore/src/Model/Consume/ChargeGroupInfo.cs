@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using PRINENOR.Modules.BrideDor.Core.Model.Company;
 
 namespace PRINENOR.Modules.BrideDor.Core.Model.Consume
 {

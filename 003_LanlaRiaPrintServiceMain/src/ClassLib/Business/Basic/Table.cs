@@ -35,5 +35,19 @@ namespace LanlaRia.PrintService.Main.ClassLib.Business.Basic
             }
         }
         
-    }
+    
+        /// <summary>The table with the given RID (columns Table_No, RID); null when there is none.</summary>
+        public DataTable GetTableInfo(int tableRID)
+        {
+            try
+            {
+                DataTable dtbTable = tableObj.GetDataList("RID=" + tableRID.ToString(), "RID ASC");
+                return dtbTable.Rows.Count == 0 ? null : dtbTable;
+            }
+            catch (Exception ex)
+            {
+                throw new Exception(CODE_PATH + "Table.GetTableInfo(...):" + ex.Message);
+            }
+        }
+}
 }

@@ -4,8 +4,6 @@ using System.Data;
 using System.Data.SqlClient;
 using System.Transactions;
 
-using LanlaRia.PrintService.Main.ClassLib.Configuration;
-using LanlaRia.PrintService.Main.ClassLib.IDataAccess;
 using LanlaRia.PrintService.Main.ClassLib.DataAccess.Consume;
 using LanlaRia.PrintService.Main.ClassLib.Model.Consume;
 using LanlaRia.PrintService.Main.ClassLib.Model.MainBiz;

@@ -4,9 +4,6 @@ using System.Data;
 using System.Data.SqlClient;
 using System.Transactions;
 
-using LanlaRia.PrintService.Main.ClassLib.Common;
-using LanlaRia.PrintService.Main.ClassLib.Configuration;
-using LanlaRia.PrintService.Main.ClassLib.IDataAccess;
 using LanlaRia.PrintService.Main.ClassLib.DataAccess.MainBiz;
 using LanlaRia.PrintService.Main.ClassLib.Model.MainBiz;
 

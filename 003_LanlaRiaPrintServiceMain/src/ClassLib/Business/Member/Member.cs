@@ -3,9 +3,8 @@ using System.Collections.Generic;
 using System.Data.SqlClient;
 using System.Data;
 using LanlaRia.PrintService.Core;
-using LanlaRia.PrintService.Main.ClassLib.Common;
 using LanlaRia.PrintService.Main.ClassLib.Business.Charge;
-using LanlaRia.PrintService.Main.ClassLib.Model.Member;
+using PRINENOR.Modules.BrideDor.Core.Model;
 using LanlaRia.PrintService.Main.ClassLib.DataAccess.Charge;
 using LanlaRia.PrintService.Main.ClassLib.DataAccess.Member;
 
@@ -48,7 +47,7 @@ namespace LanlaRia.PrintService.Main.ClassLib.Business.Member
         {
             try
             {
-                return ExistsByMobileNo(mobileNo);
+                return memberObj.ExistsByMobileNo(mobileNo);
             }
             catch (System.Exception ex)
             {
@@ -65,7 +64,7 @@ namespace LanlaRia.PrintService.Main.ClassLib.Business.Member
         {
             try
             {
-                return ExistsByIDCardNo(IDCardNo);
+                return memberObj.ExistsByIDCardNo(IDCardNo);
             }
             catch (System.Exception ex)
             {
@@ -374,7 +373,7 @@ namespace LanlaRia.PrintService.Main.ClassLib.Business.Member
                 {
                     sqlFilter = sqlFilter + " AND MemberID='" + (memberID ?? string.Empty).Replace("'", "''") + "'";
                 }
-                return new WalletCharge().GetDataList(currPage, pageSize, sqlFilter, orderBy);
+                return new Charge.WalletCharge().GetDataList(currPage, pageSize, sqlFilter, orderBy);
             }
             catch (System.Exception ex)
             {
@@ -400,7 +399,7 @@ namespace LanlaRia.PrintService.Main.ClassLib.Business.Member
                 {
                     sqlFilter = sqlFilter + " AND MemberID='" + (memberID ?? string.Empty).Replace("'", "''") + "'";
                 }
-                return new WalletCharge().GetDataListCnt(sqlFilter);
+                return new Charge.WalletCharge().GetDataListCnt(sqlFilter);
             }
             catch (System.Exception ex)
             {

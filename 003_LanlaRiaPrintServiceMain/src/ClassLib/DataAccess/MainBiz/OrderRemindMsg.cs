@@ -2,8 +2,6 @@ using System;
 using System.Data;
 using System.Data.SqlClient;
 using LanlaRia.PrintService.Main.ClassLib;
-using LanlaRia.PrintService.Main.ClassLib.DbUtility;
-using LanlaRia.PrintService.Core.Common_Tools;
 using LanlaRia.PrintService.Main.ClassLib.Model.MainBiz;
 using LanlaRia.PrintService.Main.ClassLib.Config;
 

@@ -2,7 +2,7 @@ using System;
 using System.Data;
 using System.Data.SqlClient;
 using LanlaRia.PrintService.Main.ClassLib.Config;
-using LanlaRia.PrintService.Main.ClassLib.Model.Member;
+using PRINENOR.Modules.BrideDor.Core.Model;
 
 namespace LanlaRia.PrintService.Main.ClassLib.DataAccess.Member
 {
