@@ -805,6 +805,7 @@ namespace LanlaRia.PrintService.Host
                 Context.ServiceConfigInfo.AutoPrintOrderChanges = isAutoPrintOrderChanges;
                 Context.ServiceConfigInfo.AutoPrintRemindMsgs = isAutoPrintRemindMsgs;
                 Context.ServiceConfigInfo.AutoPrintCheckTimespan = curAutoPrintCheckTimespan;
+                this.timerAutoPrint.Interval = int.Parse(curAutoPrintCheckTimespan) * 1000;
                 MessageBox.Show("保存成功，点击“确定”开始应用最新的设置！");
                 // Reruns the health check at once instead of waiting up to five minutes.
                 timerCheckService_Tick(sender, e);  //应用设置，重启打印值守服务

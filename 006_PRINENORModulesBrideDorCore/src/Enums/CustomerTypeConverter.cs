@@ -1,4 +1,5 @@
 using System;
+using CustomerType = PRINENOR.Modules.BrideDor.Core.Enums.ConsumeCharge.CustomerType;
 
 namespace PRINENOR.Modules.BrideDor.Core.Enums
 {

@@ -3,7 +3,6 @@ using System.Data;
 using System.Collections.Generic;
 using PRINENOR.Modules.BrideDor.Core.DataAccess.Basic;
 using PRINENOR.Modules.BrideDor.Core.Model.Basic;
-using PRINENOR.Utils.IO;
 using PRINENOR.Modules.BrideDor.Core.Config;
 
 namespace PRINENOR.Modules.BrideDor.Core.Business.Basic

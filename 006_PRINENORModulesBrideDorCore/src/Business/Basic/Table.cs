@@ -5,8 +5,6 @@ using PRINENOR.Modules.BrideDor.Core.DataAccess.Basic;
 using PRINENOR.Modules.BrideDor.Core.Model.Basic;
 using System.Data.SqlClient;
 using PRINENOR.Modules.BrideDor.Core.Enums;
-using PRINENOR.Modules.BrideDor.Core.Model.Pos;
-using PRINENOR.Modules.BrideDor.Core.DataAccess.Pos;
 
 namespace PRINENOR.Modules.BrideDor.Core.Business.Basic
 {

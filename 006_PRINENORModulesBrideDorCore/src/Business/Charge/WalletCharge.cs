@@ -7,6 +7,8 @@ using PRINENOR.Modules.BrideDor.Core.DataAccess;
 using PRINENOR.Modules.BrideDor.Core.Config;
 using PRINENOR.Modules.BrideDor.Core.Enums;
 using PRINENOR.Modules.BrideDor.Core.Model;
+using PRINENOR.Modules.BrideDor.Core.Business.Sale;
+using PRINENOR.Modules.BrideDor.Core.DataAccess.Consume;
 
 namespace PRINENOR.Modules.BrideDor.Core.Business.Charge
 {

@@ -5,7 +5,6 @@ using PRINENOR.Modules.BrideDor.Core.Config;
 using PRINENOR.Modules.BrideDor.Core.Model.Consume;
 using PRINENOR.Modules.BrideDor.Core.Business;
 using System.Data.Common;
-using PRINENOR.Commons.DbAccess;
 using PRINENOR.Modules.BrideDor.Core.Business.Basic;
 using PRINENOR.Modules.BrideDor.Core.Business.Voucher;
 using PRINENOR.Modules.BrideDor.Core.Business.MainBiz;
@@ -18,6 +17,8 @@ using PRINENOR.Modules.BrideDor.Core.Model.Voucher;
 using PRINENOR.Modules.BrideDor.Core.Business.Customer;
 using PRINENOR.Modules.BrideDor.Core.Model.Customer;
 using PRINENOR.Modules.BrideDor.Core.Model.MainBiz;
+using PRINENOR.Modules.BrideDor.Core.Business.Gift;
+using PRINENOR.Modules.BrideDor.Core.Model.Gift;
 
 namespace PRINENOR.Modules.BrideDor.Core.Business.Consume
 {
@@ -65,7 +66,7 @@ namespace PRINENOR.Modules.BrideDor.Core.Business.Consume
                 OrderInfo orderInfo = null;
                 if (!string.IsNullOrEmpty(chargeMasterInfo.Order_No))
                 {
-                    orderInfo = orderBiz.GetEntity(chargeMasterInfo.Order_No);
+                    orderInfo = orderBiz.GetEntity(chargeMasterInfo.Order_No, false);
                     // An order's status is compared as the enum value formatted as a string.
                     // Cancelled and already-settled orders are rejected before anything is
                     // written.
@@ -1173,7 +1174,7 @@ namespace PRINENOR.Modules.BrideDor.Core.Business.Consume
                     }
 
                     //2.检查该订单是否存在
-                    checkoutInfo = orderBiz.GetEntity_CheckedOut(chargeInfo.Order_No);
+                    checkoutInfo = orderBiz.GetEntity_CheckedOut(chargeInfo.Order_No, false);
                     // The checked-out copy of the order is needed to put the order back.
                     if (checkoutInfo == null || checkoutInfo.OrderInfo == null || string.IsNullOrEmpty(checkoutInfo.OrderInfo.Order_No))
                     {

@@ -4,7 +4,6 @@ using PRINENOR.Modules.BrideDor.Core.Config;
 using PRINENOR.Modules.BrideDor.Core.DataAccess.Customer;
 using PRINENOR.Modules.BrideDor.Core.Model.Customer;
 using System.Data.SqlClient;
-using PRINENOR.Modules.BrideDor.Core.Model.CategoryValue;
 
 namespace PRINENOR.Modules.BrideDor.Core.Business.Customer
 {

@@ -136,7 +136,7 @@ namespace PRINENOR.Modules.BrideDor.Core.Business.Gift
                                 outGiftBillEntity.Bill_Amount = amount;
                                 outGiftBillEntity.Print_Count = 0;
                                 outGiftBillEntity.Last_Print_Date = DateHelper.NULL_DATE;
-                                outGiftBillEntity.Status = ((int)GiftBillStatus.Checked).ToString();
+                                outGiftBillEntity.Status = ((int)ChargeItemBillStatus.Checked).ToString();
                                 outGiftBillEntity.Remark = "赠送单号：" + entity.BizNo;
                                 outGiftBillEntity.Shop_Code = entity.Shop_Code;
                                 outGiftBillEntity.Shop_Name = entity.Shop_Name;
@@ -333,7 +333,7 @@ namespace PRINENOR.Modules.BrideDor.Core.Business.Gift
                                 outGiftBillEntity.Bill_Amount = amount;
                                 outGiftBillEntity.Print_Count = 0;
                                 outGiftBillEntity.Last_Print_Date = DateHelper.NULL_DATE;
-                                outGiftBillEntity.Status = ((int)GiftBillStatus.Checked).ToString();
+                                outGiftBillEntity.Status = ((int)ChargeItemBillStatus.Checked).ToString();
                                 outGiftBillEntity.Remark = "赠送单号：" + entity.BizNo;
                                 outGiftBillEntity.Shop_Code = entity.Shop_Code;
                                 outGiftBillEntity.Shop_Name = entity.Shop_Name;

@@ -143,7 +143,7 @@ namespace PRINENOR.Modules.BrideDor.Core.Business.Goods
 					return false;
 				}
 
-				if (new Business.Member.MemberChargeItem().GetDataList(1, 1, "Item_Code='" + EscapeSqlText(chargeItemDictInfo.Item_Code) + "'", "RID ASC").Rows.Count > 0)
+				if (new Business.MemberChargeItem().GetDataList(1, 1, "Item_Code='" + EscapeSqlText(chargeItemDictInfo.Item_Code) + "'", "RID ASC").Rows.Count > 0)
 				{
 					errorMsg = "该项目已存在业务数据，不允许删除！";
 					return false;
@@ -204,7 +204,7 @@ namespace PRINENOR.Modules.BrideDor.Core.Business.Goods
 						return false;
 					}
 
-					if (new Business.Member.MemberChargeItem().GetDataList(1, 1, "Item_Code='" + EscapeSqlText(entity.Item_Code) + "'", "RID ASC").Rows.Count > 0)
+					if (new Business.MemberChargeItem().GetDataList(1, 1, "Item_Code='" + EscapeSqlText(entity.Item_Code) + "'", "RID ASC").Rows.Count > 0)
 					{
 						errorMsg = "该项目已存在业务数据，不允许修改项目类型！";
 						return false;

@@ -8,10 +8,11 @@ using PRINENOR.Modules.BrideDor.Core.Model;
 using PRINENOR.Modules.BrideDor.Core.Model.Goods;
 using PRINENOR.Modules.BrideDor.Core.DataAccess;
 using PRINENOR.Modules.BrideDor.Core.DataAccess.Goods;
-using PRINENOR.Modules.BrideDor.Core.Common;
 using PRINENOR.Modules.BrideDor.Core.Config;
-using PRINENOR.Modules.BrideDor.Core.Cache;
 using PRINENOR.Modules.BrideDor.Core.Enums;
+using PRINENOR.Modules.BrideDor.Core.Business.Gift;
+using PRINENOR.Modules.BrideDor.Core.Model.Gift;
+using CustomerType = PRINENOR.Modules.BrideDor.Core.Enums.ConsumeCharge.CustomerType;
 
 namespace PRINENOR.Modules.BrideDor.Core.Business.Goods
 {

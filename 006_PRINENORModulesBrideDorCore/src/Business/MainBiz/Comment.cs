@@ -1,7 +1,6 @@
 using System;
 using System.Data;
 using System.Collections.Generic;
-using PRINENOR.Utils.Database;
 using PRINENOR.Modules.BrideDor.Core.Model.MainBiz;
 using PRINENOR.Modules.BrideDor.Core.DataAccess.MainBiz;
 

@@ -4,7 +4,6 @@ using System.Data;
 using System.Data.SqlClient;
 
 using PRINENOR.Utils;
-using PRINENOR.FX.Core;
 using PRINENOR.Modules.BrideDor.Core.Model.Basic;
 using PRINENOR.Modules.BrideDor.Core.Model.MainBiz;
 using PRINENOR.Modules.BrideDor.Core.Business.Basic;
@@ -12,8 +11,7 @@ using PRINENOR.Modules.BrideDor.Core.Business.Goods;
 using PRINENOR.Modules.BrideDor.Core.DataAccess.MainBiz;
 
 using PRINENOR.Modules.BrideDor.Core.Config;
-using PRINENOR.Modules.BrideDor.Core.Enums.Basic;
-using PRINENOR.Modules.BrideDor.Core.Enums.Order;
+using static PRINENOR.Modules.BrideDor.Core.Enums.Order;
 using PRINENOR.Modules.BrideDor.Core.Enums;
 
 namespace PRINENOR.Modules.BrideDor.Core.Business.MainBiz
@@ -138,7 +136,7 @@ namespace PRINENOR.Modules.BrideDor.Core.Business.MainBiz
                         foreach(OrderInfo entity in orderList)
                         {
                             //1、生成订单的新ID
-                            entity.Order_No = BizTransactionBillNoCreator.GetNewBillNo(entity.Shop_Code, ((int)(BizTransactionType.Order)).ToString("d"), systemConfig, transBiz.Transaction);
+                            entity.Order_No = BizTransactionBillNoCreator.GetNewBillNo(entity.Shop_Code, BizTransactionType.ORDER, systemConfig, transBiz.Transaction);
 
                             //2、生成本单的序习号
                             if (entity.Order_Type == ((int)Enums.Order.OrderType.Dianneixiaofei).ToString("d"))
@@ -286,7 +284,7 @@ namespace PRINENOR.Modules.BrideDor.Core.Business.MainBiz
                         string orderDateStr = OrderSequenceNoCreator.GetOrderDateStr(DateTime.Today);
 
                         //1、生成订单的新ID
-                        entity.Order_No = BizTransactionBillNoCreator.GetNewBillNo(entity.Shop_Code, ((int)(BizTransactionType.Order)).ToString("d"), systemConfig, transBiz.Transaction);
+                        entity.Order_No = BizTransactionBillNoCreator.GetNewBillNo(entity.Shop_Code, BizTransactionType.ORDER, systemConfig, transBiz.Transaction);
 
                         //2、生成本单的序习号
                         if (entity.Order_Type == ((int)Enums.Order.OrderType.Dianneixiaofei).ToString("d"))
@@ -423,7 +421,7 @@ namespace PRINENOR.Modules.BrideDor.Core.Business.MainBiz
             // leaves the counters unchanged and the numbers can be issued again.
             if (BizTransactionBillNoCreator.UpdateSequenceNo(
                 entity.Shop_Code,
-                ((int)(BizTransactionType.Order)).ToString("d"), trans) == false)
+                BizTransactionType.ORDER, trans) == false)
             {
                 throw new Exception("更新单据序号失败！");
             }

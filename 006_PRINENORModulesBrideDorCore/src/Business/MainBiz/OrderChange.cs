@@ -3,7 +3,6 @@ using System.Data;
 using System.Data.SqlClient;
 using System.Collections.Generic;
 using PRINENOR.Utils;
-using PRINENOR.Utils.Database;
 using PRINENOR.Modules.BrideDor.Core.DataAccess.MainBiz;
 using PRINENOR.Modules.BrideDor.Core.Model.MainBiz;
 

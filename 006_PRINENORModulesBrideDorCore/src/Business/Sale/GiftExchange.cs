@@ -5,6 +5,7 @@ using System.Collections.Generic;
 using PRINENOR.Utils;
 using PRINENOR.Modules.BrideDor.Core.Enums;
 using PRINENOR.Modules.BrideDor.Core.Config;
+using PRINENOR.Modules.BrideDor.Core.DataAccess.Consume;
 
 namespace PRINENOR.Modules.BrideDor.Core.Business.Sale
 {
