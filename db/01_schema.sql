@@ -87,7 +87,25 @@ CREATE TABLE va_ChargeItem_In_Master (
     Operator_Code nvarchar(50) NULL,
     Operator_Name nvarchar(50) NULL,
     Check_Date datetime NULL,
-    Remark nvarchar(500) NULL
+    Remark nvarchar(500) NULL,
+    Out_Bill_No nvarchar(50) NULL,
+    Invoice_No nvarchar(50) NULL,
+    Storage_Code nvarchar(50) NULL,
+    Storage_Name nvarchar(50) NULL,
+    In_Class_Code nvarchar(50) NULL,
+    In_Class_Name nvarchar(50) NULL,
+    Supplier_Type varchar(10) NULL,
+    Supplier_Code nvarchar(50) NULL,
+    Supplier_Name nvarchar(50) NULL,
+    Register_Code nvarchar(50) NULL,
+    Register_Name nvarchar(50) NULL,
+    Register_Date datetime NULL,
+    Checker_Code nvarchar(50) NULL,
+    Checker_Name nvarchar(50) NULL,
+    Bill_Amount decimal(18,2) NOT NULL DEFAULT 0,
+    Print_Count int NOT NULL DEFAULT 0,
+    Last_Print_Date datetime NULL,
+    Status varchar(10) NULL
 )
 GO
 
@@ -1093,5 +1111,89 @@ CREATE TABLE va_Charge_VS_Stock (
     RID int IDENTITY(1,1) NOT NULL PRIMARY KEY,
     BizNo nvarchar(50) NULL,
     Bill_No nvarchar(50) NULL
+)
+GO
+
+CREATE TABLE va_Gift_Dict (
+    RID int IDENTITY(1,1) NOT NULL PRIMARY KEY,
+    Item_Code nvarchar(50) NULL,
+    Item_Name nvarchar(100) NULL,
+    Input_Code nvarchar(50) NULL,
+    Item_Type varchar(10) NULL,
+    Category_Code nvarchar(50) NULL,
+    Unit nvarchar(50) NULL,
+    Purchase_Price decimal(18,2) NOT NULL DEFAULT 0,
+    Cost_Points int NOT NULL DEFAULT 0,
+    Remark nvarchar(500) NULL,
+    Status varchar(10) NULL,
+    Shop_Code nvarchar(50) NULL,
+    Create_Date datetime NULL,
+    Operator_Code nvarchar(50) NULL,
+    Operator_Name nvarchar(50) NULL
+)
+GO
+
+CREATE TABLE va_Gift_Category_Dict (
+    Category_Code nvarchar(50) NOT NULL PRIMARY KEY,
+    Category_Name nvarchar(50) NULL,
+    Status varchar(10) NULL
+)
+GO
+
+CREATE TABLE va_Member_WalletWithdraws (
+    RID int IDENTITY(1,1) NOT NULL PRIMARY KEY,
+    CardNo nvarchar(50) NULL,
+    MemberID nvarchar(50) NULL,
+    Name nvarchar(50) NULL,
+    Sex nvarchar(10) NULL,
+    MobileNo nvarchar(50) NULL,
+    BizNo nvarchar(50) NULL,
+    Withdraw_Date datetime NULL,
+    Withdraw_Amount decimal(18,2) NOT NULL DEFAULT 0,
+    Account_Balance decimal(18,2) NOT NULL DEFAULT 0,
+    Operator_Code nvarchar(50) NULL,
+    Operator_Name nvarchar(50) NULL,
+    Shop_Code nvarchar(50) NULL,
+    Shop_Name nvarchar(50) NULL,
+    PayType_Code nvarchar(50) NULL,
+    PayType_Name nvarchar(50) NULL,
+    Remark nvarchar(500) NULL,
+    Settle_Account_Flag varchar(10) NULL,
+    Settle_Account_ID int NOT NULL DEFAULT 0
+)
+GO
+
+CREATE TABLE va_Sale_Strategies (
+    Strategy_Code nvarchar(50) NOT NULL PRIMARY KEY,
+    Strategy_Name nvarchar(50) NULL,
+    Strategy_Desc nvarchar(500) NULL,
+    Biz_Type varchar(10) NULL,
+    Category_Code nvarchar(50) NULL,
+    Limit_Age_Range nvarchar(50) NULL,
+    Limit_Sex nvarchar(10) NULL,
+    Limit_Customer_Type varchar(10) NULL,
+    Limit_Member_Level nvarchar(500) NULL,
+    Discount_Range_Type varchar(10) NULL,
+    Begin_Date datetime NULL,
+    End_Date datetime NULL,
+    Status varchar(10) NULL,
+    Is_Donate_Amount varchar(10) NULL,
+    Is_Donate_Gift varchar(10) NULL,
+    Is_Donate_Point varchar(10) NULL,
+    Is_Donate_Voucher varchar(10) NULL,
+    Is_Discount_Amount varchar(10) NULL,
+    Is_Discount_Rate varchar(10) NULL,
+    Create_Date datetime NULL,
+    Create_Operator_Code nvarchar(50) NULL,
+    Create_Operator_Name nvarchar(50) NULL,
+    Shop_Code nvarchar(50) NULL
+)
+GO
+
+CREATE TABLE va_SS_DonateAmount_Rules (
+    RID int IDENTITY(1,1) NOT NULL PRIMARY KEY,
+    Strategy_Code nvarchar(50) NULL,
+    Charges decimal(18,2) NOT NULL DEFAULT 0,
+    Donate_Amount decimal(18,2) NOT NULL DEFAULT 0
 )
 GO

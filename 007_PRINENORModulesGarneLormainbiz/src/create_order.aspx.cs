@@ -7,38 +7,19 @@ using System.Web.UI.WebControls;
 using System.Web.UI.HtmlControls;
 
 using VA.Utils;
-using VA.Utils.DESTool;
-using VA.UI.XPage;
-using VA.CSharp;
 
 using PRINENOR.Modules.BrideDor.WebBase;
 using PRINENOR.Modules.BrideDor.Core;
-using PRINENOR.Modules.BrideDor.Core.Data.BrideDor.Basic;
-using PRINENOR.Modules.BrideDor.Core.Data.BrideDor.CusMgr;
-using PRINENOR.Modules.BrideDor.Core.Data.BrideDor.Goods;
-using PRINENOR.Modules.BrideDor.Core.Data.BrideDor.MainBiz;
-using PRINENOR.Modules.BrideDor.Core.Data.BrideDor.VipCard;
-using PRINENOR.Modules.BrideDor.Core.Data.BrideDor.Report;
-using PRINENOR.Modules.BrideDor.Core.Data.BrideDor.Sys;
-using PRINENOR.Modules.BrideDor.Core.Data.BrideDor.Common;
 using PRINENOR.Modules.BrideDor.Core.Model.Basic;
-using PRINENOR.Modules.BrideDor.Core.Model.CusMgr;
 using PRINENOR.Modules.BrideDor.Core.Model.Goods;
 using PRINENOR.Modules.BrideDor.Core.Model.MainBiz;
-using PRINENOR.Modules.BrideDor.Core.Model.VipCard;
-using PRINENOR.Modules.BrideDor.Core.Model.Report;
-using PRINENOR.Modules.BrideDor.Core.Model.Sys;
-using PRINENOR.Modules.BrideDor.Core.Model.Common;
 using PRINENOR.Modules.BrideDor.Core.Business.Basic;
-using PRINENOR.Modules.BrideDor.Core.Business.CusMgr;
 using PRINENOR.Modules.BrideDor.Core.Business.Goods;
 using PRINENOR.Modules.BrideDor.Core.Business.MainBiz;
-using PRINENOR.Modules.BrideDor.Core.Business.VipCard;
-using PRINENOR.Modules.BrideDor.Core.Business.Report;
-using PRINENOR.Modules.BrideDor.Core.Business.Sys;
-using PRINENOR.Modules.BrideDor.Core.Business.Common;
 using PRINENOR.Modules.BrideDor.Core.Config;
 using PRINENOR.Modules.BrideDor.Core.Enums;
+using Table = PRINENOR.Modules.BrideDor.Core.Business.Basic.Table;
+using Appointment = PRINENOR.Modules.BrideDor.Core.Business.MainBiz.Appointment;
 
 namespace PRINENOR.Modules.GarneLor.mainbiz
 {
@@ -95,7 +76,7 @@ namespace PRINENOR.Modules.GarneLor.mainbiz
                 hfTableNo.Value = this.tableNo;
 
                 TableInfo tableInfo = new Table().GetEntity(ShopCode, tableNo);
-                if (tableInfo != null && tableInfo.Table_Biz_Status == ((int)TableBizStatus.EatIng).ToString("d"))
+                if (tableInfo != null && tableInfo.Table_Biz_Status == ((int)TableBizStatus.InUsing).ToString("d"))
                 {
                     Response.Redirect("order_manage_nav.aspx?orderno=" + tableInfo.Order_No, true);
                 }
@@ -136,7 +117,7 @@ namespace PRINENOR.Modules.GarneLor.mainbiz
                     errorInfo = "该餐台不存在或已经删除！";
                     return false;
                 }
-                if (tableInfo.Table_Biz_Status == ((int)TableBizStatus.EatIng).ToString("d"))
+                if (tableInfo.Table_Biz_Status == ((int)TableBizStatus.InUsing).ToString("d"))
                 {
                     errorInfo = "该餐台已被占用！";
                     return false;

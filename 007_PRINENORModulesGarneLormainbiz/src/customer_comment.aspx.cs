@@ -5,6 +5,7 @@ using System.Web;
 using PRINENOR.Modules.BrideDor.Core.Enums;
 using PRINENOR.Modules.BrideDor.Core.Model.MainBiz;
 using PRINENOR.Modules.BrideDor.Core.Business.MainBiz;
+using Order = PRINENOR.Modules.BrideDor.Core.Business.MainBiz.Order;
 
 namespace PRINENOR.Modules.GarneLor.mainbiz
 {

@@ -95,7 +95,7 @@ namespace PRINENOR.Modules.GarneLor.mainbiz
                 IfSearch = false;
                 //2.2.1 设定查询条件
                 SqlCondition = "Order_No='" + orderNo.Replace("'", "''") + "' AND Biz_Status<>'"
-                              + ((int)OrderChangeBizStatus.已删除).ToString("d") + "'";
+                              + ((int)OrderChangeBizStatus.Canceled).ToString("d") + "'";
                 //2.2.2 加载数据
                 this.LoadMainData();
             }
@@ -190,7 +190,7 @@ namespace PRINENOR.Modules.GarneLor.mainbiz
 
                 //3 执行删除
                 string _errMsg = null;
-                bool ret = this.order.DeleteOrderChangeItem(changeid, itemid, ref _errMsg);
+                bool ret = this.order.DeleteOrderChangeItem(changeid, itemid, out _errMsg);
                 if (ret)
                 {
                     return true;
@@ -220,7 +220,7 @@ namespace PRINENOR.Modules.GarneLor.mainbiz
             {
                 //4 执行撤销
                 string _errMsg = null;
-                bool ret = this.order.CancelOrderChanges(currKey, changeid, ref _errMsg);
+                bool ret = this.order.CancelOrderChanges(currKey, changeid, out _errMsg);
                 if (ret)
                 {
                     return true;
@@ -247,7 +247,7 @@ namespace PRINENOR.Modules.GarneLor.mainbiz
         /// </summary>
         protected string ShowCancelButton(string masterID, string bizStatus)
         {
-            if (bizStatus == ((int)OrderChangeBizStatus.已申请).ToString("d"))
+            if (bizStatus == ((int)OrderChangeBizStatus.NewApply).ToString("d"))
             {
                 return "<input type=\"button\" class=\"btn\" value=\"撤销\" onclick=\"cancel('" + masterID + "');\" />";
             }
@@ -265,7 +265,7 @@ namespace PRINENOR.Modules.GarneLor.mainbiz
         /// <param name="itemID">从表主键</param>
         protected string ShowDeleteButton(string itemName, string masterID, string itemID, string bizStatus)
         {
-            if (bizStatus == ((int)OrderChangeBizStatus.已申请).ToString("d"))
+            if (bizStatus == ((int)OrderChangeBizStatus.NewApply).ToString("d"))
             {
                 return "<input type=\"button\" class=\"btn\" value=\"删除\" onclick=\"del('" + itemName + "'"
                                     + ",'" + masterID + "','" + itemID + "');\" />";

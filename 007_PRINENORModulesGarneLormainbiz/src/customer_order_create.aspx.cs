@@ -63,7 +63,7 @@ namespace PRINENOR.Modules.GarneLor.mainbiz
         private void LoadTables()
         {
             PRINENOR.Modules.BrideDor.Core.Business.Basic.Table tableDict = new PRINENOR.Modules.BrideDor.Core.Business.Basic.Table();
-            string sqlCondition = "Shop_Code='" + this.ShopCode + "' AND Table_Biz_Status='" + ((int)TableBizStatus.Free).ToString("d") + "'" + " And Table_Status='" + ((int)DictDataStatus.Valid).ToString("d") +"'";
+            string sqlCondition = "Shop_Code='" + this.ShopCode + "' AND Table_Biz_Status='" + ((int)TableBizStatus.Free).ToString("d") + "'" + " And Table_Status='" + ((int)DictDataStatus.Enabled).ToString("d") +"'";
             string orderBy = "Table_No ASC";
             DataTable dtb = tableDict.GetDataList(sqlCondition, orderBy);
             this.ddlTableNo.Items.Clear();
@@ -127,7 +127,7 @@ namespace PRINENOR.Modules.GarneLor.mainbiz
             TableInfo info = tableDict.GetEntity(this.ShopCode, tableNo);
             if (info != null)
             {
-                if (info.Table_Biz_Status == ((int)TableBizStatus.Occupied).ToString("d"))
+                if (info.Table_Biz_Status == ((int)TableBizStatus.InUsing).ToString("d"))
                 {
                     JsHelper2013.Alert(Page.ClientScript, this, tableNo + "号台已被占用，请换个餐台点餐！");
                     return;

@@ -11,16 +11,14 @@ using PRINENOR.Utils;
 using PRINENOR.Modules.BrideDor.Core;
 using PRINENOR.Modules.BrideDor.Core.Business.Basic;
 using PRINENOR.Modules.BrideDor.Core.Business.MainBiz;
-using PRINENOR.Modules.BrideDor.Core.Business.Membership;
+using Order = PRINENOR.Modules.BrideDor.Core.Business.MainBiz.Order;
 using PRINENOR.Modules.BrideDor.Core.Enums;
-using PRINENOR.Modules.BrideDor.Core.Enums.Order;
-using PRINENOR.Modules.BrideDor.Core.Enums.ConsumeCharge;
+using static PRINENOR.Modules.BrideDor.Core.Enums.Order;
+using static PRINENOR.Modules.BrideDor.Core.Enums.ConsumeCharge;
 using PRINENOR.Modules.BrideDor.Core.Model.Basic;
 using PRINENOR.Modules.BrideDor.WebBase;
 using PRINENOR.Modules.BrideDor.Core.Model.MainBiz;
 
-using Evvilio.CN.SysMembership.Components;
-using Evvilio.CN.SysMembership.API.Components.BLLUserManage;
 
 using Table = PRINENOR.Modules.BrideDor.Core.Business.Basic.Table;
 
@@ -181,7 +179,7 @@ namespace PRINENOR.Modules.GarneLor.mainbiz
                     }
 
                     //赠送的项目不计入总金额
-                    if (donateFlag == ((int)ChargeItemDonateFlag.NotDonate).ToString())
+                    if (donateFlag == ((int)ConsumeCharge.ChargeItemDonateFlag.No).ToString())
                     {
                         calculateTotalAmount += orderItem.Amount;
                     }
@@ -262,7 +260,7 @@ namespace PRINENOR.Modules.GarneLor.mainbiz
             #region 赋值
             orderInfo.Shop_Code = ShopCode;
             orderInfo.Shop_Name = ShopName;
-            orderInfo.Order_Type = ((int)OrderType.PreOrder).ToString();
+            orderInfo.Order_Type = ((int)PRINENOR.Modules.BrideDor.Core.Enums.Order.OrderType.Dianneixiaofei).ToString();
             orderInfo.Table_No = hfTableNo;
             orderInfo.Sub_Table_Nos = "";
             orderInfo.CardNo = string.Empty;
@@ -270,21 +268,21 @@ namespace PRINENOR.Modules.GarneLor.mainbiz
             orderInfo.Customer_Name = string.Empty;
             orderInfo.Customer_Sex = string.Empty;
             orderInfo.MobileNo = string.Empty;
-            orderInfo.Customer_Type = ((int)CustomerType.Normal).ToString();
+            orderInfo.Customer_Type = ((int)CustomerType.FreeCustomer).ToString();
             orderInfo.Customer_Quantity = int.Parse(hfCustomerQuantity);
             orderInfo.Order_Costs = decimal.Parse(hfTotalAmount);
             orderInfo.Appointment_DateTime = DateHelper.NULL_DATE;
             orderInfo.Order_Date = DateTime.Now;
             orderInfo.OrderMan_Code = string.Empty;
             orderInfo.OrderMan_Name = string.Empty;
-            orderInfo.OrderMan_Type = ((int)OrderManType.Waiter).ToString();
+            orderInfo.OrderMan_Type = ((int)OrderManType.Employee).ToString();
             orderInfo.Zuofa = string.Empty;
             orderInfo.Waiter_Code = hfWaiterCode;
             orderInfo.Waiter_Name = hfWaiterName;
             orderInfo.Remark = hfRemark;
             orderInfo.Order_Status = ((int)OrderStatus.Valid).ToString();
-            orderInfo.Order_Biz_Status = ((int)OrderBizStatus.Created).ToString();
-            orderInfo.Device_Type = ((int)DeviceType.CustomerApp2).ToString();
+            orderInfo.Order_Biz_Status = ((int)OrderBizStatus.NewOrder).ToString();
+            orderInfo.Device_Type = ((int)DeviceType.Mobile).ToString();
             orderInfo.OrderItems = orderItems;
             #endregion
 
@@ -302,7 +300,7 @@ namespace PRINENOR.Modules.GarneLor.mainbiz
             bizNo = string.Empty;
             try
             {
-                if (new Order().Add(orderInfo, SystemConfig, ref bizNo, ref errorMsg))
+                if (new Order().Add(orderInfo, SystemConfig, out bizNo, out errorMsg))
                 {
                     return true;
                 }
@@ -338,13 +336,13 @@ namespace PRINENOR.Modules.GarneLor.mainbiz
                 return;
             }
 
-            HttpCookie tableCookie = new HttpCookie("CUSTOMER_CREATEORDER_SESSIONINFO");
+            HttpCookie tableCookie = Request.Cookies["CUSTOMER_CREATEORDER_SESSIONINFO"] ?? new HttpCookie("CUSTOMER_CREATEORDER_SESSIONINFO");
             tableCookie["TableNo"] = tableNo;
             tableCookie["OrderNo"] = tableInfo.Order_No;
 
             Response.Cookies.Add(tableCookie);
 
-            Response.Redirect("customer_order_view.aspx", true);
+            Response.Redirect("customer_order_edit_view.aspx", true);
         }
 
         #endregion

@@ -4,6 +4,7 @@ using System.Web;
 using PRINENOR.Modules.BrideDor.Core.Enums;
 using PRINENOR.Modules.BrideDor.Core.Model.MainBiz;
 using PRINENOR.Modules.BrideDor.Core.Business.MainBiz;
+using Order = PRINENOR.Modules.BrideDor.Core.Business.MainBiz.Order;
 using PRINENOR.Modules.BrideDor.WebBase;
 
 namespace PRINENOR.Modules.GarneLor.mainbiz
@@ -150,14 +151,14 @@ namespace PRINENOR.Modules.GarneLor.mainbiz
                     itemInfo.Quantity = decimal.Parse(Quantity);
                     itemInfo.Amount = itemInfo.Price * itemInfo.Quantity;
                     itemInfo.Zuofa = Zuofa;
-                    itemInfo.Donate_Flag = ((byte)ConsumeCharge.DonateFlag.NotGive).ToString("d"); ;
+                    itemInfo.Donate_Flag = ((byte)ConsumeCharge.ChargeItemDonateFlag.No).ToString("d"); ;
 
                     if (itemInfo.Price < 0 || itemInfo.Quantity < 0)
                     {
                         throw new Exception("单价和数量均不能为负数！");
                     }
 
-                    if (itemInfo.Donate_Flag == ((byte)ConsumeCharge.ChargeItemDonateFlag.Giveable).ToString("d"))
+                    if (itemInfo.Donate_Flag == ((byte)ConsumeCharge.ChargeItemDonateFlag.No).ToString("d"))
                     {
                         calTotalAmount += itemInfo.Amount;
                     }

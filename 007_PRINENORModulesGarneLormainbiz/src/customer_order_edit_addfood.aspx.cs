@@ -2,13 +2,13 @@ using System;
 using System.Data;
 using System.Text;
 using System.Web;
-using PRINENOR.Modules.BrideDor.WebBase.Components;
 using PRINENOR.Modules.BrideDor.Core.Model;
 using PRINENOR.Modules.BrideDor.Core.Enums;
 using PRINENOR.Modules.BrideDor.Core.Business;
 using PRINENOR.Modules.BrideDor.Core.Business.Goods;
 using PRINENOR.Modules.BrideDor.Core.Model.Goods;
 using PRINENOR.Modules.BrideDor.Core.Business.MainBiz;
+using Order = PRINENOR.Modules.BrideDor.Core.Business.MainBiz.Order;
 using PRINENOR.Modules.BrideDor.Core.Model.MainBiz;
 using PRINENOR.Modules.BrideDor.WebBase;
 using PRINENOR.Utils;
@@ -64,7 +64,7 @@ namespace PRINENOR.Modules.GarneLor.mainbiz
                 this.IfSearch = false;
                 this.SqlCondition = "Item_Code<>'00000' AND Item_Code<>'00001'"
                                          + " AND (Shop_Code='" + this.ShopCode + "' OR Shop_Code='000')"
-                                         + " AND Status='" + ((byte)ChargeItemStatus.Enabled).ToString("d") + "'";
+                                         + " AND Status='" + ((byte)DictDataStatus.Enabled).ToString("d") + "'";
 
                 //显示具体类别编号下的菜品
                 this.ItemType = "";
@@ -175,9 +175,9 @@ namespace PRINENOR.Modules.GarneLor.mainbiz
         {
             ChargeItemCategoryDict itemCategory = new ChargeItemCategoryDict();
             this.dtbFoodCategoris = itemCategory.GetDataList(
-                "Status='" + ((byte)ChargeItemCategoryStatus.Enabled).ToString("d")
+                "Status='" + ((byte)DictDataStatus.Enabled).ToString("d")
                 + "' AND (Item_Type='" + ((byte)ChargeItemType.Product).ToString("d")
-                + "' OR Item_Type='" + ((byte)ChargeItemType.Combo).ToString("d") + "') ",
+                + "' OR Item_Type='" + ((byte)ChargeItemType.Food).ToString("d") + "') ",
             "Item_Type DESC, Category_Code ASC");
 
             this.rpFoodCategories.DataSource = this.dtbFoodCategoris;

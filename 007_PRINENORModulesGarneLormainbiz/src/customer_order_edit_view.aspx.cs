@@ -9,14 +9,13 @@ using PRINENOR.FX.WebBase;
 using PRINENOR.Modules.BrideDor.Core;
 using PRINENOR.Modules.BrideDor.Core.Business.Basic;
 using PRINENOR.Modules.BrideDor.Core.Business.MainBiz;
+using Order = PRINENOR.Modules.BrideDor.Core.Business.MainBiz.Order;
 using PRINENOR.Modules.BrideDor.Core.Enums;
 using PRINENOR.Modules.BrideDor.Core.Model.Basic;
 using PRINENOR.Modules.BrideDor.Core.Model.MainBiz;
-using PRINENOR.Modules.BrideDor.Core.Business.Membership;
 using PRINENOR.Modules.BrideDor.WebBase;
 
 using PRINENOR.Utils;
-using Evvilio.CN.SysMembership.Components;
 
 using Table = PRINENOR.Modules.BrideDor.Core.Business.Basic.Table;
 

@@ -9,7 +9,6 @@ using PRINENOR.FX.WebBase;
 
 using PRINENOR.Modules.BrideDor.Core.Business.Basic;
 using PRINENOR.Modules.BrideDor.Core.Business.MainBiz;
-using PRINENOR.Modules.BrideDor.Core.Business.Surface;
 using PRINENOR.Modules.BrideDor.Core.Enums;
 using PRINENOR.Modules.BrideDor.Core.Model.Basic;
 using PRINENOR.Modules.BrideDor.Core.Model.MainBiz;
@@ -39,7 +38,7 @@ namespace PRINENOR.Modules.GarneLor.mainbiz
                  HttpCookie tableCookie = Request.Cookies["CUSTOMER_CREATEORDER_SESSIONINFO"];
                  if (tableCookie != null && !string.IsNullOrEmpty(tableCookie["OrderNo"]))
                  {
-                     Response.Redirect("customer_order_view.aspx", true);
+                     Response.Redirect("customer_order_edit_view.aspx", true);
                  }
             }
             else 
@@ -93,7 +92,7 @@ namespace PRINENOR.Modules.GarneLor.mainbiz
         private void LoadTables() 
         {
             Table dict = new Table();
-            string condition = "Shop_Code='" + ShopCode + "' And Table_Biz_Status='" + ((int)TableBizStatus.Ready).ToString() + "'";
+            string condition = "Shop_Code='" + ShopCode + "' And Table_Biz_Status='" + ((int)TableBizStatus.InUsing).ToString() + "'";
             string sort = "Table_No ASC";
             DataTable dataTable = dict.GetDataList(condition, sort);
 
@@ -141,7 +140,7 @@ namespace PRINENOR.Modules.GarneLor.mainbiz
 
             Response.Cookies.Add(tableCookie);
 
-            Response.Redirect("customer_order_view.aspx", true);
+            Response.Redirect("customer_order_edit_view.aspx", true);
         }
 
         /// <summary>

@@ -6,41 +6,19 @@ using System.Data;
 using System.Web.UI;
 using System.Web.UI.WebControls;
 using System.Web.UI.HtmlControls;
-using VA.FX.Log;
 using System.Web.Script.Serialization;
 using Evvilio.CN.SysMembership.API;
 
 using VA.Utils;
-using VA.Utils.DESTool;
-using VA.UI.XPage;
-using VA.CSharp;
 
 using PRINENOR.Modules.BrideDor.WebBase;
 using PRINENOR.Modules.BrideDor.Core;
-using PRINENOR.Modules.BrideDor.Core.Data.BrideDor.Basic;
-using PRINENOR.Modules.BrideDor.Core.Data.BrideDor.CusMgr;
-using PRINENOR.Modules.BrideDor.Core.Data.BrideDor.Goods;
-using PRINENOR.Modules.BrideDor.Core.Data.BrideDor.MainBiz;
-using PRINENOR.Modules.BrideDor.Core.Data.BrideDor.VipCard;
-using PRINENOR.Modules.BrideDor.Core.Data.BrideDor.Report;
-using PRINENOR.Modules.BrideDor.Core.Data.BrideDor.Sys;
-using PRINENOR.Modules.BrideDor.Core.Data.BrideDor.Common;
 using PRINENOR.Modules.BrideDor.Core.Model.Basic;
-using PRINENOR.Modules.BrideDor.Core.Model.CusMgr;
 using PRINENOR.Modules.BrideDor.Core.Model.Goods;
 using PRINENOR.Modules.BrideDor.Core.Model.MainBiz;
-using PRINENOR.Modules.BrideDor.Core.Model.VipCard;
-using PRINENOR.Modules.BrideDor.Core.Model.Report;
-using PRINENOR.Modules.BrideDor.Core.Model.Sys;
-using PRINENOR.Modules.BrideDor.Core.Model.Common;
 using PRINENOR.Modules.BrideDor.Core.Business.Basic;
-using PRINENOR.Modules.BrideDor.Core.Business.CusMgr;
 using PRINENOR.Modules.BrideDor.Core.Business.Goods;
 using PRINENOR.Modules.BrideDor.Core.Business.MainBiz;
-using PRINENOR.Modules.BrideDor.Core.Business.VipCard;
-using PRINENOR.Modules.BrideDor.Core.Business.Report;
-using PRINENOR.Modules.BrideDor.Core.Business.Sys;
-using PRINENOR.Modules.BrideDor.Core.Business.Common;
 using PRINENOR.Modules.BrideDor.Core.Config;
 using PRINENOR.Modules.BrideDor.Core.Enums;
 
@@ -85,7 +63,7 @@ namespace PRINENOR.Modules.GarneLor.mainbiz
                 LoadChargeItemCategories();
 
                 IfSearch = false;
-                SqlCondition = "Item_Code<>'00000' AND Item_Code<>'00001' AND (Shop_Code='" + ShopCode + "' OR Shop_Code='000') AND Status='" + ((int)ChargeItemStatus.Normal).ToString("d") + "'";
+                SqlCondition = "Item_Code<>'00000' AND Item_Code<>'00001' AND (Shop_Code='" + ShopCode + "' OR Shop_Code='000') AND Status='" + ((int)DictDataStatus.Enabled).ToString("d") + "'";
 
                 this.ItemType = "";
                 string categoryCode = SecurityHelper.FiltrateSqlInjectionCharacters(context.GetStringFromQueryString("category"));
@@ -183,7 +161,7 @@ namespace PRINENOR.Modules.GarneLor.mainbiz
         public void LoadChargeItemCategories()
         {
             ChargeItemCategoryDict chargeItemCategory = new ChargeItemCategoryDict();
-            dtbFoodCategoris = chargeItemCategory.GetDataList("Status='" + ((int)ChargeItemCategoryStatus.Normal).ToString("d") + "' AND (Item_Type='" + ((int)ChargeItemType.Food).ToString("d") + "' OR Item_Type='" + ((int)ChargeItemType.StapleFood).ToString("d") + "') ", "Item_Type DESC, Category_Code ASC");
+            dtbFoodCategoris = chargeItemCategory.GetDataList("Status='" + ((int)DictDataStatus.Enabled).ToString("d") + "' AND (Item_Type='" + ((int)ChargeItemType.Food).ToString("d") + "' OR Item_Type='" + ((int)ChargeItemType.Food).ToString("d") + "') ", "Item_Type DESC, Category_Code ASC");
 
             this.rpFoodCategories.DataSource = this.dtbFoodCategoris;
             this.rpFoodCategories.DataBind();

@@ -7,36 +7,15 @@ using System.Web.UI.WebControls;
 using System.Web.UI.HtmlControls;
 
 using VA.Utils;
-using VA.Utils.DESTool;
-using VA.UI.XPage;
-using VA.CSharp;
 
 using PRINENOR.Modules.BrideDor.WebBase;
 using PRINENOR.Modules.BrideDor.Core;
-using PRINENOR.Modules.BrideDor.Core.Data.BrideDor.Basic;
-using PRINENOR.Modules.BrideDor.Core.Data.BrideDor.CusMgr;
-using PRINENOR.Modules.BrideDor.Core.Data.BrideDor.Goods;
-using PRINENOR.Modules.BrideDor.Core.Data.BrideDor.MainBiz;
-using PRINENOR.Modules.BrideDor.Core.Data.BrideDor.VipCard;
-using PRINENOR.Modules.BrideDor.Core.Data.BrideDor.Report;
-using PRINENOR.Modules.BrideDor.Core.Data.BrideDor.Sys;
-using PRINENOR.Modules.BrideDor.Core.Data.BrideDor.Common;
 using PRINENOR.Modules.BrideDor.Core.Model.Basic;
-using PRINENOR.Modules.BrideDor.Core.Model.CusMgr;
 using PRINENOR.Modules.BrideDor.Core.Model.Goods;
 using PRINENOR.Modules.BrideDor.Core.Model.MainBiz;
-using PRINENOR.Modules.BrideDor.Core.Model.VipCard;
-using PRINENOR.Modules.BrideDor.Core.Model.Report;
-using PRINENOR.Modules.BrideDor.Core.Model.Sys;
-using PRINENOR.Modules.BrideDor.Core.Model.Common;
 using PRINENOR.Modules.BrideDor.Core.Business.Basic;
-using PRINENOR.Modules.BrideDor.Core.Business.CusMgr;
 using PRINENOR.Modules.BrideDor.Core.Business.Goods;
 using PRINENOR.Modules.BrideDor.Core.Business.MainBiz;
-using PRINENOR.Modules.BrideDor.Core.Business.VipCard;
-using PRINENOR.Modules.BrideDor.Core.Business.Report;
-using PRINENOR.Modules.BrideDor.Core.Business.Sys;
-using PRINENOR.Modules.BrideDor.Core.Business.Common;
 using PRINENOR.Modules.BrideDor.Core.Config;
 using PRINENOR.Modules.BrideDor.Core.Enums;
 
@@ -57,7 +36,7 @@ namespace PRINENOR.Modules.GarneLor.mainbiz
                 LoadChargeItemTypeItems();
 
                 IfSearch = false;
-                SqlCondition = "Item_Code<>'00000' AND Item_Code<>'00001' AND (Shop_Code='" + ShopCode + "' OR Shop_Code='000') AND Item_Type='" + ((int)ChargeItemType.Food).ToString("d") + "' AND Status='" + ((int)ChargeItemStatus.Normal).ToString("d") + "'";
+                SqlCondition = "Item_Code<>'00000' AND Item_Code<>'00001' AND (Shop_Code='" + ShopCode + "' OR Shop_Code='000') AND Item_Type='" + ((int)ChargeItemType.Food).ToString("d") + "' AND Status='" + ((int)DictDataStatus.Enabled).ToString("d") + "'";
 
                 #region 搜索菜品
                 string keywords = SecurityHelper.FiltrateSqlInjectionCharacters(Request.QueryString["keywords"]);

@@ -25,7 +25,7 @@ namespace PRINENOR.Modules.GarneLor.mainbiz
                 this.LoadChargeItemTypeItems();
 
                 IfSearch = false;
-                SqlCondition = "Item_Code<>'00000' AND Item_Code<>'00001' AND (Shop_Code='" + ShopCode + "' OR Shop_Code='000') AND Item_Type='" + (int)ChargeItemType.Food_Item + "' AND Status='" + (int)ChargeItemStatus.Available_Item + "'";
+                SqlCondition = "Item_Code<>'00000' AND Item_Code<>'00001' AND (Shop_Code='" + ShopCode + "' OR Shop_Code='000') AND Item_Type='" + (int)ChargeItemType.Food + "' AND Status='" + (int)DictDataStatus.Enabled + "'";
 
                 #region 搜索条件
                 //搜索条件拼接

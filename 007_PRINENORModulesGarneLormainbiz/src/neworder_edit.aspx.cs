@@ -8,36 +8,15 @@ using System.Web.UI.WebControls;
 using System.Web.UI.HtmlControls;
 
 using VA.Utils;
-using VA.Utils.DESTool;
-using VA.UI.XPage;
-using VA.CSharp;
 
 using PRINENOR.Modules.BrideDor.WebBase;
 using PRINENOR.Modules.BrideDor.Core;
-using PRINENOR.Modules.BrideDor.Core.Data.BrideDor.Basic;
-using PRINENOR.Modules.BrideDor.Core.Data.BrideDor.CusMgr;
-using PRINENOR.Modules.BrideDor.Core.Data.BrideDor.Goods;
-using PRINENOR.Modules.BrideDor.Core.Data.BrideDor.MainBiz;
-using PRINENOR.Modules.BrideDor.Core.Data.BrideDor.VipCard;
-using PRINENOR.Modules.BrideDor.Core.Data.BrideDor.Report;
-using PRINENOR.Modules.BrideDor.Core.Data.BrideDor.Sys;
-using PRINENOR.Modules.BrideDor.Core.Data.BrideDor.Common;
 using PRINENOR.Modules.BrideDor.Core.Model.Basic;
-using PRINENOR.Modules.BrideDor.Core.Model.CusMgr;
 using PRINENOR.Modules.BrideDor.Core.Model.Goods;
 using PRINENOR.Modules.BrideDor.Core.Model.MainBiz;
-using PRINENOR.Modules.BrideDor.Core.Model.VipCard;
-using PRINENOR.Modules.BrideDor.Core.Model.Report;
-using PRINENOR.Modules.BrideDor.Core.Model.Sys;
-using PRINENOR.Modules.BrideDor.Core.Model.Common;
 using PRINENOR.Modules.BrideDor.Core.Business.Basic;
-using PRINENOR.Modules.BrideDor.Core.Business.CusMgr;
 using PRINENOR.Modules.BrideDor.Core.Business.Goods;
 using PRINENOR.Modules.BrideDor.Core.Business.MainBiz;
-using PRINENOR.Modules.BrideDor.Core.Business.VipCard;
-using PRINENOR.Modules.BrideDor.Core.Business.Report;
-using PRINENOR.Modules.BrideDor.Core.Business.Sys;
-using PRINENOR.Modules.BrideDor.Core.Business.Common;
 using PRINENOR.Modules.BrideDor.Core.Config;
 using PRINENOR.Modules.BrideDor.Core.Enums;
 
@@ -266,7 +245,7 @@ namespace PRINENOR.Modules.GarneLor.mainbiz
 
             orderInfo.Shop_Code = ShopCode;
             orderInfo.Shop_Name = ShopName;
-            orderInfo.Order_Type = ((int)PRINENOR.Modules.BrideDor.Core.Enums.Order.OrderType.DinnerTable).ToString("d");
+            orderInfo.Order_Type = ((int)PRINENOR.Modules.BrideDor.Core.Enums.Order.OrderType.Dianneixiaofei).ToString("d");
             orderInfo.Table_No = tableNo;
             orderInfo.Sub_Table_Nos = "";
             orderInfo.CardNo = string.Empty;
@@ -274,21 +253,21 @@ namespace PRINENOR.Modules.GarneLor.mainbiz
             orderInfo.Customer_Name = string.Empty;
             orderInfo.Customer_Sex = string.Empty;
             orderInfo.MobileNo = string.Empty;
-            orderInfo.Customer_Type = ((int)CustomerType.Normal).ToString("d");
+            orderInfo.Customer_Type = ((int)ConsumeCharge.CustomerType.FreeCustomer).ToString("d");
             orderInfo.Customer_Quantity = int.Parse(customerQuantity);
             orderInfo.Order_Costs = decimal.Parse(totalAmount);
             orderInfo.Appointment_DateTime = DateHelper.NULL_DATE;
             orderInfo.Order_Date = DateTime.Now;
             orderInfo.OrderMan_Code = EmployeeID;
             orderInfo.OrderMan_Name = EmployeeName;
-            orderInfo.OrderMan_Type = ((int)PRINENOR.Modules.BrideDor.Core.Enums.Order.OrderManType.Waiter).ToString("d");
+            orderInfo.OrderMan_Type = ((int)PRINENOR.Modules.BrideDor.Core.Enums.Order.OrderManType.Employee).ToString("d");
             orderInfo.Zuofa = string.Empty;
             orderInfo.Waiter_Code = waiterId;
             orderInfo.Waiter_Name = waiterName;
             orderInfo.Remark = remark;
-            orderInfo.Order_Status = ((int)PRINENOR.Modules.BrideDor.Core.Enums.Order.OrderStatus.Normal).ToString("d");
-            orderInfo.Order_Biz_Status = ((int)PRINENOR.Modules.BrideDor.Core.Enums.Order.OrderBizStatus.Eduing).ToString("d");
-            orderInfo.Device_Type = ((int)DeviceType.MobilePhone).ToString("d");
+            orderInfo.Order_Status = ((int)PRINENOR.Modules.BrideDor.Core.Enums.Order.OrderStatus.Valid).ToString("d");
+            orderInfo.Order_Biz_Status = ((int)PRINENOR.Modules.BrideDor.Core.Enums.Order.OrderBizStatus.NewOrder).ToString("d");
+            orderInfo.Device_Type = ((int)DeviceType.Mobile).ToString("d");
             orderInfo.OrderItems = orderItems;
 
             try

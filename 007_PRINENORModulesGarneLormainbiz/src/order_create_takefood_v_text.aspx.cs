@@ -45,7 +45,7 @@ namespace PRINENOR.Modules.GarneLor.mainbiz
 
                 //加载商品项
                 SqlCondition = "Item_Code<>'00000' AND Item_Code<>'00001' AND (Shop_Code='" + ShopCode
-                    + "' OR Shop_Code='000') AND Status='" + ((int)ChargeItemStatus.Valid).ToString() + "'";
+                    + "' OR Shop_Code='000') AND Status='" + ((int)DictDataStatus.Enabled).ToString() + "'";
 
                 //获取项目类别编码
                 string category_code = SecurityHelper.FiltrateSqlInjectionCharacters(context.GetStringFromQueryString("category"));
@@ -124,8 +124,8 @@ namespace PRINENOR.Modules.GarneLor.mainbiz
         {
 
             ChargeItemCategoryDict ci = new ChargeItemCategoryDict();
-            dtbFoodCategoris = ci.GetDataList("Status='" + ((int)ChargeItemCategoryStatus.Valid).ToString()
-                + "' AND (Item_Type='" + ((int)ChargeItemType.Combo).ToString()
+            dtbFoodCategoris = ci.GetDataList("Status='" + ((int)DictDataStatus.Enabled).ToString()
+                + "' AND (Item_Type='" + ((int)ChargeItemType.Food).ToString()
                 + "' OR Item_Type='" + ((int)ChargeItemType.Food).ToString()
                 + "') ", "Item_Type DESC, Category_Code ASC");
             rpFoodCategories.DataSource = dtbFoodCategoris;

@@ -91,7 +91,7 @@ namespace PRINENOR.Modules.GarneLor.mainbiz
                 //
                 //构造默认的主SQL查询条件
                 //
-                SqlCondition = "Item_Code<>'00000' AND Item_Code<>'00001' AND (Shop_Code='" + this.ShopCode + "' OR Shop_Code='000') AND Status='" + ((int)ChargeItemStatus.Approved).ToString("d") + "'";
+                SqlCondition = "Item_Code<>'00000' AND Item_Code<>'00001' AND (Shop_Code='" + this.ShopCode + "' OR Shop_Code='000') AND Status='" + ((int)DictDataStatus.Enabled).ToString("d") + "'";
 
                 this.ItemType = "";
 
@@ -215,7 +215,7 @@ namespace PRINENOR.Modules.GarneLor.mainbiz
         /// </summary>
         public void LoadChargeItemCategories()
         {
-            dtbFoodCategoris = new ChargeItemCategoryDict().GetDataList("Status='" + ((int)ChargeItemCategoryStatus.Approved).ToString("d") +"' AND (Item_Type='" + ((int)ChargeItemType.Food).ToString("d") +"' OR Item_Type='" + ((int)ChargeItemType.Beverage).ToString("d") + "') ", "Item_Type DESC, Category_Code ASC");
+            dtbFoodCategoris = new ChargeItemCategoryDict().GetDataList("Status='" + ((int)DictDataStatus.Enabled).ToString("d") +"' AND (Item_Type='" + ((int)ChargeItemType.Food).ToString("d") +"' OR Item_Type='" + ((int)ChargeItemType.Product).ToString("d") + "') ", "Item_Type DESC, Category_Code ASC");
             this.rpFoodCategories.DataSource = this.dtbFoodCategoris;
             this.rpFoodCategories.DataBind();
 

@@ -191,11 +191,11 @@ namespace PRINENOR.Modules.GarneLor.mainbiz
             {
                 string msg = null;
 
-                string deviceType = ((int)DeviceType.WebManageClient).ToString("d");
+                string deviceType = ((int)DeviceType.PC).ToString("d");
                 PRINENOR.Modules.BrideDor.Core.Business.MainBiz.Order orderDict = new PRINENOR.Modules.BrideDor.Core.Business.MainBiz.Order();
 
                 //调用业务方法，删除菜品
-                bool ifSuccess = orderDict.DeleteItems(orderNo, this.EmployeeID, this.EmployeeName, int.Parse(dataVersionNum), deviceType, details, ref msg);
+                bool ifSuccess = orderDict.DeleteItems(orderNo, this.EmployeeID, this.EmployeeName, int.Parse(dataVersionNum), deviceType, details, out msg);
                 if (ifSuccess)
                 {
                     return true;

@@ -4,8 +4,9 @@ using System.Data;
 using System.Web.UI;
 using PRINENOR.Modules.BrideDor.Core;
 using PRINENOR.Modules.BrideDor.Core.Enums;
-using PRINENOR.Modules.BrideDor.Core.Enums.Order;
+using static PRINENOR.Modules.BrideDor.Core.Enums.Order;
 using PRINENOR.Modules.BrideDor.Core.Business.MainBiz;
+using Order = PRINENOR.Modules.BrideDor.Core.Business.MainBiz.Order;
 using PRINENOR.Modules.BrideDor.Core.Model.MainBiz;
 using PRINENOR.Modules.BrideDor.WebBase;
 namespace PRINENOR.Modules.GarneLor.mainbiz
@@ -112,7 +113,7 @@ namespace PRINENOR.Modules.GarneLor.mainbiz
                 hfDataVersionNum.Value = orderInfo.Data_Version_Num.ToString();
 
                 OrderChange orderChange = new OrderChange();
-                int snCnt = orderChange.GetDataListCnt("Order_No='" + orderInfo.Order_No + "' AND Biz_Status='" + (int)OrderChangeBizStatus.Not_Opt + "'");
+                int snCnt = orderChange.GetDataListCnt("Order_No='" + orderInfo.Order_No + "' AND Biz_Status='" + (int)OrderChangeBizStatus.NewApply + "'");
                 lblOrderChangeApplyCount.Text = snCnt.ToString();
                 #endregion
             }
@@ -260,7 +261,7 @@ namespace PRINENOR.Modules.GarneLor.mainbiz
                     {
                         //累计免费项目金额
                         _freecalculate +=
-                            iDonates0 == ((int)PRINENOR.Modules.BrideDor.Core.Enums.ConsumeCharge.ChargeItemDonateFlag.Not_Donate).ToString("d")
+                            iDonates0 == ((int)PRINENOR.Modules.BrideDor.Core.Enums.ConsumeCharge.ChargeItemDonateFlag.No).ToString("d")
                                 ? rowObj.Amount
                                 : 0;
 
@@ -363,7 +364,7 @@ namespace PRINENOR.Modules.GarneLor.mainbiz
             {
                 //执行更新
                 string returnMessage = null;
-                bool isSuccess = order.Update(orderinfotemp, this.EmployeeID, this.EmployeeName, changedItemDic, ref returnMessage);
+                bool isSuccess = order.Update(orderinfotemp, this.EmployeeID, this.EmployeeName, changedItemDic, out returnMessage);
 
                 //设置状态
                 if (!isSuccess)
@@ -423,7 +424,7 @@ namespace PRINENOR.Modules.GarneLor.mainbiz
                 string currentempid = this.EmployeeID;
                 string currentempname = this.EmployeeName;
                 string returnMessage = null;
-                bool isSuccess = new Order().CheckOrder(key, checktime, currentempid, currentempname, ref returnMessage);
+                bool isSuccess = new Order().CheckOrder(key, checktime, currentempid, currentempname, out returnMessage);
 
                 //设置状态
                 if (!isSuccess)
@@ -460,14 +461,14 @@ namespace PRINENOR.Modules.GarneLor.mainbiz
             string reasonType = "无效菜单";
 
             //默认联单为由用户操作产生的
-            string manType = ((int)OrderManType.Self_Op).ToString("d");
+            string manType = ((int)OrderManType.Employee).ToString("d");
             #endregion
 
             try
             {
                 //执行业务操作
                 string returnMessage = null;//退菜前不一定有办，因为后台允许只提交菜单
-                bool isSuccess = order.CXBill(key, this.EmployeeID, this.EmployeeName, manType, this.ShopCode, reasonType, this.SystemConfig, ref returnMessage);
+                bool isSuccess = order.CXBill(key, this.EmployeeID, this.EmployeeName, manType, this.ShopCode, reasonType, this.SystemConfig, out returnMessage);
 
                 //设置状态
                 if (!isSuccess)
@@ -523,7 +524,7 @@ namespace PRINENOR.Modules.GarneLor.mainbiz
 
 
             //已经结账，不更改单子状态
-            if (orderInfo.Order_Biz_Status == ((int)OrderBizStatus.Settled).ToString("d"))
+            if (orderInfo.Order_Biz_Status == ((int)OrderBizStatus.Finished).ToString("d"))
             {
                 noteMsg = "催单失败：该单子已结账！";
 
@@ -531,7 +532,7 @@ namespace PRINENOR.Modules.GarneLor.mainbiz
             }
 
             //已经作废，不更改单子状态
-            if (orderInfo.Order_Biz_Status == ((int)OrderBizStatus.Deleted).ToString("d"))
+            if (orderInfo.Order_Biz_Status == ((int)OrderBizStatus.Canceled).ToString("d"))
             {
                 noteMsg = "催单失败：该单子已撤销！";
 
@@ -539,7 +540,7 @@ namespace PRINENOR.Modules.GarneLor.mainbiz
             }
 
             //已经准备完毕，不更改单子状态
-            if (orderInfo.Order_Biz_Status == ((int)OrderBizStatus.Completed).ToString("d"))
+            if (orderInfo.Order_Biz_Status == ((int)OrderBizStatus.Prepared).ToString("d"))
             {
                 noteMsg = "该单子已准备完毕，无须再催单！";
                 return;
@@ -562,7 +563,7 @@ namespace PRINENOR.Modules.GarneLor.mainbiz
                 {
                     DataRow lastRow = alldtr.Rows[alldtr.Rows.Count - 1];
                     DateTime lastSaveTime = Convert.ToDateTime(lastRow["Remind_Date"]);
-                    if ((DateTime.Now - lastSaveTime).TotalMinutes < SystemConfig.BizConfigInfo.OrderRemind_Value_Timespan)
+                    if ((DateTime.Now - lastSaveTime).TotalMinutes < SystemConfig.BizConfigInfo.OrderRemind_Min_Timespan)
                     {
                         noteMsg = "已发送过催单信息，请稍后再进行催单！";
                     }
@@ -592,10 +593,10 @@ namespace PRINENOR.Modules.GarneLor.mainbiz
                     orderRemindMsgInfo.Remind_Date = DateTime.Now;
                     orderRemindMsgInfo.Reminder_Code = this.EmployeeID;
                     orderRemindMsgInfo.Reminder_Name = this.EmployeeName;
-                    orderRemindMsgInfo.Reminder_Type = ((int)OrderManType.Self_Op).ToString("d");
+                    orderRemindMsgInfo.Reminder_Type = ((int)OrderManType.Employee).ToString("d");
 
                     string returnMessage = null;
-                    bool isSuccess = valueorderremindmsg.Add(orderRemindMsgInfo, ref returnMessage);
+                    bool isSuccess = valueorderremindmsg.Add(orderRemindMsgInfo, out returnMessage);
 
                     //设置状态
                     if (!isSuccess)
@@ -648,23 +649,23 @@ namespace PRINENOR.Modules.GarneLor.mainbiz
             }
 
             //已经结账，不允许修改
-            if (orderInfoTemp.Order_Biz_Status == ((int)OrderBizStatus.Settled).ToString("d"))
+            if (orderInfoTemp.Order_Biz_Status == ((int)OrderBizStatus.Finished).ToString("d"))
             {
                 errorInfo = "该单子已结账，不能再更改状态！";
                 return false;
             }
 
             //已经作废，不允许更改
-            if (orderInfoTemp.Order_Biz_Status == ((int)OrderBizStatus.Deleted).ToString("d"))
+            if (orderInfoTemp.Order_Biz_Status == ((int)OrderBizStatus.Canceled).ToString("d"))
             {
                 errorInfo = "该单子已作废，不能再更改状态！";
                 return false;
             }
 
             //已经流通到下一个环节，不允许更改[业务待更改暂不剔除厨房模块]
-            if (orderInfoTemp.Order_Biz_Status != ((int)OrderBizStatus.NeedChecked).ToString("d")
+            if (orderInfoTemp.Order_Biz_Status != ((int)OrderBizStatus.NewOrder).ToString("d")
                 &&
-                orderInfoTemp.Order_Biz_Status != ((int)OrderBizStatus.Checked).ToString("d") && orderInfoTemp.Order_Biz_Status != ((int)OrderBizStatus.Completed).ToString("d"))
+                orderInfoTemp.Order_Biz_Status != ((int)OrderBizStatus.Checked).ToString("d") && orderInfoTemp.Order_Biz_Status != ((int)OrderBizStatus.Prepared).ToString("d"))
             {
                 errorInfo = "该单子尚未流通到该环节，不能对其进行完成操作！";
                 return false;

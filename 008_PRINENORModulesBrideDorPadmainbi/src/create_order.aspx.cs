@@ -14,6 +14,8 @@ using PRINENOR.Modules.BrideDor.Core.Model.Basic;
 using PRINENOR.Modules.BrideDor.Core.Enums;
 using PRINENOR.Modules.BrideDor.Core.Model.MainBiz;
 using PRINENOR.Modules.BrideDor.Core.Business.MainBiz;
+using Table = PRINENOR.Modules.BrideDor.Core.Business.Basic.Table;
+using Appointment = PRINENOR.Modules.BrideDor.Core.Business.MainBiz.Appointment;
 
 namespace PRINENOR.Modules.BrideDorPad.mainbiz
 {
@@ -78,9 +80,9 @@ namespace PRINENOR.Modules.BrideDorPad.mainbiz
                 TableInfo tableInfo = new Table().GetEntity(ShopCode, tableNo);
 
                 //已经绑定了当前餐台
-                if (tableInfo != null && tableInfo.Table_Biz_Status == ((int)TableBizStatus.占用).ToString("d"))
+                if (tableInfo != null && tableInfo.Table_Biz_Status == ((int)TableBizStatus.InUsing).ToString("d"))
                 {
-                    Response.Redirect("order_manage_nav.aspx?orderno=" + tableInfo.Order_No, true);
+                    Response.Redirect("/modules/garnelor/mainbiz/order_manage_nav.aspx?orderno=" + tableInfo.Order_No, true);
                 }
 
                 //绑定餐台预定信息
@@ -127,7 +129,7 @@ namespace PRINENOR.Modules.BrideDorPad.mainbiz
                 }
                 else
                 {
-                    if (result.Table_Biz_Status == ((int)TableBizStatus.占用).ToString("d"))
+                    if (result.Table_Biz_Status == ((int)TableBizStatus.InUsing).ToString("d"))
                     {
                         errorInfo = "该餐台已被占用！";
                         return false;

@@ -8,7 +8,6 @@ using System.Web.UI.WebControls;
 using System.Web.UI.HtmlControls;
 using System.Web.Security;
 
-using PRINENOR.FX.Log;
 using PRINENOR.Utils;
 
 using PRINENOR.Controls.Pager;
@@ -16,10 +15,11 @@ using PRINENOR.Modules.BrideDor.WebBase;
 using PRINENOR.Modules.BrideDor.Core.Model.Goods;
 using PRINENOR.Modules.BrideDor.Core.Model.MainBiz;
 using PRINENOR.Modules.BrideDor.Core.Model.Basic;
-using PRINENOR.Modules.BrideDor.Core.Enums.Order;
+using static PRINENOR.Modules.BrideDor.Core.Enums.Order;
 using PRINENOR.Modules.BrideDor.Core.Enums;
 using PRINENOR.Modules.BrideDor.Core.Business.Goods;
 using PRINENOR.Modules.BrideDor.Core.Business.MainBiz;
+using Order = PRINENOR.Modules.BrideDor.Core.Business.MainBiz.Order;
 using PRINENOR.Modules.BrideDor.Core.Business.Basic;
 
 namespace PRINENOR.Modules.BrideDorPad.mainbiz
@@ -110,7 +110,7 @@ namespace PRINENOR.Modules.BrideDorPad.mainbiz
                 //界面上用于绑定的数据的筛选条件默认为空
                 IfSearch = false;
 
-                SqlCondition = "Item_Code<>'00000' AND Item_Code<>'00001' AND (Shop_Code='" + ShopCode + "' OR Shop_Code='000') AND Status='" + ((int)ChargeItemStatus.启用).ToString("d") + "'";
+                SqlCondition = "Item_Code<>'00000' AND Item_Code<>'00001' AND (Shop_Code='" + ShopCode + "' OR Shop_Code='000') AND Status='" + ((int)DictDataStatus.Enabled).ToString("d") + "'";
 
                 //收费项目类型
                 ItemType = "";
@@ -231,10 +231,10 @@ namespace PRINENOR.Modules.BrideDorPad.mainbiz
         {
             ChargeItemCategoryDict chargeItemCategoryDict = new ChargeItemCategoryDict();
             dtbFoodCategoris = chargeItemCategoryDict.GetDataList(
-                                    "Status='" + ((int)ChargeItemCategoryStatus.启用).ToString("d") + "' AND (" + 
-                                    "Item_Type='" + ((int)ChargeItemType.菜肴).ToString("d") + "'" +
+                                    "Status='" + ((int)DictDataStatus.Enabled).ToString("d") + "' AND (" + 
+                                    "Item_Type='" + ((int)ChargeItemType.Food).ToString("d") + "'" +
                                     " OR " + 
-                                    "Item_Type='" + ((int)ChargeItemType.酒水).ToString("d") + "'" +
+                                    "Item_Type='" + ((int)ChargeItemType.Product).ToString("d") + "'" +
                                     ") ",
                                     "Item_Type DESC, Category_Code ASC");
 
@@ -425,7 +425,7 @@ namespace PRINENOR.Modules.BrideDorPad.mainbiz
                         throw new Exception("单价和数量均不能为负数！");
                     }
 
-                    if(donateFlag == ((int)ConsumeCharge.ChargeItemDonateFlag.不赠送).ToString("d"))
+                    if(donateFlag == ((int)ConsumeCharge.ChargeItemDonateFlag.No).ToString("d"))
                     {
                         totalAmount4 += orderItemInfo.Amount;
                     }
@@ -509,7 +509,7 @@ namespace PRINENOR.Modules.BrideDorPad.mainbiz
             //生成订单
             orderInfo.Shop_Code = ShopCode;
             orderInfo.Shop_Name = ShopName;
-            orderInfo.Order_Type = ((int)OrderType.餐厅).ToString("d");
+            orderInfo.Order_Type = ((int)OrderType.Dianneixiaofei).ToString("d");
             //订单主表
             orderInfo.Table_No = tableNo;
             orderInfo.Sub_Table_Nos = "";
@@ -518,21 +518,21 @@ namespace PRINENOR.Modules.BrideDorPad.mainbiz
             orderInfo.Customer_Name = string.Empty;
             orderInfo.Customer_Sex = string.Empty;
             orderInfo.MobileNo = string.Empty;
-            orderInfo.Customer_Type = ((int)CustomerType.散客).ToString("d");
+            orderInfo.Customer_Type = ((int)ConsumeCharge.CustomerType.FreeCustomer).ToString("d");
             orderInfo.Customer_Quantity = int.Parse(customerQuantity);
             orderInfo.Order_Costs = decimal.Parse(totalAmount);
             orderInfo.Appointment_DateTime = DateHelper.NULL_DATE;
             orderInfo.Order_Date = DateTime.Now;
             orderInfo.OrderMan_Code = EmployeeID;
             orderInfo.OrderMan_Name = EmployeeName;
-            orderInfo.OrderMan_Type = ((int)OrderManType.服务员).ToString("d");
+            orderInfo.OrderMan_Type = ((int)OrderManType.Employee).ToString("d");
             orderInfo.Zuofa = string.Empty;
             orderInfo.Waiter_Code = waiterCode;
             orderInfo.Waiter_Name = waiterName;
             orderInfo.Remark = remark;
-            orderInfo.Order_Status = ((int)OrderStatus.在业).ToString("d");
-            orderInfo.Order_Biz_Status = ((int)OrderBizStatus.尚未用餐).ToString("d");
-            orderInfo.Device_Type = ((int)DeviceType.平板电脑).ToString("d");
+            orderInfo.Order_Status = ((int)OrderStatus.Valid).ToString("d");
+            orderInfo.Order_Biz_Status = ((int)OrderBizStatus.NewOrder).ToString("d");
+            orderInfo.Device_Type = ((int)DeviceType.Pad).ToString("d");
 
             //订单详情副表
             orderInfo.OrderItems = orderItems;
@@ -541,7 +541,7 @@ namespace PRINENOR.Modules.BrideDorPad.mainbiz
             try
             {
                 string result = null;
-                bool actionResult = new Order().Add(orderInfo, SystemConfig, ref bizNo, ref result);
+                bool actionResult = new Order().Add(orderInfo, SystemConfig, out bizNo, out result);
                 if (actionResult)
                 {
                     return true;

@@ -5,13 +5,11 @@ using System.Web.UI.HtmlControls;
 using System.Web.UI.WebControls;
 using System.Data;
 using PRINENOR.Utils;
-using PRINENOR.FX.Utils;
 using PRINENOR.FX.WebBase;
 using PRINENOR.Modules.BrideDor.WebBase;
 using PRINENOR.Modules.BrideDor.Core.Business.MainBiz;
 using PRINENOR.Modules.BrideDor.Core.Model.MainBiz;
-using PRINENOR.Modules.BrideDor.Core.Enums.Order;
-using PRINENOR.Modules.BrideDor.Core.DataAccess.Factory;
+using static PRINENOR.Modules.BrideDor.Core.Enums.Order;
 
 namespace PRINENOR.Modules.BrideDorPad.mainbiz
 {
@@ -93,7 +91,7 @@ namespace PRINENOR.Modules.BrideDorPad.mainbiz
                 #region {加载隐藏数据}
 
                 IfSearch = false;
-                SqlCondition = "Order_No='" + orderNo.Replace("'", "''") + "' AND Biz_Status<>'" + ((int)OrderChangeBizStatus.Deleted).ToString("d") + "'";
+                SqlCondition = "Order_No='" + orderNo.Replace("'", "''") + "' AND Biz_Status<>'" + ((int)OrderChangeBizStatus.Canceled).ToString("d") + "'";
 
                 #endregion
 
@@ -181,7 +179,7 @@ namespace PRINENOR.Modules.BrideDorPad.mainbiz
                 string ename = this.EmployeeName;
                 string msg = null;
 
-                bool bIfSuccess = order.DeleteOrderChangeItem(changeID, itemID, ref msg);
+                bool bIfSuccess = order.DeleteOrderChangeItem(changeID, itemID, out msg);
                 if (bIfSuccess)
                 {
                     return true;
@@ -218,7 +216,7 @@ namespace PRINENOR.Modules.BrideDorPad.mainbiz
                 string ename = this.EmployeeName;
                 string msg = null;
 
-                bool bIfSuccess = order.CheckOrderChanges(orderNo, changeID,  now, eid, ename, ref msg);
+                bool bIfSuccess = order.CheckOrderChanges(orderNo, changeID,  now, eid, ename, out msg);
                 if (bIfSuccess)
                 {
                     return true;
@@ -256,7 +254,7 @@ namespace PRINENOR.Modules.BrideDorPad.mainbiz
         /// </summary>
         protected String ShowConfirmButton(string masterID, string bizStatus)
         {
-            if (bizStatus == ((int)OrderChangeBizStatus.Waiting).ToString("d"))
+            if (bizStatus == ((int)OrderChangeBizStatus.NewApply).ToString("d"))
             {
                 return "<input type=\"button\" class=\"btn\" value=\"确认\" onclick=\"check('" + masterID + "');\" />";
             }
@@ -266,7 +264,7 @@ namespace PRINENOR.Modules.BrideDorPad.mainbiz
 
         protected String ShowDeleteButton(string itemName, string masterID, string itemID, string bizStatus)
         {
-            if (bizStatus == ((int)OrderChangeBizStatus.Waiting).ToString("d"))
+            if (bizStatus == ((int)OrderChangeBizStatus.NewApply).ToString("d"))
             {
                 return "<input type=\"button\" class=\"btn\" value=\"删除\" onclick=\"del('" + itemName + "','"+ masterID +"','" + itemID + "');\" />";
             }

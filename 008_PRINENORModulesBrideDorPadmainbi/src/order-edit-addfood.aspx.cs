@@ -10,12 +10,12 @@ using System.Data;
 using PRINENOR.Utils;
 using PRINENOR.Modules.BrideDor.WebBase;
 using PRINENOR.Modules.BrideDor.Core.Business.MainBiz;
+using Order = PRINENOR.Modules.BrideDor.Core.Business.MainBiz.Order;
 using PRINENOR.Modules.BrideDor.Core.Business.Goods;
 using PRINENOR.Modules.BrideDor.Core.Model.Goods;
 using PRINENOR.Modules.BrideDor.Core.Model.MainBiz;
-using PRINENOR.Modules.BrideDor.Core.Enums.Order;
+using static PRINENOR.Modules.BrideDor.Core.Enums.Order;
 using PRINENOR.Modules.BrideDor.Core.Enums;
-using PRINENOR.Modules.BrideDor.Core.DataAccess.Factory;
 using PRINENOR.FX.WebBase;
 
 namespace PRINENOR.Modules.BrideDorPad.mainbiz
@@ -108,7 +108,7 @@ namespace PRINENOR.Modules.BrideDorPad.mainbiz
                 LoadChargeItemCategories();
 
                 IfSearch = false;
-                SqlCondition = "Item_Code<>'00000' AND Item_Code<>'00001' AND (Shop_Code='" + this.ShopCode + "' OR Shop_Code='000') AND Status='" + ((int)ChargeItemStatus.Valid).ToString("d") + "'";
+                SqlCondition = "Item_Code<>'00000' AND Item_Code<>'00001' AND (Shop_Code='" + this.ShopCode + "' OR Shop_Code='000') AND Status='" + ((int)DictDataStatus.Enabled).ToString("d") + "'";
                 this.ItemType = "";
 
                 // 根据分类加载加载
@@ -218,9 +218,9 @@ namespace PRINENOR.Modules.BrideDorPad.mainbiz
         {
             ChargeItemCategoryDict bizChargeItemCategory = new ChargeItemCategoryDict();
 
-            this.dtbFoodCategoris = bizChargeItemCategory.GetDataList("Status='" + ((int)ChargeItemCategoryStatus.Valid).ToString("d") + "' AND ("
-                + "Item_Type='" + ((int)ChargeItemType.Dish).ToString("d") + "' OR "
-                + "Item_Type='" + ((int)ChargeItemType.Wine).ToString("d") + "') ", "Item_Type DESC, Category_Code ASC");
+            this.dtbFoodCategoris = bizChargeItemCategory.GetDataList("Status='" + ((int)DictDataStatus.Enabled).ToString("d") + "' AND ("
+                + "Item_Type='" + ((int)ChargeItemType.Food).ToString("d") + "' OR "
+                + "Item_Type='" + ((int)ChargeItemType.Product).ToString("d") + "') ", "Item_Type DESC, Category_Code ASC");
 
             rpFoodCategories.DataSource = dtbFoodCategoris;
             rpFoodCategories.DataBind();
@@ -365,7 +365,7 @@ namespace PRINENOR.Modules.BrideDorPad.mainbiz
 
                     if (orderItem.Price < 0 || orderItem.Quantity < 0) throw new Exception("单价和数量均不能为负数！");
                     
-                    if (donateFlag == ((int)ConsumeCharge.ChargeItemDonateFlag.CItem).ToString("d"))
+                    if (donateFlag == ((int)ConsumeCharge.ChargeItemDonateFlag.No).ToString("d"))
                     {
                         totalAmount2 += orderItem.Amount;
                     }
@@ -410,7 +410,7 @@ namespace PRINENOR.Modules.BrideDorPad.mainbiz
             {
                 string orderResult = null;
                 string ownerDevice = ((int)DeviceType.Pad).ToString("d");
-                bool bIfSuccess = order.AppendItems(orderNo, this.EmployeeID, this.EmployeeName, int.Parse(strDataVersionNum), ownerDevice, orderItems, ref orderResult);
+                bool bIfSuccess = order.AppendItems(orderNo, this.EmployeeID, this.EmployeeName, int.Parse(strDataVersionNum), ownerDevice, orderItems, out orderResult);
                 if (bIfSuccess)
                 {
                     return true;

@@ -7,10 +7,10 @@ using System.Web.UI.WebControls;
 using PRINENOR.Utils;
 using PRINENOR.Modules.BrideDor.WebBase;
 using PRINENOR.Modules.BrideDor.Core.Business.MainBiz;
+using Order = PRINENOR.Modules.BrideDor.Core.Business.MainBiz.Order;
 using PRINENOR.Modules.BrideDor.Core.Model.MainBiz;
-using PRINENOR.Modules.BrideDor.Core.Enums.Order;
+using static PRINENOR.Modules.BrideDor.Core.Enums.Order;
 using PRINENOR.Modules.BrideDor.Core.Enums;
-using PRINENOR.Modules.BrideDor.Core.DataAccess.Factory;
 using PRINENOR.FX.WebBase;
 
 namespace PRINENOR.Modules.BrideDorPad.mainbiz
@@ -189,7 +189,7 @@ namespace PRINENOR.Modules.BrideDorPad.mainbiz
             {
                 string orderResult = null;
                 string ownerDevice = ((int)DeviceType.Pad).ToString("d");
-                bool bIfSuccess = order.DeleteItems(orderNo, this.EmployeeID, this.EmployeeName, int.Parse(strDataVersionNum), ownerDevice, orderItems, ref orderResult);
+                bool bIfSuccess = order.DeleteItems(orderNo, this.EmployeeID, this.EmployeeName, int.Parse(strDataVersionNum), ownerDevice, orderItems, out orderResult);
                 if (bIfSuccess)
                 {
                     return true;

@@ -6,16 +6,11 @@ using System.Web.UI.WebControls;
 using System.Web.UI.HtmlControls;
 
 using VA.Utils;
-using VA.Utils.DataConvert;
-using VA.Utils.Security;
 using PRINENOR.Modules.BrideDor.Core;
 using PRINENOR.Modules.BrideDor.Core.Enums;
 using PRINENOR.Modules.BrideDor.Core.Business.Basic;
-using PRINENOR.Modules.BrideDor.Core.Business.Left;
-using PRINENOR.Modules.BrideDor.Core.Business.Right;
 using PRINENOR.Modules.BrideDor.Core.SystemInfo;
 using PRINENOR.Modules.BrideDor.Core.Model.Basic;
-using PRINENOR.Modules.BrideDor.Core.Service;
 using PRINENOR.Modules.BrideDor.WebBase;
 #endregion
 namespace PRINENOR.Modules.BrideDor.basic

@@ -166,14 +166,14 @@ namespace PRINENOR.Modules.BrideDor.basic
             try
             {
                 // Fields the form does not collect are given empty or default values. A new
-                // employee always starts as employed (RZ) and visible.
+                // employee always starts as employed (OnTheJob) and visible.
                 employeeInfo.Sex = "";
                 employeeInfo.BirthDate = DateHelper.NULL_DATE;
                 employeeInfo.IDCardNo = "";
                 employeeInfo.MobileNo = "";
                 employeeInfo.Contact_Address = "";
                 employeeInfo.Dept_Code = "";
-                employeeInfo.Status = EmployeeStatus.RZ.ToString("d");
+                employeeInfo.Status = EmployeeStatus.OnTheJob.ToString("d");
                 employeeInfo.Create_Date = DateTime.Now;
                 employeeInfo.Operator_Code = this.EmployeeID;
                 employeeInfo.Operator_Name = this.EmployeeName;
@@ -181,7 +181,7 @@ namespace PRINENOR.Modules.BrideDor.basic
                 employeeInfo.Is_Show = "1";
                
                 string ErrMsg = null;
-                bool flag = employee.Add(employeeInfo, ref ErrMsg);
+                bool flag = employee.Add(employeeInfo, out ErrMsg);
                 if (flag)
                     return true;
 
@@ -239,7 +239,7 @@ namespace PRINENOR.Modules.BrideDor.basic
             try
             {
                 string ErrMsg = null;
-                bool flag = employee.Update(employeeInfo, ref ErrMsg);
+                bool flag = employee.Update(employeeInfo, out ErrMsg);
                 if (flag)
                     return true;
                 

@@ -203,7 +203,7 @@ namespace PRINENOR.Modules.BrideDor.basic
                 {
                     try
                     {
-                        if (!employee.UpdateStatus(id, EmployeeStatus.RZ.ToString("d")))
+                        if (!employee.UpdateStatus(id, EmployeeStatus.OnTheJob.ToString("d")))
                             errcnt++;
                         else
                             okcnt++;
@@ -227,7 +227,7 @@ namespace PRINENOR.Modules.BrideDor.basic
                 {
                     try
                     {
-                        if (!employee.UpdateStatus(id, EmployeeStatus.LZ.ToString("d")))
+                        if (!employee.UpdateStatus(id, EmployeeStatus.Dimission.ToString("d")))
                             errcnt++;
                         else
                             okcnt++;

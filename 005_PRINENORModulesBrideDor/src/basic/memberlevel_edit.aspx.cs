@@ -7,15 +7,11 @@ using System.Web.UI.HtmlControls;
 
 using VA.Controls;
 using VA.Utils;
-using VA.Utils.DataConvert;
 using PRINENOR.Modules.BrideDor.Core;
 using PRINENOR.Modules.BrideDor.Core.Enums;
 using PRINENOR.Modules.BrideDor.Core.Business.Basic;
-using PRINENOR.Modules.BrideDor.Core.Business.Right;
 using PRINENOR.Modules.BrideDor.Core.Model.Basic;
-using PRINENOR.Modules.BrideDor.Core.Model.Right;
 using PRINENOR.Modules.BrideDor.Core.SystemInfo;
-using PRINENOR.Modules.BrideDor.Core.Service;
 using PRINENOR.Modules.BrideDor.WebBase;
 #endregion
 namespace PRINENOR.Modules.BrideDor.basic
@@ -101,7 +97,7 @@ namespace PRINENOR.Modules.BrideDor.basic
                     this.txtLevelValue.Text = levelInfo.Level_Value.ToString();
                     // The stored flag is compared as the enum value's decimal string; anything
                     // else leaves the box unchecked.
-                    if (levelInfo.Is_Default == ((int)PRINENOR.Modules.BrideDor.Core.Enums.MemberLevel.IsDefault.IsDefault).ToString("d"))
+                    if (levelInfo.Is_Default == ((int)PRINENOR.Modules.BrideDor.Core.Enums.MemberLevel.IsDefault.Yes).ToString("d"))
                     {
                         ckbIsDefault.Checked = true;
                     }
@@ -157,11 +153,11 @@ namespace PRINENOR.Modules.BrideDor.basic
                             // nothing, which maps to not-default.
                             if (!string.IsNullOrEmpty(Is_Default))
                             {
-                                levelInfo.Is_Default =((int)PRINENOR.Modules.BrideDor.Core.Enums.MemberLevel.IsDefault.IsDefault).ToString("d");
+                                levelInfo.Is_Default =((int)PRINENOR.Modules.BrideDor.Core.Enums.MemberLevel.IsDefault.Yes).ToString("d");
                             }
                             else
                             {
-                                levelInfo.Is_Default = ((int)PRINENOR.Modules.BrideDor.Core.Enums.MemberLevel.IsDefault.IsNotDeafault).ToString("d");
+                                levelInfo.Is_Default = ((int)PRINENOR.Modules.BrideDor.Core.Enums.MemberLevel.IsDefault.No).ToString("d");
                             }
                
                 // Codes and names are checked after all fields are set, so a bad value above
@@ -185,10 +181,10 @@ namespace PRINENOR.Modules.BrideDor.basic
             try
             {
                 // New levels always start available.
-                levelInfo.Status = ((int)PRINENOR.Modules.BrideDor.Core.Enums.MemberLevel.Status.IsAvaliable).ToString("d");
+                levelInfo.Status = ((int)PRINENOR.Modules.BrideDor.Core.Enums.MemberLevel.Status.Enabled).ToString("d");
                 //开始添加
                 string addError = null;
-                bool isDone = level.Add(levelInfo, ref addError);
+                bool isDone = level.Add(levelInfo, out addError);
                 if (!isDone)
                 {
                     errorInfo = addError;
@@ -250,11 +246,11 @@ namespace PRINENOR.Modules.BrideDor.basic
                  string Is_Default = Request.Form["ckbIsDefault"];
                             if (!string.IsNullOrEmpty(Is_Default))
                             {
-                                levelInfo.Is_Default = ((int)PRINENOR.Modules.BrideDor.Core.Enums.MemberLevel.IsDefault.IsDefault).ToString("d");
+                                levelInfo.Is_Default = ((int)PRINENOR.Modules.BrideDor.Core.Enums.MemberLevel.IsDefault.Yes).ToString("d");
                             }
                             else
                             {
-                                levelInfo.Is_Default = ((int)PRINENOR.Modules.BrideDor.Core.Enums.MemberLevel.IsDefault.IsNotDeafault).ToString("d");
+                                levelInfo.Is_Default = ((int)PRINENOR.Modules.BrideDor.Core.Enums.MemberLevel.IsDefault.No).ToString("d");
                             }
 
                 if (string.IsNullOrEmpty(levelInfo.Level_Name))
@@ -274,7 +270,7 @@ namespace PRINENOR.Modules.BrideDor.basic
             try
             {
                 string updateError = null;
-                bool isDone = level.Update(levelInfo, old_level_Name, ref updateError);
+                bool isDone = level.Update(levelInfo, old_level_Name, out updateError);
                 if (!isDone)
                 {
                     errorInfo = updateError;

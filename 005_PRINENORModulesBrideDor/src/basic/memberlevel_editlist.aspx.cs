@@ -8,13 +8,11 @@ using System.Web.UI.HtmlControls;
 
 using VA.Controls;
 using VA.Utils;
-using VA.Utils.DataConvert;
 using PRINENOR.Modules.BrideDor.Core;
 using PRINENOR.Modules.BrideDor.Core.Enums;
 using PRINENOR.Modules.BrideDor.Core.Model.Basic;
 using PRINENOR.Modules.BrideDor.Core.Business.Basic;
 using PRINENOR.Modules.BrideDor.Core.SystemInfo;
-using PRINENOR.Modules.BrideDor.Core.Service;
 using PRINENOR.Modules.BrideDor.WebBase;
 #endregion
 
@@ -110,7 +108,7 @@ namespace PRINENOR.Modules.BrideDor.basic
                     try
                     {
                         string errorInfo = null;
-                        if (levelObj.Delete(ids, ref errorInfo) == false)
+                        if (levelObj.Delete(ids, out errorInfo) == false)
                         {
                             result = "删除失败：" + errorInfo;
                         }
@@ -136,7 +134,7 @@ namespace PRINENOR.Modules.BrideDor.basic
                     {
                         try
                         {
-                            if (levelObj.UpdateStatus(cid, ((int)PRINENOR.Modules.BrideDor.Core.Enums.MemberLevel.Status.IsAvaliable).ToString("d")) == false)
+                            if (levelObj.UpdateStatus(cid, ((int)PRINENOR.Modules.BrideDor.Core.Enums.MemberLevel.Status.Enabled).ToString("d")) == false)
                             {
                                 recordCntB++;
                             }
@@ -164,7 +162,7 @@ namespace PRINENOR.Modules.BrideDor.basic
                     {
                         try
                         {
-                            if (levelObj.UpdateStatus(cid, ((int)PRINENOR.Modules.BrideDor.Core.Enums.MemberLevel.Status.IsStop).ToString("d")) == false)
+                            if (levelObj.UpdateStatus(cid, ((int)PRINENOR.Modules.BrideDor.Core.Enums.MemberLevel.Status.Disabled).ToString("d")) == false)
                             {
                                 recordCntB++;
                             }

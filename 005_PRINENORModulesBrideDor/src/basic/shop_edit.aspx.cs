@@ -9,7 +9,6 @@ using VA.Utils;
 using PRINENOR.Modules.BrideDor.Core.Model.Basic;
 
 using PRINENOR.Modules.BrideDor.Core.Business.Basic;
-using PRINENOR.Modules.BrideDor.Core.Dict;
 
 using PRINENOR.Modules.BrideDor.WebBase;
 
@@ -122,11 +121,11 @@ namespace PRINENOR.Modules.BrideDor.basic
             // 执行添加
             try
             {
-                shopInfo.Status = ((int)Core.Enums.ShopStatus.Normal).ToString("d");
+                shopInfo.Status = ((int)Core.Enums.ShopStatus.Enabled).ToString("d");
 
                 string strErr = null;
 
-                bool isok = this.shopDict.Add(shopInfo, ref strErr);
+                bool isok = this.shopDict.Add(shopInfo, out strErr);
                 if (!isok)
                 {
                     errorInfo = strErr;
@@ -190,7 +189,7 @@ namespace PRINENOR.Modules.BrideDor.basic
             try
             {
                 string strErr = null;
-                bool isok = this.shopDict.Update(shopInfo, srcName, ref strErr);
+                bool isok = this.shopDict.Update(shopInfo, srcName, out strErr);
                 if (isok)
                 {
                     return true;

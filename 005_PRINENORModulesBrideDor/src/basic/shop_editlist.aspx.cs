@@ -7,13 +7,10 @@ using System.Web.UI.HtmlControls;
 using System.Web.UI.WebControls;
 using System.Web.UI.WebControls.WebParts;
 using VA.Utils;
-using VA.CSMS.Users.ADO;
-using VA.CSMS.Users;
 using PRINENOR.Modules.BrideDor.Core.Model.Basic;
 
 using PRINENOR.Modules.BrideDor.Core.Business.Basic;
 using PRINENOR.Modules.BrideDor.WebBase;
-using PRINENOR.Modules.BrideDor.Core.Common;
 
 namespace PRINENOR.Modules.BrideDor.basic
 {
@@ -150,7 +147,7 @@ namespace PRINENOR.Modules.BrideDor.basic
                 {
                     try
                     {
-                        if (!shop.UpdateStatus(shopCode, ((int)Core.Enums.ShopStatus.Normal).ToString("d")))
+                        if (!shop.UpdateStatus(shopCode, ((int)Core.Enums.ShopStatus.Enabled).ToString("d")))
                         {
                             error++;
                             continue;

@@ -11,7 +11,6 @@ using System.Web.UI.WebControls.WebParts;
 using System.Xml.Linq;
 using VA.Utils;
 using VA.Controls;
-using PRINENOR.Modules.BrideDor.Core.Dict;
 using PRINENOR.Modules.BrideDor.Core.Model;
 using PRINENOR.Modules.BrideDor.Core.Business;
 using PRINENOR.Modules.BrideDor.Core.Config;
@@ -425,6 +424,16 @@ namespace PRINENOR.Modules.BrideDor.basic
                 if (!Core.Config.SystemConfig.BizConfig.UpdateConfigItemToDB("NOTIFY_MEMBER_WHEN_CONSUMED", NOTIFY_MEMBER_WHEN_CONSUMED))
                 {
                     errorList.Add("保存“消费后是否默认通知会员”失败！");
+                }
+
+                // 催单时限
+                if (!Core.Config.SystemConfig.BizConfig.UpdateConfigItemToDB("ORDERREMIND_FIRST_TIMESPAN", ORDERREMIND_FIRST_TIMESPAN))
+                {
+                    errorList.Add("保存“初次催单时限”失败！");
+                }
+                if (!Core.Config.SystemConfig.BizConfig.UpdateConfigItemToDB("ORDERREMIND_MIN_TIMESPAN", ORDERREMIND_MIN_TIMESPAN))
+                {
+                    errorList.Add("保存“后续催单时限”失败！");
                 }
 
                 if (errorList.Count == 0)

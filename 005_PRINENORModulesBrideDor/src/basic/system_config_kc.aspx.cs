@@ -419,6 +419,14 @@ namespace PRINENOR.Modules.BrideDor.basic
                 {
                     list.Add("保存“消费后是否默认通知会员”失败！");
                 }
+                if (!SystemConfig.BizConfig.UpdateConfigItemToDB("ORDERREMIND_FIRST_TIMESPAN", remindTimespan1))
+                {
+                    list.Add("保存“初次催单时限”失败！");
+                }
+                if (!SystemConfig.BizConfig.UpdateConfigItemToDB("ORDERREMIND_MIN_TIMESPAN", timespan))
+                {
+                    list.Add("保存“后续催单时限”失败！");
+                }
                 if (list.Count == 0)
                 {
                     flag = "1";

@@ -19,7 +19,7 @@ namespace PRINENOR.Modules.BrideDor.basic
     {
         public int flag;
         public TableInfo tableInfo = new TableInfo();
-        Table unit = new Table();
+        Core.Business.Basic.Table unit = new Core.Business.Basic.Table();
         string tableNo = "";
         //判断当前页面是否接收Post请求
         protected void Page_Load(object sender, System.EventArgs e)
@@ -74,7 +74,7 @@ namespace PRINENOR.Modules.BrideDor.basic
                 {
                     //加载区域
                     TableZone bll = new TableZone();
-                    DataTable zoneList = bll.GetDataList("Status='" + ((int)DictDataStatus.Enable).ToString("d") + "'", "Zone_Code ASC");
+                    DataTable zoneList = bll.GetDataList("Status='" + ((int)DictDataStatus.Enabled).ToString("d") + "'", "Zone_Code ASC");
 
                     ddlTableZone.DataSource = zoneList;
                     ddlTableZone.DataTextField = "Zone_Name";
@@ -166,11 +166,11 @@ namespace PRINENOR.Modules.BrideDor.basic
             try
             {
                 tableInfo.Shop_Code = base.ShopCode;
-                tableInfo.Table_Status = ((int)DictDataStatus.Enable).ToString("d");
-                tableInfo.Table_Biz_Status = ((int)TableBizStatus.Incoming).ToString("d");
+                tableInfo.Table_Status = ((int)DictDataStatus.Enabled).ToString("d");
+                tableInfo.Table_Biz_Status = ((int)TableBizStatus.Free).ToString("d");
 
                 string innererrorInfo = null;
-                bool flag = unit.Add(tableInfo, ref innererrorInfo);
+                bool flag = unit.Add(tableInfo, out innererrorInfo);
                 if (flag)
                 {
                     return true;
@@ -233,7 +233,7 @@ namespace PRINENOR.Modules.BrideDor.basic
             try
             {
                 string innererrorInfo = null;
-                bool flag = unit.Update(tableInfo, id, ref innererrorInfo);
+                bool flag = unit.Update(tableInfo, id, out innererrorInfo);
                 if (flag)
                 {
                     return true;

@@ -7,15 +7,11 @@ using System.Web.UI.HtmlControls;
 
 using VA.Controls;
 using VA.Utils;
-using VA.Utils.DataConvert;
 using PRINENOR.Modules.BrideDor.Core;
 using PRINENOR.Modules.BrideDor.Core.Enums;
 using PRINENOR.Modules.BrideDor.Core.Business.Basic;
-using PRINENOR.Modules.BrideDor.Core.Business.Right;
 using PRINENOR.Modules.BrideDor.Core.Model.Basic;
-using PRINENOR.Modules.BrideDor.Core.Model.Right;
 using PRINENOR.Modules.BrideDor.Core.SystemInfo;
-using PRINENOR.Modules.BrideDor.Core.Service;
 using PRINENOR.Modules.BrideDor.WebBase;
 #endregion
 namespace PRINENOR.Modules.BrideDor.basic
@@ -146,10 +142,10 @@ namespace PRINENOR.Modules.BrideDor.basic
             try
             {
                 // New areas always start out available.
-                tableZoneInfo.Status = ((int)PRINENOR.Modules.BrideDor.Core.Enums.DictDataStatus.Available).ToString("d");
+                tableZoneInfo.Status = ((int)PRINENOR.Modules.BrideDor.Core.Enums.DictDataStatus.Enabled).ToString("d");
                 //开始添加
                 string addError = null;
-                bool isDone = tableZone.Add(tableZoneInfo, ref addError);
+                bool isDone = tableZone.Add(tableZoneInfo, out addError);
                 if (!isDone)
                 {
                     errorInfo = addError;
@@ -211,7 +207,7 @@ namespace PRINENOR.Modules.BrideDor.basic
             try
             {
                 string updateError = null;
-                bool isDone = tableZone.Update(tableZoneInfo, old_TableZoneName, ref updateError);
+                bool isDone = tableZone.Update(tableZoneInfo, old_TableZoneName, out updateError);
                 if (!isDone)
                 {
                     errorInfo = updateError;

@@ -8,13 +8,11 @@ using System.Web.UI.HtmlControls;
 
 using VA.Controls;
 using VA.Utils;
-using VA.Utils.DataConvert;
 using PRINENOR.Modules.BrideDor.Core;
 using PRINENOR.Modules.BrideDor.Core.Enums;
 using PRINENOR.Modules.BrideDor.Core.Model.Basic;
 using PRINENOR.Modules.BrideDor.Core.Business.Basic;
 using PRINENOR.Modules.BrideDor.Core.SystemInfo;
-using PRINENOR.Modules.BrideDor.Core.Service;
 using PRINENOR.Modules.BrideDor.WebBase;
 #endregion
 
@@ -111,7 +109,7 @@ namespace PRINENOR.Modules.BrideDor.basic
                     try
                     {
                         string errorInfo = null;
-                        if (tableZone.Delete(ids, ref errorInfo) == false)
+                        if (tableZone.Delete(ids, out errorInfo) == false)
                         {
                             result = "删除失败：" + errorInfo;
                         }
@@ -137,7 +135,7 @@ namespace PRINENOR.Modules.BrideDor.basic
                     {
                         try
                         {
-                            if (tableZone.UpdateStatus(cid, ((int)PRINENOR.Modules.BrideDor.Core.Enums.ChargeItemCategoryStatus.IsAvailable).ToString("d")) == false)
+                            if (tableZone.UpdateStatus(cid, ((int)PRINENOR.Modules.BrideDor.Core.Enums.DictDataStatus.Enabled).ToString("d")) == false)
                             {
                                 recordCntB++;
                             }
@@ -165,9 +163,9 @@ namespace PRINENOR.Modules.BrideDor.basic
                     {
                         try
                         {
-                            // Disable writes the IsStop code; Enable writes the IsAvailable code
+                            // Disable writes the Disabled code; Enable writes the Enabled code
                             // from the same enum.
-                            if (tableZone.UpdateStatus(cid, ((int)PRINENOR.Modules.BrideDor.Core.Enums.ChargeItemCategoryStatus.IsStop).ToString("d")) == false)
+                            if (tableZone.UpdateStatus(cid, ((int)PRINENOR.Modules.BrideDor.Core.Enums.DictDataStatus.Disabled).ToString("d")) == false)
                             {
                                 recordCntB++;
                             }

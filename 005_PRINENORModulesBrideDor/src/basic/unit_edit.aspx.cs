@@ -120,7 +120,7 @@ namespace PRINENOR.Modules.BrideDor.basic
             {
                 string strErr = null;
 
-                bool isok = this.unit.Add(unitInfo, ref strErr);
+                bool isok = this.unit.Add(unitInfo, out strErr);
                 if (!isok)
                 {
                     errorInfo = strErr;
@@ -187,7 +187,7 @@ namespace PRINENOR.Modules.BrideDor.basic
             try
             {
                 string strErr = null;
-                bool isok = this.unit.Update(unitInfo, srcName, ref strErr);
+                bool isok = this.unit.Update(unitInfo, srcName, out strErr);
                 if (isok)
                 {
                     return true;

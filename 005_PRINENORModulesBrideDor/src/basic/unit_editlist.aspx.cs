@@ -94,7 +94,7 @@ namespace PRINENOR.Modules.BrideDor.basic
                     try
                     {
                         string errorInfo = null;
-                        if (this.unit.Delete(int.Parse(ids), ref errorInfo))
+                        if (this.unit.Delete(int.Parse(ids), out errorInfo))
                         {
                             result = "删除成功！";
                         }

@@ -117,11 +117,11 @@ namespace PRINENOR.Modules.BrideDor.consume
 
 
                     lblFormTitle.Text = "结账收银";
-                    if (orderInfo.Order_Type == ((int)Core.Enums.Order.OrderType.OnTable).ToString("d"))
+                    if (orderInfo.Order_Type == ((int)Core.Enums.Order.OrderType.Dianneixiaofei).ToString("d"))
                     {
                         lblFormTitle.Text += "（台号：" + orderInfo.Table_No + "，序号：" + orderInfo.Order_SequenceNo + "）";
                     }
-                    else if (orderInfo.Order_Type == ((int)Core.Enums.Order.OrderType.Takeout).ToString("d"))
+                    else if (orderInfo.Order_Type == ((int)Core.Enums.Order.OrderType.Waimai).ToString("d"))
                     {
                         lblFormTitle.Text += "（外卖）";
                     }
@@ -137,13 +137,13 @@ namespace PRINENOR.Modules.BrideDor.consume
             item = new ListItem(PayTypeConverter.Convert_Value_ToText(((int)PayType.Cash).ToString("d")), ((int)PayType.Cash).ToString("d"));
             this.ddlPayTypes.Items.Add(item);
 
-            item = new ListItem(PayTypeConverter.Convert_Value_ToText(((int)PayType.MemberCard).ToString("d")), ((int)PayType.MemberCard).ToString("d"));
+            item = new ListItem(PayTypeConverter.Convert_Value_ToText(((int)PayType.Wallet).ToString("d")), ((int)PayType.Wallet).ToString("d"));
             this.ddlPayTypes.Items.Add(item);
 
-            item = new ListItem(PayTypeConverter.Convert_Value_ToText(((int)PayType.Alipay).ToString("d")), ((int)PayType.Alipay).ToString("d"));
+            item = new ListItem(PayTypeConverter.Convert_Value_ToText(((int)PayType.Zhifubao).ToString("d")), ((int)PayType.Zhifubao).ToString("d"));
             this.ddlPayTypes.Items.Add(item);
 
-            item = new ListItem(PayTypeConverter.Convert_Value_ToText(((int)PayType.WeChatPay).ToString("d")), ((int)PayType.WeChatPay).ToString("d"));
+            item = new ListItem(PayTypeConverter.Convert_Value_ToText(((int)PayType.Weixin).ToString("d")), ((int)PayType.Weixin).ToString("d"));
             this.ddlPayTypes.Items.Add(item);
 
             item = new ListItem(PayTypeConverter.Convert_Value_ToText(((int)PayType.ICBCPayCard).ToString("d")), ((int)PayType.ICBCPayCard).ToString("d"));
@@ -152,10 +152,10 @@ namespace PRINENOR.Modules.BrideDor.consume
             item = new ListItem(PayTypeConverter.Convert_Value_ToText(((int)PayType.BankCard_ICBC).ToString("d")), ((int)PayType.BankCard_ICBC).ToString("d"));
             this.ddlPayTypes.Items.Add(item);
 
-            item = new ListItem(PayTypeConverter.Convert_Value_ToText(((int)PayType.BankCard_Other).ToString("d")), ((int)PayType.BankCard_Other).ToString("d"));
+            item = new ListItem(PayTypeConverter.Convert_Value_ToText(((int)PayType.DebitCard).ToString("d")), ((int)PayType.DebitCard).ToString("d"));
             this.ddlPayTypes.Items.Add(item);
 
-            item = new ListItem(PayTypeConverter.Convert_Value_ToText(((int)PayType.Debt_Other).ToString("d")), ((int)PayType.Debt_Other).ToString("d"));
+            item = new ListItem(PayTypeConverter.Convert_Value_ToText(((int)PayType.Qianfeijizhang).ToString("d")), ((int)PayType.Qianfeijizhang).ToString("d"));
             this.ddlPayTypes.Items.Add(item);
 
             item = new ListItem(PayTypeConverter.Convert_Value_ToText(((int)PayType.Other).ToString("d")), ((int)PayType.Other).ToString("d"));
@@ -225,7 +225,7 @@ namespace PRINENOR.Modules.BrideDor.consume
                 }
 
                 chargeMasterInfo.Customer_Type = Request.Form["rblSettleType"];
-                if (chargeMasterInfo.Customer_Type == ((int)Core.Enums.ConsumeCharge.CustomerType.Guest).ToString("d"))
+                if (chargeMasterInfo.Customer_Type == ((int)Core.Enums.ConsumeCharge.CustomerType.FreeCustomer).ToString("d"))
                 {
                     chargeMasterInfo.Name = "散客";
                 }
@@ -302,7 +302,7 @@ namespace PRINENOR.Modules.BrideDor.consume
                 {
                     payment = new Core.Model.Consume.ChargePaymentInfo();
                     payment.PayAmount = payAmount;
-                    payment.PayType_Code = ((int)PayType.MemberCard).ToString("d");
+                    payment.PayType_Code = ((int)PayType.Wallet).ToString("d");
                     payment.PayType_Name = PayTypeConverter.Convert_Value_ToText(payment.PayType_Code);
 
                     payment.Certificate_No = "";
@@ -392,14 +392,14 @@ namespace PRINENOR.Modules.BrideDor.consume
                     chargeItem.Waiter_Name = waiterName;
                     chargeItem.Waiter_Code = waiterCode;
                     chargeItem.Donate_Flag = donateFlag;
-                    chargeItem.Settle_Account_Flag = ((int)OperatorSettleAccountFlag.SettleAccount).ToString("d");
+                    chargeItem.Settle_Account_Flag = ((int)OperatorSettleAccountFlag.NotSettleAccount).ToString("d");
 
                     if (chargeItem.Price < 0 || chargeItem.Quantity < 0)
                     {
                         throw new Exception("单价和数量均不能为负数！");
                     }
 
-                    if (donateFlag == ((int)Core.Enums.ConsumeCharge.ChargeItemDonateFlag.NotDonate).ToString("d"))
+                    if (donateFlag == ((int)Core.Enums.ConsumeCharge.ChargeItemDonateFlag.No).ToString("d"))
                     {
                         thisScopeChargeValue += chargeItem.Charges;
                     }
@@ -423,7 +423,7 @@ namespace PRINENOR.Modules.BrideDor.consume
                     chargeItem.Discount_Desc = "";
                     chargeItem.Waiter_Name = "";
                     chargeItem.Waiter_Code = "";
-                    chargeItem.Settle_Account_Flag = ((int)OperatorSettleAccountFlag.SettleAccount).ToString("d");
+                    chargeItem.Settle_Account_Flag = ((int)OperatorSettleAccountFlag.NotSettleAccount).ToString("d");
                     chargeItems.Add(chargeItem);
                 }
 
@@ -445,7 +445,7 @@ namespace PRINENOR.Modules.BrideDor.consume
 
                 if (giftDesc.StartsWith(","))
                 {
-                    giftDesc = payTypeDesc.Remove(0, 1);
+                    giftDesc = giftDesc.Remove(0, 1);
                 }
 
                 chargeMasterInfo.Gift_Desc = giftDesc;
@@ -503,7 +503,7 @@ namespace PRINENOR.Modules.BrideDor.consume
                 }
 
                 //暂时只验证是否赊账
-                Core.Model.Consume.ChargePaymentInfo sz_paymentinfo = chargeMasterInfo.Payments.Find(paymentInfo => paymentInfo.PayType_Code == ((int)PayType.Debt_Other).ToString("d"));
+                Core.Model.Consume.ChargePaymentInfo sz_paymentinfo = chargeMasterInfo.Payments.Find(paymentInfo => paymentInfo.PayType_Code == ((int)PayType.Qianfeijizhang).ToString("d"));
                 if (sz_paymentinfo != null)
                 {
                     if (String.IsNullOrEmpty(chargeMasterInfo.DebtCustomerName) || String.IsNullOrEmpty(chargeMasterInfo.DebtMobileNo))
@@ -522,7 +522,7 @@ namespace PRINENOR.Modules.BrideDor.consume
 
             try
             {
-                chargeMasterInfo.Charge_Biz_Type = ((int)Core.Enums.ConsumeCharge.ChargeBizType.ByOrder).ToString("d");
+                chargeMasterInfo.Charge_Biz_Type = ((int)Core.Enums.ConsumeCharge.ChargeBizType.NormalConsumeCharge).ToString("d");
                 chargeMasterInfo.Order_No = this.orderInfo.Order_No;
                 chargeMasterInfo.Order_Type = this.orderInfo.Order_Type;
                 chargeMasterInfo.Order_SequenceNo = this.orderInfo.Order_SequenceNo;
@@ -532,7 +532,7 @@ namespace PRINENOR.Modules.BrideDor.consume
                 chargeMasterInfo.PointCard_ID = "";
                 chargeMasterInfo.PointCard_Name = "";
                 //暂时赊账标记一律按结算处理
-                chargeMasterInfo.Settle_Account_Flag = ((int)OperatorSettleAccountFlag.SettleAccount).ToString("d");
+                chargeMasterInfo.Settle_Account_Flag = ((int)OperatorSettleAccountFlag.NotSettleAccount).ToString("d");
                 chargeMasterInfo.Operate_Date = DateTime.Now;
                 chargeMasterInfo.Operator_Code = this.EmployeeID;
                 chargeMasterInfo.Operator_Name = this.EmployeeName;
@@ -543,7 +543,7 @@ namespace PRINENOR.Modules.BrideDor.consume
 
                 Core.Business.Consume.ConsumeCharge consumeCharge = new Core.Business.Consume.ConsumeCharge();
 
-                bool status = consumeCharge.Charge(chargeMasterInfo, SystemConfig, ref bizNo, ref outResult);
+                bool status = consumeCharge.Charge(chargeMasterInfo, SystemConfig, out bizNo, out outResult);
                 if (status)
                 {
                     //只要收费成功就返回成功

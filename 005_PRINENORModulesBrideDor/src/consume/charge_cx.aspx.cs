@@ -6,12 +6,10 @@ using System.Web.UI.HtmlControls;
 using System.Web.UI.WebControls;
 using System.Web.UI.WebControls.WebParts;
 using VA.FX.Core;
-using VA.FX.Log;
 using PRINENOR.Modules.BrideDor.Core;
 using PRINENOR.Modules.BrideDor.Core.Business.Consume;
-using PRINENOR.Modules.BrideDor.Core.Business.Print;
+using ConsumeCharge = PRINENOR.Modules.BrideDor.Core.Business.Consume.ConsumeCharge;
 using PRINENOR.Modules.BrideDor.Core.Enums;
-using PRINENOR.Modules.BrideDor.Core.Enums.ConsumeCharge;
 using PRINENOR.Modules.BrideDor.Core.Model.Consume;
 using PRINENOR.Modules.BrideDor.WebBase;
 using VA.Utils;
@@ -75,8 +73,8 @@ namespace PRINENOR.Modules.BrideDor.consume
                         else
                         {
                             //如果是单据本身就是撤单，或者已经被冲红的单据，也不能再撤单
-                            if (chargeMaster.Bill_Type == BillType.Negative.ToString("d") ||
-                                chargeMaster.Bill_Status == BillStatus.Negative.ToString("d"))
+                            if (chargeMaster.Bill_Type == BillType.CXBill.ToString("d") ||
+                                chargeMaster.Bill_Status == BillStatus.Canceled.ToString("d"))
                             {
                                 Response.Write("");
                                 Response.End();

@@ -12,8 +12,10 @@ using PRINENOR.Modules.BrideDor.Core;
 using PRINENOR.Modules.BrideDor.Core.Business.Consume;
 using PRINENOR.Modules.BrideDor.Core.Model.Consume;
 using PRINENOR.Modules.BrideDor.Core.Enums;
-using PRINENOR.Modules.BrideDor.Core.Enums.ConsumeChargeConverter;
-using PRINENOR.Modules.BrideDor.Core.Enums.ConsumeCharge;
+using static PRINENOR.Modules.BrideDor.Core.Enums.ConsumeChargeConverter;
+using static PRINENOR.Modules.BrideDor.Core.Enums.ConsumeCharge;
+using ConsumeCharge = PRINENOR.Modules.BrideDor.Core.Business.Consume.ConsumeCharge;
+using CustomerTypeConverter = PRINENOR.Modules.BrideDor.Core.Enums.ConsumeChargeConverter.CustomerTypeConverter;
 using PRINENOR.Modules.BrideDor.WebBase;
 using VA.Utils;
 using System.Collections.Generic;
@@ -82,7 +84,7 @@ namespace PRINENOR.Modules.BrideDor.consume
                 base.IfSearch = false;
 
                 //设置固定的查询条件--当前分店
-                base.SqlCondition = "Shop_Code='" + base.ShopCode + "' AND (Charge_Biz_Type='" + ChargeBizType.Charge.ToString("d") + "' OR Charge_Biz_Type='" + ChargeBizType.OtherOutIn.ToString("d") + "')";
+                base.SqlCondition = "Shop_Code='" + base.ShopCode + "' AND (Charge_Biz_Type='" + ChargeBizType.NormalConsumeCharge.ToString("d") + "' OR Charge_Biz_Type='" + ChargeBizType.SimpleConsumeCharge.ToString("d") + "')";
 
                 //设置固定的排序条件
                 base.OrderBy = "Charge_ID ASC";

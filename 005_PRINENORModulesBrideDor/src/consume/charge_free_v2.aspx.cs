@@ -9,6 +9,7 @@ namespace PRINENOR.Modules.BrideDor.consume
     using PRINENOR.Modules.BrideDor.WebBase;
     using VA.Utils;
     using ConsumeChargeEnums = PRINENOR.Modules.BrideDor.Core.Enums.ConsumeCharge;
+    using ConsumeCharge = PRINENOR.Modules.BrideDor.Core.Business.Consume.ConsumeCharge;
 
     public class charge_free_v2 : BasePage_Edit
     {
@@ -96,7 +97,7 @@ namespace PRINENOR.Modules.BrideDor.consume
                     }
                 }
                 chargeMaster.Customer_Type = base.Request.Form["rblSettleType"];
-                if (chargeMaster.Customer_Type == ConsumeChargeEnums.CustomerType.WalkIn.ToString("d"))
+                if (chargeMaster.Customer_Type == ConsumeChargeEnums.CustomerType.FreeCustomer.ToString("d"))
                 {
                     chargeMaster.Name = "散客";
                 }
@@ -159,7 +160,7 @@ namespace PRINENOR.Modules.BrideDor.consume
                 {
                     item = new ChargePaymentInfo();
                     item.PayAmount = num2;
-                    item.PayType_Code = PayType.BankCard.ToString("d");
+                    item.PayType_Code = PayType.DebitCard.ToString("d");
                     item.PayType_Name = PayTypeConverter.Convert_Value_ToText(item.PayType_Code);
                     item.Certificate_No = "";
                     list.Add(item);
@@ -245,12 +246,12 @@ namespace PRINENOR.Modules.BrideDor.consume
                     info3.Waiter_Name = str28;
                     info3.Waiter_Code = str29;
                     info3.Donate_Flag = str30;
-                    info3.Settle_Account_Flag = OperatorSettleAccountFlag.Unsettled.ToString("d");
+                    info3.Settle_Account_Flag = OperatorSettleAccountFlag.NotSettleAccount.ToString("d");
                     if ((info3.Price < 0M) || (info3.Quantity < 0M))
                     {
                         throw new Exception("单价和数量均不能为负数！");
                     }
-                    if (str30 == ConsumeChargeEnums.ChargeItemDonateFlag.NotDonated.ToString("d"))
+                    if (str30 == ConsumeChargeEnums.ChargeItemDonateFlag.No.ToString("d"))
                     {
                         num6 += info3.Charges;
                     }
@@ -272,7 +273,7 @@ namespace PRINENOR.Modules.BrideDor.consume
                     info3.Discount_Desc = "";
                     info3.Waiter_Name = "";
                     info3.Waiter_Code = "";
-                    info3.Settle_Account_Flag = OperatorSettleAccountFlag.Unsettled.ToString("d");
+                    info3.Settle_Account_Flag = OperatorSettleAccountFlag.NotSettleAccount.ToString("d");
                     list2.Add(info3);
                 }
                 chargeMaster.ChargeItems = list2;
@@ -285,7 +286,7 @@ namespace PRINENOR.Modules.BrideDor.consume
                 }
                 if (str31.StartsWith(","))
                 {
-                    str31 = str4.Remove(0, 1);
+                    str31 = str31.Remove(0, 1);
                 }
                 chargeMaster.Gift_Desc = str31;
                 if (chargeMaster.Customer_Type == ConsumeChargeEnums.CustomerType.Member.ToString("d"))
@@ -331,7 +332,7 @@ namespace PRINENOR.Modules.BrideDor.consume
                     errorInfo = "消费清单不能为空！";
                     return false;
                 }
-                ChargePaymentInfo info5 = chargeMaster.Payments.Find(payment => payment.PayType_Code == PayType.Debt.ToString("d"));
+                ChargePaymentInfo info5 = chargeMaster.Payments.Find(payment => payment.PayType_Code == PayType.Qianfeijizhang.ToString("d"));
                 if ((info5 != null) && (string.IsNullOrEmpty(chargeMaster.DebtCustomerName) || string.IsNullOrEmpty(chargeMaster.DebtMobileNo)))
                 {
                     string str32 = PayTypeConverter.Convert_Value_ToText(info5.PayType_Code);
@@ -347,14 +348,14 @@ namespace PRINENOR.Modules.BrideDor.consume
             try
             {
                 chargeMaster.Order_No = string.Empty;
-                chargeMaster.Order_Type = ConsumeChargeEnums.OrderType.FreeCharge.ToString("d");
+                chargeMaster.Order_Type = ConsumeChargeEnums.OrderType.NoOrder.ToString("d");
                 chargeMaster.Table_No = string.Empty;
                 chargeMaster.Sub_Table_Nos = string.Empty;
-                chargeMaster.Charge_Biz_Type = ConsumeChargeEnums.ChargeBizType.Consume.ToString("d");
+                chargeMaster.Charge_Biz_Type = ConsumeChargeEnums.ChargeBizType.NormalConsumeCharge.ToString("d");
                 chargeMaster.Member_PointCardID = 0;
                 chargeMaster.PointCard_ID = "";
                 chargeMaster.PointCard_Name = "";
-                chargeMaster.Settle_Account_Flag = OperatorSettleAccountFlag.Unsettled.ToString("d");
+                chargeMaster.Settle_Account_Flag = OperatorSettleAccountFlag.NotSettleAccount.ToString("d");
                 chargeMaster.Operate_Date = DateTime.Now;
                 chargeMaster.Operator_Code = base.EmployeeID;
                 chargeMaster.Operator_Name = base.EmployeeName;
@@ -433,19 +434,19 @@ namespace PRINENOR.Modules.BrideDor.consume
             ListItem item = null;
             item = new ListItem(PayTypeConverter.Convert_Value_ToText(PayType.Cash.ToString("d")), PayType.Cash.ToString("d"));
             this.ddlPayTypes.Items.Add(item);
-            item = new ListItem(PayTypeConverter.Convert_Value_ToText(PayType.BankCard.ToString("d")), PayType.BankCard.ToString("d"));
+            item = new ListItem(PayTypeConverter.Convert_Value_ToText(PayType.DebitCard.ToString("d")), PayType.DebitCard.ToString("d"));
             this.ddlPayTypes.Items.Add(item);
-            item = new ListItem(PayTypeConverter.Convert_Value_ToText(PayType.Alipay.ToString("d")), PayType.Alipay.ToString("d"));
+            item = new ListItem(PayTypeConverter.Convert_Value_ToText(PayType.Zhifubao.ToString("d")), PayType.Zhifubao.ToString("d"));
             this.ddlPayTypes.Items.Add(item);
-            item = new ListItem(PayTypeConverter.Convert_Value_ToText(PayType.WeChatPay.ToString("d")), PayType.WeChatPay.ToString("d"));
+            item = new ListItem(PayTypeConverter.Convert_Value_ToText(PayType.Weixin.ToString("d")), PayType.Weixin.ToString("d"));
             this.ddlPayTypes.Items.Add(item);
             item = new ListItem(PayTypeConverter.Convert_Value_ToText(PayType.Cheque.ToString("d")), PayType.Cheque.ToString("d"));
             this.ddlPayTypes.Items.Add(item);
-            item = new ListItem(PayTypeConverter.Convert_Value_ToText(PayType.GroupBuying.ToString("d")), PayType.GroupBuying.ToString("d"));
+            item = new ListItem(PayTypeConverter.Convert_Value_ToText(PayType.GroupBuy.ToString("d")), PayType.GroupBuy.ToString("d"));
             this.ddlPayTypes.Items.Add(item);
             item = new ListItem(PayTypeConverter.Convert_Value_ToText(PayType.Other.ToString("d")), PayType.Other.ToString("d"));
             this.ddlPayTypes.Items.Add(item);
-            item = new ListItem(PayTypeConverter.Convert_Value_ToText(PayType.Debt.ToString("d")), PayType.Debt.ToString("d"));
+            item = new ListItem(PayTypeConverter.Convert_Value_ToText(PayType.Qianfeijizhang.ToString("d")), PayType.Qianfeijizhang.ToString("d"));
             this.ddlPayTypes.Items.Add(item);
         }
     }

@@ -6,10 +6,10 @@ using System.Web.UI.WebControls;
 using PRINENOR.Modules.BrideDor;
 using PRINENOR.Controls;
 using PRINENOR.Utils;
-using PRINENOR.FX.Log;
 using PRINENOR.Modules.BrideDor.WebBase;
 using PRINENOR.Modules.BrideDor.Core.Enums;
-using PRINENOR.Modules.BrideDor.Core.Enums.ConsumeCharge;
+using static PRINENOR.Modules.BrideDor.Core.Enums.ConsumeCharge;
+using ConsumeCharge = PRINENOR.Modules.BrideDor.Core.Business.Consume.ConsumeCharge;
 using PRINENOR.Modules.BrideDor.Core.Model.Consume;
 using PRINENOR.Modules.BrideDor.Core.Business.Consume;
 
@@ -86,13 +86,13 @@ namespace PRINENOR.Modules.BrideDor.consume
             li = new ListItem(PayTypeConverter.Convert_Value_ToText(PayType.Noneed.ToString("d")), PayType.Noneed.ToString("d"));
             this.ddlPayTypes.Items.Add(li);
             //微信
-            li = new ListItem(PayTypeConverter.Convert_Value_ToText(PayType.Wexin.ToString("d")), PayType.Wexin.ToString("d"));
+            li = new ListItem(PayTypeConverter.Convert_Value_ToText(PayType.Weixin.ToString("d")), PayType.Weixin.ToString("d"));
             this.ddlPayTypes.Items.Add(li);
             //转账
             li = new ListItem(PayTypeConverter.Convert_Value_ToText(PayType.MoneyTransfer.ToString("d")), PayType.MoneyTransfer.ToString("d"));
             this.ddlPayTypes.Items.Add(li);
             //支付宝
-            li = new ListItem(PayTypeConverter.Convert_Value_ToText(PayType.Alipay.ToString("d")), PayType.Alipay.ToString("d"));
+            li = new ListItem(PayTypeConverter.Convert_Value_ToText(PayType.Zhifubao.ToString("d")), PayType.Zhifubao.ToString("d"));
             this.ddlPayTypes.Items.Add(li);
             //富友收单
             li = new ListItem(PayTypeConverter.Convert_Value_ToText(PayType.FuYou.ToString("d")), PayType.FuYou.ToString("d"));
@@ -150,7 +150,7 @@ namespace PRINENOR.Modules.BrideDor.consume
                 }
                 entity.Customer_Type = Request.Form["rblSettleType"];
                 //2.判断，如果是散客收费就直接将会员姓名设置为“散客”
-                if (entity.Customer_Type == CustomerType.SanKe.ToString("d"))
+                if (entity.Customer_Type == CustomerType.FreeCustomer.ToString("d"))
                 {
                     entity.Name = "散客";
                 }
@@ -217,7 +217,7 @@ namespace PRINENOR.Modules.BrideDor.consume
                 {
                     payment = new ChargePaymentInfo();
                     payment.PayAmount = couponValue;
-                    payment.PayType_Code = PayType.CountQuan.ToString("d");
+                    payment.PayType_Code = PayType.Voucher.ToString("d");
                     payment.PayType_Name = PayTypeConverter.Convert_Value_ToText(payment.PayType_Code);
                     payment.Certificate_No = voucherNo;
                     payList.Add(payment);
@@ -341,7 +341,7 @@ namespace PRINENOR.Modules.BrideDor.consume
                     info.Waiter_Name = waiter_name;
                     info.Waiter_Code = waiter_code;
                     info.Donate_Flag = donate;
-                    info.Settle_Account_Flag = OperatorSettleAccountFlag.NonSettle.ToString("d");
+                    info.Settle_Account_Flag = OperatorSettleAccountFlag.NotSettleAccount.ToString("d");
 
                     if (info.Price < 0 || info.Quantity < 0)
                     {
@@ -349,7 +349,7 @@ namespace PRINENOR.Modules.BrideDor.consume
                     }
 
                     //计算总消费额，赠送的不算在内
-                    if (donate == ChargeItemDonateFlag.BillItems.ToString("d"))
+                    if (donate == ChargeItemDonateFlag.No.ToString("d"))
                     {
                         client_total_costs = client_total_costs + info.Charges;
                     }
@@ -377,7 +377,7 @@ namespace PRINENOR.Modules.BrideDor.consume
                     info.Discount_Desc = "";
                     info.Waiter_Name = "";
                     info.Waiter_Code = "";
-                    info.Settle_Account_Flag = OperatorSettleAccountFlag.NonSettle.ToString("d");
+                    info.Settle_Account_Flag = OperatorSettleAccountFlag.NotSettleAccount.ToString("d");
                     itemList.Add(info);
                 }
                 entity.ChargeItems = itemList;
@@ -397,7 +397,7 @@ namespace PRINENOR.Modules.BrideDor.consume
                 }
                 if (gift_desc.StartsWith(","))
                 {
-                    gift_desc = pay_type_name.Remove(0, 1);
+                    gift_desc = gift_desc.Remove(0, 1);
                 }
                 entity.Gift_Desc = gift_desc;
 
@@ -412,7 +412,7 @@ namespace PRINENOR.Modules.BrideDor.consume
                  */
 
                 //1.会员信息校验
-                if (entity.Customer_Type == CustomerType.HuiYuan.ToString("d"))
+                if (entity.Customer_Type == CustomerType.Member.ToString("d"))
                 {
                     if (string.IsNullOrEmpty(entity.Name))
                     {
@@ -462,7 +462,7 @@ namespace PRINENOR.Modules.BrideDor.consume
                     return false;
                 }
                 //6.如果该支付方式中包含代客帐，必须填写代客姓名和手机号
-                var debtPayment = entity.Payments.Find(pay => pay.PayType_Code == PayType.DaiKeZhang.ToString("d"));
+                var debtPayment = entity.Payments.Find(pay => pay.PayType_Code == PayType.Qianfeijizhang.ToString("d"));
                 if (debtPayment != null)
                 {
                     if (string.IsNullOrEmpty(entity.DebtCustomerName) || string.IsNullOrEmpty(entity.DebtMobileNo))
@@ -484,14 +484,14 @@ namespace PRINENOR.Modules.BrideDor.consume
             try
             {
                 entity.Order_No = string.Empty;
-                entity.Order_Type = OrderType.LingShou.ToString("d");
+                entity.Order_Type = OrderType.NoOrder.ToString("d");
                 entity.Table_No = string.Empty;
                 entity.Sub_Table_Nos = string.Empty;
-                entity.Charge_Biz_Type = ChargeBizType.AddChargeError.ToString("d");
+                entity.Charge_Biz_Type = ChargeBizType.NormalConsumeCharge.ToString("d");
                 entity.Member_PointCardID = 0;
                 entity.PointCard_ID = "";
                 entity.PointCard_Name = "";
-                entity.Settle_Account_Flag = OperatorSettleAccountFlag.NonSettle.ToString("d");
+                entity.Settle_Account_Flag = OperatorSettleAccountFlag.NotSettleAccount.ToString("d");
                 entity.Operate_Date = DateTime.Now;
                 entity.Operator_Code = this.EmployeeID;
                 entity.Operator_Name = this.EmployeeName;

@@ -9,20 +9,17 @@ using System.Web.UI.WebControls;
 using System.Web.UI.WebControls.WebParts;
 using System.Collections.Generic;
 using Evvilio.CN.SysMembership.API;
-using Evvilio.CN.SysMembership.API.Entity.Organization;
 using PRINENOR.Modules.BrideDor.Core;
 using PRINENOR.Modules.BrideDor.Core.Business;
 using PRINENOR.Modules.BrideDor.Core.Business.Consume;
-using PRINENOR.Modules.BrideDor.Core.Business.ShopOrganization;
 using PRINENOR.Modules.BrideDor.Core.Enums;
 using PRINENOR.Modules.BrideDor.Core.Model.DayAccount;
-using PRINENOR.Modules.BrideDor.Core.Model.ShopOrganization;
-using PRINENOR.Modules.BrideDor.Core.Other;
 using PRINENOR.Modules.BrideDor.WebBase;
 using PRINENOR.Modules.BrideDor.Core.Business.Charge;
 using PRINENOR.Modules.BrideDor.Core.Business.PointCard;
 using PRINENOR.Modules.BrideDor.Core.Model.PointCard;
 using PRINENOR.Modules.BrideDor.Core.Model.Consume;
+using ConsumeCharge = PRINENOR.Modules.BrideDor.Core.Enums.ConsumeCharge;
 
 namespace PRINENOR.Modules.BrideDor.consume
 {
@@ -37,9 +34,9 @@ namespace PRINENOR.Modules.BrideDor.consume
 
             // Basic-level installs get an exception here, before the try block, so they never
             // receive the "error" text.
-            if (SystemInfo.SoftInfo.SoftLevel == "1")
+            if (Core.SystemInfo.SoftInfo.SoftLevel == "1")
             {
-                throw new Exception(SystemInfo.SoftInfo.SoftLevelName + "软件不支持该功能，请升级到更高级别的版本！");
+                throw new Exception(Core.SystemInfo.SoftInfo.SoftLevelName + "软件不支持该功能，请升级到更高级别的版本！");
             }
 
 
@@ -82,7 +79,7 @@ namespace PRINENOR.Modules.BrideDor.consume
 
             // The int-to-string form ("d") gives the plain digit code that the Settle_Account_Flag
             // and Bill_Type columns are compared against.
-            DataTable dt = walletChargeBLL.GetDataList("Shop_Code='" + this.ShopCode + "' AND Operator_Code='" + this.EmployeeID + "' AND Settle_Account_Flag='" + ((int)OperatorSettleAccountFlag.NoSettle).ToString("d") + "'", "RID ASC");
+            DataTable dt = walletChargeBLL.GetDataList("Shop_Code='" + this.ShopCode + "' AND Operator_Code='" + this.EmployeeID + "' AND Settle_Account_Flag='" + ((int)OperatorSettleAccountFlag.NotSettleAccount).ToString("d") + "'", "RID ASC");
             foreach (DataRow row in dt.Rows)
             {
                 
@@ -95,12 +92,12 @@ namespace PRINENOR.Modules.BrideDor.consume
                 // Bill types are compared as digit strings. A row that is neither Charge nor
                 // Refund adds nothing to the charge or refund totals, but its amount still goes
                 // into its pay-type item below.
-                if (billType == ((int)BillType.Charge).ToString("d"))
+                if (billType == ((int)BillType.NormalBill).ToString("d"))
                 {
                     dayAccountInfo.Czsk_Amount += payAmount;
                     dayAccountInfo.Czsk_Count += 1;
                 }
-                if (billType == ((int)BillType.Refund).ToString("d"))
+                if (billType == ((int)BillType.CXBill).ToString("d"))
                 {
                     // A refund row's Pay_Amount is negated, so a row holding -30 adds 30 to
                     // Cztk_Amount. The refund total is then subtracted in BuildResult: a 100
@@ -136,7 +133,7 @@ namespace PRINENOR.Modules.BrideDor.consume
 
             // This filter is shared by the payment-line query and the bill query below, so both
             // read the same three meal-fee business types for the same unsettled shift.
-            string whereBase = "Shop_Code='" + this.ShopCode + "' AND Operator_Code='" + this.EmployeeID + "' AND (Charge_Biz_Type='" + ((int)ConsumeCharge.ChargeBizType.FoodFee).ToString("d") + "' OR Charge_Biz_Type='" + ((int)ConsumeCharge.ChargeBizType.PointFoodFee).ToString("d") + "' OR Charge_Biz_Type='" + ((int)ConsumeCharge.ChargeBizType.TakeFoodFee).ToString("d") + "') AND Settle_Account_Flag='" + ((int)OperatorSettleAccountFlag.NoSettle).ToString("d") + "'";
+            string whereBase = "Shop_Code='" + this.ShopCode + "' AND Operator_Code='" + this.EmployeeID + "' AND (Charge_Biz_Type='" + ((int)ConsumeCharge.ChargeBizType.NormalConsumeCharge).ToString("d") + "' OR Charge_Biz_Type='" + ((int)ConsumeCharge.ChargeBizType.PointCardConsumeCharge).ToString("d") + "' OR Charge_Biz_Type='" + ((int)ConsumeCharge.ChargeBizType.SimpleConsumeCharge).ToString("d") + "') AND Settle_Account_Flag='" + ((int)OperatorSettleAccountFlag.NotSettleAccount).ToString("d") + "'";
             // Amounts come from payment lines, so a bill split across two pay types adds to two
             // items. Bill counts are taken from the bill query instead, so that such a bill is
             // counted once.
@@ -150,11 +147,11 @@ namespace PRINENOR.Modules.BrideDor.consume
                 string billStatus = row["Bill_Status"].ToString();
                 string paytypeCode = row["PayType_Code"].ToString();
                 
-                if (billType == ((int)BillType.Charge).ToString("d"))
+                if (billType == ((int)BillType.NormalBill).ToString("d"))
                 {
                     dayAccountInfo.Xfsk_Amount += payAmount;
                 }
-                if (billType == ((int)BillType.Refund).ToString("d"))
+                if (billType == ((int)BillType.CXBill).ToString("d"))
                 {
                     // The same sign rule applies as for top-ups: a refund line is negated into
                     // Xftk_Amount and kept signed in its item.
@@ -194,11 +191,11 @@ namespace PRINENOR.Modules.BrideDor.consume
                 decimal discounts = Convert.ToDecimal(row["Discounts"]);
                 int costPoints = Convert.ToInt32(row["Cost_Points"]);
                 
-                if (billType == ((int)BillType.Charge).ToString("d"))
+                if (billType == ((int)BillType.NormalBill).ToString("d"))
                 {
                     dayAccountInfo.Xfsk_Count += 1;
                 }
-                if (billType == ((int)BillType.Refund).ToString("d"))
+                if (billType == ((int)BillType.CXBill).ToString("d"))
                 {
                     dayAccountInfo.Xftk_Count += 1;
                 }
@@ -210,7 +207,7 @@ namespace PRINENOR.Modules.BrideDor.consume
 
 
             //会员卡消费
-            DataTable pointCardChargeDT = pointCardChargeBLL.GetDataList("Shop_Code='" + this.ShopCode + "' AND Operator_Code='" + this.EmployeeID + "' AND Settle_Account_Flag='" + ((int)OperatorSettleAccountFlag.NoSettle).ToString("d") + "'", "RID ASC");
+            DataTable pointCardChargeDT = pointCardChargeBLL.GetDataList("Shop_Code='" + this.ShopCode + "' AND Operator_Code='" + this.EmployeeID + "' AND Settle_Account_Flag='" + ((int)OperatorSettleAccountFlag.NotSettleAccount).ToString("d") + "'", "RID ASC");
             foreach (DataRow row in pointCardChargeDT.Rows)
             {
                 
@@ -219,12 +216,12 @@ namespace PRINENOR.Modules.BrideDor.consume
                 string billStatus = row["Bill_Status"].ToString();
                 string paytypeCode = row["PayType_Code"].ToString();
                 string paytypeName = row["PayType_Name"].ToString();
-                if (billType == ((int)BillType.Charge).ToString("d"))
+                if (billType == ((int)BillType.NormalBill).ToString("d"))
                 {
                     dayAccountInfo.Jckxssk_Amount += payAmount;
                     dayAccountInfo.Jckxssk_Count += 1;
                 }
-                if (billType == ((int)BillType.Refund).ToString("d"))
+                if (billType == ((int)BillType.CXBill).ToString("d"))
                 {
                     // Member-card refunds follow the same sign rule: they are negated into the
                     // refund total and kept signed in the item.
@@ -252,7 +249,7 @@ namespace PRINENOR.Modules.BrideDor.consume
 
 
             //提现记录
-            DataTable walletWithdrawDT = walletWithdrawBLL.GetDataList("Shop_Code='" + this.ShopCode + "' AND Operator_Code='" + this.EmployeeID + "' AND Settle_Account_Flag='" + ((int)OperatorSettleAccountFlag.NoSettle).ToString("d") + "'", "RID ASC");
+            DataTable walletWithdrawDT = walletWithdrawBLL.GetDataList("Shop_Code='" + this.ShopCode + "' AND Operator_Code='" + this.EmployeeID + "' AND Settle_Account_Flag='" + ((int)OperatorSettleAccountFlag.NotSettleAccount).ToString("d") + "'", "RID ASC");
             foreach (DataRow row in walletWithdrawDT.Rows)
             {
                 

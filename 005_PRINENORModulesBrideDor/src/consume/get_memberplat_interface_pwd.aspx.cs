@@ -2,7 +2,6 @@ using System;
 using System.Web;
 using System.Web.UI;
 using PRINENOR.Modules.BrideDor.WebBase;
-using PRINENOR.FX.Log;
 using PRINENOR.Utils;
 
 namespace PRINENOR.Modules.BrideDor.consume

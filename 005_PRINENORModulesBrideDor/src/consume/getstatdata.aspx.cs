@@ -9,7 +9,7 @@ using PRINENOR.Modules.BrideDor.Core.Business.Consume;
 using PRINENOR.Modules.BrideDor.Core.Business.PointCard;
 using PRINENOR.Modules.BrideDor.Core.Business.Query;
 using PRINENOR.Modules.BrideDor.Core.Enums;
-using PRINENOR.Modules.BrideDor.Core.Enums.ConsumeCharge;
+using static PRINENOR.Modules.BrideDor.Core.Enums.ConsumeCharge;
 using PRINENOR.Modules.BrideDor.Core.Model.DayAccount;
 using PRINENOR.Modules.BrideDor.WebBase;
 using PRINENOR.Utils;
@@ -30,9 +30,9 @@ namespace PRINENOR.Modules.BrideDor.consume
         {
             // Level "1" installs cannot use this report; the exception is thrown before the try
             // block, so it is not turned into the "error" reply.
-            if (SystemInfo.SoftInfo.SoftLevel == "1")
+            if (Core.SystemInfo.SoftInfo.SoftLevel == "1")
             {
-                throw new Exception(SystemInfo.SoftInfo.SoftLevelName + "软件不支持该功能，请升级到更高级别的版本！");
+                throw new Exception(Core.SystemInfo.SoftInfo.SoftLevelName + "软件不支持该功能，请升级到更高级别的版本！");
             }
 
             var result = String.Empty;
@@ -102,7 +102,7 @@ namespace PRINENOR.Modules.BrideDor.consume
             var shopAccount = new decimal(0.0);
             //会员余额（充值金额+赠送金额）
             var member = new Member();
-            member.GetTotalAccountBalance("Shop_Code='" + shopCode + "'", ref shopAccount);
+            member.GetTotalAccountBalance("Shop_Code='" + shopCode + "'", out shopAccount);
 
             //会员充值
             WalletCharge walletCharge = new WalletCharge();
@@ -124,12 +124,12 @@ namespace PRINENOR.Modules.BrideDor.consume
                 var payTypeCode = row["PayType_Code"].ToString();
                 var payTypeName = row["PayType_Name"].ToString();
 
-                if (billType == BillType.Paid.ToString("d"))
+                if (billType == BillType.NormalBill.ToString("d"))
                 {
                     dayAccountInfo.Czsk_Amount += payAmount;
                     dayAccountInfo.Czsk_Count += 1;
                 }
-                if (billType == BillType.Refund.ToString("d"))
+                if (billType == BillType.CXBill.ToString("d"))
                 {
                     // Refund rows are negated before they are summed, which implies they carry
                     // negative Pay_Amount; the refund total then reads as a positive figure.
@@ -139,7 +139,7 @@ namespace PRINENOR.Modules.BrideDor.consume
 
                 // Items holds one entry per pay type and business type; the lookup merges rows of
                 // the same pair so the later split by payment method sees each pair once.
-                var dayAccountItem = dayAccountInfo.Items.Find(arg => arg.PayType_Code == payTypeCode && arg.Biz_Type == DayAccountItemBizType.充值.ToString("d"));
+                var dayAccountItem = dayAccountInfo.Items.Find(arg => arg.PayType_Code == payTypeCode && arg.Biz_Type == DayAccountItemBizType.Charge.ToString("d"));
                 if (dayAccountItem == null)
                 {
                     var temp = new DayAccountItemInfo();
@@ -148,7 +148,7 @@ namespace PRINENOR.Modules.BrideDor.consume
                     // The per-pay-type amount adds the raw payAmount, so refunds of the same pay
                     // type net against top-ups here instead of being counted as positive.
                     temp.Yj_Amount = payAmount;
-                    temp.Biz_Type = DayAccountItemBizType.充值.ToString("d");
+                    temp.Biz_Type = DayAccountItemBizType.Charge.ToString("d");
                     dayAccountInfo.Items.Add(temp);
                 }
                 else
@@ -165,7 +165,7 @@ namespace PRINENOR.Modules.BrideDor.consume
 
             // This filter is reused for payments, for order headers and for the category sales
             // query, so all three cover the same store, dates and the three business types.
-            var begin = "Shop_Code='" + shopCode + "' AND Operate_Date>='" + beginDate + "' AND Operate_Date<'" + endDate + "' AND (Charge_Biz_Type='" + ChargeBizType.快餐类.ToString("d") + "' OR Charge_Biz_Type='" + ChargeBizType.客房类.ToString("d") + "' OR Charge_Biz_Type='" + ChargeBizType.商品销售类.ToString("d") + "')";
+            var begin = "Shop_Code='" + shopCode + "' AND Operate_Date>='" + beginDate + "' AND Operate_Date<'" + endDate + "' AND (Charge_Biz_Type='" + ChargeBizType.NormalConsumeCharge.ToString("d") + "' OR Charge_Biz_Type='" + ChargeBizType.PointCardConsumeCharge.ToString("d") + "' OR Charge_Biz_Type='" + ChargeBizType.SimpleConsumeCharge.ToString("d") + "')";
             foreach (DataRow row in chargeMaster.GetPaymentDataList(begin, "Charge_ID ASC").Rows)
             {
                 var payAmount = Convert.ToDecimal(row["PayAmount"]); //订单账单实收金额
@@ -173,16 +173,16 @@ namespace PRINENOR.Modules.BrideDor.consume
                 var billStatus = row["Bill_Status"].ToString();
                 var payTypeCode = row["PayType_Code"].ToString();
 
-                if (billType == BillType.Paid.ToString("d"))
+                if (billType == BillType.NormalBill.ToString("d"))
                 {
                     dayAccountInfo.Xfsk_Amount += payAmount;
                 }
-                if (billType == BillType.Refund.ToString("d"))
+                if (billType == BillType.CXBill.ToString("d"))
                 {
                     dayAccountInfo.Xftk_Amount += payAmount * (-1);
                 }
 
-                var dayAccountItem = dayAccountInfo.Items.Find(arg => arg.PayType_Code == payTypeCode && arg.Biz_Type == DayAccountItemBizType.消费.ToString("d"));
+                var dayAccountItem = dayAccountInfo.Items.Find(arg => arg.PayType_Code == payTypeCode && arg.Biz_Type == DayAccountItemBizType.Consume.ToString("d"));
                 if (dayAccountItem == null)
                 {
                     var temp = new DayAccountItemInfo();
@@ -191,7 +191,7 @@ namespace PRINENOR.Modules.BrideDor.consume
                     // created with an empty name.
                     temp.PayType_Name = "";
                     temp.Yj_Amount = payAmount;
-                    temp.Biz_Type = DayAccountItemBizType.消费.ToString("d");
+                    temp.Biz_Type = DayAccountItemBizType.Consume.ToString("d");
                     dayAccountInfo.Items.Add(temp);
                 }
                 else
@@ -210,11 +210,11 @@ namespace PRINENOR.Modules.BrideDor.consume
                 var discount = Convert.ToDecimal(row["Discounts"]); //折扣金额
                 var cost_points = Convert.ToInt32(row["Cost_Points"]); //消费积分
 
-                if (billType == BillType.Paid.ToString("d"))
+                if (billType == BillType.NormalBill.ToString("d"))
                 {
                     dayAccountInfo.Xfsk_Count += 1;
                 }
-                if (billType == BillType.Refund.ToString("d"))
+                if (billType == BillType.CXBill.ToString("d"))
                 {
                     dayAccountInfo.Xftk_Count += 1;
                 }
@@ -235,25 +235,25 @@ namespace PRINENOR.Modules.BrideDor.consume
                 var payTypeCode = row["PayType_Code"].ToString();
                 var payTypeName = row["PayType_Name"].ToString();
 
-                if (billType == BillType.Paid.ToString("d"))
+                if (billType == BillType.NormalBill.ToString("d"))
                 {
                     dayAccountInfo.Jckxssk_Amount += payAmount;
                     dayAccountInfo.Jckxssk_Count += 1;
                 }
-                if (billType == BillType.Refund.ToString("d"))
+                if (billType == BillType.CXBill.ToString("d"))
                 {
                     dayAccountInfo.Jckxstk_Amount += payAmount*(-1);
                     dayAccountInfo.Jckxstk_Count += 1;
                 }
 
-                var dayAccountItem = dayAccountInfo.Items.Find(arg => arg.PayType_Code == payTypeCode && arg.Biz_Type == DayAccountItemBizType.会员卡销售.ToString("d"));
+                var dayAccountItem = dayAccountInfo.Items.Find(arg => arg.PayType_Code == payTypeCode && arg.Biz_Type == DayAccountItemBizType.PointCardConsume.ToString("d"));
                 if (dayAccountItem == null)
                 {
                     var temp = new DayAccountItemInfo();
                     temp.PayType_Code = payTypeCode;
                     temp.PayType_Name = payTypeName;
                     temp.Yj_Amount = payAmount;
-                    temp.Biz_Type = DayAccountItemBizType.会员卡销售.ToString("d");
+                    temp.Biz_Type = DayAccountItemBizType.PointCardConsume.ToString("d");
                     dayAccountInfo.Items.Add(temp);
                 }
                 else
@@ -277,14 +277,14 @@ namespace PRINENOR.Modules.BrideDor.consume
                 dayAccountInfo.Tx_Amount += withdrawAmount;
                 dayAccountInfo.Tx_Count += 1;
 
-                var dayAccountItem = dayAccountInfo.Items.Find(arg => arg.PayType_Code == payTypeCode && arg.Biz_Type == DayAccountItemBizType.退款.ToString("d"));
+                var dayAccountItem = dayAccountInfo.Items.Find(arg => arg.PayType_Code == payTypeCode && arg.Biz_Type == DayAccountItemBizType.Withdraw.ToString("d"));
                 if (dayAccountItem == null)
                 {
                     var temp = new DayAccountItemInfo();
                     temp.PayType_Code = payTypeCode;
                     temp.PayType_Name = payTypeName;
                     temp.Yj_Amount = withdrawAmount;
-                    temp.Biz_Type = DayAccountItemBizType.退款.ToString("d");
+                    temp.Biz_Type = DayAccountItemBizType.Withdraw.ToString("d");
                     dayAccountInfo.Items.Add(temp);
                 }
                 else
@@ -304,9 +304,9 @@ namespace PRINENOR.Modules.BrideDor.consume
             {
                 // Withdrawal items are money paid out, so they are subtracted from each payment
                 // method's total while every other business type is added.
-                if (temp.Biz_Type == DayAccountItemBizType.退款.ToString("d"))
+                if (temp.Biz_Type == DayAccountItemBizType.Withdraw.ToString("d"))
                 {
-                    if (temp.PayType_Code == PayType.现金.ToString("d"))
+                    if (temp.PayType_Code == PayType.Cash.ToString("d"))
                     {
                         dayAccountInfo.Yj_Cash -= temp.Yj_Amount;
                     }
@@ -314,16 +314,16 @@ namespace PRINENOR.Modules.BrideDor.consume
                     {
                         dayAccountInfo.Yj_MasterCard -= temp.Yj_Amount;
                     }
-                    else if (temp.PayType_Code == PayType.Visa.ToString("d"))
+                    else if (temp.PayType_Code == PayType.DebitCard.ToString("d"))
                     {
                         // The Visa code is booked into the debit card total.
                         dayAccountInfo.Yj_DebitCard -= temp.Yj_Amount;
                     }
-                    else if (temp.PayType_Code == PayType.支付宝.ToString("d"))
+                    else if (temp.PayType_Code == PayType.Zhifubao.ToString("d"))
                     {
                         dayAccountInfo.Yj_Zhifubao -= temp.Yj_Amount;
                     }
-                    else if (temp.PayType_Code == PayType.微信.ToString("d"))
+                    else if (temp.PayType_Code == PayType.Weixin.ToString("d"))
                     {
                         dayAccountInfo.Yj_Weixin -= temp.Yj_Amount;
                     }
@@ -331,15 +331,15 @@ namespace PRINENOR.Modules.BrideDor.consume
                     {
                         dayAccountInfo.Yj_PointCard -= temp.Yj_Amount;
                     }
-                    else if (temp.PayType_Code == PayType.优惠券.ToString("d"))
+                    else if (temp.PayType_Code == PayType.Voucher.ToString("d"))
                     {
                         dayAccountInfo.Yj_Voucher -= temp.Yj_Amount;
                     }
-                    else if (temp.PayType_Code == PayType.积分抵消.ToString("d"))
+                    else if (temp.PayType_Code == PayType.Point.ToString("d"))
                     {
                         dayAccountInfo.Yj_Point -= temp.Yj_Amount;
                     }
-                    else if (temp.PayType_Code == PayType.欠费记帐.ToString("d"))
+                    else if (temp.PayType_Code == PayType.Qianfeijizhang.ToString("d"))
                     {
                         dayAccountInfo.Yj_Qianfeijizhang -= temp.Yj_Amount;
                     }
@@ -352,7 +352,7 @@ namespace PRINENOR.Modules.BrideDor.consume
                 }
                 else
                 {
-                    if (temp.PayType_Code == PayType.现金.ToString("d"))
+                    if (temp.PayType_Code == PayType.Cash.ToString("d"))
                     {
                         dayAccountInfo.Yj_Cash += temp.Yj_Amount;
                     }
@@ -360,15 +360,15 @@ namespace PRINENOR.Modules.BrideDor.consume
                     {
                         dayAccountInfo.Yj_MasterCard += temp.Yj_Amount;
                     }
-                    else if (temp.PayType_Code == PayType.Visa.ToString("d"))
+                    else if (temp.PayType_Code == PayType.DebitCard.ToString("d"))
                     {
                         dayAccountInfo.Yj_DebitCard += temp.Yj_Amount;
                     }
-                    else if (temp.PayType_Code == PayType.支付宝.ToString("d"))
+                    else if (temp.PayType_Code == PayType.Zhifubao.ToString("d"))
                     {
                         dayAccountInfo.Yj_Zhifubao += temp.Yj_Amount;
                     }
-                    else if (temp.PayType_Code == PayType.微信.ToString("d"))
+                    else if (temp.PayType_Code == PayType.Weixin.ToString("d"))
                     {
                         dayAccountInfo.Yj_Weixin += temp.Yj_Amount;
                     }
@@ -376,15 +376,15 @@ namespace PRINENOR.Modules.BrideDor.consume
                     {
                         dayAccountInfo.Yj_PointCard += temp.Yj_Amount;
                     }
-                    else if (temp.PayType_Code == PayType.优惠券.ToString("d"))
+                    else if (temp.PayType_Code == PayType.Voucher.ToString("d"))
                     {
                         dayAccountInfo.Yj_Voucher += temp.Yj_Amount;
                     }
-                    else if (temp.PayType_Code == PayType.积分抵消.ToString("d"))
+                    else if (temp.PayType_Code == PayType.Point.ToString("d"))
                     {
                         dayAccountInfo.Yj_Point += temp.Yj_Amount;
                     }
-                    else if (temp.PayType_Code == PayType.欠费记帐.ToString("d"))
+                    else if (temp.PayType_Code == PayType.Qianfeijizhang.ToString("d"))
                     {
                         dayAccountInfo.Yj_Qianfeijizhang += temp.Yj_Amount;
                     }
@@ -416,13 +416,76 @@ namespace PRINENOR.Modules.BrideDor.consume
         }
 
         /// <summary>
+        /// Builds a flat JSON object of strings, read by key: the totals per business, the amount
+        /// per business and pay type (cz_/xf_/jck_/tx_ + pay type) with its sum (hj_), the
+        /// members' total account balance (hyye) and the sales per category (fl_ + category name).
+        /// </summary>
+        private string BuildResult(DayAccountInfo dayAccountInfo, decimal shopAccount, Dictionary<string, decimal> categoryNameDict)
+        {
+            var result = new Dictionary<string, string>();
+            result.Add("czzshj", dayAccountInfo.Donate_Amount.ToString("F2"));
+            result.Add("xfyhhj", dayAccountInfo.Discount_Amount.ToString("F2"));
+            result.Add("czhj", (dayAccountInfo.Czsk_Amount - dayAccountInfo.Cztk_Amount).ToString("F2"));
+            result.Add("czsk", dayAccountInfo.Czsk_Amount.ToString("F2"));
+            result.Add("cztk", dayAccountInfo.Cztk_Amount.ToString("F2"));
+            result.Add("czskbs", dayAccountInfo.Czsk_Count.ToString());
+            result.Add("cztkbs", dayAccountInfo.Cztk_Count.ToString());
+            result.Add("xfhj", (dayAccountInfo.Xfsk_Amount - dayAccountInfo.Xftk_Amount).ToString("F2"));
+            result.Add("xfsk", dayAccountInfo.Xfsk_Amount.ToString("F2"));
+            result.Add("xftk", dayAccountInfo.Xftk_Amount.ToString("F2"));
+            result.Add("xfskbs", dayAccountInfo.Xfsk_Count.ToString());
+            result.Add("xftkbs", dayAccountInfo.Xftk_Count.ToString());
+            result.Add("jckhj", (dayAccountInfo.Jckxssk_Amount - dayAccountInfo.Jckxstk_Amount).ToString("F2"));
+            result.Add("jcksk", dayAccountInfo.Jckxssk_Amount.ToString("F2"));
+            result.Add("jcktk", dayAccountInfo.Jckxstk_Amount.ToString("F2"));
+            result.Add("jckskbs", dayAccountInfo.Jckxssk_Count.ToString());
+            result.Add("jcktkbs", dayAccountInfo.Jckxstk_Count.ToString());
+            result.Add("txhj", dayAccountInfo.Tx_Amount.ToString("F2"));
+            result.Add("txbs", dayAccountInfo.Tx_Count.ToString());
+
+            var payTypes = new Dictionary<string, PayType>
+            {
+                { "cash", PayType.Cash }, { "mastercard", PayType.MasterCard }, { "debitcard", PayType.DebitCard },
+                { "zhifubao", PayType.Zhifubao }, { "weixin", PayType.Weixin }, { "wallet", PayType.Wallet },
+                { "qianfeijizhang", PayType.Qianfeijizhang }, { "jck", PayType.PointCard }, { "voucher", PayType.Voucher },
+                { "point", PayType.Point }, { "free", PayType.Free }
+            };
+            foreach (var payType in payTypes)
+            {
+                var code = payType.Value.ToString("d");
+                var cz = decimal.Parse(Get_Cz_MX(code, dayAccountInfo));
+                var xf = decimal.Parse(Get_Xf_MX(code, dayAccountInfo));
+                var jck = decimal.Parse(Get_Jck_MX(code, dayAccountInfo));
+                var tx = decimal.Parse(Get_Tx_MX(code, dayAccountInfo));
+                result.Add("cz_" + payType.Key, cz.ToString("F2"));
+                result.Add("xf_" + payType.Key, xf.ToString("F2"));
+                result.Add("jck_" + payType.Key, jck.ToString("F2"));
+                result.Add("tx_" + payType.Key, tx.ToString("F2"));
+                result.Add("hj_" + payType.Key, (cz + xf + jck - tx).ToString("F2"));
+            }
+            result.Add("cost_points", dayAccountInfo.Cost_Points.ToString());
+            result.Add("hyye", shopAccount.ToString("F2"));
+            foreach (var category in categoryNameDict)
+            {
+                result["fl_" + category.Key] = category.Value.ToString("F2");
+            }
+
+            var parts = new List<string>();
+            foreach (var item in result)
+            {
+                parts.Add("\"" + item.Key.Replace("\\", "\\\\").Replace("\"", "\\\"") + "\":\"" + item.Value + "\"");
+            }
+            return "{" + string.Join(",", parts.ToArray()) + "}";
+        }
+
+        /// <summary>
         /// Returns the formatted top-up amount for one pay type, or "0.00" when that pay type had
         /// no top-ups in the range; the three methods below do the same for consumption, card sales
         /// and withdrawals.
         /// </summary>
         private string Get_Cz_MX(string payTypeCode, DayAccountInfo dayAccountInfo)
         {
-            var dayAccountItem = dayAccountInfo.Items.Find(arg => arg.PayType_Code == payTypeCode && arg.Biz_Type == DayAccountItemBizType.充值.ToString("d"));
+            var dayAccountItem = dayAccountInfo.Items.Find(arg => arg.PayType_Code == payTypeCode && arg.Biz_Type == DayAccountItemBizType.Charge.ToString("d"));
             if (dayAccountItem == null)
             {
                 return "0.00";
@@ -434,7 +497,7 @@ namespace PRINENOR.Modules.BrideDor.consume
 
         private string Get_Xf_MX(string payTypeCode, DayAccountInfo dayAccountInfo)
         {
-            var dayAccountItem = dayAccountInfo.Items.Find(arg => arg.PayType_Code == payTypeCode && arg.Biz_Type == DayAccountItemBizType.消费.ToString("d"));
+            var dayAccountItem = dayAccountInfo.Items.Find(arg => arg.PayType_Code == payTypeCode && arg.Biz_Type == DayAccountItemBizType.Consume.ToString("d"));
             if (dayAccountItem == null)
             {
                 return "0.00";
@@ -444,7 +507,7 @@ namespace PRINENOR.Modules.BrideDor.consume
 
         private string Get_Jck_MX(string payTypeCode, DayAccountInfo dayAccountInfo)
         {
-            var dayAccountItem = dayAccountInfo.Items.Find(arg => arg.PayType_Code == payTypeCode && arg.Biz_Type == DayAccountItemBizType.会员卡销售.ToString("d"));
+            var dayAccountItem = dayAccountInfo.Items.Find(arg => arg.PayType_Code == payTypeCode && arg.Biz_Type == DayAccountItemBizType.PointCardConsume.ToString("d"));
             if (dayAccountItem == null)
             {
                 return "0.00";
@@ -454,7 +517,7 @@ namespace PRINENOR.Modules.BrideDor.consume
 
         private string Get_Tx_MX(string payTypeCode, DayAccountInfo dayAccountInfo)
         {
-            var dayAccountItem = dayAccountInfo.Items.Find(arg => arg.PayType_Code == payTypeCode && arg.Biz_Type == DayAccountItemBizType.退款.ToString("d"));
+            var dayAccountItem = dayAccountInfo.Items.Find(arg => arg.PayType_Code == payTypeCode && arg.Biz_Type == DayAccountItemBizType.Withdraw.ToString("d"));
             if (dayAccountItem == null)
             {
                 return "0.00";

@@ -7,7 +7,6 @@ using System.Web.UI.WebControls;
 using System.Web.UI.WebControls.WebParts;
 
 using PRINENOR.Modules.BrideDor.Core.Enums;
-using PRINENOR.Modules.BrideDor.Core.Common;
 using PRINENOR.Modules.BrideDor.WebBase;
 
 namespace PRINENOR.Modules.BrideDor.consume

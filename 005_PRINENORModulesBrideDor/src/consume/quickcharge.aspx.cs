@@ -77,7 +77,7 @@ namespace PRINENOR.Modules.BrideDor.consume
 
             // Each item's value is the enum's numeric code ("d" format). Add passes that code
             // straight back to PayTypeConverter, so the two must stay in step.
-            item = new ListItem(PayTypeConverter.Convert_Value_ToText(PayType.BankCard.ToString("d")), PayType.BankCard.ToString("d"));
+            item = new ListItem(PayTypeConverter.Convert_Value_ToText(PayType.DebitCard.ToString("d")), PayType.DebitCard.ToString("d"));
             this.ddlPayTypes.Items.Add(item);
 
             item = new ListItem(PayTypeConverter.Convert_Value_ToText(PayType.Cash.ToString("d")), PayType.Cash.ToString("d"));
@@ -89,10 +89,10 @@ namespace PRINENOR.Modules.BrideDor.consume
             item = new ListItem(PayTypeConverter.Convert_Value_ToText(PayType.GroupBuy.ToString("d")), PayType.GroupBuy.ToString("d"));
             this.ddlPayTypes.Items.Add(item);
 
-            item = new ListItem(PayTypeConverter.Convert_Value_ToText(PayType.WeChar.ToString("d")), PayType.WeChar.ToString("d"));
+            item = new ListItem(PayTypeConverter.Convert_Value_ToText(PayType.Weixin.ToString("d")), PayType.Weixin.ToString("d"));
             this.ddlPayTypes.Items.Add(item);
 
-            item = new ListItem(PayTypeConverter.Convert_Value_ToText(PayType.Alipay.ToString("d")), PayType.Alipay.ToString("d"));
+            item = new ListItem(PayTypeConverter.Convert_Value_ToText(PayType.Zhifubao.ToString("d")), PayType.Zhifubao.ToString("d"));
             this.ddlPayTypes.Items.Add(item);
 
             item = new ListItem(PayTypeConverter.Convert_Value_ToText(PayType.YLBAOBANK.ToString("d")), PayType.YLBAOBANK.ToString("d"));
@@ -173,7 +173,7 @@ namespace PRINENOR.Modules.BrideDor.consume
                 // value means the walk-in option was ticked. The member name is then replaced.
                 if (!string.IsNullOrEmpty(Request.Form["ckbIsFreeCustomer"]))
                 {
-                    model.Customer_Type = ConsumeCharge.CustomerType.Free.ToString("d");
+                    model.Customer_Type = ConsumeCharge.CustomerType.FreeCustomer.ToString("d");
                     model.Name = "散客";//散客;
                 }
                 else
@@ -196,7 +196,7 @@ namespace PRINENOR.Modules.BrideDor.consume
                 childItem.Discounts = childItem.Costs - childItem.Charges;
                 childItem.Discount_Desc = "";
                 // The bill and its item are both left unsettled ("No").
-                childItem.Settle_Account_Flag = OperatorSettleAccountFlag.No.ToString("d");//默认都挂单结算
+                childItem.Settle_Account_Flag = OperatorSettleAccountFlag.NotSettleAccount.ToString("d");//默认都挂单结算
                 list_Item.Add(childItem);
                 model.ChargeItems = list_Item;
 
@@ -248,7 +248,7 @@ namespace PRINENOR.Modules.BrideDor.consume
                 }
                 if (giftDesc.StartsWith(","))
                 {
-                    giftDesc = payTypeDesc.Remove(0, 1);
+                    giftDesc = giftDesc.Remove(0, 1);
                 }
                 model.Gift_Desc = giftDesc;
                 #endregion
@@ -341,18 +341,18 @@ namespace PRINENOR.Modules.BrideDor.consume
                 // through bizNo.
                 model.Order_No = string.Empty;//收费时生成
 
-                model.Order_Type = ConsumeCharge.OrderType.KSSY.ToString("d");//快速收银
+                model.Order_Type = ConsumeCharge.OrderType.NoOrder.ToString("d");//快速收银
 
                 model.Table_No = string.Empty;
                 model.Sub_Table_Nos = string.Empty;
 
-                model.Charge_Biz_Type = ConsumeCharge.ChargeBizType.KSSY.ToString("d");
+                model.Charge_Biz_Type = ConsumeCharge.ChargeBizType.SimpleConsumeCharge.ToString("d");
 
                 model.Member_PointCardID = 0;
                 model.PointCard_ID = "";
                 model.PointCard_Name = "";
 
-                model.Settle_Account_Flag = OperatorSettleAccountFlag.No.ToString("d");//默认都挂单结算
+                model.Settle_Account_Flag = OperatorSettleAccountFlag.NotSettleAccount.ToString("d");//默认都挂单结算
                 // The operator and shop are taken from the logged-in session, never from the
                 // posted form.
                 model.Operate_Date = DateTime.Now;
@@ -365,7 +365,7 @@ namespace PRINENOR.Modules.BrideDor.consume
                 str_Error = null;
                 // Charge reports failure through its return value with a message in str_Error.
                 // Exceptions are caught separately below.
-                bool flag = new Core.Business.Consume.ConsumeCharge().Charge(model, base.SystemConfig, ref bizNo, ref str_Error);
+                bool flag = new Core.Business.Consume.ConsumeCharge().Charge(model, base.SystemConfig, out bizNo, out str_Error);
                 if (flag)
                 {
                     return true;

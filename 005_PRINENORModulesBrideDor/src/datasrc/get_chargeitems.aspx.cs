@@ -6,21 +6,15 @@ using System.Web.UI.WebControls;
 using System.Linq.Expressions;
 
 using PRINENOR.FX.Core;
-using PRINENOR.FX.WebBase.Impl;
 using PRINENOR.FX.WebBase;
-using PRINENOR.FX.WebBase.UserHelper;
-using PRINENOR.Enums;
 
 using PRINENOR.Modules.BrideDor.WebBase;
 using PRINENOR.Utils;
 using PRINENOR.Modules.BrideDor.Core;
 using PRINENOR.Modules.BrideDor.Core.Enums;
-using PRINENOR.Modules.BrideDor.Core.Utils;
 using PRINENOR.Modules.BrideDor.Core.Business.Goods;
 using PRINENOR.Modules.BrideDor.Core.Business.MainBiz;
 using PRINENOR.Modules.BrideDor.Core.Model.Goods;
-using PRINENOR.Modules.BrideDor.Core.Model.Member;
-using PRINENOR.Modules.BrideDor.Core.Model.Status;
 using PRINENOR.Modules.BrideDor.Core.Model.MainBiz;
 
 
@@ -270,7 +264,7 @@ namespace PRINENOR.Modules.BrideDor.datasrc
             string searchtype = "1";  //是模糊？还是精确？
             string sqlPara = "itemtype=" + itemtype + "&category=" + category +
                 "&keywords=" + Server.UrlEncode(keywords) + "&searchfield=" + searchfield +
-                "&seachtype=" + searchtype;
+                "&searchtype=" + searchtype;
             if (!string.IsNullOrEmpty(Request.QueryString["pagesize"])) sqlPara += "&pagesize=" + Request.QueryString["pagesize"];
             Response.Redirect(Request.CurrentExecutionFilePath + "?" + sqlPara, true);
         }

@@ -4,18 +4,13 @@ using System.Web.UI.WebControls;
 using System.Linq.Expressions;
 
 using PRINENOR.FX.Core;
-using PRINENOR.FX.WebBase.Impl;
 using PRINENOR.FX.WebBase;
-using PRINENOR.FX.WebBase.UserHelper;
-using PRINENOR.Enums;
 
 using PRINENOR.Modules.BrideDor.WebBase;
 using PRINENOR.Utils;
 using PRINENOR.Modules.BrideDor.Core;
 using PRINENOR.Modules.BrideDor.Core.Enums;
-using PRINENOR.Modules.BrideDor.Core.Utils;
 using PRINENOR.Modules.BrideDor.Core.Model.Goods;
-using PRINENOR.Modules.BrideDor.Core.Model.Status;
 
 
 namespace PRINENOR.Modules.BrideDor.div_res

@@ -16,6 +16,12 @@ namespace PRINENOR.Modules.BrideDor.gift
     /// </summary>
     public partial class gift_import : WebBase.BasePage_Edit
     {
+        protected global::System.Web.UI.WebControls.FileUpload fuFile;
+        protected global::System.Web.UI.WebControls.DropDownList ddlImportOption;
+        protected global::System.Web.UI.HtmlControls.HtmlTableRow tr_note;
+        protected global::System.Web.UI.WebControls.Label lblNote;
+        protected global::System.Web.UI.WebControls.Button btnSubmit;
+
         #region 当前页面参数
 
         /// <summary>

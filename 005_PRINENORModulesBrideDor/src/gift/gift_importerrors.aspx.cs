@@ -11,6 +11,8 @@ namespace PRINENOR.Modules.BrideDor.gift
     /// </summary>
     public partial class gift_importerrors : WebBase.BasePage
     {
+        protected global::System.Web.UI.WebControls.Repeater myRepeater;
+
         private void Page_Load(object sender, System.EventArgs e)
         {
             if (!Page.IsPostBack)

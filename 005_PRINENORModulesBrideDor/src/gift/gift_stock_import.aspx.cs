@@ -10,6 +10,7 @@ using VA.Utils;
 using PRINENOR.Modules.BrideDor.Core;
 using PRINENOR.Modules.BrideDor.Core.SystemInfo;
 using PRINENOR.Modules.BrideDor.Core.Business.Gift;
+using PRINENOR.Modules.BrideDor.Core.Business.Basic;
 using PRINENOR.Modules.BrideDor.Core.Model.Gift;
 using PRINENOR.Modules.BrideDor.Core.Enums;
 
@@ -20,6 +21,11 @@ namespace PRINENOR.Modules.BrideDor.gift
     /// </summary>
     public partial class gift_stock_import : WebBase.BasePage_Edit
     {
+        protected global::System.Web.UI.WebControls.FileUpload fuFile;
+        protected global::System.Web.UI.HtmlControls.HtmlTableRow tr_note;
+        protected global::System.Web.UI.WebControls.Label lblNote;
+        protected global::System.Web.UI.WebControls.Button btnSubmit;
+
         #region 当前页面参数
 
         /// <summary>

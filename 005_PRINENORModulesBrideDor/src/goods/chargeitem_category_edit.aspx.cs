@@ -146,7 +146,7 @@ namespace PRINENOR.Modules.BrideDor.goods
             {
                 // New categories are always user-defined and enabled, so the list page will show
                 // edit and delete icons for them.
-                categoryInfo.Is_SysDefine = ((int)DictDataIsSysDefine.非系统自带).ToString("d");  //是否系统自带(非系统自带)
+                categoryInfo.Is_SysDefine = ((int)DictDataIsSysDefine.No).ToString("d");  //是否系统自带(非系统自带)
                 categoryInfo.Status = "1";  //状态(启用)
 
                 string newcode = null;   //分类代码(自动生成的码)

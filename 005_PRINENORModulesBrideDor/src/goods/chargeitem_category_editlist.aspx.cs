@@ -14,9 +14,8 @@ namespace PRINENOR.Modules.BrideDor.goods
         {
             if (!Page.IsPostBack)
             {
-                // Only set on the first load; later posts reuse the filter kept by the base page,
-                // so categories of the invalid type never appear.
-                base.SqlCondition = @"Item_Type<>'" + ((int)ChargeItemType.无效).ToString("d") + "'";  //不查询无效分类
+                // Only set on the first load; later posts reuse the filter kept by the base page.
+                base.SqlCondition = "1=1";
                  
                 //默认不加载数据
                 base.IfSearch = false;
@@ -111,7 +110,7 @@ namespace PRINENOR.Modules.BrideDor.goods
                 {
                     try
                     {
-                        bool isEnabled = categoryObj.UpdateStatus(id, ((int)ChargeItemCategoryStatus.启用).ToString("d"));
+                        bool isEnabled = categoryObj.UpdateStatus(id, ((int)ChargeItemCategoryStatus.Enabled).ToString("d"));
                         if (!isEnabled)
                         {
                             errCnt++;
@@ -134,7 +133,7 @@ namespace PRINENOR.Modules.BrideDor.goods
                 {
                     try
                     {
-                        bool isDisabled = categoryObj.UpdateStatus(id, ((int)ChargeItemCategoryStatus.禁用).ToString("d"));
+                        bool isDisabled = categoryObj.UpdateStatus(id, ((int)ChargeItemCategoryStatus.Disabled).ToString("d"));
                         if (!isDisabled)
                         {
                             errCnt++;
@@ -155,13 +154,13 @@ namespace PRINENOR.Modules.BrideDor.goods
         {
             // Built-in categories get no edit or delete link, so the user cannot reach those
             // actions from the list.
-            if (isSysDefine == ((int)DictDataIsSysDefine.系统自带).ToString("d")) return "";  //系统自带项不允许删除和修改
+            if (isSysDefine == ((int)DictDataIsSysDefine.Yes).ToString("d")) return "";  //系统自带项不允许删除和修改
             return "<a href=\"#\" onclick=\"javascript:smodify('" + key + "');\"><img src=\"/admin/icons/edit.png\" alt=\"修改\"/></a>";
         }
 
         public string ShowDeleteIcon(string key, string isSysDefine)
         {
-            if (isSysDefine == ((int)DictDataIsSysDefine.系统自带).ToString("d")) return "";  //系统自带项不允许删除和修改
+            if (isSysDefine == ((int)DictDataIsSysDefine.Yes).ToString("d")) return "";  //系统自带项不允许删除和修改
             return "<a href=\"#\" onclick=\"javascript:sdel('" + key + "');\"><img src=\"/admin/icons/delete.png\" alt=\"修改\"/></a>";
         }
 

@@ -109,14 +109,14 @@ namespace PRINENOR.Modules.BrideDor.goods
                             Response.End();
                         }
 
-                        if (SystemInfo.SoftInfo.SoftType == "2")//多店管理版
+                        if (Core.SystemInfo.SoftInfo.SoftType == "2")//多店管理版
                         {
                             lblFormTitle.Text += "(全局)";
                         }
                     }
                     else
                     {
-                        if (SystemInfo.SoftInfo.SoftType == "2")//多店管理版
+                        if (Core.SystemInfo.SoftInfo.SoftType == "2")//多店管理版
                         {
                             lblFormTitle.Text += "(本店)";
                         }
@@ -126,7 +126,7 @@ namespace PRINENOR.Modules.BrideDor.goods
                 ddlCategory.Items.Clear();//先清空下拉框
                 //加载所有的非病历模板的分类
                 ChargeItemCategoryDict categoryCtrl = new ChargeItemCategoryDict();
-                System.Data.DataTable categoryTable = categoryCtrl.GetDataList("Item_Type<>'" + ((int)ChargeItemType.BrowseModel).ToString("d") + "' AND Status='" + ChargeItemCategoryStatus.Enabled.ToString("d") + "'", "Category_Code ASC");
+                System.Data.DataTable categoryTable = categoryCtrl.GetDataList("Status='" + ChargeItemCategoryStatus.Enabled.ToString("d") + "'", "Category_Code ASC");
                 if (categoryTable != null && categoryTable.Rows.Count > 0)
                 {
                     foreach (System.Data.DataRow row in categoryTable.Rows)
@@ -243,7 +243,7 @@ namespace PRINENOR.Modules.BrideDor.goods
             Array arr = Enum.GetValues(typeof(ChargeItemType));
             foreach (int i in arr)
             {
-                if (i == (int)ChargeItemType.BrowseModel || i == (int)ChargeItemType.Product)
+                if (i == (int)ChargeItemType.Product)
                     continue;
 
                 ListItem item = new ListItem(PRINENOR.Modules.BrideDor.Core.Enums.ChargeItemTypeConverter.Convert_Value_ToText(i.ToString()), i.ToString());
@@ -373,7 +373,7 @@ namespace PRINENOR.Modules.BrideDor.goods
                 chargeItemInfo.Item_Type = category.Item_Type;
                 if (chargeItemInfo.Item_Type == ((int)ChargeItemType.Product).ToString("d"))
                 {
-                    chargeItemInfo.Is_StockManage = ((int)ChargeItemStockManage.Enabled).ToString("d");
+                    chargeItemInfo.Is_StockManage = ((int)ChargeItemStockManage.Yes).ToString("d");
                 }
             }
             catch (Exception ex)
@@ -387,13 +387,13 @@ namespace PRINENOR.Modules.BrideDor.goods
             {
                 chargeItemInfo.Is_BackProcess = "0";
                 chargeItemInfo.Status = ((int)ChargeItemStatus.Enabled).ToString("d");
-                chargeItemInfo.Is_SysDefine = ((int)SysDefineFlag.No).ToString("d");
+                chargeItemInfo.Is_SysDefine = ((int)DictDataIsSysDefine.No).ToString("d");
                 chargeItemInfo.Create_Date = DateTime.Now;
                 chargeItemInfo.Operator_Code = this.EmployeeID;
                 chargeItemInfo.Operator_Name = this.EmployeeName;
 
                 string errInfo = null;
-                bool success = chargeItem.Add(chargeItemInfo, ref errInfo);
+                bool success = chargeItem.Add(chargeItemInfo, out errInfo);
                 if (success)
                 {
                     return true;
@@ -542,7 +542,7 @@ namespace PRINENOR.Modules.BrideDor.goods
                 chargeItemInfo.Item_Type = category.Item_Type;
                 if (chargeItemInfo.Item_Type == ((int)ChargeItemType.Product).ToString("d"))
                 {
-                    chargeItemInfo.Is_StockManage = ((int)ChargeItemStockManage.Enabled).ToString("d");
+                    chargeItemInfo.Is_StockManage = ((int)ChargeItemStockManage.Yes).ToString("d");
                 }
             }
             catch (Exception ex)
@@ -555,7 +555,7 @@ namespace PRINENOR.Modules.BrideDor.goods
             try
             {
                 string errInfo = null;
-                bool success = chargeItem.Update(chargeItemInfo, oldItemName, oldItemType, ref errInfo);
+                bool success = chargeItem.Update(chargeItemInfo, oldItemName, oldItemType, out errInfo);
                 if (success)
                 {
                     return true;

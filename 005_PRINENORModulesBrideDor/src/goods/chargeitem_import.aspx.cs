@@ -18,6 +18,12 @@ namespace PRINENOR.Modules.BrideDor.goods
 {
     public partial class chargeitem_import : BasePage_Edit
     {
+        protected global::System.Web.UI.WebControls.FileUpload fuFile;
+        protected global::System.Web.UI.WebControls.DropDownList ddlImportOption;
+        protected global::System.Web.UI.HtmlControls.HtmlTableRow tr_note;
+        protected global::System.Web.UI.WebControls.Label lblNote;
+        protected global::System.Web.UI.WebControls.Button btnSubmit;
+
         #region declare　viewstate
 
         /// <summary>
@@ -379,15 +385,15 @@ namespace PRINENOR.Modules.BrideDor.goods
                     // Turns the sheet text into the numeric enum string; validation guarantees one
                     // of these five values matched.
                     if (itemType == "服务")
-                        itemType = Convert.ToInt32(ChargeItemType.服务).ToString("d");
+                        itemType = Convert.ToInt32(ChargeItemType.ServiceItem).ToString("d");
                     else if (itemType == "商品")
-                        itemType = Convert.ToInt32(ChargeItemType.商品).ToString("d");
+                        itemType = Convert.ToInt32(ChargeItemType.Product).ToString("d");
                     else if (itemType == "菜品")
-                        itemType = Convert.ToInt32(ChargeItemType.菜品).ToString("d");
+                        itemType = Convert.ToInt32(ChargeItemType.Food).ToString("d");
                     else if (itemType == "半成品/原料")
-                        itemType = Convert.ToInt32(ChargeItemType.半成品).ToString("d");
+                        itemType = Convert.ToInt32(ChargeItemType.Meterials).ToString("d");
                     else if (itemType == "消耗品/耗材")
-                        itemType = Convert.ToInt32(ChargeItemType.消耗品).ToString("d");
+                        itemType = Convert.ToInt32(ChargeItemType.Xiaohaopin).ToString("d");
 
 
                     // Matches on both name and item type, so one category name can exist
@@ -403,12 +409,12 @@ namespace PRINENOR.Modules.BrideDor.goods
                         PRINENOR.Modules.BrideDor.Core.Model.Goods.ChargeItemCategoryDictInfo newItemCategory = new PRINENOR.Modules.BrideDor.Core.Model.Goods.ChargeItemCategoryDictInfo();
                         newItemCategory.Category_Code = null;//自动生成的分类编码
                         newItemCategory.Category_Name = itemCategory;
-                        newItemCategory.Is_SysDefine = Convert.ToInt32(DictDataIsSysDefine.否).ToString("d");
+                        newItemCategory.Is_SysDefine = Convert.ToInt32(DictDataIsSysDefine.No).ToString("d");
                         newItemCategory.Item_Type = itemType;
-                        newItemCategory.Status = Convert.ToInt32(ChargeItemCategoryStatus.未停用).ToString("d");
+                        newItemCategory.Status = Convert.ToInt32(ChargeItemCategoryStatus.Enabled).ToString("d");
                         string errorMsg0 = null;
                         string newItemCategoryCode = null;
-                        bool flag0 = chargeItemCategoryDictBll.Add(newItemCategory, true, ref newItemCategoryCode, ref errorMsg0);
+                        bool flag0 = chargeItemCategoryDictBll.Add(newItemCategory, true, out newItemCategoryCode, out errorMsg0);
                         // A failed category skips only this row; the loop goes on with the next
                         // one.
                         if (false == flag0)
@@ -445,13 +451,13 @@ namespace PRINENOR.Modules.BrideDor.goods
                     // Runs after the defaulting above, which compares the original Chinese text,
                     // so the two blocks must stay in this order.
                     if (string.IsNullOrEmpty(commisionType))
-                        commisionType = Convert.ToInt32(ChargeItemCommisionType.不计提).ToString("d");
+                        commisionType = Convert.ToInt32(ChargeItemCommisionType.None).ToString("d");
                     else if (commisionType == "不计提")
-                        commisionType = Convert.ToInt32(ChargeItemCommisionType.不计提).ToString("d");
+                        commisionType = Convert.ToInt32(ChargeItemCommisionType.None).ToString("d");
                     else if (commisionType == "按比例计提")
-                        commisionType = Convert.ToInt32(ChargeItemCommisionType.按比例计提).ToString("d");
+                        commisionType = Convert.ToInt32(ChargeItemCommisionType.ByXS).ToString("d");
                     else if (commisionType == "按金额计提")
-                        commisionType = Convert.ToInt32(ChargeItemCommisionType.按金额计提).ToString("d");
+                        commisionType = Convert.ToInt32(ChargeItemCommisionType.ByMoney).ToString("d");
                     // An empty discount becomes 1, meaning full price.
                     if (string.IsNullOrEmpty(memberDiscount))
                         memberDiscount = "1";
@@ -474,18 +480,18 @@ namespace PRINENOR.Modules.BrideDor.goods
                         // decimal.Parse of an empty value throws here, which happens when both
                         // commission type and value are empty; the row is then recorded as failed.
                         model.Commision_XS = decimal.Parse(commissionXSOrMaxValue);
-                        model.Is_Support_SaleStrategy = Convert.ToInt32(ChargeItemSaleSupport.支持打折).ToString("d");
+                        model.Is_Support_SaleStrategy = Convert.ToInt32(ChargeItemSaleSupport.Yes).ToString("d");
                         model.Is_SysDefine = "0";
                         model.Remark = "";
                         model.Member_Discount = decimal.Parse(memberDiscount);
-                        model.Status = Convert.ToInt32(ChargeItemStatus.启用).ToString("d");
+                        model.Status = Convert.ToInt32(ChargeItemStatus.Enabled).ToString("d");
                         model.Shop_Code = shopCode;
                         model.Is_BackProcess = "0";
-                        model.Is_StockManage = Convert.ToInt32(ChargeItemStockManage.不启用库存管理).ToString("d");
+                        model.Is_StockManage = Convert.ToInt32(ChargeItemStockManage.No).ToString("d");
                         model.Is_Support_Comment = "1";
                         model.Category_Code = itemCategoryCode;
                         string errorMsg = null;
-                        bool flag = chargeItemDictBll.Add(model, ref errorMsg);
+                        bool flag = chargeItemDictBll.Add(model, out errorMsg);
                         if (flag)
                         {
                             importOKCnt++;

@@ -9,6 +9,8 @@ namespace PRINENOR.Modules.BrideDor.goods
 {
     public partial class chargeitem_importerrors : BasePage
     {
+        protected global::System.Web.UI.WebControls.Repeater myRepeater;
+
         #region event handlers
 
         private void Page_Load(object sender, EventArgs e)

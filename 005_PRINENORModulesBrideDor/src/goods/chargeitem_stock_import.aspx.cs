@@ -12,6 +12,9 @@ using PRINENOR.Modules.BrideDor.Core.Model;
 using PRINENOR.Modules.BrideDor.Core.Business;
 using PRINENOR.Modules.BrideDor.Core.Business.Goods;
 using PRINENOR.Modules.BrideDor.Core.Model.Goods;
+using PRINENOR.Modules.BrideDor.Core.Business.Basic;
+using PRINENOR.Modules.BrideDor.Core.Business.Gift;
+using PRINENOR.Modules.BrideDor.Core.Model.Gift;
 using PRINENOR.Modules.BrideDor.WebBase;
 using PRINENOR.Modules.BrideDor.Core.SystemInfo;
 
@@ -19,6 +22,11 @@ namespace PRINENOR.Modules.BrideDor.goods
 {
     public partial class chargeitem_stock_import : BasePage_Edit
     {
+        protected global::System.Web.UI.WebControls.FileUpload fuFile;
+        protected global::System.Web.UI.HtmlControls.HtmlTableRow tr_note;
+        protected global::System.Web.UI.WebControls.Label lblNote;
+        protected global::System.Web.UI.WebControls.Button btnSubmit;
+
         #region declare　viewstate
 
         /// <summary>
@@ -230,7 +238,7 @@ namespace PRINENOR.Modules.BrideDor.goods
             Stock stockBll = new Stock();
             // Once the shop's stock has been initialised, import is refused for good, before any
             // file work.
-            stockBll.CheckStockInitStatus(this.ShopCode, ref isAlreadyInit);
+            stockBll.CheckStockInitStatus(this.ShopCode, out isAlreadyInit);
             if (isAlreadyInit)
             {
                 tr_note.Visible = true;
@@ -327,7 +335,7 @@ namespace PRINENOR.Modules.BrideDor.goods
                 inBillInfo.In_Class_Name = "初始入库";//入库类型名称
                 inBillInfo.Supplier_Code = "";
                 inBillInfo.Supplier_Name = "";
-                inBillInfo.Supplier_Type = Convert.ToInt32(PRINENOR.Modules.BrideDor.Core.Enums.ChargeItemSupplierType.初始化入库).ToString("d");
+                inBillInfo.Supplier_Type = Convert.ToInt32(PRINENOR.Modules.BrideDor.Core.Enums.ChargeItemSupplierType.Unknown).ToString("d");
                 inBillInfo.Register_Code = EmployeeID;
                 inBillInfo.Register_Name = EmployeeName;
                 inBillInfo.Register_Date = DateTime.Now;
@@ -338,7 +346,7 @@ namespace PRINENOR.Modules.BrideDor.goods
                 inBillInfo.Bill_Amount = billItems.Sum(p => p.Amount);
                 inBillInfo.Print_Count = 0;
                 inBillInfo.Last_Print_Date = PRINENOR.Utils.DateHelper.NULL_DATE;
-                inBillInfo.Status = Convert.ToInt32(PRINENOR.Modules.BrideDor.Core.Enums.ChargeItemBillStatus.已完成).ToString("d");
+                inBillInfo.Status = Convert.ToInt32(PRINENOR.Modules.BrideDor.Core.Enums.ChargeItemBillStatus.Checked).ToString("d");
                 inBillInfo.Remark = "库存批量导入";
                 inBillInfo.Shop_Code = this.ShopCode;
                 inBillInfo.Shop_Name = this.ShopName;
@@ -357,7 +365,7 @@ namespace PRINENOR.Modules.BrideDor.goods
                         string errorMsg = null;
                         // All accepted rows go into one bill, so a failed Add writes none of them
                         // and the error goes to the outer catch.
-                        if (new InBill().Add(inBillInfo, SystemConfig, ref errorMsg))
+                        if (new InBill().Add(inBillInfo, SystemConfig, out errorMsg))
                         {
                             ShowNoteInfo("导入完毕！共 " + importCnt.ToString() + " 条记录， 全部导入成功！", System.Drawing.Color.Green);
                             btnSubmit.Enabled = false;
@@ -379,7 +387,7 @@ namespace PRINENOR.Modules.BrideDor.goods
                         string errorMsg = null;
                         // Partial success still writes the bill for the accepted rows; the file is
                         // kept and btnSubmit stays enabled.
-                        if (new InBill().Add(inBillInfo, SystemConfig, ref errorMsg))
+                        if (new InBill().Add(inBillInfo, SystemConfig, out errorMsg))
                         {
                             Session["GOODS_STOCK_IMPORTERRORS"] = dtImportFailedData;
                             ShowNoteInfo("导入完毕！共 " + importCnt.ToString() + " 条记录， 成功导入 " + importOKCnt.ToString() + " 条，失败 " + importFailedCnt.ToString() + " 条(<a href='javascript:viewerrors();' class='error'>点此查看失败明细</a>)", System.Drawing.Color.Red);

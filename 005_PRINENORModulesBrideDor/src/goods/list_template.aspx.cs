@@ -7,7 +7,6 @@ using System.Web.UI;
 using System.Web.UI.WebControls;
 using System.Web.UI.WebControls.WebParts;
 using System.Web.UI.HtmlControls;
-using PRINENOR.Modules.BrideDor.Core.DataModel.Goods;
 using PRINENOR.Utils;
 using PRINENOR.Modules.BrideDor.Core.Enums;
 using PRINENOR.Modules.BrideDor.Core.Business.Goods;
@@ -52,7 +51,7 @@ namespace PRINENOR.Modules.BrideDor.goods
                 //保存当前页码
                 this.SaveCurrentPageIndex(hfCurrPage);
                 this.IfSearch = false;
-                this.SqlCondition = "Item_Code<>'00000' AND Item_Code<>'00001' AND Shop_Code='" + hfShopCode.Value +"' AND Item_Type<>'"+ ((int)ChargeItemType.RefundReason).ToString("d")+"'";
+                this.SqlCondition = "Item_Code<>'00000' AND Item_Code<>'00001' AND Shop_Code='" + hfShopCode.Value +"'";
                 string searchKw = SecurityHelper.FiltrateSqlInjectionCharacters(Request.QueryString["keywords"]);
                 string searchField = SecurityHelper.FiltrateSqlInjectionCharacters(Request.QueryString["searchfield"]);
                 if (!string.IsNullOrEmpty(searchKw) && !string.IsNullOrEmpty(searchField))
@@ -208,7 +207,7 @@ namespace PRINENOR.Modules.BrideDor.goods
                     try
                     {
                         string retMsg = null;
-                        if (!chargeItem.Delete(Int32.Parse(customArgTmp), ref retMsg))
+                        if (!chargeItem.Delete(Int32.Parse(customArgTmp), out retMsg))
                         {
                             result = "删除失败：" + retMsg;
                         }
@@ -229,7 +228,7 @@ namespace PRINENOR.Modules.BrideDor.goods
                     {
                         try
                         {
-                            if (!chargeItem.UpdateStatus(id, ((int)ChargeItemStatus.Normal).ToString("d")))
+                            if (!chargeItem.UpdateStatus(id, ((int)ChargeItemStatus.Enabled).ToString("d")))
                             {
                                 unsuccess += 1;
                             }
@@ -253,7 +252,7 @@ namespace PRINENOR.Modules.BrideDor.goods
                     {
                         try
                         {
-                            if (!chargeItem.UpdateStatus(id, ((int)ChargeItemStatus.Disable).ToString("d")))
+                            if (!chargeItem.UpdateStatus(id, ((int)ChargeItemStatus.Disabled).ToString("d")))
                             {
                                 unsuccess += 1;
                             }
@@ -278,7 +277,7 @@ namespace PRINENOR.Modules.BrideDor.goods
                     {
                         try
                         {
-                            if (!chargeItem.ConvertToGlobal(id, this.ShopCode, ref retMsg))
+                            if (!chargeItem.ConvertToGlobal(id, this.ShopCode, out retMsg))
                             {
                                 unsuccess += 1;
                             }
@@ -375,11 +374,15 @@ namespace PRINENOR.Modules.BrideDor.goods
             string pSearchType = "1";
             //状态
             string pStatus = this.ddlChargeItemStatus.SelectedValue;
-            string parameters = "itemtype=" + pItemType + "&category=" + pCategory + "&keywords=" + Server.UrlEncode(pKeyWords) + "&searchfield=" + pSearchField + "&seachtype=" + pSearchType + "&status=" + pStatus;
+            string parameters = "itemtype=" + pItemType + "&category=" + pCategory + "&keywords=" + Server.UrlEncode(pKeyWords) + "&searchfield=" + pSearchField + "&searchtype=" + pSearchType + "&status=" + pStatus;
             //pagesize
             if (!string.IsNullOrEmpty(Request.QueryString["pagesize"]))
             {
                 parameters += "&pagesize=" + Request.QueryString["pagesize"];
+            }
+            if (!string.IsNullOrEmpty(Request.QueryString["range"]))
+            {
+                parameters += "&range=" + Server.UrlEncode(Request.QueryString["range"]);
             }
             #endregion
 
@@ -424,7 +427,7 @@ namespace PRINENOR.Modules.BrideDor.goods
         public void LoadChargeItemCategories()
         {
             ddlCategory.Items.Add(new ListItem("项目分类", ""));
-            DataTable dt = new ChargeItemCategoryDict().GetDataList("Item_Type<>'" + ((int)ChargeItemType.RefundReason).ToString("d") + "' ", "Category_Code ASC");
+            DataTable dt = new ChargeItemCategoryDict().GetDataList("", "Category_Code ASC");
             foreach (DataRow row in dt.Rows)
             {
                 string text = row["Category_Code"].ToString();

@@ -6,11 +6,7 @@ using System.Web.UI.WebControls;
 using System.Data.OleDb;
 
 using PRINENOR.Modules.BrideDor.WebBase;
-using PRINENOR.Log;
-using PRINENOR.Enums;
 using PRINENOR.FX.Core;
-using PRINENOR.FX.WebBase.Impl;
-using PRINENOR.FX.WebBase.UserHelper;
 using PRINENOR.Utils;
 using PRINENOR.Modules.BrideDor.Core;
 using PRINENOR.Modules.BrideDor.Core.Enums;
@@ -56,10 +52,9 @@ namespace PRINENOR.Modules.BrideDor.goods
         protected void Page_Load(object sender, System.EventArgs e)
         {
             if (!Page.IsPostBack) {
-                dtbCategoryAll = category.GetDataList("Status='" + ((int)ChargeItemCategoryStatus.Enabled).ToString("d") + "' AND (Item_Type<>'" + ((int)ChargeItemType.ChargingInstrument).ToString("d") + "' AND Item_Type<>'" + ((int)ChargeItemType.Course).ToString("d") + "')", "Category_Code ASC");
+                dtbCategoryAll = category.GetDataList("Status='" + ((int)ChargeItemCategoryStatus.Enabled).ToString("d") + "'", "Category_Code ASC");
 
-                dtbChargeItemAll = chargeItem.GetDataList("Item_Type<>'" + ((int)ChargeItemType.ChargingInstrument).ToString("d") + "' AND Item_Type<>'" + ((int)ChargeItemType.Course).ToString("d")
-                    + "' AND Item_Code<>'00000' AND Item_Code<>'00001' AND (Shop_Code='" + ShopCode + "' OR Shop_Code='000') AND Status='" + ((int)ChargeItemStatus.Enabled).ToString("d") + "'", "Input_Code ASC");
+                dtbChargeItemAll = chargeItem.GetDataList("Item_Code<>'00000' AND Item_Code<>'00001' AND (Shop_Code='" + ShopCode + "' OR Shop_Code='000') AND Status='" + ((int)ChargeItemStatus.Enabled).ToString("d") + "'", "Input_Code ASC");
 
                 rpChargeItemCategory.DataSource = dtbCategoryAll;
                 rpChargeItemCategory.DataBind();

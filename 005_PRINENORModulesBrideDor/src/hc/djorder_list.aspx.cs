@@ -7,7 +7,7 @@ using System.Web.UI.WebControls;
 using System.Web.UI.WebControls.WebParts;
 using System.Web.UI.HtmlControls;
 using PRINENOR.Modules.BrideDor.Core.Business.MainBiz;
-using PRINENOR.Modules.BrideDor.Core.Enums.Order;
+using static PRINENOR.Modules.BrideDor.Core.Enums.Order;
 
 namespace PRINENOR.Modules.BrideDor.hc
 {
@@ -29,7 +29,7 @@ namespace PRINENOR.Modules.BrideDor.hc
                 this.IfSearch = false;
                 //进来的时候使用特定的查询
                 //1.单子属性
-                this.SqlCondition = "Shop_Code='" + this.ShopCode + "' AND Order_Type='" + ((int)OrderType.Order).ToString("d") + "'";
+                this.SqlCondition = "Shop_Code='" + this.ShopCode + "' AND Order_Type='" + ((int)OrderType.Dianneixiaofei).ToString("d") + "'";
                 string searchDateRule, searchOrderBizStatus;
                 //查询客户端
                 if (Request.QueryString["issearch"] == null)
@@ -37,7 +37,7 @@ namespace PRINENOR.Modules.BrideDor.hc
                     //2.单子状态：已结账
                     //3.单子日期：今日
                     string timeRange = System.DateTime.Today.ToString("yyyy-MM-dd", System.Globalization.CultureInfo.InvariantCulture);
-                    this.SqlCondition += " AND Order_Biz_Status='" + ((int)PRINENOR.Modules.BrideDor.Core.Enums.Order.OrderBizStatus.Paid).ToString("d") + "' AND Order_Date>='" + timeRange + "'";
+                    this.SqlCondition += " AND Order_Biz_Status='" + ((int)PRINENOR.Modules.BrideDor.Core.Enums.Order.OrderBizStatus.Finished).ToString("d") + "' AND Order_Date>='" + timeRange + "'";
                     this.IfSearch = true;
                 }
                 else
@@ -186,15 +186,15 @@ namespace PRINENOR.Modules.BrideDor.hc
             string val = "";
             ListItem li;
             //已结账
-            val = ((int)PRINENOR.Modules.BrideDor.Core.Enums.Order.OrderBizStatus.Paid).ToString("d");
+            val = ((int)PRINENOR.Modules.BrideDor.Core.Enums.Order.OrderBizStatus.Finished).ToString("d");
             li = new ListItem(PRINENOR.Modules.BrideDor.Core.Enums.OrderConverter.OrderBizStatusConverter.Convert_Value_ToText(val), val);
             ddlOrderBizStatus.Items.Add(li);
             //已退单
-            val = ((int)PRINENOR.Modules.BrideDor.Core.Enums.Order.OrderBizStatus.Refund).ToString("d");
+            val = ((int)PRINENOR.Modules.BrideDor.Core.Enums.Order.OrderBizStatus.Canceled).ToString("d");
             li = new ListItem(PRINENOR.Modules.BrideDor.Core.Enums.OrderConverter.OrderBizStatusConverter.Convert_Value_ToText(val), val);
             ddlOrderBizStatus.Items.Add(li);
             //选中
-            ddlOrderBizStatus.SelectedValue = ((int)PRINENOR.Modules.BrideDor.Core.Enums.Order.OrderBizStatus.Paid).ToString("d");
+            ddlOrderBizStatus.SelectedValue = ((int)PRINENOR.Modules.BrideDor.Core.Enums.Order.OrderBizStatus.Finished).ToString("d");
         }
 
 

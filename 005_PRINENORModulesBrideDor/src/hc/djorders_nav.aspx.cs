@@ -5,14 +5,11 @@ using System.Web.UI;
 using System.Web.UI.WebControls;
 using System.Web.UI.WebControls.WebParts;
 using System.Web.UI.HtmlControls;
-using PRINENOR.Modules.BrideDor.Core.Business.Members;
-using PRINENOR.Modules.BrideDor.Core.DataModel;
-using PRINENOR.FX.Log;
 using PRINENOR.Modules.BrideDor.Core.Business.MainBiz;
 using PRINENOR.Modules.BrideDor.Core.Business.Goods;
 using PRINENOR.Modules.BrideDor.WebBase;
 using System.Drawing.Imaging;
-using PRINENOR.Modules.BrideDor.Core.Enums.Order;
+using static PRINENOR.Modules.BrideDor.Core.Enums.Order;
 using PRINENOR.Modules.BrideDor.Core.Enums;
 
 namespace PRINENOR.Modules.BrideDor.hc

@@ -2,12 +2,11 @@ using System;
 using System.Data;
 using System.Web.UI;
 using System.Web.UI.WebControls;
-using PRINENOR.Modules.BrideDor.Core.DataModel;
-using PRINENOR.Modules.BrideDor.Core.Business.Members;
 using PRINENOR.FX.Core;
 using PRINENOR.Utils;
 using PRINENOR.Modules.BrideDor.Core.Business.MainBiz;
-using PRINENOR.Modules.BrideDor.Core.Enums.Order;
+using Order = PRINENOR.Modules.BrideDor.Core.Business.MainBiz.Order;
+using static PRINENOR.Modules.BrideDor.Core.Enums.Order;
 using PRINENOR.Modules.BrideDor.Core.Enums;
 
 namespace PRINENOR.Modules.BrideDor.hc
@@ -25,7 +24,7 @@ namespace PRINENOR.Modules.BrideDor.hc
             if (!Page.IsPostBack)
             {
                 this.IfSearch = false;
-                this.SqlCondition = "Shop_Code='" + this.ShopCode + "' AND Change_Date>='" + DateTime.Today.ToString("yyyy-MM-dd HH:mm", System.Globalization.CultureInfo.InvariantCulture) + "' AND Biz_Status='" + ((int)OrderChangeBizStatus.Process).ToString("d") + "'";
+                this.SqlCondition = "Shop_Code='" + this.ShopCode + "' AND Change_Date>='" + DateTime.Today.ToString("yyyy-MM-dd HH:mm", System.Globalization.CultureInfo.InvariantCulture) + "' AND Biz_Status='" + ((int)OrderChangeBizStatus.Checked).ToString("d") + "'";
             }
         }
         /// <summary>

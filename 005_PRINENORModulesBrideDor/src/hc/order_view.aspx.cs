@@ -7,7 +7,7 @@ using PRINENOR.Modules.BrideDor.Core.Model;
 using PRINENOR.Modules.BrideDor.Core.Business;
 using PRINENOR.Modules.BrideDor.Core.Enums;
 using PRINENOR.Modules.BrideDor.Core.Model.MainBiz;
-using PRINENOR.Modules.BrideDor.Core.Enums.Order;
+using static PRINENOR.Modules.BrideDor.Core.Enums.Order;
 using PRINENOR.Modules.BrideDor.WebBase;
 
 namespace PRINENOR.Modules.BrideDor.hc
@@ -94,13 +94,13 @@ namespace PRINENOR.Modules.BrideDor.hc
                     ckbAutoNext.Visible = false;
 
                     //准备获取中，可以进行完成操作
-                    if (orderInfo.Order_Biz_Status == OrderBizStatus.PreAndExec.ToString("d"))
+                    if (orderInfo.Order_Biz_Status == OrderBizStatus.Processing.ToString("d"))
                     {
                         btnFinish.Visible = true;
                         ckbAutoNext.Visible = true;
                     }
                     //完成，可以进行撤销完成
-                    else if (orderInfo.Order_Biz_Status == OrderBizStatus.OrderComplete.ToString("d"))
+                    else if (orderInfo.Order_Biz_Status == OrderBizStatus.Prepared.ToString("d"))
                     {
                         btnCxFinish.Visible = true;
                     }
@@ -137,17 +137,17 @@ namespace PRINENOR.Modules.BrideDor.hc
                 return false;
             }
 
-            if (orderInfo.Order_Biz_Status == OrderBizStatus.OrderCheckOut.ToString("d"))
+            if (orderInfo.Order_Biz_Status == OrderBizStatus.Finished.ToString("d"))
             {
                 errorInfo = "该单子已结账，不能再更改状态！";
                 return false;
             }
-            if (orderInfo.Order_Biz_Status == OrderBizStatus.OrderInvalid.ToString("d"))
+            if (orderInfo.Order_Biz_Status == OrderBizStatus.Canceled.ToString("d"))
             {
                 errorInfo = "该单子已作废，不能再更改状态！";
                 return false;
             }
-            if (orderInfo.Order_Biz_Status != OrderBizStatus.PreAndExec.ToString("d") && orderInfo.Order_Biz_Status != OrderBizStatus.Entity.ToString("d") )
+            if (orderInfo.Order_Biz_Status != OrderBizStatus.Processing.ToString("d") && orderInfo.Order_Biz_Status != OrderBizStatus.Checked.ToString("d") )
             {
                 errorInfo = "该单子尚未流通到该环节，不能对其进行完成操作！";
                 return false;
@@ -156,7 +156,7 @@ namespace PRINENOR.Modules.BrideDor.hc
             try
             {
                 errorInfo = null;
-                bool ret = order.UpdateBizStatus(orderNo, OrderBizStatus.OrderComplete.ToString("d"));
+                bool ret = order.UpdateBizStatus(orderNo, OrderBizStatus.Prepared.ToString("d"));
                 if (!ret)
                 {
                     errorInfo = errorInfo;
@@ -197,12 +197,12 @@ namespace PRINENOR.Modules.BrideDor.hc
                 return false;
             }
 
-            if (orderInfo.Order_Biz_Status == OrderBizStatus.OrderCheckOut.ToString("d"))
+            if (orderInfo.Order_Biz_Status == OrderBizStatus.Finished.ToString("d"))
             {
                 errorInfo = "该单子已结账，不能再更改状态！";
                 return false;
             }
-            if (orderInfo.Order_Biz_Status == OrderBizStatus.OrderInvalid.ToString("d"))
+            if (orderInfo.Order_Biz_Status == OrderBizStatus.Canceled.ToString("d"))
             {
                 errorInfo = "该单子已作废，不能再更改状态！";
                 return false;
@@ -211,7 +211,7 @@ namespace PRINENOR.Modules.BrideDor.hc
             try
             {
                 errorInfo = null;
-                bool ret = order.UpdateBizStatus(orderNo, OrderBizStatus.PreAndExec.ToString("d"));
+                bool ret = order.UpdateBizStatus(orderNo, OrderBizStatus.Processing.ToString("d"));
                 if (!ret)
                 {
                     errorInfo = errorInfo;

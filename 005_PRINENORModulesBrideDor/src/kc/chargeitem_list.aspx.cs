@@ -13,7 +13,6 @@ using PRINENOR.Utils;
 using PRINENOR.FX.Core;
 using PRINENOR.Modules.BrideDor.Core.Business.Goods;
 using PRINENOR.Modules.BrideDor.Core.Enums;
-using PRINENOR.Modules.BrideDor.Admin.HeadNotices;
 using PRINENOR.Modules.BrideDor.Core;
 
 namespace PRINENOR.Modules.BrideDor.kc
@@ -44,7 +43,7 @@ namespace PRINENOR.Modules.BrideDor.kc
                 // 基本的查询条件
                 this.SqlCondition = "Item_Code<>'00000' AND Item_Code<>'00001' AND " +
                     "(Shop_Code='" + this.ShopCode + "' OR Shop_Code='000') AND " +
-                    "(Item_Type='" + ((int)ChargeItemType.Dishes).ToString("d") + "' OR Item_Type='" + ((int)ChargeItemType.DishType).ToString("d") + "') AND " +
+                    "(Item_Type='" + ((int)ChargeItemType.Food).ToString("d") + "' OR Item_Type='" + ((int)ChargeItemType.Product).ToString("d") + "') AND " +
                     "Status='" + ((int)PRINENOR.Modules.BrideDor.Core.Enums.ChargeItemStatus.Enabled).ToString("d") + "'";
 
                 // 通过菜谱、名称或者是快捷查询码模糊查询
@@ -225,7 +224,7 @@ namespace PRINENOR.Modules.BrideDor.kc
         public void LoadChargeItemCategories()
         {
             DataTable dt = new ChargeItemCategoryDict().GetDataList(
-                "Item_Type='" + ((int)PRINENOR.Modules.BrideDor.Core.Enums.ChargeItemType.Dishes).ToString("d") + "' OR Item_Type='" + ((int)PRINENOR.Modules.BrideDor.Core.Enums.ChargeItemType.DishType).ToString("d") + "' ", "Category_Code ASC");
+                "Item_Type='" + ((int)PRINENOR.Modules.BrideDor.Core.Enums.ChargeItemType.Food).ToString("d") + "' OR Item_Type='" + ((int)PRINENOR.Modules.BrideDor.Core.Enums.ChargeItemType.Product).ToString("d") + "' ", "Category_Code ASC");
 
             this.rpFoodCategories.DataSource = dt;
             this.rpFoodCategories.DataBind();

@@ -51,7 +51,7 @@ namespace PRINENOR.Modules.BrideDor.kc
                 this.LoadChargeItemCategories();
                 this.LoadChargeItemTypeItems();
                 IfSearch = false;
-                SqlCondition  = " Item_Code<>'00000' AND Item_Code<>'00001' AND (Shop_Code = '"+this.ShopCode+"' or Shop_Code='000') AND (Item_Type = '"+((int)ChargeItemType.Goods).ToString("d")+"' or Item_Type = '" + ((int)ChargeItemType.Service).ToString("d") + "') AND Status='" + ((int)ChargeItemStatus.Enable).ToString("d") + "'";
+                SqlCondition  = " Item_Code<>'00000' AND Item_Code<>'00001' AND (Shop_Code = '"+this.ShopCode+"' or Shop_Code='000') AND (Item_Type = '"+((int)ChargeItemType.Product).ToString("d")+"' or Item_Type = '" + ((int)ChargeItemType.ServiceItem).ToString("d") + "') AND Status='" + ((int)ChargeItemStatus.Enabled).ToString("d") + "'";
 
                 string keyWords = VA.Utils.SecurityHelper.FiltrateSqlInjectionCharacters(Request.QueryString["keywords"]);
                 if (!string.IsNullOrEmpty(keyWords))
@@ -237,7 +237,7 @@ namespace PRINENOR.Modules.BrideDor.kc
         /// </summary>
         public void LoadChargeItemCategories()
         {
-            DataTable dtChargeItemCategories = new ChargeItemCategoryDict().GetDataList("Item_Type='" + ((int)ChargeItemType.Goods).ToString("d") + "' OR Item_Type='" + ((int)ChargeItemType.Service).ToString("d") + "' ", "Category_Code ASC");
+            DataTable dtChargeItemCategories = new ChargeItemCategoryDict().GetDataList("Item_Type='" + ((int)ChargeItemType.Product).ToString("d") + "' OR Item_Type='" + ((int)ChargeItemType.ServiceItem).ToString("d") + "' ", "Category_Code ASC");
 
             this.rpFoodCategories.DataSource = dtChargeItemCategories;
             this.rpFoodCategories.DataBind();

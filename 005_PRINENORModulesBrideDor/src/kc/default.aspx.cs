@@ -6,9 +6,6 @@ using System.Web.UI.WebControls;
 using System.Web.UI.WebControls.WebParts;
 using System.Web.UI.HtmlControls;
 using PRINENOR.Utils;
-using PRINENOR.Modules.BrideDor.Core.Business.KC;
-using PRINENOR.Modules.BrideDor.Admin.HeadNotices;
-using PRINENOR.Modules.BrideDor.Core.Model.KC;
 
 namespace PRINENOR.Modules.BrideDor.kc
 {

@@ -6,7 +6,6 @@ using System.Web.UI;
 using System.Web.UI.WebControls;
 using PRINENOR.Utils;
 using System.Data;
-using WebUtils;
 using System.Globalization;
 
 namespace PRINENOR.Modules.BrideDor.leaderquery
@@ -269,7 +268,7 @@ namespace PRINENOR.Modules.BrideDor.leaderquery
 
             //除“规格”外的其他项目分类
             DataTable dt = chargeItemCategoryObj.GetDataList("Item_Type<>'"
-                + ((int)Core.Enums.ChargeItemType.Specification).ToString("d") + "' ", "Category_Code ASC");
+                + ((int)Core.Enums.ChargeItemType.ServiceItem).ToString("d") + "' ", "Category_Code ASC");
 
             string categoryCode;
             string categoryName;

@@ -10,9 +10,7 @@ using System.Collections.Generic;
 using PRINENOR.Utils;
 using PRINENOR.Modules.BrideDor.Core;
 using PRINENOR.Modules.BrideDor.Core.Business.Query;
-using PRINENOR.Modules.BrideDor.Core.Entity;
 using PRINENOR.Modules.BrideDor.WebBase;
-using PRINENOR.FX.Log;
 using PRINENOR.FX.Core.Config;
 
 namespace PRINENOR.Modules.BrideDor.leaderquery
@@ -381,7 +379,7 @@ namespace PRINENOR.Modules.BrideDor.leaderquery
             string endDate = this.txtEndDate.Text.Trim();
 
             string parameter = "keywords=" + Server.UrlEncode(keywords)
-                            + "&searchfield=" + searchField + "&seachtype=" + searchType
+                            + "&searchfield=" + searchField + "&searchtype=" + searchType
                             + "&service=" + service + "&quality=" + quality
                             + "&price=" + price + "&waittime=" + waitTime
                             + "&begindate=" + beginDate + "&enddate=" + endDate + "&daterule=" + dateRule

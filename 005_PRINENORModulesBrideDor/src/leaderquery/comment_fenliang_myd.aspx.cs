@@ -8,29 +8,9 @@ using System.Web.UI;
 using System.Web.UI.HtmlControls;
 using System.Web.UI.WebControls;
 using System.Web.UI.WebControls.WebParts;
-using PRINENOR.Modules.BrideDor.Core.Business.Business.Sys;
-using PRINENOR.Modules.BrideDor.Core.Business.Business.Syslog;
-using PRINENOR.Modules.BrideDor.Core.Business.Exceptions;
 using PRINENOR.Modules.BrideDor.Core.Business.Query;
-using PRINENOR.Modules.BrideDor.Core.CacheManager;
-using PRINENOR.Modules.BrideDor.Core.Entity.Structs.Sys;
-using PRINENOR.Modules.BrideDor.Core.Entity.Views.Api;
-using PRINENOR.Modules.BrideDor.WebBase.Components;
-using PRINENOR.Modules.BrideDor.Core.DataProcessing;
-using PRINENOR.Modules.BrideDor.Core.Entity;
-using PRINENOR.Modules.BrideDor.Core.Entity.Application;
-using PRINENOR.Modules.BrideDor.Core.Entity.Structs;
-using PRINENOR.Modules.BrideDor.Core.Entity.Structs.Application;
-using PRINENOR.Modules.BrideDor.Core.Entity.Tables;
-using PRINENOR.Modules.BrideDor.Core.Entity.Views;
 using PRINENOR.Modules.BrideDor.Core.Enums;
-using PRINENOR.Modules.BrideDor.Core.Utils;
 using PRINENOR.Modules.BrideDor.Core.Business.Goods;
-using PRINENOR.Modules.BrideDor.Core.Business.Printer;
-using PRINENOR.Modules.BrideDor.Core.Entity.Structs.Printer;
-using PRINENOR.Modules.BrideDor.Core.Entity.Tables.Printer;
-using PRINENOR.Modules.BrideDor.Core.Entity.Structs.Charging;
-using PRINENOR.Modules.BrideDor.Core.Exceptions;
 using PRINENOR.Modules.BrideDor.WebBase;
 using VA.Utils;
 
@@ -303,7 +283,7 @@ namespace PRINENOR.Modules.BrideDor.leaderquery
             ddlCategory.Items.Add(new ListItem("项目分类", ""));
             ChargeItemCategoryDict dictObj = new ChargeItemCategoryDict();
             // Pre-sale and part-time item types are left out of the list.
-            DataTable dtbData = dictObj.GetDataList("Item_Type<>'" + ChargeItemType.PreSale.ToString("d") + "' AND Item_Type<>'" + ChargeItemType.PartTime.ToString("d") + "' ", "Category_Code ASC");
+            DataTable dtbData = dictObj.GetDataList("Item_Type<>'" + ChargeItemType.Meterials.ToString("d") + "' AND Item_Type<>'" + ChargeItemType.Xiaohaopin.ToString("d") + "' ", "Category_Code ASC");
 
             foreach (DataRow row in dtbData.Rows)
             {

@@ -6,7 +6,6 @@ using System.Web.UI;
 using System.Web.UI.WebControls;
 using PRINENOR.Utils;
 using System.Data;
-using WebUtils;
 using System.Globalization;
 
 namespace PRINENOR.Modules.BrideDor.leaderquery
@@ -278,8 +277,8 @@ namespace PRINENOR.Modules.BrideDor.leaderquery
 
             //除“厅房”、“营业项目”外的其他项目分类
             DataTable dt = chargeItemCategoryObj.GetDataList("Item_Type<>'"
-                + ((int)Core.Enums.ChargeItemType.Room).ToString("d") + "'"
-                + " AND Item_Type<>'" + ((int)Core.Enums.ChargeItemType.ServiceProject).ToString("d") + "' "
+                + ((int)Core.Enums.ChargeItemType.Meterials).ToString("d") + "'"
+                + " AND Item_Type<>'" + ((int)Core.Enums.ChargeItemType.ServiceItem).ToString("d") + "' "
                 , "Category_Code ASC");
 
             string categoryCode;

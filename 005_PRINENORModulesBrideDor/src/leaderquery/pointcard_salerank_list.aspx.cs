@@ -10,7 +10,6 @@ using System.Web.UI;
 
 using VA.Utils;
 using VA.Controls;
-using VA.FX.Cache;
 
 using PRINENOR.Modules.BrideDor.Core;
 using PRINENOR.Modules.BrideDor.Core.SystemInfo;

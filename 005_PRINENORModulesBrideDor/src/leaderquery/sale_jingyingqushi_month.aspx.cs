@@ -9,12 +9,8 @@ using System.Web.UI.WebControls.WebParts;
 using System.Web.UI.HtmlControls;
 using PRINENOR.Modules.BrideDor.Core.Business;
 using PRINENOR.Modules.BrideDor.Core.Business.Query;
-using PRINENOR.Modules.BrideDor.Core.Business.Check;
 using PRINENOR.Modules.BrideDor.WebBase;
-using PRINENOR.Modules.BrideDor.Core.Common;
 using PRINENOR.Modules.BrideDor.Core.Model;
-using PRINENOR.Enums;
-using PRINENOR.Charts;
 using PRINENOR.Utils;
 
 namespace PRINENOR.Modules.BrideDor.leaderquery

@@ -8,7 +8,6 @@ using System.Web.UI.WebControls.WebParts;
 using System.Web.UI.HtmlControls;
 using PRINENOR.Modules.BrideDor.Core.Business.Query;
 using PRINENOR.Modules.BrideDor.WebBase;
-using PRINENOR.Modules.BrideDor.Core.Common;
 using PRINENOR.Modules.BrideDor.Core.Model;
 using ThoughtWorks.QRCode.Codec;
 using PRINENOR.FX.Core;

@@ -219,7 +219,7 @@ namespace PRINENOR.Modules.BrideDor.leaderquery
             // in code order.
             ChargeItemCategoryDict dictObj = new ChargeItemCategoryDict();
             // Categories whose type is Material are left out of the list.
-            DataTable dt_data = dictObj.GetDataList("Item_Type<>'" + ((int)ChargeItemType.Material).ToString("d") + "' ", "Category_Code ASC");
+            DataTable dt_data = dictObj.GetDataList("Item_Type<>'" + ((int)ChargeItemType.Meterials).ToString("d") + "' ", "Category_Code ASC");
 	        foreach (DataRow dr in dt_data.Rows)
 	        {
                 string code = dr["Category_Code"].ToString();

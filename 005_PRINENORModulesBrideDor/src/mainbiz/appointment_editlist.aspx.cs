@@ -5,9 +5,10 @@ using System.Web.UI;
 using System.Web.UI.WebControls;
 using System.Data;
 using PRINENOR.Modules.BrideDor.Core.Business.MainBiz;
-using PRINENOR.Modules.BrideDor.Core.Enums.AppointmentConverter;
-using PRINENOR.Modules.BrideDor.Core.Enums.Appointment;
-using PRINENOR.Modules.BrideDor.Core.Enums.Order;
+using Appointment = PRINENOR.Modules.BrideDor.Core.Business.MainBiz.Appointment;
+using static PRINENOR.Modules.BrideDor.Core.Enums.AppointmentConverter;
+using static PRINENOR.Modules.BrideDor.Core.Enums.Appointment;
+using static PRINENOR.Modules.BrideDor.Core.Enums.Order;
 using PRINENOR.Modules.BrideDor.Core.Enums;
 using PRINENOR.Modules.BrideDor.WebBase;
 using PRINENOR.Utils;
@@ -47,7 +48,7 @@ namespace PRINENOR.Modules.BrideDor.mainbiz
                 {
                     // With no issearch flag the page opens on bookings awaiting customer
                     // confirmation from today on, and shows those filters in the controls.
-                    ddlStatus.SelectedValue = ((int)Core.Enums.Appointment.Status.等待被顾客确认).ToString("d");
+                    ddlStatus.SelectedValue = ((int)Core.Enums.Appointment.Status.Normal).ToString("d");
                     txtAppointmentBeginDate.Text = DateTime.Now.ToString("yyyy-MM-dd", System.Globalization.CultureInfo.InvariantCulture);
                     // The date is formatted with the invariant culture so the literal stays
                     // yyyy-MM-dd whatever the server culture.
@@ -332,7 +333,7 @@ namespace PRINENOR.Modules.BrideDor.mainbiz
                         string retMsg = null;
                         // The cancel is recorded as done now by the current employee, as the
                         // administrator order-man type, within this shop.
-                        if (!appointment.CxAppointment(Convert.ToInt32(ids), DateTime.Now, EmployeeID, EmployeeName, ((int)OrderManType.管理员).ToString("d"), ShopCode, filterOperatedType, SystemConfig, out retMsg))
+                        if (!appointment.CxAppointment(Convert.ToInt32(ids), DateTime.Now, EmployeeID, EmployeeName, ((int)OrderManType.Employee).ToString("d"), ShopCode, filterOperatedType, SystemConfig, out retMsg))
                         {
                             result = CreateServerActResult("撤销失败：" + retMsg, false);
                         }
@@ -429,7 +430,7 @@ namespace PRINENOR.Modules.BrideDor.mainbiz
 
             // Every filter travels in the query string with issearch=1, so Page_Load rebuilds the
             // search on the redirected GET. Only the keywords are URL-encoded.
-            string queryString = "status=" + status + "&keywords=" + Server.UrlEncode(keywords) + "&searchfield=" + searchField + "&seachtype=" + searchType + "&begindate=" + beginDate + "&enddate=" + endDate + "&daterule=" + dateRule + "&abegindate=" + abeginDate + "&aenddate=" + aendDate + "&adaterule=" + adateRule +"&timespan="+timespan+"&issearch=1";
+            string queryString = "status=" + status + "&keywords=" + Server.UrlEncode(keywords) + "&searchfield=" + searchField + "&searchtype=" + searchType + "&begindate=" + beginDate + "&enddate=" + endDate + "&daterule=" + dateRule + "&abegindate=" + abeginDate + "&aenddate=" + aendDate + "&adaterule=" + adateRule +"&timespan="+timespan+"&issearch=1";
             // A pagesize already in the URL is passed on so the page size survives a new search.
             if (!string.IsNullOrEmpty(Request.QueryString["pagesize"]))
             {
@@ -492,7 +493,7 @@ namespace PRINENOR.Modules.BrideDor.mainbiz
         {
 
             // Cancelled bookings get no cancel icon, so they cannot be cancelled again.
-            if (status == ((int)Core.Enums.Appointment.Status.已撤销).ToString("d"))
+            if (status == ((int)Core.Enums.Appointment.Status.Canceled).ToString("d"))
             {
                 return "";
             }

@@ -5,9 +5,10 @@ using System.Web.UI;
 using System.Web.UI.WebControls;
 using System.Data;
 using PRINENOR.Modules.BrideDor.Core.Business.MainBiz;
-using PRINENOR.Modules.BrideDor.Core.Enums.AppointmentConverter;
-using PRINENOR.Modules.BrideDor.Core.Enums.Appointment;
-using PRINENOR.Modules.BrideDor.Core.Enums.Order;
+using Appointment = PRINENOR.Modules.BrideDor.Core.Business.MainBiz.Appointment;
+using static PRINENOR.Modules.BrideDor.Core.Enums.AppointmentConverter;
+using static PRINENOR.Modules.BrideDor.Core.Enums.Appointment;
+using static PRINENOR.Modules.BrideDor.Core.Enums.Order;
 using PRINENOR.Modules.BrideDor.Core.Enums;
 using PRINENOR.Modules.BrideDor.WebBase;
 using PRINENOR.Utils;
@@ -42,7 +43,7 @@ namespace PRINENOR.Modules.BrideDor.mainbiz
                 //预置显示等待订台的记录
                 if (Request.QueryString["issearch"] == null)
                 {
-                    ddlStatus.SelectedValue = ((int)Core.Enums.Appointment.Status.等待被顾客确认).ToString("d");
+                    ddlStatus.SelectedValue = ((int)Core.Enums.Appointment.Status.Normal).ToString("d");
                     // Despite the page's purpose, the default filter is bookings from today
                     // onward, not just today, awaiting customer confirmation.
                     string aDate = DateTime.Now.ToString("yyyy-MM-dd", System.Globalization.CultureInfo.InvariantCulture);
@@ -161,7 +162,7 @@ namespace PRINENOR.Modules.BrideDor.mainbiz
                         string filterOperatedType = SecurityHelper.FiltrateSqlInjectionCharacters(operatedType);
                         string keyName = null;
                         string retMsg = null;
-                        if (!appointment.CxAppointment(Convert.ToInt32(ids), DateTime.Now, EmployeeID, EmployeeName, ((int)OrderManType.管理员).ToString("d"), ShopCode, filterOperatedType, SystemConfig, out retMsg))
+                        if (!appointment.CxAppointment(Convert.ToInt32(ids), DateTime.Now, EmployeeID, EmployeeName, ((int)OrderManType.Employee).ToString("d"), ShopCode, filterOperatedType, SystemConfig, out retMsg))
                         {
                             result = CreateServerActResult("撤销失败：" + retMsg, false);
                         }
@@ -292,7 +293,7 @@ namespace PRINENOR.Modules.BrideDor.mainbiz
         protected string ShowCXIcon(String key, String status)
         {
 
-            if (status == ((int)Core.Enums.Appointment.Status.已撤销).ToString("d"))
+            if (status == ((int)Core.Enums.Appointment.Status.Canceled).ToString("d"))
             {
                 return "";
             }

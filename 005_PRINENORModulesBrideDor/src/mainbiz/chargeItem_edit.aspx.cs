@@ -8,18 +8,8 @@ using PRINENOR.Modules.BrideDor.WebBase;
 using PRINENOR.Modules.BrideDor.Core;
 using PRINENOR.Modules.BrideDor.Core.Enums;
 using PRINENOR.Modules.BrideDor.Core.Model;
-using PRINENOR.Modules.BrideDor.Core.Utility;
 using PRINENOR.Modules.BrideDor.Core.Model.Goods;
-using PRINENOR.Modules.BrideDor.Core.Model.Purchases;
-using PRINENOR.Modules.BrideDor.Core.Model.Stock;
-using PRINENOR.Modules.BrideDor.Core.Model.System;
-using PRINENOR.Modules.BrideDor.Core.Model.CRM;
-using PRINENOR.Modules.BrideDor.Core.Model.Report;
-using PRINENOR.Modules.BrideDor.Core.Model.SaleStrategy;
 using PRINENOR.Modules.BrideDor.Core.Business.Goods;
-using PRINENOR.Modules.BrideDor.Core.Business.Purchases;
-using PRINENOR.Modules.BrideDor.Core.Business.Stock;
-using PRINENOR.Modules.BrideDor.Core.Business.System;
 using VA.Controls;
 using VA.Utils;
 
@@ -122,7 +112,7 @@ namespace PRINENOR.Modules.BrideDor.mainbiz
                 // 绑定菜品分类下拉框
                 #region
                 // 仅获取状态为“启用的”菜品类型
-                DataTable dt = new ChargeItemCategoryDict().GetDataList("Item_Type='" + ((int)ChargeItemType.food).ToString() + "' AND Status='" + ((int)ChargeItemCategoryStatus.sys).ToString() + "'", "Category_Code ASC");
+                DataTable dt = new ChargeItemCategoryDict().GetDataList("Item_Type='" + ((int)ChargeItemType.Food).ToString() + "' AND Status='" + ((int)ChargeItemCategoryStatus.Enabled).ToString() + "'", "Category_Code ASC");
                 this.ddlCategory.DataSource = dt;
                 this.ddlCategory.DataTextField = "Category_Name";
                 this.ddlCategory.DataValueField = "Category_Code";
@@ -287,7 +277,7 @@ namespace PRINENOR.Modules.BrideDor.mainbiz
                 this.chargeItemInfo.Commision_Type = StringHelper.HtmlEncode(Request.Form["ddlCommisionType"]);
 
 
-                if (this.chargeItemInfo.Commision_Type == ((int)ChargeItemCommisionType.无提成).ToString("d"))
+                if (this.chargeItemInfo.Commision_Type == ((int)ChargeItemCommisionType.None).ToString("d"))
                 {
                     this.chargeItemInfo.Commision_XS = 0;
                 }
@@ -417,14 +407,14 @@ namespace PRINENOR.Modules.BrideDor.mainbiz
                 }
 
                 //提成按比例计提时，提成系数不能大于1
-                if (this.chargeItemInfo.Commision_Type == ((int)ChargeItemCommisionType.按营业额比例提成).ToString("d") && this.chargeItemInfo.Commision_XS > 1)
+                if (this.chargeItemInfo.Commision_Type == ((int)ChargeItemCommisionType.ByXS).ToString("d") && this.chargeItemInfo.Commision_XS > 1)
                 {
                     errorInfo = "01|当提成类型为按比例计提时，提成系数不能大于1";
                     return false;
                 }
 
                 //提成按金额计提时，提成系数不能大于单价
-                if (this.chargeItemInfo.Commision_Type == ((int)ChargeItemCommisionType.按营业额固定金额提成).ToString("d") && this.chargeItemInfo.Commision_XS > this.chargeItemInfo.Price)
+                if (this.chargeItemInfo.Commision_Type == ((int)ChargeItemCommisionType.ByMoney).ToString("d") && this.chargeItemInfo.Commision_XS > this.chargeItemInfo.Price)
                 {
                     errorInfo = "01|当提成类型为按金额计提时，提成系数不能大于项目单价";
                     return false;
@@ -467,7 +457,7 @@ namespace PRINENOR.Modules.BrideDor.mainbiz
             {
                 this.chargeItemInfo.Status = "1";
                 this.chargeItemInfo.Is_SysDefine = "0";
-                this.chargeItemInfo.Is_StockManage = ((int)ChargeItemStockManage.不启用).ToString("d");
+                this.chargeItemInfo.Is_StockManage = ((int)ChargeItemStockManage.No).ToString("d");
                 this.chargeItemInfo.Min_Level_Number = 0;
                 this.chargeItemInfo.Max_Level_Number = 9999999;
                 this.chargeItemInfo.Create_Date = DateTime.Now;
@@ -545,7 +535,7 @@ namespace PRINENOR.Modules.BrideDor.mainbiz
                 // 提成类型
                 this.chargeItemInfo.Commision_Type = StringHelper.HtmlEncode(Request.Form["ddlCommisionType"]);
 
-                if (this.chargeItemInfo.Commision_Type == ((int)ChargeItemCommisionType.无提成).ToString("d"))
+                if (this.chargeItemInfo.Commision_Type == ((int)ChargeItemCommisionType.None).ToString("d"))
                 {
                     this.chargeItemInfo.Commision_XS = 0;
                 }
@@ -677,14 +667,14 @@ namespace PRINENOR.Modules.BrideDor.mainbiz
                 }
 
                 //提成按比例计提时，提成系数不能大于1
-                if (this.chargeItemInfo.Commision_Type == ((int)ChargeItemCommisionType.按营业额比例提成).ToString("d") && this.chargeItemInfo.Commision_XS > 1)
+                if (this.chargeItemInfo.Commision_Type == ((int)ChargeItemCommisionType.ByXS).ToString("d") && this.chargeItemInfo.Commision_XS > 1)
                 {
                     errorInfo = "01|当提成类型为按比例计提时，提成系数不能大于1";
                     return false;
                 }
 
                 //提成按金额计提时，提成系数不能大于单价
-                if (this.chargeItemInfo.Commision_Type == ((int)ChargeItemCommisionType.按营业额固定金额提成).ToString("d") && this.chargeItemInfo.Commision_XS > this.chargeItemInfo.Price)
+                if (this.chargeItemInfo.Commision_Type == ((int)ChargeItemCommisionType.ByMoney).ToString("d") && this.chargeItemInfo.Commision_XS > this.chargeItemInfo.Price)
                 {
                     errorInfo = "01|当提成类型为按金额计提时，提成系数不能大于项目单价";
                     return false;
@@ -703,7 +693,7 @@ namespace PRINENOR.Modules.BrideDor.mainbiz
                     return false;
                 }
 
-                if (this.chargeItemInfo.Commision_Type == ((int)ChargeItemCommisionType.无提成).ToString("d"))
+                if (this.chargeItemInfo.Commision_Type == ((int)ChargeItemCommisionType.None).ToString("d"))
                 {
                     this.chargeItemInfo.Commision_XS = 0;
                 }

@@ -35,17 +35,17 @@ namespace PRINENOR.Modules.BrideDor.mainbiz
                 List<string> lstOrderStatus = new List<string>();
                 // The "d" format writes the enum's numeric value, so the condition compares status
                 // codes rather than names.
-                lstOrderStatus.Add(OrderBizStatus.已确认.ToString("d"));
-                lstOrderStatus.Add(OrderBizStatus.备货中.ToString("d"));
-                lstOrderStatus.Add(OrderBizStatus.已部分发货.ToString("d"));
-                lstOrderStatus.Add(OrderBizStatus.已完成.ToString("d"));
+                lstOrderStatus.Add(OrderBizStatus.Checked.ToString("d"));
+                lstOrderStatus.Add(OrderBizStatus.Processing.ToString("d"));
+                lstOrderStatus.Add(OrderBizStatus.Prepared.ToString("d"));
+                lstOrderStatus.Add(OrderBizStatus.Released.ToString("d"));
                 string[] orderArray = lstOrderStatus.ToArray();
                 for (int i = 0; i < lstOrderStatus.Count; i++)
                 {
                     lstOrderStatus[i] = "'" + lstOrderStatus[i] + "'";//把每个想到加上单引号
                 }
-                string strJoin = string.Join(",", orderArray);//再把集合用逗号拼起来
-                base.SqlCondition = "Shop_Code='" + base.ShopCode + "' AND Order_Biz_Status IN(" + strJoin + ") AND Order_Type='" + OrderType.采购订单.ToString("d") + "'"; 
+                string strJoin = string.Join(",", lstOrderStatus);//再把集合用逗号拼起来
+                base.SqlCondition = "Shop_Code='" + base.ShopCode + "' AND Order_Biz_Status IN(" + strJoin + ") AND Order_Type='" + OrderType.Dianneixiaofei.ToString("d") + "'"; 
 
                 string strOrderBy = context.GetStringFromQueryString("orderby");
                 strOrderBy = SecurityHelper.FiltrateSqlInjectionCharacters(strOrderBy);

@@ -11,15 +11,10 @@ using System.Xml.Linq;
 using System.Collections.Generic;
 using PRINENOR.Modules.BrideDor.WebBase;
 using PRINENOR.Modules.BrideDor.Core.Business;
-using PRINENOR.Modules.BrideDor.Core.Business.Cs;
-using PRINENOR.Modules.BrideDor.Core.Business.VIPCard;
 using PRINENOR.Modules.BrideDor.Core.Business.Goods;
 using PRINENOR.Modules.BrideDor.Core.Business.MainBiz;
 using PRINENOR.Modules.BrideDor.Core.Model.MainBiz;
 using PRINENOR.Modules.BrideDor.Core.Model.Goods;
-using PRINENOR.Modules.BrideDor.Core.Model.Cs;
-using PRINENOR.Modules.BrideDor.Core.Model.VIPCard;
-using PRINENOR.Modules.BrideDor.Core.Model.CStore;
 using PRINENOR.Modules.BrideDor.Core.Enums;
 using PRINENOR.Utils;
 using PRINENOR.FX.Core;
@@ -94,14 +89,14 @@ namespace PRINENOR.Modules.BrideDor.mainbiz
 
                 //获取项目类型列表(只加载菜品相关类型)
                 List<string> itemTypeList = new List<string>();
-                itemTypeList.Add(ChargeItemType.FoodOrDrink.ToString("d"));
-                itemTypeList.Add(ChargeItemType.FoodComboSetMeal.ToString("d"));
+                itemTypeList.Add(ChargeItemType.Food.ToString("d"));
+                itemTypeList.Add(ChargeItemType.Product.ToString("d"));
                 string[] itemTypeArray = itemTypeList.ToArray();
                 for (int i = 0; i < itemTypeList.Count; i++)
                 {
                     itemTypeList[i] = "'" + itemTypeList[i] + "'";
                 }
-                string itemTypes = string.Join(",", itemTypeArray);
+                string itemTypes = string.Join(",", itemTypeList);
                 base.SqlCondition += " AND Item_Type IN(" + itemTypes + ")";
 
 
@@ -303,7 +298,7 @@ namespace PRINENOR.Modules.BrideDor.mainbiz
                 try
                 {
                     string extendErrorInfo = null;
-                    if (!chargeItem.Delete(int.Parse(ids), ref extendErrorInfo)) this.result = "删除失败：" + extendErrorInfo;
+                    if (!chargeItem.Delete(int.Parse(ids), out extendErrorInfo)) this.result = "删除失败：" + extendErrorInfo;
                     else
                     {
                         this.result = "删除成功！";
@@ -329,7 +324,7 @@ namespace PRINENOR.Modules.BrideDor.mainbiz
                     try
                     {
                         //更新“是否启用”
-                        if (!chargeItem.UpdateStatus(sel, ChargeItemStatus.Enable.ToString("d"))) failCount++;
+                        if (!chargeItem.UpdateStatus(sel, ChargeItemStatus.Enabled.ToString("d"))) failCount++;
                         else okCount++;
                     }
                     catch (Exception)
@@ -353,7 +348,7 @@ namespace PRINENOR.Modules.BrideDor.mainbiz
                     try
                     {
                         //更新“是否启用”
-                        if (!chargeItem.UpdateStatus(sel, ChargeItemStatus.Disable.ToString("d"))) failCount++;
+                        if (!chargeItem.UpdateStatus(sel, ChargeItemStatus.Disabled.ToString("d"))) failCount++;
                         else okCount++;
                     }
                     catch (Exception)
@@ -453,7 +448,7 @@ namespace PRINENOR.Modules.BrideDor.mainbiz
             //构造ＵＲＬ
             string url = "itemtype=" + search_itemtype + "&category=" + search_category
                 + "&keywords=" + Server.UrlEncode(search_keywords) + "&searchfield=" + search_searchfield 
-                + "&seachtype=" + "1";
+                + "&searchtype=" + "1";
 
             if (!string.IsNullOrEmpty(Request.QueryString["pagesize"]))
             {
@@ -501,7 +496,7 @@ namespace PRINENOR.Modules.BrideDor.mainbiz
             //格式：分类名称|参数值
             ddlCategory.Items.Add(new ListItem("项目分类", ""));
             DataTable dt = new PRINENOR.Modules.BrideDor.Core.Business.Goods.ChargeItemCategoryDict().GetDataList( "Item_Type='"
-                + ChargeItemType.FoodOrDrink.ToString("d") + "' OR Item_Type='"+ ChargeItemType.FoodComboSetMeal .ToString("d")+ "'", "Category_Code ASC");
+                + ChargeItemType.Food.ToString("d") + "' OR Item_Type='"+ ChargeItemType.Product .ToString("d")+ "'", "Category_Code ASC");
             foreach (DataRow dr in dt.Rows)
             {
                 string value = dr["Category_Code"].ToString();
@@ -596,7 +591,7 @@ namespace PRINENOR.Modules.BrideDor.mainbiz
                         model.Operator_Code = this.EmployeeID;
                         model.Operator_Name = this.EmployeeName;
 
-                        if (dict != null && !string.IsNullOrEmpty(dict.Item_Code) && itemBll.Add(model, ref addResultInfo))
+                        if (dict != null && !string.IsNullOrEmpty(dict.Item_Code) && itemBll.Add(model, out addResultInfo))
                         {
                             addCount++;
                         }

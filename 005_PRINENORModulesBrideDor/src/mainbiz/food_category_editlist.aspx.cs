@@ -96,7 +96,7 @@ namespace PRINENOR.Modules.BrideDor.mainbiz
                     {
                         try
                         {
-                            if (categoryObj.UpdateStatus(id, ((int)ChargeItemCategoryStatus.Enable).ToString("d")) == false)
+                            if (categoryObj.UpdateStatus(id, ((int)ChargeItemCategoryStatus.Enabled).ToString("d")) == false)
                             {failCnt += 1; }
                             else
                             { successfulCnt += 1; }
@@ -113,7 +113,7 @@ namespace PRINENOR.Modules.BrideDor.mainbiz
                     {
                         try
                         {
-                            if (categoryObj.UpdateStatus(id, ((int)ChargeItemCategoryStatus.Disable).ToString("d")) == false)
+                            if (categoryObj.UpdateStatus(id, ((int)ChargeItemCategoryStatus.Disabled).ToString("d")) == false)
                             {failCnt += 1; }
                             else
                             {successfulCnt += 1; }

@@ -15,7 +15,6 @@ using PRINENOR.Modules.BrideDor.Core.Business.Charge;
 using PRINENOR.Modules.BrideDor.Core.Enums;
 
 using PRINENOR.Modules.BrideDor.Core.Business;
-using PRINENOR.Modules.BrideDor.Core.Common;
 using PRINENOR.Modules.BrideDor.Core.Model;
 
 using Evvilio.CN.SysMembership.API;
@@ -212,7 +211,7 @@ namespace PRINENOR.Modules.BrideDor.mainbiz
                     {
                         try
                         {
-                            if (chargeItem.UpdateStatus(id, ((int)ChargeItemStatus.Enable).ToString("d")) == false)
+                            if (chargeItem.UpdateStatus(id, ((int)ChargeItemStatus.Enabled).ToString("d")) == false)
                             {
                                 failCnt += 1;
                             }
@@ -233,7 +232,7 @@ namespace PRINENOR.Modules.BrideDor.mainbiz
                     {
                         try
                         {
-                            if (chargeItem.UpdateStatus(id, ((int)ChargeItemStatus.Disable).ToString("d")) == false)
+                            if (chargeItem.UpdateStatus(id, ((int)ChargeItemStatus.Disabled).ToString("d")) == false)
                             {
                                 failCnt += 1;
                             }
@@ -386,7 +385,7 @@ namespace PRINENOR.Modules.BrideDor.mainbiz
             string searchType = "1";
             string itemStatus = ddlChargeItemStatus.SelectedValue;
 
-            string qs = "itemtype=" + itemType + "&category=" + itemCategory + "&keywords=" + Server.UrlEncode(keywords) + "&searchfield=" + searchField + "&seachtype=" + searchType + "&status=" + itemStatus;
+            string qs = "itemtype=" + itemType + "&category=" + itemCategory + "&keywords=" + Server.UrlEncode(keywords) + "&searchfield=" + searchField + "&searchtype=" + searchType + "&status=" + itemStatus;
             if (!string.IsNullOrEmpty(Request.QueryString["pagesize"])) qs+="&pagesize="+Request.QueryString["pagesize"];
             Response.Redirect(Request.CurrentExecutionFilePath + "?" + qs,true);
         }

@@ -141,7 +141,7 @@ namespace PRINENOR.Modules.BrideDor.mainbiz
 
                     // Every dish in this import gets the same item type. Categories are matched by
                     // name together with this type.
-                    string itemType = ((Int32)ChargeItemType.LANRAREL).ToString("d");
+                    string itemType = ((Int32)ChargeItemType.Food).ToString("d");
                     string categoryName = row["所属分类"].ToString();
                     string itemName = row["菜品名称"].ToString();
                     string itemUnit = row["单位"].ToString();
@@ -406,7 +406,7 @@ namespace PRINENOR.Modules.BrideDor.mainbiz
                 {
                     #region 读取行中的数据
 
-                    string itemType = ((Int32)ChargeItemType.LANRAREL).ToString("d");
+                    string itemType = ((Int32)ChargeItemType.Food).ToString("d");
                     string categoryName = row["所属分类"].ToString();
                     string categoryCode = "";
                     string itemName = row["菜品名称"].ToString();
@@ -445,13 +445,13 @@ namespace PRINENOR.Modules.BrideDor.mainbiz
                             //是否系统预定义
                             Is_SysDefine = ((Int32)DictDataIsSysDefine.No).ToString("d"),
                             Item_Type = itemType,
-                            Status = ((Int32)ChargeItemCategoryStatus.Avaliable).ToString("d"),
+                            Status = ((Int32)ChargeItemCategoryStatus.Enabled).ToString("d"),
                         };
 
                         string message = null;
                         string dictIDOutput = null;
                         //创建新分类，并且返回编码
-                        bool isSuccess = itemCategoryDictInstance.Add(newCategoryInfo, true, ref dictIDOutput, ref message);
+                        bool isSuccess = itemCategoryDictInstance.Add(newCategoryInfo, true, out dictIDOutput, out message);
                         //如果是不成功
                         if (!isSuccess)
                         {
@@ -496,21 +496,21 @@ namespace PRINENOR.Modules.BrideDor.mainbiz
                     if (string.IsNullOrEmpty(commisionType))
                     {
                         // An empty type is stored with the same code as "不计提".
-                        commisionType = ((Int32)ChargeItemCommisionType.No).ToString("d");
+                        commisionType = ((Int32)ChargeItemCommisionType.None).ToString("d");
                     }
                     else
                     {
                         if (commisionType == "不计提")
                         {
-                            commisionType = ((Int32)ChargeItemCommisionType.No).ToString("d");
+                            commisionType = ((Int32)ChargeItemCommisionType.None).ToString("d");
                         }
                         else if (commisionType == "按比例计提")
                         {
-                            commisionType = ((Int32)ChargeItemCommisionType.PercentXS).ToString("d");
+                            commisionType = ((Int32)ChargeItemCommisionType.ByXS).ToString("d");
                         }
                         else if (commisionType == "按金额计提")
                         {
-                            commisionType = ((Int32)ChargeItemCommisionType.AmountDefine).ToString("d");
+                            commisionType = ((Int32)ChargeItemCommisionType.ByMoney).ToString("d");
                         }
                     }
 
@@ -547,7 +547,7 @@ namespace PRINENOR.Modules.BrideDor.mainbiz
                         itemInfo.Is_SysDefine = ((Int32)DictDataIsSysDefine.No).ToString("d");
                         itemInfo.Remark = "";
                         itemInfo.Member_Discount = decimal.Parse(memberDiscount);
-                        itemInfo.Status = ((Int32)ChargeItemStatus.Inused).ToString("d");
+                        itemInfo.Status = ((Int32)ChargeItemStatus.Enabled).ToString("d");
                         // shopCode was chosen once before the loop, so it is the same for every
                         // row.
                         itemInfo.Shop_Code = shopCode;
@@ -559,7 +559,7 @@ namespace PRINENOR.Modules.BrideDor.mainbiz
 
                         string itemIDOutput = null;
                         //开始添加菜品
-                        if (itemInstance.Add(itemInfo, ref itemIDOutput))
+                        if (itemInstance.Add(itemInfo, out itemIDOutput))
                         {
                             importedRows++;
                             continue;

@@ -8,7 +8,6 @@ using System.Web.UI;
 using System.Web.UI.WebControls;
 using System.Web.SessionState;
 using VA.Utils;
-using VA.FX.Core.Constant;
 using PRINENOR.Modules.BrideDor.Core.Business.Goods;
 using PRINENOR.Modules.BrideDor.Core.Enums;
 using PRINENOR.Modules.BrideDor.WebBase;
@@ -31,7 +30,7 @@ namespace PRINENOR.Modules.BrideDor.mainbiz
                 //记录本次访问的URL
                 SaveCurrentPageIndex(hfCurrPage);
                 IfSearch = false;
-                SqlCondition = "Item_Code<>'00000' AND Item_Code<>'00001' AND (Shop_Code='" + ShopCode + "' OR Shop_Code='000') AND Item_Type='" + ((int)ChargeItemType.外卖菜品).ToString("d") + "' AND Status='" + ((int)ChargeItemStatus.激活).ToString("d") + "'";
+                SqlCondition = "Item_Code<>'00000' AND Item_Code<>'00001' AND (Shop_Code='" + ShopCode + "' OR Shop_Code='000') AND Item_Type='" + ((int)ChargeItemType.Food).ToString("d") + "' AND Status='" + ((int)ChargeItemStatus.Enabled).ToString("d") + "'";
                 #region Query //处理查询条件
                 string keywords_q = SecurityHelper.FiltrateSqlInjectionCharacters(Request.QueryString["keywords"]);
                 string searchField = SecurityHelper.FiltrateSqlInjectionCharacters(Request.QueryString["searchfield"]);
@@ -220,7 +219,7 @@ namespace PRINENOR.Modules.BrideDor.mainbiz
             string keywords = this.txtKeyWords.Text.Trim() == keywords_ToolTip ? "" : this.txtKeyWords.Text.Trim();
             string searchField = this.ddlSearchField.SelectedValue;
             string searchType = "1";
-            string qs = "itemtype=" + itemType + "&category=" + category + "&keywords=" + Server.UrlEncode(keywords) + "&searchfield=" + searchField + "&seachtype=" + searchType;
+            string qs = "itemtype=" + itemType + "&category=" + category + "&keywords=" + Server.UrlEncode(keywords) + "&searchfield=" + searchField + "&searchtype=" + searchType;
             if (!string.IsNullOrEmpty(Request.QueryString["pagesize"]))
             {
                 qs += ("&pagesize=" + Request.QueryString["pagesize"]);
@@ -255,7 +254,7 @@ namespace PRINENOR.Modules.BrideDor.mainbiz
         public void LoadChargeItemCategories()
         {
             this.ddlCategory.Items.Add(new ListItem("分类", ""));
-            DataTable dt = new ChargeItemCategoryDict().GetDataList("Item_Type='"+((int)ChargeItemType.外卖菜品).ToString("d")+"' ", "Category_Code ASC");
+            DataTable dt = new ChargeItemCategoryDict().GetDataList("Item_Type='"+((int)ChargeItemType.Food).ToString("d")+"' ", "Category_Code ASC");
             string categoryCode;
             string categoryName;
             foreach (DataRow dr in dt.Rows)

@@ -6,9 +6,8 @@ using System.Web.UI.HtmlControls;
 using VA.Utils;
 using PRINENOR.Modules.BrideDor.WebBase;
 using PRINENOR.Modules.BrideDor.Core.Business.MainBiz;
-using PRINENOR.Modules.BrideDor.Core.Enums.OrderConverter;
+using static PRINENOR.Modules.BrideDor.Core.Enums.OrderConverter;
 using System.Collections.Generic;
-using PRINENOR.Modules.BrideDor.Core.Business.ConfigBiz;
 
 namespace PRINENOR.Modules.BrideDor.mainbiz
 {
@@ -48,7 +47,7 @@ namespace PRINENOR.Modules.BrideDor.mainbiz
 
                 #region 初始化查询条件
                 IfSearch = false;
-                SqlCondition = "Shop_Code='" + ShopCode + "' AND Order_Type='" + PRINENOR.Modules.BrideDor.Core.Enums.Order.OrderType.正常单.ToString("d") + "' AND Order_Biz_Status='" + PRINENOR.Modules.BrideDor.Core.Enums.Order.OrderBizStatus.撤单流水.ToString("d") + "'";
+                SqlCondition = "Shop_Code='" + ShopCode + "' AND Order_Type='" + PRINENOR.Modules.BrideDor.Core.Enums.Order.OrderType.Dianneixiaofei.ToString("d") + "' AND Order_Biz_Status='" + PRINENOR.Modules.BrideDor.Core.Enums.Order.OrderBizStatus.Canceled.ToString("d") + "'";
                 OrderBy = "Order_No ASC";                                
                 if (Request.QueryString["issearch"] == null)
                 {
@@ -260,7 +259,7 @@ namespace PRINENOR.Modules.BrideDor.mainbiz
                         string reason = "撤单原因：" + SecurityHelper.FiltrateSqlInjectionCharacters(arg2);
                         string new_fingerPrint = null;
                         string actError = null;
-                        if (order.CXBill(ids, this.EmployeeID, this.EmployeeName, PRINENOR.Modules.BrideDor.Core.Enums.Order.OrderManType.收银员.ToString("d"), this.ShopCode, reason, this.SystemConfig, out actError))
+                        if (order.CXBill(ids, this.EmployeeID, this.EmployeeName, PRINENOR.Modules.BrideDor.Core.Enums.Order.OrderManType.Employee.ToString("d"), this.ShopCode, reason, this.SystemConfig, out actError))
                         {
                             result = CreateServerActResult("撤单成功！", true, new_fingerPrint);
                         }
@@ -347,7 +346,7 @@ namespace PRINENOR.Modules.BrideDor.mainbiz
             string bizStatus = this.ddlOrderBizStatus.SelectedValue;
             string arg = "keywords=" + Server.UrlEncode(keywords)
                 + "&searchfield=" + searchField
-                + "&seachtype=" + searchType
+                + "&searchtype=" + searchType
                 + "&begindate=" + beginDate
                 + "&enddate=" + endDate
                 + "&daterule=" + dateRule                
@@ -388,8 +387,8 @@ namespace PRINENOR.Modules.BrideDor.mainbiz
         #region 显示控制
         protected string ShowCXIcon(string orderNo, string orderBizStatus)
         {
-            if (orderBizStatus == ((int)PRINENOR.Modules.BrideDor.Core.Enums.Order.OrderBizStatus.撤单流水).ToString("d")
-                || orderBizStatus == ((int)PRINENOR.Modules.BrideDor.Core.Enums.Order.OrderBizStatus.已撤销).ToString("d"))
+            if (orderBizStatus == ((int)PRINENOR.Modules.BrideDor.Core.Enums.Order.OrderBizStatus.Canceled).ToString("d")
+                || orderBizStatus == ((int)PRINENOR.Modules.BrideDor.Core.Enums.Order.OrderBizStatus.Canceled).ToString("d"))
             {
                 return "";
             }

@@ -179,7 +179,7 @@ namespace PRINENOR.Modules.BrideDor.mainbiz
         #region 显示控制
         protected string ShowConfirmButton(string masterID, string bizStatus)
         {
-            if (bizStatus == ((int)Core.Enums.Order.OrderChangeBizStatus.待确认).ToString("d"))
+            if (bizStatus == ((int)Core.Enums.Order.OrderChangeBizStatus.NewApply).ToString("d"))
             {
                 return "<input type=\"button\" class=\"btn\" value=\"确认\" onclick=\"check('" + masterID + "');\" />";
             }
@@ -191,7 +191,7 @@ namespace PRINENOR.Modules.BrideDor.mainbiz
 
         protected string ShowDeleteButton(string itemName, string masterID, string itemID, string bizStatus)
         {
-            if (bizStatus == ((int)Core.Enums.Order.OrderChangeBizStatus.待确认).ToString("d"))
+            if (bizStatus == ((int)Core.Enums.Order.OrderChangeBizStatus.NewApply).ToString("d"))
             {
                 return "<input type=\"button\" class=\"btn\" value=\"删除\" onclick=\"del('" + itemName + "','" + masterID + "','"+itemID+"');\" />";
             }

@@ -5,12 +5,12 @@ using System.Web;
 using System.Web.UI;
 using System.Web.UI.WebControls;
 using System.Text;
-using VA.FX.Core.Constant;
 using PRINENOR.Modules.BrideDor.Core.Enums;
-using PRINENOR.Modules.BrideDor.Core.Enums.Order;
+using static PRINENOR.Modules.BrideDor.Core.Enums.Order;
 using PRINENOR.Modules.BrideDor.WebBase;
 using PRINENOR.Modules.BrideDor.Core.Business.MainBiz;
-using PRINENOR.Modules.BrideDor.Core.Enums.OrderConverter;
+using Order = PRINENOR.Modules.BrideDor.Core.Business.MainBiz.Order;
+using static PRINENOR.Modules.BrideDor.Core.Enums.OrderConverter;
 using VA.Utils;
 
 namespace PRINENOR.Modules.BrideDor.mainbiz
@@ -141,7 +141,7 @@ namespace PRINENOR.Modules.BrideDor.mainbiz
                 //数据总条数
                 RdCnt = order.GetDataListCnt(SqlCondition, type);
                 decimal totalcosts = 0.0M;
-                order.GetTotalOrderCosts(SqlCondition, ref totalcosts, type);
+                order.GetTotalOrderCosts(SqlCondition, out totalcosts, type);
                 TotalCosts = totalcosts;
 
             }
@@ -211,11 +211,11 @@ namespace PRINENOR.Modules.BrideDor.mainbiz
                                 if (!order.CXBill(ids, 
                                     EmployeeID, 
                                     EmployeeName, 
-                                    ((int)OrderManType.撤单人).ToString("d"), 
+                                    ((int)OrderManType.Employee).ToString("d"), 
                                     ShopCode, 
                                     cancelOrderExplain,
                                     SystemConfig,
-                                    ref cancelErr)) 
+                                    out cancelErr)) 
                                 {
                                     result = CreateServerActResult("撤单失败：" + cancelErr, false);
                                     return;
@@ -305,7 +305,7 @@ namespace PRINENOR.Modules.BrideDor.mainbiz
             string bizstatus = this.ddlOrderBizStatus.SelectedValue;
             string qs = "keywords=" + Server.UrlEncode(keywords) +
                 "&searchfield=" + searchField +
-                "&seachtype=" + searchType +
+                "&searchtype=" + searchType +
                 "&begindate=" + begindate + 
                 "&enddate=" + enddate +
                 "&daterule=" + daterule +
@@ -334,7 +334,7 @@ namespace PRINENOR.Modules.BrideDor.mainbiz
             ListItem lt;
             foreach (int status in orderBizStatus)
             {
-                if (status.ToString() != ((int)OrderBizStatus.已全部上菜).ToString("d")) 
+                if (status.ToString() != ((int)OrderBizStatus.Released).ToString("d")) 
                 {
                     lt = new ListItem(OrderBizStatusConverter.Convert_Value_ToText(status.ToString()), status.ToString());
                     ddlOrderBizStatus.Items.Add(lt);
@@ -344,7 +344,7 @@ namespace PRINENOR.Modules.BrideDor.mainbiz
         //撤单图标
         protected string ShowCXIcon(string orderNo, string orderBizStatus)
         {
-            if (orderBizStatus == ((int)OrderBizStatus.已全部上菜).ToString("d") || orderBizStatus == ((int)OrderBizStatus.已结账).ToString("d")) { return ""; }
+            if (orderBizStatus == ((int)OrderBizStatus.Released).ToString("d") || orderBizStatus == ((int)OrderBizStatus.Finished).ToString("d")) { return ""; }
             StringBuilder rtnStr = new StringBuilder("<a href=\"#\" onclick=\"javascript:scx('{0}');\"><img src=\"/admin/icons/undo.png\" alt=\"撤单\"/></a>");
             return string.Format(rtnStr.ToString(), orderNo);
         }

@@ -7,7 +7,6 @@ using System.Web.UI.WebControls;
 using System.Web.UI.WebControls.WebParts;
 
 using PRINENOR.Modules.BrideDor.Core;
-using VA.FX.Cache;
 using VA.Utils;
 
 using PRINENOR.Modules.BrideDor.Core.SystemInfo;
@@ -116,7 +115,7 @@ namespace PRINENOR.Modules.BrideDor.mainbiz
             try
             {
                 string s_errorinfo = null;
-                bool result = order.CxMergeTable(orderNo, ref s_errorinfo);
+                bool result = order.CxMergeTable(orderNo, out s_errorinfo);
                 if (result)
                 {
                     return true;

@@ -8,7 +8,6 @@ using System.Web.UI.WebControls;
 using System.Web.UI.WebControls.WebParts;
 
 using PRINENOR.Modules.BrideDor.Core;
-using VA.FX.Cache;
 using VA.Utils;
 
 using PRINENOR.Modules.BrideDor.Core.SystemInfo;
@@ -19,6 +18,7 @@ using PRINENOR.Modules.BrideDor.Core.Model.Basic;
 using PRINENOR.Modules.BrideDor.Core.Business.Basic;
 using PRINENOR.Modules.BrideDor.Core.Model.MainBiz;
 using PRINENOR.Modules.BrideDor.Core.Business.MainBiz;
+using Order = PRINENOR.Modules.BrideDor.Core.Business.MainBiz.Order;
 using PRINENOR.Modules.BrideDor.WebBase;
 
 namespace PRINENOR.Modules.BrideDor.mainbiz
@@ -109,7 +109,7 @@ namespace PRINENOR.Modules.BrideDor.mainbiz
         private void BindTables()
         {
             PRINENOR.Modules.BrideDor.Core.Business.Basic.Table tableObj = new PRINENOR.Modules.BrideDor.Core.Business.Basic.Table();
-            string where = "Shop_Code='" + (ShopCode ?? string.Empty).Replace("'", "''") + "' AND Table_No<>'" + (orderInfo.Table_No ?? string.Empty).Replace("'", "''") + "' AND Table_Biz_Status='" + ((int)TableBizStatus.Free).ToString("d") + "' AND Table_Status='" + ((int)DictDataStatus.Normal).ToString("d") + "'";
+            string where = "Shop_Code='" + (ShopCode ?? string.Empty).Replace("'", "''") + "' AND Table_No<>'" + (orderInfo.Table_No ?? string.Empty).Replace("'", "''") + "' AND Table_Biz_Status='" + ((int)TableBizStatus.Free).ToString("d") + "' AND Table_Status='" + ((int)DictDataStatus.Enabled).ToString("d") + "'";
             string orderby = "Zone_Code ASC, Table_No ASC";
 
             DataTable dtbTableData = tableObj.GetDataList(where, orderby);
@@ -150,7 +150,7 @@ namespace PRINENOR.Modules.BrideDor.mainbiz
             try
             {
                 string s_errorinfo = null;
-                bool result = order.ChangeTable(orderNo, newTableNo, ref s_errorinfo);
+                bool result = order.ChangeTable(orderNo, newTableNo, out s_errorinfo);
                 if (result)
                 {
                     return true;

@@ -106,7 +106,7 @@ namespace PRINENOR.Modules.BrideDor.mainbiz
                     try
                     {
                         string errorInfo = null;
-                        if (!sellOutItem.Delete(Int32.Parse(orderId), ref errorInfo))
+                        if (!sellOutItem.Delete(Int32.Parse(orderId), out errorInfo))
                         {
                             this.result = "删除失败：" + errorInfo;
                             return;

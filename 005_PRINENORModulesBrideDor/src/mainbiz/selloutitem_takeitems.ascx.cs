@@ -86,7 +86,7 @@ namespace PRINENOR.Modules.BrideDor.mainbiz
                 SqlCondition = "Item_Code<>'00000'"
                     + " AND Item_Code<>'00001'"
                     + " AND (Shop_Code='000' OR Shop_Code='" + ShopCode + "')"
-                    + " AND (Item_Type='" + ((Int32)Core.Enums.ChargeItemType.ChargeItem).ToString("d") + "')";
+                    + " AND (Item_Type='" + ((Int32)Core.Enums.ChargeItemType.Food).ToString("d") + "')";
 
                 string keywords = SecurityHelper.FiltrateSqlInjectionCharacters(Request.QueryString["keywords"]);
                 string searchField = SecurityHelper.FiltrateSqlInjectionCharacters(Request.QueryString["searchfield"]);
@@ -242,7 +242,7 @@ namespace PRINENOR.Modules.BrideDor.mainbiz
                     try
                     {
                         string errorInfo = null;
-                        if (!chargeItem.Delete(Int32.Parse(orderId), ref errorInfo))
+                        if (!chargeItem.Delete(Int32.Parse(orderId), out errorInfo))
                         {
                             this.result = "删除失败：" + errorInfo;
                             return;
@@ -289,7 +289,7 @@ namespace PRINENOR.Modules.BrideDor.mainbiz
                     {
                         try
                         {
-                            if (!chargeItem.UpdateStatus(id, ((Int32)Core.Enums.ChargeItemStatus.Disenabled).ToString("d")))
+                            if (!chargeItem.UpdateStatus(id, ((Int32)Core.Enums.ChargeItemStatus.Disabled).ToString("d")))
                             {
                                 failAmount++;
                                 continue;
@@ -423,7 +423,7 @@ namespace PRINENOR.Modules.BrideDor.mainbiz
             string searchField = ddlSearchField.SelectedValue;
             string searchType = "1";
 
-            string args = "itemtype=" + itemType + "&category=" + category + "&keywords=" + Server.UrlEncode(keywords) + "&searchfield=" + searchField + "&seachtype=" + searchType;
+            string args = "itemtype=" + itemType + "&category=" + category + "&keywords=" + Server.UrlEncode(keywords) + "&searchfield=" + searchField + "&searchtype=" + searchType;
             if (!String.IsNullOrEmpty(Request.QueryString["pagesize"]))
             {
                 args += "&pagesize=" + Request.QueryString["pagesize"];
@@ -553,7 +553,7 @@ namespace PRINENOR.Modules.BrideDor.mainbiz
 
                         if (null != chargeItemInfo && !String.IsNullOrEmpty(chargeItemInfo.Item_Code))
                         {
-                            if (sellOutItem.Add(sellOutItemInfo, ref resultOfOperate))
+                            if (sellOutItem.Add(sellOutItemInfo, out resultOfOperate))
                             {
                                 amount++;
                             }

@@ -45,19 +45,19 @@ namespace PRINENOR.Modules.BrideDor.mainbiz
             {
                 //1.获取数据
                 //1.1 二级品类:包括菜品类和商品类品类
-                dtbCategoryAll = category.GetDataList("Status='" + ((int)ChargeItemCategoryStatus.Normal).ToString("d") + "'", "Category_Code ASC");
+                dtbCategoryAll = category.GetDataList("Status='" + ((int)ChargeItemCategoryStatus.Enabled).ToString("d") + "'", "Category_Code ASC");
                 //1.2 子项:包括菜品和商品类项目
-                dtbChargeItemAll = chargeItem.GetDataList("Item_Code<>'00000' AND Item_Code<>'00001' AND (Shop_Code='" + (ShopCode ?? string.Empty).Replace("'", "''") + "' OR Shop_Code='000') AND Status='" + ((int)ChargeItemStatus.Normal).ToString("d") + "'", "Item_Code ASC");
+                dtbChargeItemAll = chargeItem.GetDataList("Item_Code<>'00000' AND Item_Code<>'00001' AND (Shop_Code='" + (ShopCode ?? string.Empty).Replace("'", "''") + "' OR Shop_Code='000') AND Status='" + ((int)ChargeItemStatus.Enabled).ToString("d") + "'", "Item_Code ASC");
 
                 //2.分析并加工数据
                 if (dtbCategoryAll != null && dtbChargeItemAll != null)
                 {
-                    DataRow[] drsFoodCategory = dtbCategoryAll.Select("Item_Type='" + ((int)ChargeItemType.MenuCategory).ToString("d") + "'", "Category_Code ASC");
-                    DataRow[] drsFood = dtbChargeItemAll.Select("Item_Type='" + ((int)ChargeItemType.MenuCategory).ToString("d") + "'", "Input_Code ASC");
+                    DataRow[] drsFoodCategory = dtbCategoryAll.Select("Item_Type='" + ((int)ChargeItemType.Food).ToString("d") + "'", "Category_Code ASC");
+                    DataRow[] drsFood = dtbChargeItemAll.Select("Item_Type='" + ((int)ChargeItemType.Food).ToString("d") + "'", "Input_Code ASC");
 
                     //----组装二级品类及子项数据:只列出菜品和商品类
-                    DataRow[] drsChargeItemCategory = dtbCategoryAll.Select("Item_Type='" + ((int)ChargeItemType.GoodsCategory).ToString("d") + "' OR Item_Type='" + ((int)ChargeItemType.NotCalcCategory).ToString("d") + "'", "Category_Code ASC");
-                    DataRow[] drsChargeItem = dtbChargeItemAll.Select("Item_Type='" + ((int)ChargeItemType.GoodsCategory).ToString("d") + "' OR Item_Type='" + ((int)ChargeItemType.NotCalcCategory).ToString("d") + "'", "Input_Code ASC");
+                    DataRow[] drsChargeItemCategory = dtbCategoryAll.Select("Item_Type='" + ((int)ChargeItemType.Product).ToString("d") + "' OR Item_Type='" + ((int)ChargeItemType.ServiceItem).ToString("d") + "'", "Category_Code ASC");
+                    DataRow[] drsChargeItem = dtbChargeItemAll.Select("Item_Type='" + ((int)ChargeItemType.Product).ToString("d") + "' OR Item_Type='" + ((int)ChargeItemType.ServiceItem).ToString("d") + "'", "Input_Code ASC");
 
                     if (drsFoodCategory != null && drsFoodCategory.Length > 0)
                         dtbFoodCategory = drsFoodCategory.CopyToDataTable();

@@ -8,11 +8,9 @@ using System.Web.UI.HtmlControls;
 using System.Web.UI.WebControls;
 using System.Web.UI.WebControls.WebParts;
 using System.Xml.Linq;
-using System.Web.Services;
 
 using PRINENOR.Modules;
 using PRINENOR.Modules.BrideDor;
-using PRINENOR.Modules.BrideDor.Core.Enums.Common;
 using VA.Utils;
 using PRINENOR.Modules.BrideDor.WebBase;
 using System.Collections.Generic;
@@ -20,8 +18,6 @@ using System.Data.SqlClient;
 using PRINENOR.Modules.BrideDor.Core;
 using PRINENOR.Modules.BrideDor.Core.Enums;
 using PRINENOR.Modules.BrideDor.Core.Model;
-using PRINENOR.Modules.BrideDor.Core.Enums.TableInfo;
-using PRINENOR.Modules.BrideDor.Core.Enums.Config;
 
 using System.Data.SqlTypes;
 using System.Globalization;
@@ -89,7 +85,7 @@ namespace PRINENOR.Modules.BrideDor.mainbiz
                 this.IfSearch = false;
 
                 // 设置基本的查询条件
-                this.SqlCondition = "Shop_Code='" + this.ShopCode + "' AND Order_Type='" + PRINENOR.Modules.BrideDor.Core.Enums.Order.OrderType.WaiMai.ToString("d") + "'";
+                this.SqlCondition = "Shop_Code='" + this.ShopCode + "' AND Order_Type='" + PRINENOR.Modules.BrideDor.Core.Enums.Order.OrderType.Waimai.ToString("d") + "'";
                 this.OrderBy = "Order_No ASC";
                 this.Type = string.Empty;//要查看外卖记录的类型： 1 外卖 2 外卖通 3 即将取消外卖
 
@@ -255,7 +251,7 @@ namespace PRINENOR.Modules.BrideDor.mainbiz
                 this.RdCnt = order.GetWMDataListCnt(SqlCondition, Type);//计算记录总数
 
                 int count = 0;
-                order.GetWMOrderCount(SqlCondition, Type, ref count);
+                order.GetWMOrderCount(SqlCondition, Type, out count);
                 OrderCount = count;
                 
                 Session["MAINBIZ_WM_SQLCONDITION"] = this.SqlCondition + "|" + this.Type;//提供打印所使用的查询条件
@@ -340,7 +336,7 @@ namespace PRINENOR.Modules.BrideDor.mainbiz
                     string cxReason = SecurityHelper.FiltrateSqlInjectionCharacters(actData);//撤单原因
                     string operateLog = null;
                     string errInfo = null;
-                    bool cxSuccess = order.CXBill(items, base.EmployeeID, base.EmployeeName, PRINENOR.Modules.BrideDor.Core.Enums.Order.OrderManType.WaiMai.ToString("d"), base.ShopCode, cxReason, base.SystemConfig, ref errInfo);
+                    bool cxSuccess = order.CXBill(items, base.EmployeeID, base.EmployeeName, PRINENOR.Modules.BrideDor.Core.Enums.Order.OrderManType.Employee.ToString("d"), base.ShopCode, cxReason, base.SystemConfig, out errInfo);
                     if (!cxSuccess)
                     {
                         result = CreateServerActResult("撤单失败：" + errInfo, false);
@@ -374,18 +370,18 @@ namespace PRINENOR.Modules.BrideDor.mainbiz
 
                 // 基本信息
                 mi.Remark = string.Empty;
-                mi.Customer_Type = ((byte)PRINENOR.Modules.BrideDor.Core.Enums.ConsumeCharge.CustomerType.DingShi).ToString("d");
+                mi.Customer_Type = ((byte)PRINENOR.Modules.BrideDor.Core.Enums.ConsumeCharge.CustomerType.FreeCustomer).ToString("d");
                 mi.DebtCustomerName = string.Empty;//挂账顾客姓名
                 mi.DebtMobileNo = string.Empty;//挂账顾客手机号
 
-                mi.Charge_Biz_Type = ((byte)Core.Enums.ConsumeCharge.ChargeBizType.ChaCai).ToString("d");
+                mi.Charge_Biz_Type = ((byte)Core.Enums.ConsumeCharge.ChargeBizType.NormalConsumeCharge).ToString("d");
 
                 mi.Member_PointCardID = 0;
                 mi.PointCard_ID = "";
                 mi.PointCard_Name = "";
 
                 // 基本信息
-                mi.Settle_Account_Flag = ((byte)Core.Enums.OperatorSettleAccountFlag.Defalut).ToString("d");
+                mi.Settle_Account_Flag = ((byte)Core.Enums.OperatorSettleAccountFlag.NotSettleAccount).ToString("d");
                 mi.Operate_Date = System.DateTime.Now;
                 mi.Operator_Code = this.EmployeeID;
                 mi.Operator_Name = this.EmployeeName;
@@ -484,7 +480,7 @@ namespace PRINENOR.Modules.BrideDor.mainbiz
                             ci.Waiter_Name = _Waiter_Name;
                             ci.Waiter_Code = _Waiter_Code;
                             ci.Donate_Flag = _Donate_Flag;
-                            ci.Settle_Account_Flag = Core.Enums.OperatorSettleAccountFlag.Defalut.ToString("d");
+                            ci.Settle_Account_Flag = Core.Enums.OperatorSettleAccountFlag.NotSettleAccount.ToString("d");
                             if (ci.Price < 0 || ci.Quantity < 0) { throw new Exception("单价和数量均不能为负数！"); }
                             cis.Add(ci);
                         }
@@ -495,11 +491,11 @@ namespace PRINENOR.Modules.BrideDor.mainbiz
 
                         mi.Table_No = oi.Table_No;
                         mi.Sub_Table_Nos = oi.Sub_Table_Nos;
-                        mi.Invoice_Gived = ((byte)PRINENOR.Modules.BrideDor.Core.Enums.ConsumeCharge.InvoiceGived.None).ToString("d");
+                        mi.Invoice_Gived = ((byte)PRINENOR.Modules.BrideDor.Core.Enums.ConsumeCharge.InvoiceGived.No).ToString("d");
 
                         string opLog = null;
                         string errInfo = null;
-                        bool chargeSuccess = business.Charge(mi, base.SystemConfig, ref opLog, ref errInfo);
+                        bool chargeSuccess = business.Charge(mi, base.SystemConfig, out opLog, out errInfo);
                         if (chargeSuccess)
                         {
                             successCnt++;
@@ -587,7 +583,7 @@ namespace PRINENOR.Modules.BrideDor.mainbiz
             string type = this.rbnOrderType.SelectedValue;//订单类型
 
             string gotoUrlParams = "keywords=" + Server.UrlEncode(keyWords) + "&searchfield=" + searchField +
-                "&seachtype=" + seachType + "&begindate=" + beginDate +
+                "&searchtype=" + seachType + "&begindate=" + beginDate +
                 "&enddate=" + endDate + "&daterule=" + dateRule + "&type=" + type + "&issearch=1";
 
             // 保留查询以外的pagesize
@@ -616,15 +612,15 @@ namespace PRINENOR.Modules.BrideDor.mainbiz
             ddlOrderBizStatus.Items.Clear();
             ddlOrderBizStatus.Items.Add(new ListItem("订单状态", ""));
 
-            string _value = ((byte)PRINENOR.Modules.BrideDor.Core.Enums.Order.OrderBizStatus.DengJi).ToString("d");
+            string _value = ((byte)PRINENOR.Modules.BrideDor.Core.Enums.Order.OrderBizStatus.NewOrder).ToString("d");
             ListItem _ddli = new ListItem(PRINENOR.Modules.BrideDor.Core.Enums.OrderConverter.OrderBizStatusConverter.Convert_Value_ToText(_value), _value);
             ddlOrderBizStatus.Items.Add(_ddli);
 
-            _value = ((byte)PRINENOR.Modules.BrideDor.Core.Enums.Order.OrderBizStatus.QuXiao).ToString("d");
+            _value = ((byte)PRINENOR.Modules.BrideDor.Core.Enums.Order.OrderBizStatus.Canceled).ToString("d");
             _ddli = new ListItem(PRINENOR.Modules.BrideDor.Core.Enums.OrderConverter.OrderBizStatusConverter.Convert_Value_ToText(_value), _value);
             ddlOrderBizStatus.Items.Add(_ddli);
 
-            _value = ((byte)PRINENOR.Modules.BrideDor.Core.Enums.Order.OrderBizStatus.JieZhang).ToString("d");
+            _value = ((byte)PRINENOR.Modules.BrideDor.Core.Enums.Order.OrderBizStatus.Finished).ToString("d");
             _ddli = new ListItem(PRINENOR.Modules.BrideDor.Core.Enums.OrderConverter.OrderBizStatusConverter.Convert_Value_ToText(_value), _value);
             ddlOrderBizStatus.Items.Add(_ddli);
         }
@@ -635,16 +631,16 @@ namespace PRINENOR.Modules.BrideDor.mainbiz
             li = new ListItem(PRINENOR.Modules.BrideDor.Core.Enums.PayTypeConverter.Convert_Value_ToText(((byte)PRINENOR.Modules.BrideDor.Core.Enums.PayType.Cash).ToString("d")), ((byte)PRINENOR.Modules.BrideDor.Core.Enums.PayType.Cash).ToString("d"));
             this.ddlPayTypes.Items.Add(li);
 
-            li = new ListItem(PRINENOR.Modules.BrideDor.Core.Enums.PayTypeConverter.Convert_Value_ToText(((byte)PRINENOR.Modules.BrideDor.Core.Enums.PayType.BankCard).ToString("d")), ((byte)PRINENOR.Modules.BrideDor.Core.Enums.PayType.BankCard).ToString("d"));
+            li = new ListItem(PRINENOR.Modules.BrideDor.Core.Enums.PayTypeConverter.Convert_Value_ToText(((byte)PRINENOR.Modules.BrideDor.Core.Enums.PayType.DebitCard).ToString("d")), ((byte)PRINENOR.Modules.BrideDor.Core.Enums.PayType.DebitCard).ToString("d"));
             this.ddlPayTypes.Items.Add(li);
 
-            li = new ListItem(PRINENOR.Modules.BrideDor.Core.Enums.PayTypeConverter.Convert_Value_ToText(((byte)PRINENOR.Modules.BrideDor.Core.Enums.PayType.CreditCard).ToString("d")), ((byte)PRINENOR.Modules.BrideDor.Core.Enums.PayType.CreditCard).ToString("d"));
+            li = new ListItem(PRINENOR.Modules.BrideDor.Core.Enums.PayTypeConverter.Convert_Value_ToText(((byte)PRINENOR.Modules.BrideDor.Core.Enums.PayType.MasterCard).ToString("d")), ((byte)PRINENOR.Modules.BrideDor.Core.Enums.PayType.MasterCard).ToString("d"));
             this.ddlPayTypes.Items.Add(li);
 
             li = new ListItem(PRINENOR.Modules.BrideDor.Core.Enums.PayTypeConverter.Convert_Value_ToText(((byte)PRINENOR.Modules.BrideDor.Core.Enums.PayType.Voucher).ToString("d")), ((byte)PRINENOR.Modules.BrideDor.Core.Enums.PayType.Voucher).ToString("d"));
             this.ddlPayTypes.Items.Add(li);
 
-            li = new ListItem(PRINENOR.Modules.BrideDor.Core.Enums.PayTypeConverter.Convert_Value_ToText(((byte)PRINENOR.Modules.BrideDor.Core.Enums.PayType.Other1).ToString("d")), ((byte)PRINENOR.Modules.BrideDor.Core.Enums.PayType.Other1).ToString("d"));
+            li = new ListItem(PRINENOR.Modules.BrideDor.Core.Enums.PayTypeConverter.Convert_Value_ToText(((byte)PRINENOR.Modules.BrideDor.Core.Enums.PayType.Other).ToString("d")), ((byte)PRINENOR.Modules.BrideDor.Core.Enums.PayType.Other).ToString("d"));
             this.ddlPayTypes.Items.Add(li);
 
         }
@@ -652,8 +648,8 @@ namespace PRINENOR.Modules.BrideDor.mainbiz
 
         protected string ShowModifyIcon(string orderNo, string orderBizStatus)
         {
-            if (orderBizStatus == ((byte)PRINENOR.Modules.BrideDor.Core.Enums.Order.OrderBizStatus.JieZhang).ToString("d")
-                || orderBizStatus == ((byte)PRINENOR.Modules.BrideDor.Core.Enums.Order.OrderBizStatus.QuXiao).ToString("d"))
+            if (orderBizStatus == ((byte)PRINENOR.Modules.BrideDor.Core.Enums.Order.OrderBizStatus.Finished).ToString("d")
+                || orderBizStatus == ((byte)PRINENOR.Modules.BrideDor.Core.Enums.Order.OrderBizStatus.Canceled).ToString("d"))
             {
                 return "";
             }
@@ -666,8 +662,8 @@ namespace PRINENOR.Modules.BrideDor.mainbiz
         protected string ShowCXIcon(string orderNo, string orderBizStatus)
         {
             //决定是否显示【撤单】图标
-            if (orderBizStatus == ((byte)PRINENOR.Modules.BrideDor.Core.Enums.Order.OrderBizStatus.JieZhang).ToString("d")
-                || orderBizStatus == ((byte)PRINENOR.Modules.BrideDor.Core.Enums.Order.OrderBizStatus.QuXiao).ToString("d"))
+            if (orderBizStatus == ((byte)PRINENOR.Modules.BrideDor.Core.Enums.Order.OrderBizStatus.Finished).ToString("d")
+                || orderBizStatus == ((byte)PRINENOR.Modules.BrideDor.Core.Enums.Order.OrderBizStatus.Canceled).ToString("d"))
             {
                 return "";
             }
@@ -680,8 +676,8 @@ namespace PRINENOR.Modules.BrideDor.mainbiz
         protected string ShowSettleIcon(string orderNo, string orderBizStatus)
         {
             // 已结账或已取消的订单不能结账
-            if (orderBizStatus == ((byte)PRINENOR.Modules.BrideDor.Core.Enums.Order.OrderBizStatus.JieZhang).ToString("d")
-                || orderBizStatus == ((byte)PRINENOR.Modules.BrideDor.Core.Enums.Order.OrderBizStatus.QuXiao).ToString("d"))
+            if (orderBizStatus == ((byte)PRINENOR.Modules.BrideDor.Core.Enums.Order.OrderBizStatus.Finished).ToString("d")
+                || orderBizStatus == ((byte)PRINENOR.Modules.BrideDor.Core.Enums.Order.OrderBizStatus.Canceled).ToString("d"))
             {
                 return "";
             }

@@ -44,7 +44,7 @@ namespace PRINENOR.Modules.BrideDor.mainbiz
             try
             {
                 string OrderBy = "Item_Name ASC";
-                DataTable dt = order.GetWMItemStat( SqlCondition, OrderBy,Type);
+                DataTable dt = order.GetWMItemStat( SqlCondition, Type,OrderBy);
                 BindData(dt);
                 return true;
             }
@@ -95,7 +95,7 @@ namespace PRINENOR.Modules.BrideDor.mainbiz
         protected void lbnExportToExcel_Click(object sender, EventArgs e)
         {
             string OrderBy = "Item_Name ASC";
-            DataTable dtResult = order.GetWMItemStat(SqlCondition, OrderBy, Type);
+            DataTable dtResult = order.GetWMItemStat(SqlCondition, Type, OrderBy);
 
             DataTable dtResult2 = new DataTable();
             dtResult2.TableName = "外卖项目项目";

@@ -322,7 +322,7 @@ namespace PRINENOR.Modules.BrideDor.member
                 RdCnt = memberObj.GetMemberDataListCnt(SqlCondition);
 
                 decimal totalAccBal = 0.0M;
-                memberObj.GetTotalAccountBalance(SqlCondition, ref totalAccBal);
+                memberObj.GetTotalAccountBalance(SqlCondition, out totalAccBal);
                 this.TotalAccountBalance = totalAccBal;
             }
 

@@ -6,15 +6,13 @@ using System.Web.UI;
 using System.Web.UI.WebControls;
 using PRINENOR.Modules.BrideDor.Core.Business;
 using PRINENOR.Modules.BrideDor.Core.Business.Basic;
-using PRINENOR.Modules.BrideDor.Core.SystemConfig;
 using PRINENOR.Modules.BrideDor.Core.Enums;
 using PRINENOR.Modules.BrideDor.Core.Model.Basic;
 using PRINENOR.Modules.BrideDor.Core.Model.MainBiz;
 using PRINENOR.Utils;
 using PRINENOR.Modules.BrideDor.Core.Business.MainBiz;
+using Order = PRINENOR.Modules.BrideDor.Core.Enums.Order;
 using PRINENOR.Modules.BrideDor.WebBase;
-using PRINENOR.Modules.BrideDor.Core.Entity.ORD;
-using PRINENOR.Modules.BrideDor.Core.Model.PMB;
 
 namespace PRINENOR.Modules.BrideDor.order
 {
@@ -86,8 +84,8 @@ namespace PRINENOR.Modules.BrideDor.order
                     this.hfTableNo.Value = tableno;
                     this.btnBrowseTables.Attributes.Add("disabled", "disabled");
 
-                    TableInfo tableInfo = new Table().GetEntity(this.ShopCode, tableno);
-                    if (tableInfo != null && tableInfo.Table_Biz_Status == TableBizStatus.BizStatus_YouKe.ToString("d"))
+                    TableInfo tableInfo = new Core.Business.Basic.Table().GetEntity(this.ShopCode, tableno);
+                    if (tableInfo != null && tableInfo.Table_Biz_Status == TableBizStatus.InUsing.ToString("d"))
                     {
                         //转入下单
                         Response.Redirect("order_edit.aspx?orderno=" + tableInfo.Order_No, true);
@@ -194,7 +192,7 @@ namespace PRINENOR.Modules.BrideDor.order
                     }
 
                     #region 计算检测用金额
-                    if (donate == ((int)ConsumeCharge.ChargeItemDonateFlag.DonateFlag_No).ToString("d"))
+                    if (donate == ((int)ConsumeCharge.ChargeItemDonateFlag.No).ToString("d"))
                     {
                         actualTotal += orderItemsInfo.Amount;
                     }
@@ -277,7 +275,7 @@ namespace PRINENOR.Modules.BrideDor.order
             orderInfo.Shop_Code = this.ShopCode;
             orderInfo.Shop_Name = this.ShopName;
 
-            orderInfo.Order_Type = ((int)Order.OrderType.DinningInOrder).ToString("d");
+            orderInfo.Order_Type = ((int)Order.OrderType.Dianneixiaofei).ToString("d");
 
             orderInfo.Table_No = string.Empty;
             orderInfo.Sub_Table_Nos = string.Empty;
@@ -287,22 +285,22 @@ namespace PRINENOR.Modules.BrideDor.order
             orderInfo.Customer_Name = string.Empty;
             orderInfo.Customer_Sex = string.Empty;
             orderInfo.MobileNo = string.Empty;
-            orderInfo.Customer_Type = ((int)CustomerType.AnonymousMember).ToString("d");
+            orderInfo.Customer_Type = ((int)ConsumeCharge.CustomerType.FreeCustomer).ToString("d");
             orderInfo.Customer_Quantity = int.Parse(customerQuantity);
             orderInfo.Order_Costs = decimal.Parse(totalAmount);
             orderInfo.Appointment_DateTime = DateHelper.NULL_DATE;
             orderInfo.Order_Date = DateTime.Now;
             orderInfo.OrderMan_Code = this.EmployeeID;
             orderInfo.OrderMan_Name = this.EmployeeName;
-            orderInfo.OrderMan_Type = ((int)Order.OrderManType.Staff).ToString("d");
+            orderInfo.OrderMan_Type = ((int)Order.OrderManType.Employee).ToString("d");
             orderInfo.Zuofa = string.Empty;
             orderInfo.Waiter_Code = waiterCode;
             orderInfo.Waiter_Name = waiterName;
             orderInfo.Remark = remark;
 
-            orderInfo.Order_Status = ((int)Order.OrderStatus.Reserved).ToString("d");
-            orderInfo.Order_Biz_Status = ((int)Order.OrderStatus.OrderProgress).ToString("d");
-            orderInfo.Device_Type = ((int)DeviceType.BackOfficeWeb).ToString("d");
+            orderInfo.Order_Status = ((int)Order.OrderStatus.Valid).ToString("d");
+            orderInfo.Order_Biz_Status = ((int)Order.OrderBizStatus.NewOrder).ToString("d");
+            orderInfo.Device_Type = ((int)DeviceType.PC).ToString("d");
             orderInfo.OrderItems = orderItemsList;
 
             #region 批量处理

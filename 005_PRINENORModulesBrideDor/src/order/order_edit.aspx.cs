@@ -9,8 +9,6 @@ using PRINENOR.Modules.BrideDor.Core.Model.MainBiz;
 using PRINENOR.Modules.BrideDor.Core.Business.MainBiz;
 using PRINENOR.Utils;
 using PRINENOR.Modules.BrideDor.Core.Enums;
-using PRINENOR.Modules.BrideDor.Core.Business.Membership;
-using PRINENOR.Utils.CommonHandler;
 
 namespace PRINENOR.Modules.BrideDor.order
 {
@@ -263,7 +261,7 @@ namespace PRINENOR.Modules.BrideDor.order
 
                     if (originalFlag == "1")
                     {
-                        if (donate == ((int)ConsumeCharge.ChargeItemDonateFlag.DonateNot).ToString("d"))
+                        if (donate == ((int)ConsumeCharge.ChargeItemDonateFlag.No).ToString("d"))
                         {
                             newTotalAmount += orderItemInfo.Amount;
                         }
@@ -365,7 +363,7 @@ namespace PRINENOR.Modules.BrideDor.order
             orderInfo_Org.Waiter_Name = p_waiter;
             orderInfo_Org.Remark = p_remark;
             orderInfo_Org.OrderItems = orderItems;
-            orderInfo_Org.Device_Type = ((int)DeviceType.Console).ToString("d");// 添加时候的终端类型为：工作站（PC）
+            orderInfo_Org.Device_Type = ((int)DeviceType.PC).ToString("d");// 添加时候的终端类型为：工作站（PC）
 
             // 5. 调用业务方法
             try
@@ -397,7 +395,7 @@ namespace PRINENOR.Modules.BrideDor.order
 
             string p_key = Request.Form["hfKey"];
             string p_cxReasonContent = Request.Form["hfReasonContent"];
-            string orderManType = ((int)PRINENOR.Modules.BrideDor.Core.Enums.Order.OrderManType.Membership).ToString("d");
+            string orderManType = ((int)PRINENOR.Modules.BrideDor.Core.Enums.Order.OrderManType.Employee).ToString("d");
 
             try
             {
@@ -450,17 +448,17 @@ namespace PRINENOR.Modules.BrideDor.order
             // 订单状态
             p_tableno = orderInfo.Table_No;// 台位番号
             p_order_sequenceno = orderInfo.Order_SequenceNo;
-            if (orderInfo.Order_Biz_Status == ((int)Core.Enums.Order.OrderBizStatus.OrderChecked).ToString("d"))
+            if (orderInfo.Order_Biz_Status == ((int)Core.Enums.Order.OrderBizStatus.Finished).ToString("d"))
             {
                 noteMsg = "催单失败：该单子已结账！";
                 return;
             }
-            if (orderInfo.Order_Biz_Status == ((int)Core.Enums.Order.OrderBizStatus.OrderCancelled).ToString("d"))
+            if (orderInfo.Order_Biz_Status == ((int)Core.Enums.Order.OrderBizStatus.Canceled).ToString("d"))
             {
                 noteMsg = "催单失败：该单子已撤销！";
                 return;
             }
-            if (orderInfo.Order_Biz_Status == ((int)Core.Enums.Order.OrderBizStatus.OrderCompleted).ToString("d"))
+            if (orderInfo.Order_Biz_Status == ((int)Core.Enums.Order.OrderBizStatus.Prepared).ToString("d"))
             {
                 noteMsg = "该单子已准备完毕，无须再催单！";
                 return;
@@ -517,8 +515,8 @@ namespace PRINENOR.Modules.BrideDor.order
                     orderRemindMsg.Remind_Date = DateTime.Now;
                     orderRemindMsg.Reminder_Code = this.EmployeeID;
                     orderRemindMsg.Reminder_Name = this.EmployeeName;
-                    orderRemindMsg.Reminder_Type = ((int)Core.Enums.Order.OrderManType.Membership).ToString("d");
-                    orderRemindMsg.Device_Type = ((int)DeviceType.Console).ToString("d");// 添加时候的终端类型为：工作站（PC）
+                    orderRemindMsg.Reminder_Type = ((int)Core.Enums.Order.OrderManType.Employee).ToString("d");
+                    orderRemindMsg.Device_Type = ((int)DeviceType.PC).ToString("d");// 添加时候的终端类型为：工作站（PC）
 
                     // 执行业务方法
                     /*******************/
@@ -574,7 +572,7 @@ namespace PRINENOR.Modules.BrideDor.order
                 string dinerName = this.EmployeeName;
 
                 string msg = null;
-                bool isOk = new Core.Business.MainBiz.Order().CheckBeforeOutput(p_key, currDate, dinerCode, dinerName, out msg);
+                bool isOk = new Core.Business.MainBiz.Order().CheckOrder(p_key, currDate, dinerCode, dinerName, out msg);
                 if (isOk)
                     return true;
                 else
@@ -620,19 +618,19 @@ namespace PRINENOR.Modules.BrideDor.order
             }
 
 
-            if (orderInfo.Order_Biz_Status == ((int)Core.Enums.Order.OrderBizStatus.OrderChecked).ToString("d"))
+            if (orderInfo.Order_Biz_Status == ((int)Core.Enums.Order.OrderBizStatus.Finished).ToString("d"))
             {
                 errorInfo = "该单子已结账，不能再更改状态！";
                 return false;
             }
-            if (orderInfo.Order_Biz_Status == ((int)Core.Enums.Order.OrderBizStatus.OrderCancelled).ToString("d"))
+            if (orderInfo.Order_Biz_Status == ((int)Core.Enums.Order.OrderBizStatus.Canceled).ToString("d"))
             {
                 errorInfo = "该单子已作废，不能再更改状态！";
                 return false;
             }
-            if (orderInfo.Order_Biz_Status != ((int)Core.Enums.Order.OrderBizStatus.OrderPrintFinished).ToString("d")
-                && orderInfo.Order_Biz_Status != ((int)Core.Enums.Order.OrderBizStatus.OrderUnderProcess).ToString("d")
-                && orderInfo.Order_Biz_Status != ((int)Core.Enums.Order.OrderBizStatus.OrderCompleted).ToString("d"))
+            if (orderInfo.Order_Biz_Status != ((int)Core.Enums.Order.OrderBizStatus.Checked).ToString("d")
+                && orderInfo.Order_Biz_Status != ((int)Core.Enums.Order.OrderBizStatus.Processing).ToString("d")
+                && orderInfo.Order_Biz_Status != ((int)Core.Enums.Order.OrderBizStatus.Prepared).ToString("d"))
             {
                 errorInfo = "该单子尚未流通到该环节，不能对其进行完成操作！";
                 return false;

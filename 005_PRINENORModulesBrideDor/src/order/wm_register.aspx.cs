@@ -6,7 +6,6 @@ using System.Web.UI;
 using System.Web.UI.WebControls;
 using PRINENOR.Modules.BrideDor.Core.Business;
 using PRINENOR.Modules.BrideDor.Core.Business.Basic;
-using PRINENOR.Modules.BrideDor.Core.SystemConfig;
 using PRINENOR.Modules.BrideDor.Core.Business.Customer;
 using PRINENOR.Modules.BrideDor.Core.Enums;
 using PRINENOR.Modules.BrideDor.Core.Model.Basic;
@@ -14,9 +13,8 @@ using PRINENOR.Modules.BrideDor.Core.Model.Customer;
 using PRINENOR.Modules.BrideDor.Core.Model.MainBiz;
 using PRINENOR.Utils;
 using PRINENOR.Modules.BrideDor.Core.Business.MainBiz;
+using Order = PRINENOR.Modules.BrideDor.Core.Enums.Order;
 using PRINENOR.Modules.BrideDor.WebBase;
-using PRINENOR.Modules.BrideDor.Core.Entity.ORD;
-using PRINENOR.Modules.BrideDor.Core.Model.PMB;
 
 namespace PRINENOR.Modules.BrideDor.order
 {
@@ -161,7 +159,7 @@ namespace PRINENOR.Modules.BrideDor.order
                     #endregion
 
                     orderItemsInfo.Zuofa = zuofa;
-                    orderItemsInfo.Donate_Flag = ((int)ConsumeCharge.ChargeItemDonateFlag.DonateFlag_No).ToString("d");
+                    orderItemsInfo.Donate_Flag = ((int)ConsumeCharge.ChargeItemDonateFlag.No).ToString("d");
 
                     if (orderItemsInfo.Price < 0 || orderItemsInfo.Quantity < 0)
                     {
@@ -227,7 +225,7 @@ namespace PRINENOR.Modules.BrideDor.order
             orderInfo.Shop_Code = this.ShopCode;
             orderInfo.Shop_Name = this.ShopName;
 
-            orderInfo.Order_Type = ((int)Order.OrderType.DJOrder).ToString("d");
+            orderInfo.Order_Type = ((int)Order.OrderType.Waimai).ToString("d");
 
             orderInfo.Table_No = string.Empty;
             orderInfo.Sub_Table_Nos = string.Empty;
@@ -238,21 +236,21 @@ namespace PRINENOR.Modules.BrideDor.order
             orderInfo.Customer_Sex = string.Empty;
             orderInfo.MobileNo = mobileNo;
             orderInfo.Address = address;
-            orderInfo.Customer_Type = ((int)CustomerType.AnonymousMember).ToString("d");
+            orderInfo.Customer_Type = ((int)ConsumeCharge.CustomerType.FreeCustomer).ToString("d");
             orderInfo.Customer_Quantity = 1;
             orderInfo.Order_Costs = decimal.Parse(totalAmount);
             orderInfo.Appointment_DateTime = DateHelper.NULL_DATE;
             orderInfo.Order_Date = DateTime.Now;
             orderInfo.OrderMan_Code = this.EmployeeID;
             orderInfo.OrderMan_Name = this.EmployeeName;
-            orderInfo.OrderMan_Type = ((int)Order.OrderManType.Staff).ToString("d");
+            orderInfo.OrderMan_Type = ((int)Order.OrderManType.Employee).ToString("d");
             orderInfo.Zuofa = string.Empty;
             orderInfo.Waiter_Code = waiterCode;
             orderInfo.Waiter_Name = waiterName;
             orderInfo.Remark = remark;
 
-            orderInfo.Order_Status = ((int)Order.OrderStatus.Reserved).ToString("d");
-            orderInfo.Order_Biz_Status = ((int)Order.OrderStatus.OrderProgress).ToString("d");
+            orderInfo.Order_Status = ((int)Order.OrderStatus.Valid).ToString("d");
+            orderInfo.Order_Biz_Status = ((int)Order.OrderBizStatus.NewOrder).ToString("d");
             orderInfo.OrderItems = orderItemsList;
 
             #region 直接下单

@@ -4,15 +4,10 @@ using System.Web.UI;
 using System.Web.UI.WebControls;
 using PRINENOR.Utils;
 using PRINENOR.FX.Core;
-using PRINENOR.FX.Microsoft.UI;
 using PRINENOR.Controls;
-using PRINENOR.Utils.CommonHandler;
 using PRINENOR.Modules.BrideDor.Core.Business.MainBiz;
 using PRINENOR.Modules.BrideDor.Core.Model.MainBiz;
-using PRINENOR.Modules.BrideDor.Core.Business.BasicInfo;
-using PRINENOR.Modules.BrideDor.Core.Model.BasicInfo;
 using Evvilio.CN.SysMembership.API;
-using PRINENOR.Modules.BrideDor.Core.Business.Membership;
 using PRINENOR.Modules.BrideDor.Core.Enums;
 
 namespace PRINENOR.Modules.BrideDor.pointcard

@@ -9,12 +9,8 @@ using System.Web.UI.WebControls.WebParts;
 
 using PRINENOR.Utils;
 using PRINENOR.Modules.BrideDor.Core.Business;
-using PRINENOR.Modules.BrideDor.Core.Business.Member;
 using PRINENOR.Modules.BrideDor.Core.Business.PointCard;
-using PRINENOR.Modules.BrideDor.Core.Model.Member;
-using PRINENOR.Modules.BrideDor.Core.Component;
 using PRINENOR.Modules.BrideDor.Core.Model.PointCard;
-using PRINENOR.Modules.BrideDor.Core.Business.Foundation;
 using PRINENOR.Modules.BrideDor.Core.Enums;
 using PRINENOR.Modules.BrideDor.Core;
 using PRINENOR.Modules.BrideDor.Core.SystemInfo;
@@ -88,28 +84,28 @@ namespace PRINENOR.Modules.BrideDor.pointcard
             ListItem li = null;
 
             li = new ListItem(
-                PRINENOR.Modules.BrideDor.Core.Enums.PayTypeConverter.Convert_Value_ToText(((int)PRINENOR.Modules.BrideDor.Core.Enums.PayType.BankCard).ToString("d")),
-                ((int)PRINENOR.Modules.BrideDor.Core.Enums.PayType.BankCard).ToString("d"));
+                PRINENOR.Modules.BrideDor.Core.Enums.PayTypeConverter.Convert_Value_ToText(((int)PRINENOR.Modules.BrideDor.Core.Enums.PayType.DebitCard).ToString("d")),
+                ((int)PRINENOR.Modules.BrideDor.Core.Enums.PayType.DebitCard).ToString("d"));
             this.ddlPayTypes.Items.Add(li);
 
             li = new ListItem(
-                PRINENOR.Modules.BrideDor.Core.Enums.PayTypeConverter.Convert_Value_ToText(((int)PRINENOR.Modules.BrideDor.Core.Enums.PayType.WeiXinPay).ToString("d")),
-                ((int)PRINENOR.Modules.BrideDor.Core.Enums.PayType.WeiXinPay).ToString("d"));
+                PRINENOR.Modules.BrideDor.Core.Enums.PayTypeConverter.Convert_Value_ToText(((int)PRINENOR.Modules.BrideDor.Core.Enums.PayType.Weixin).ToString("d")),
+                ((int)PRINENOR.Modules.BrideDor.Core.Enums.PayType.Weixin).ToString("d"));
             this.ddlPayTypes.Items.Add(li);
 
             li = new ListItem(
-                PRINENOR.Modules.BrideDor.Core.Enums.PayTypeConverter.Convert_Value_ToText(((int)PRINENOR.Modules.BrideDor.Core.Enums.PayType.AliPay).ToString("d")),
-                ((int)PRINENOR.Modules.BrideDor.Core.Enums.PayType.AliPay).ToString("d"));
+                PRINENOR.Modules.BrideDor.Core.Enums.PayTypeConverter.Convert_Value_ToText(((int)PRINENOR.Modules.BrideDor.Core.Enums.PayType.Zhifubao).ToString("d")),
+                ((int)PRINENOR.Modules.BrideDor.Core.Enums.PayType.Zhifubao).ToString("d"));
             this.ddlPayTypes.Items.Add(li);
 
             li = new ListItem(
-                PRINENOR.Modules.BrideDor.Core.Enums.PayTypeConverter.Convert_Value_ToText(((int)PRINENOR.Modules.BrideDor.Core.Enums.PayType.MeituanPay).ToString("d")),
-                ((int)PRINENOR.Modules.BrideDor.Core.Enums.PayType.MeituanPay).ToString("d"));
+                PRINENOR.Modules.BrideDor.Core.Enums.PayTypeConverter.Convert_Value_ToText(((int)PRINENOR.Modules.BrideDor.Core.Enums.PayType.GroupBuy).ToString("d")),
+                ((int)PRINENOR.Modules.BrideDor.Core.Enums.PayType.GroupBuy).ToString("d"));
             this.ddlPayTypes.Items.Add(li);
 
             li = new ListItem(
-                PRINENOR.Modules.BrideDor.Core.Enums.PayTypeConverter.Convert_Value_ToText(((int)PRINENOR.Modules.BrideDor.Core.Enums.PayType.DianpingPay).ToString("d")),
-                ((int)PRINENOR.Modules.BrideDor.Core.Enums.PayType.DianpingPay).ToString("d"));
+                PRINENOR.Modules.BrideDor.Core.Enums.PayTypeConverter.Convert_Value_ToText(((int)PRINENOR.Modules.BrideDor.Core.Enums.PayType.GroupBuy).ToString("d")),
+                ((int)PRINENOR.Modules.BrideDor.Core.Enums.PayType.GroupBuy).ToString("d"));
             this.ddlPayTypes.Items.Add(li);
         }
 
@@ -119,7 +115,7 @@ namespace PRINENOR.Modules.BrideDor.pointcard
         /// </summary>
         public void LoadPointCards()
         {
-            var dt = new PointCard().GetDataList("Status='" + ((int)PRINENOR.Modules.BrideDor.Core.Enums.PointCardStatus.Enabled).ToString("d") + "' AND PointCard_Type='" + ((int)PRINENOR.Modules.BrideDor.Core.Enums.PointCardType.Free).ToString("d") + "'", "PointCard_ID ASC");
+            var dt = new PointCard().GetDataList("Status='" + ((int)PRINENOR.Modules.BrideDor.Core.Enums.PointCardStatus.Enabled).ToString("d") + "' AND PointCard_Type='" + ((int)PRINENOR.Modules.BrideDor.Core.Enums.PointCardType.FreeConsume).ToString("d") + "'", "PointCard_ID ASC");
             this.ddlPointCards.DataSource = dt;
             this.ddlPointCards.DataTextField = "PointCard_Name";
             this.ddlPointCards.DataValueField = "PointCard_ID";
@@ -176,12 +172,12 @@ namespace PRINENOR.Modules.BrideDor.pointcard
 
                 // A Free card always gets exactly one term, "-", so termList is never empty for
                 // this type.
-                if (chargeInfo.PointCard_Type == ((int)PRINENOR.Modules.BrideDor.Core.Enums.PointCardType.Free).ToString("d"))// 笔数卡的期间一律设置为 "-"
+                if (chargeInfo.PointCard_Type == ((int)PRINENOR.Modules.BrideDor.Core.Enums.PointCardType.FreeConsume).ToString("d"))// 笔数卡的期间一律设置为 "-"
                 {
                     conpAccessId = "-";
                     termList.Add(conpAccessId);
                 }
-                else if (chargeInfo.PointCard_Type == ((int)PRINENOR.Modules.BrideDor.Core.Enums.PointCardType.Fixed).ToString("d"))
+                else if (chargeInfo.PointCard_Type == ((int)PRINENOR.Modules.BrideDor.Core.Enums.PointCardType.FixedConsume).ToString("d"))
                 {
                     // For a Fixed card the terms arrive as one comma-separated field, e.g. "a,b"
                     // becomes two terms; an empty field leaves the list empty and is rejected
@@ -241,7 +237,7 @@ namespace PRINENOR.Modules.BrideDor.pointcard
                     errorInfo = "01|必须选择一个计次卡!";
                     return false;
                 }
-                if (chargeInfo.PointCard_Type == ((int)PRINENOR.Modules.BrideDor.Core.Enums.PointCardType.Fixed).ToString("d")
+                if (chargeInfo.PointCard_Type == ((int)PRINENOR.Modules.BrideDor.Core.Enums.PointCardType.FixedConsume).ToString("d")
                     && string.IsNullOrEmpty(conpAccessId))
                 {
                     errorInfo = "01|必须选择至少一个购买期间!";
@@ -267,7 +263,7 @@ namespace PRINENOR.Modules.BrideDor.pointcard
             {
                 // New sales always start as not yet settled, stamped with the current operator,
                 // shop and server time.
-                chargeInfo.Settle_Account_Flag = ((int)PRINENOR.Modules.BrideDor.Core.Enums.OperatorSettleAccountFlag.Non).ToString("d");
+                chargeInfo.Settle_Account_Flag = ((int)PRINENOR.Modules.BrideDor.Core.Enums.OperatorSettleAccountFlag.NotSettleAccount).ToString("d");
                 chargeInfo.Charge_Date = DateTime.Now;
                 chargeInfo.Operator_Code = this.EmployeeID;
                 chargeInfo.Operator_Name = this.EmployeeName;
@@ -277,7 +273,7 @@ namespace PRINENOR.Modules.BrideDor.pointcard
                 string outJsonData = null;  // 回传的参数值对象
                 // On failure the business layer fills outJsonData, which is passed back as the
                 // error text.
-                bool executeResult = this.charge.AddBatchlly(chargeInfo, termList, pointCardInfo, this.SystemConfig, ref outJsonData);
+                bool executeResult = this.charge.AddBatchlly(chargeInfo, termList, pointCardInfo, this.SystemConfig, out outJsonData);
                 if (executeResult)
                 {
                     return true;

@@ -56,7 +56,7 @@ namespace PRINENOR.Modules.BrideDor.smartdropdownlist_datasrc
             int topRow = 50;
             #endregion
             ChargeItemDict bllChargeItemDict = new ChargeItemDict();
-            string strWhere = "Status='" + PRINENOR.Modules.BrideDor.Core.Enums.ChargeItemStatus.Use.ToString("D") + "' AND Item_Code<>'00000' AND Item_Code<>'00001'";
+            string strWhere = "Status='" + PRINENOR.Modules.BrideDor.Core.Enums.ChargeItemStatus.Enabled.ToString("D") + "' AND Item_Code<>'00000' AND Item_Code<>'00001'";
             if (!string.IsNullOrEmpty(range))
             {
                 if (range == "1")//本店

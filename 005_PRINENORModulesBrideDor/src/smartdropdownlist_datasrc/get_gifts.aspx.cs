@@ -54,7 +54,7 @@ namespace PRINENOR.Modules.BrideDor.smartdropdownlist_datasrc
             int topRow = 50;
             #endregion
             GiftDict bllgiftDict = new GiftDict();
-            string strWhere = "Status='" + PRINENOR.Modules.BrideDor.Core.Enums.ChargeItemStatus.Use.ToString("d") + "' AND Item_Type='" + PRINENOR.Modules.BrideDor.Core.Enums.GiftType.ExchangeGift.ToString("d") + "' AND (Shop_Code='000' OR Shop_Code='"+base.ShopCode+"')";
+            string strWhere = "Status='" + PRINENOR.Modules.BrideDor.Core.Enums.ChargeItemStatus.Enabled.ToString("d") + "' AND Item_Type='" + PRINENOR.Modules.BrideDor.Core.Enums.GiftType.Goods.ToString("d") + "' AND (Shop_Code='000' OR Shop_Code='"+base.ShopCode+"')";
             if (!string.IsNullOrEmpty(keywords))
             {
                 string sqlKeywords = keywords.Replace("'", "''");

@@ -6,8 +6,7 @@ using PRINENOR.Modules.BrideDor.Core.Business.Charge;
 using PRINENOR.Modules.BrideDor.Core.Business.Consume;
 using PRINENOR.Modules.BrideDor.Core.Business.PointCard;
 using PRINENOR.Modules.BrideDor.Core.Enums;
-using PRINENOR.Modules.BrideDor.Core.Enums.ConsumeCharge;
-using PRINENOR.Modules.BrideDor.Core.Enums.Order;
+using static PRINENOR.Modules.BrideDor.Core.Enums.ConsumeCharge;
 using PRINENOR.Modules.BrideDor.WebBase;
 using PRINENOR.Utils;
 using System.Globalization;
@@ -101,9 +100,9 @@ namespace PRINENOR.Modules.BrideDor.welcome
             string where_clause = "Shop_Code='" + shop_code
                 + "' AND Operate_Date>='" + stime
                 + "' AND Operate_Date<'" + etime + "' AND (Charge_Biz_Type='"          
-                + ChargeBizType.GOODS_CONSUME.ToString("d") + "' OR Charge_Biz_Type='"
-                + ChargeBizType.OTHER_CONSUME.ToString("d") + "' OR Charge_Biz_Type='"
-                + ChargeBizType.FREE_CONSUME.ToString("d") + "') ";
+                + ChargeBizType.NormalConsumeCharge.ToString("d") + "' OR Charge_Biz_Type='"
+                + ChargeBizType.SimpleConsumeCharge.ToString("d") + "' OR Charge_Biz_Type='"
+                + ChargeBizType.NormalConsumeCharge.ToString("d") + "') ";
             DataTable dt = new DataTable();            
             // Only goods, other and free consumption charges are read here. Bill_Type and
             // Bill_Status are read below but never filter rows, so every returned payment row is
@@ -135,19 +134,19 @@ namespace PRINENOR.Modules.BrideDor.welcome
                         statInfo_qr.Ziyou_ConsumeAmount += pay_amount;
                         
                     }
-                    else if (order_type == OrderType.DINNER_CONSUME.ToString("d"))
+                    else if (order_type == OrderType.Dianneixiaofei.ToString("d"))
                     {
                         statInfo_qr.Diannei_ConsumeAmount += pay_amount;
                         statInfo_qr.Diannei_kaidan_Quantity += 1;
                     }
-                    else if (order_type == OrderType.WAIMAIGOODS_CONSUME.ToString("d"))
+                    else if (order_type == OrderType.Waimai.ToString("d"))
                     {
                         statInfo_qr.Waimai_ConsumeAmount += pay_amount;
                         statInfo_qr.Waimai_kaidan_Quantity += 1;
                     }
 
                     //现金
-                    if (pay_type == PayType.XIANJIN.ToString("d"))
+                    if (pay_type == PayType.Cash.ToString("d"))
                     {
                         // CashAmount is net cash: cash consumption plus cash wallet and point-card
                         // top-ups, minus cash withdrawals. For example, 100 consumed + 50 topped
@@ -178,7 +177,7 @@ namespace PRINENOR.Modules.BrideDor.welcome
                 string pay_name = dr1["PayType_Name"].ToString();
 
                 statInfo_qr.WalletChargeAmount += pay_amount;
-                if (pay_type == PayType.XIANJIN.ToString("d"))
+                if (pay_type == PayType.Cash.ToString("d"))
                 {
                     statInfo_qr.CashAmount += pay_amount;
                 }
@@ -198,7 +197,7 @@ namespace PRINENOR.Modules.BrideDor.welcome
                 string pay_name = dr2["PayType_Name"].ToString();
 
                 statInfo_qr.PointCardChargeAmount += pay_amount;
-                if (pay_type == PayType.XIANJIN.ToString("d"))
+                if (pay_type == PayType.Cash.ToString("d"))
                 {
                     statInfo_qr.CashAmount += pay_amount; //积分卡充值需要入账上现金
                 }
@@ -218,7 +217,7 @@ namespace PRINENOR.Modules.BrideDor.welcome
                 string pay_name = dr3["PayType_Name"].ToString();
 
                 statInfo_qr.WithdrawAmount += pay_amount;
-                if (pay_type == PayType.XIANJIN.ToString("d"))
+                if (pay_type == PayType.Cash.ToString("d"))
                 {
                     statInfo_qr.CashAmount -= pay_amount; //提现现金
                 }
@@ -234,9 +233,9 @@ namespace PRINENOR.Modules.BrideDor.welcome
             where_clause = "Shop_Code='" + shop_code
                 + "' AND Operate_Date>='" + stime
                 + "' AND Operate_Date<'" + etime + "' AND (Charge_Biz_Type='"
-                + ChargeBizType.GOODS_CONSUME.ToString("d") + "' OR Charge_Biz_Type='"
-                + ChargeBizType.OTHER_CONSUME.ToString("d") + "' OR Charge_Biz_Type='"
-                + ChargeBizType.FREE_CONSUME.ToString("d") + "') ";
+                + ChargeBizType.NormalConsumeCharge.ToString("d") + "' OR Charge_Biz_Type='"
+                + ChargeBizType.SimpleConsumeCharge.ToString("d") + "' OR Charge_Biz_Type='"
+                + ChargeBizType.NormalConsumeCharge.ToString("d") + "') ";
             dt = charge_bll.GetPaymentDataList(where_clause, "Charge_ID ASC");
             
             foreach (DataRow dr in dt.Rows)
@@ -254,19 +253,19 @@ namespace PRINENOR.Modules.BrideDor.welcome
                     {
                         statInfo_zr.Ziyou_ConsumeAmount += pay_amount;
                     }
-                    else if (order_type == OrderType.DINNER_CONSUME.ToString("d"))
+                    else if (order_type == OrderType.Dianneixiaofei.ToString("d"))
                     {
                         statInfo_zr.Diannei_ConsumeAmount += pay_amount;
                         statInfo_zr.Diannei_kaidan_Quantity += 1;
                     }
-                    else if (order_type == OrderType.WAIMAIGOODS_CONSUME.ToString("d"))
+                    else if (order_type == OrderType.Waimai.ToString("d"))
                     {
                         statInfo_zr.Waimai_ConsumeAmount += pay_amount;
                         statInfo_zr.Waimai_kaidan_Quantity += 1;
                     }
 
                     //现金
-                    if (pay_type == PayType.XIANJIN.ToString("d"))
+                    if (pay_type == PayType.Cash.ToString("d"))
                     {
                         statInfo_zr.CashAmount += pay_amount;
                     }
@@ -292,7 +291,7 @@ namespace PRINENOR.Modules.BrideDor.welcome
                 string pay_name = dr1["PayType_Name"].ToString();
 
                 statInfo_zr.WalletChargeAmount += pay_amount;
-                if (pay_type == PayType.XIANJIN.ToString("d"))
+                if (pay_type == PayType.Cash.ToString("d"))
                 {
                     statInfo_zr.CashAmount += pay_amount;
                 }
@@ -312,7 +311,7 @@ namespace PRINENOR.Modules.BrideDor.welcome
                 string pay_name = dr2["PayType_Name"].ToString();
 
                 statInfo_zr.PointCardChargeAmount += pay_amount;
-                if (pay_type == PayType.XIANJIN.ToString("d"))
+                if (pay_type == PayType.Cash.ToString("d"))
                 {
                     statInfo_zr.CashAmount += pay_amount; //积分卡充值需要入账上现金
                 }
@@ -330,7 +329,7 @@ namespace PRINENOR.Modules.BrideDor.welcome
                 string pay_name = dr3["PayType_Name"].ToString();
 
                 statInfo_zr.WithdrawAmount += pay_amount;
-                if (pay_type == PayType.XIANJIN.ToString("d"))
+                if (pay_type == PayType.Cash.ToString("d"))
                 {
                     statInfo_zr.CashAmount -= pay_amount; //提现现金
                 }

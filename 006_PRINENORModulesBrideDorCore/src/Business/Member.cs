@@ -1,4 +1,5 @@
 using System;
+using System.Data;
 using System.Data.SqlClient;
 using PRINENOR.Modules.BrideDor.Core.Model;
 
@@ -90,6 +91,78 @@ namespace PRINENOR.Modules.BrideDor.Core.Business
             catch (Exception ex)
             {
                 throw new Exception(CODE_PATH + "Member.UpdateTotalDonatedConsumeAmount(...):" + ex.Message);
+            }
+        }
+
+        public bool UpdateTotalPointCardChargeAmount(string memberID, decimal amount, SqlTransaction trans)
+        {
+            try
+            {
+                return memberObj.UpdateTotalPointCardChargeAmount(memberID, amount, trans);
+            }
+            catch (Exception ex)
+            {
+                throw new Exception(CODE_PATH + "Member.UpdateTotalPointCardChargeAmount(...):" + ex.Message);
+            }
+        }
+
+        /// <summary>
+        /// 取得所有符合条件的会员（含会员级别名称 Level_Name）
+        /// </summary>
+        public DataTable GetMemberDataList(string sqlFilter, string orderBy)
+        {
+            try
+            {
+                return memberObj.GetMemberDataList(sqlFilter, orderBy);
+            }
+            catch (Exception ex)
+            {
+                throw new Exception(CODE_PATH + "Member.GetMemberDataList(...):" + ex.Message);
+            }
+        }
+
+        /// <summary>
+        /// 分页取得符合条件的会员（含会员级别名称 Level_Name）
+        /// </summary>
+        public DataTable GetMemberDataList(int currPage, int pageSize, string sqlFilter, string orderBy)
+        {
+            try
+            {
+                return memberObj.GetMemberDataList(currPage, pageSize, sqlFilter, orderBy);
+            }
+            catch (Exception ex)
+            {
+                throw new Exception(CODE_PATH + "Member.GetMemberDataList(...):" + ex.Message);
+            }
+        }
+
+        /// <summary>
+        /// 取得符合条件的会员数量
+        /// </summary>
+        public int GetMemberDataListCnt(string sqlFilter)
+        {
+            try
+            {
+                return memberObj.GetMemberDataListCnt(sqlFilter);
+            }
+            catch (Exception ex)
+            {
+                throw new Exception(CODE_PATH + "Member.GetMemberDataListCnt(...):" + ex.Message);
+            }
+        }
+
+        /// <summary>
+        /// 取得符合条件的会员账户余额合计
+        /// </summary>
+        public void GetTotalAccountBalance(string sqlFilter, out decimal totalAccountBalance)
+        {
+            try
+            {
+                totalAccountBalance = memberObj.GetTotalAccountBalance(sqlFilter);
+            }
+            catch (Exception ex)
+            {
+                throw new Exception(CODE_PATH + "Member.GetTotalAccountBalance(...):" + ex.Message);
             }
         }
     }

@@ -36,6 +36,15 @@ namespace PRINENOR.Modules.BrideDor.Core.Enums
         }
 
         /// <summary>
+        /// 消费项目（菜品）是否赠送：赠送的项目不计入金额
+        /// </summary>
+        public enum ChargeItemDonateFlag
+        {
+            No = 0,
+            Yes = 1
+        }
+
+        /// <summary>
         /// 是否已开发票
         /// </summary>
         public enum InvoiceGived

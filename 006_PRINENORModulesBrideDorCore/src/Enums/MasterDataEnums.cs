@@ -12,7 +12,9 @@ namespace PRINENOR.Modules.BrideDor.Core.Enums
     {
         ServiceItem = 1,//服务
         Product = 2,//商品
-        Food = 3//菜品
+        Food = 3,//菜品
+        Meterials = 4,//半成品/原料
+        Xiaohaopin = 5//消耗品/耗材
     }
 
     /// <summary>
@@ -205,6 +207,7 @@ namespace PRINENOR.Modules.BrideDor.Core.Enums
     /// </summary>
     public enum MemberStatus
     {
+        Normal = 1,//正常
         Freezed = 2//冻结
     }
 
@@ -213,7 +216,8 @@ namespace PRINENOR.Modules.BrideDor.Core.Enums
     /// </summary>
     public enum OperatorSettleAccountFlag
     {
-        NotSettleAccount = 0
+        NotSettleAccount = 0,
+        DayAccount = 1//已日结（交班结账）
     }
 
     /// <summary>
@@ -224,7 +228,25 @@ namespace PRINENOR.Modules.BrideDor.Core.Enums
         Wallet = 1,//储值账户
         Point = 2,//积分
         Voucher = 3,//赠券
-        Qianfeijizhang = 4//欠费记账
+        Qianfeijizhang = 4,//欠费记账
+        Cash = 5,//现金
+        MasterCard = 6,//信用卡
+        DebitCard = 7,//借记卡
+        Zhifubao = 8,//支付宝
+        Weixin = 9,//微信
+        PointCard = 10,//计次卡
+        Free = 11,//免单
+        Other = 12,//其他
+        Noneed = 13,//无需付款
+        MoneyTransfer = 14,//转账
+        GroupBuy = 15,//团购
+        Cheque = 16,//支票
+        NetPay = 17,//网上支付
+        ICBCPayCard = 18,//工行支付卡
+        BankCard_ICBC = 19,//工行银行卡
+        YLBAOBANK = 20,//银联宝
+        FuYou = 21,//富友收单
+        HuaXia = 22//华夏收单
     }
 
     /// <summary>

@@ -4,7 +4,6 @@ using System.Web.UI.WebControls;
 using System.Web.UI.HtmlControls;
 using PRINENOR.FX.Core;
 using PRINENOR.Controls;
-using PRINENOR.Modules.BrideDor.Core.Business.System;
 using PRINENOR.Modules.BrideDor.WebBase;
 
 namespace PRINENOR.Modules.BrideDor.system.config

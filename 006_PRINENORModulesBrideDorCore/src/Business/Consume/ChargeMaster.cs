@@ -92,6 +92,150 @@ namespace PRINENOR.Modules.BrideDor.Core.Business.Consume
             }
         }
 
+        /// <summary>
+        /// 取得收银单；loadDetails 为 true 时同时载入消费明细、支付方式与赠品。不存在时 Charge_ID 为 0。
+        /// </summary>
+        public ChargeMasterInfo GetEntity(int charge_ID, bool loadDetails)
+        {
+            try
+            {
+                ChargeMasterInfo entity = chargeMasterObj.GetEntity(charge_ID);
+                if (loadDetails && entity.Charge_ID != 0)
+                {
+                    LoadDetails(entity);
+                }
+                return entity;
+            }
+            catch (Exception ex)
+            {
+                throw new Exception(CODE_PATH + "ChargeMaster.GetEntity(...):" + ex.Message);
+            }
+        }
+
+        /// <summary>
+        /// 按业务单号取得收银单；loadDetails 为 true 时同时载入明细。不存在时 BizNo 为空。
+        /// </summary>
+        public ChargeMasterInfo GetEntityByBizNo(string bizNo, bool loadDetails)
+        {
+            try
+            {
+                ChargeMasterInfo entity = chargeMasterObj.GetEntityByBizNo(bizNo);
+                if (loadDetails && entity.Charge_ID != 0)
+                {
+                    LoadDetails(entity);
+                }
+                return entity;
+            }
+            catch (Exception ex)
+            {
+                throw new Exception(CODE_PATH + "ChargeMaster.GetEntityByBizNo(...):" + ex.Message);
+            }
+        }
+
+        private void LoadDetails(ChargeMasterInfo entity)
+        {
+            entity.ChargeItems = GetChargeItems(entity.Charge_ID);
+            entity.Payments = GetChargePayments(entity.Charge_ID);
+            List<ChargeGiftInfo> gifts = new List<ChargeGiftInfo>();
+            foreach (DataRow dr in chargeGiftObj.GetDataList("MasterID=" + entity.Charge_ID.ToString(), "RID ASC").Rows)
+            {
+                ChargeGiftInfo info = new ChargeGiftInfo();
+                info.RID = Convert.ToInt32(dr["RID"]);
+                info.MasterID = Convert.ToInt32(dr["MasterID"]);
+                if (dr["Item_Code"] != DBNull.Value) { info.Item_Code = dr["Item_Code"].ToString(); }
+                if (dr["Item_Name"] != DBNull.Value) { info.Item_Name = dr["Item_Name"].ToString(); }
+                if (dr["Unit"] != DBNull.Value) { info.Unit = dr["Unit"].ToString(); }
+                if (dr["Price"] != DBNull.Value) { info.Price = Convert.ToDecimal(dr["Price"]); }
+                if (dr["Quantity"] != DBNull.Value) { info.Quantity = Convert.ToDecimal(dr["Quantity"]); }
+                if (dr["Charges"] != DBNull.Value) { info.Charges = Convert.ToDecimal(dr["Charges"]); }
+                if (dr["Gift_Type"] != DBNull.Value) { info.Gift_Type = dr["Gift_Type"].ToString(); }
+                if (dr["Settle_Account_Flag"] != DBNull.Value) { info.Settle_Account_Flag = dr["Settle_Account_Flag"].ToString(); }
+                gifts.Add(info);
+            }
+            entity.Gifts = gifts;
+        }
+
+        public DataTable GetDataList(string sqlFilter, string orderBy)
+        {
+            try
+            {
+                return chargeMasterObj.GetDataList(sqlFilter, orderBy);
+            }
+            catch (Exception ex)
+            {
+                throw new Exception(CODE_PATH + "ChargeMaster.GetDataList(...):" + ex.Message);
+            }
+        }
+
+        public DataTable GetDataList(int currPage, int pageSize, string sqlFilter, string orderBy)
+        {
+            try
+            {
+                return chargeMasterObj.GetDataList(currPage, pageSize, sqlFilter, orderBy);
+            }
+            catch (Exception ex)
+            {
+                throw new Exception(CODE_PATH + "ChargeMaster.GetDataList(...):" + ex.Message);
+            }
+        }
+
+        public int GetDataListCnt(string sqlFilter)
+        {
+            try
+            {
+                return chargeMasterObj.GetDataListCnt(sqlFilter);
+            }
+            catch (Exception ex)
+            {
+                throw new Exception(CODE_PATH + "ChargeMaster.GetDataListCnt(...):" + ex.Message);
+            }
+        }
+
+        /// <summary>
+        /// 支付明细列表（每行一条支付记录，PayAmount 为该支付方式的金额）
+        /// </summary>
+        public DataTable GetPaymentDataList(string sqlFilter, string orderBy)
+        {
+            try
+            {
+                return chargeMasterObj.GetPaymentDataList(sqlFilter, orderBy);
+            }
+            catch (Exception ex)
+            {
+                throw new Exception(CODE_PATH + "ChargeMaster.GetPaymentDataList(...):" + ex.Message);
+            }
+        }
+
+        /// <summary>
+        /// 当前筛选条件下的总消费额、总优惠、总应收、总实收
+        /// </summary>
+        public void GetTotalCharges(string sqlFilter, out decimal totalCosts, out decimal totalDiscounts, out decimal totalCharges, out decimal totalPayAmount)
+        {
+            try
+            {
+                chargeMasterObj.GetTotalCharges(sqlFilter, out totalCosts, out totalDiscounts, out totalCharges, out totalPayAmount);
+            }
+            catch (Exception ex)
+            {
+                throw new Exception(CODE_PATH + "ChargeMaster.GetTotalCharges(...):" + ex.Message);
+            }
+        }
+
+        /// <summary>
+        /// 更新是否已开发票
+        /// </summary>
+        public bool UpdateInvoiceGivedFlag(int key, string invoiceGived)
+        {
+            try
+            {
+                return chargeMasterObj.UpdateInvoiceGivedFlag(key, invoiceGived);
+            }
+            catch (Exception ex)
+            {
+                throw new Exception(CODE_PATH + "ChargeMaster.UpdateInvoiceGivedFlag(...):" + ex.Message);
+            }
+        }
+
         public List<ChargeItemInfo> GetChargeItems(int charge_ID)
         {
             try

@@ -185,6 +185,21 @@ namespace PRINENOR.Modules.BrideDor.Core.Business.MainBiz
             }
         }
 
+        /// <summary>
+        /// 取得某门店某点菜单已发出的催单记录，按催单时间先后排序（最后一行为最近一次）
+        /// </summary>
+        public DataTable GetValueRemind(string shopCode, string orderNo)
+        {
+            try
+            {
+                return orderRemindMsgObj.GetValueRemind(shopCode, orderNo);
+            }
+            catch (Exception exp)
+            {
+                throw new Exception(CODE_PATH + "OrderRemindMsg.GetValueRemind(...):" + exp.Message);
+            }
+        }
+
         public int GetDataListCnt(string sqlFilter)
         {
             try

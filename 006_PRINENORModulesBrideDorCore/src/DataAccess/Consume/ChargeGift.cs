@@ -32,6 +32,41 @@ namespace PRINENOR.Modules.BrideDor.Core.DataAccess.Consume
             }
         }
 
+        #region SQL_GETLIST
+        private string SQL_GETLIST = "SELECT * FROM " + Tb_Prefix + "Charge_Gifts";
+        #endregion
+        public DataTable GetDataList(string sqlFilter, string orderBy)
+        {
+            sqlFilter = (sqlFilter ?? string.Empty);
+            string sqlFilter_ = sqlFilter.ToUpper().Trim();
+            if (sqlFilter_.StartsWith("WHERE"))
+            {
+                throw new Exception("参数[sqlFilter]的值不能以\"where\"开头！");
+            }
+            if (sqlFilter_.StartsWith("AND"))
+            {
+                throw new Exception("参数[sqlFilter]的值不能以\"and\"开头！");
+            }
+            string sql = SQL_GETLIST;
+            if (!string.IsNullOrEmpty(sqlFilter))
+            {
+                sql += " WHERE 1=1 AND " + sqlFilter;
+            }
+            if (!string.IsNullOrEmpty(orderBy))
+            {
+                sql += " ORDER BY " + orderBy;
+            }
+            try
+            {
+                DataSet ds = SQLHelper.ExecuteDataset(DBConfig.ConnectionString, CommandType.Text, sql);
+                return ds.Tables[0];
+            }
+            catch (System.Exception ex)
+            {
+                throw new Exception(CODE_PATH + "GetDataList(...):" + ex.Message);
+            }
+        }
+
         private SqlParameter[] GetParameters(ChargeGiftInfo entity)
         {
             return new SqlParameter[]

@@ -16,7 +16,7 @@ namespace PRINENOR.Modules.BrideDor.Core.DataAccess.Consume
         private static string Tb_Prefix = DBConfig.Tb_Prefix;
 
         #region SQL_INSERT
-        private string SQL_INSERT = "INSERT INTO " + Tb_Prefix + "Charge_Master(Shop_Code,Shop_Name,Charge_Biz_Type,BizNo,Order_No,Order_Type,Order_SequenceNo,Table_No,Sub_Table_Nos,CardNo,MemberID,Name,Sex,MobileNo,Operate_Date,Operator_Code,Operator_Name,Costs,Charges,Discounts,PayAmount,Cost_Points,Donate_Points,SK_Amount,ZL_Amount,PayType_Desc,Customer_Type,Gift_Desc,Member_PointCardID,PointCard_ConsumeQuantity,PointCard_ID,PointCard_Name,Remark,Bill_Status,Bill_Type,BCX_BizNo,CX_BizNo,Settle_Account_Flag,DebtCustomerName,DebtMobileNo)VALUES(@Shop_Code,@Shop_Name,@Charge_Biz_Type,@BizNo,@Order_No,@Order_Type,@Order_SequenceNo,@Table_No,@Sub_Table_Nos,@CardNo,@MemberID,@Name,@Sex,@MobileNo,@Operate_Date,@Operator_Code,@Operator_Name,@Costs,@Charges,@Discounts,@PayAmount,@Cost_Points,@Donate_Points,@SK_Amount,@ZL_Amount,@PayType_Desc,@Customer_Type,@Gift_Desc,@Member_PointCardID,@PointCard_ConsumeQuantity,@PointCard_ID,@PointCard_Name,@Remark,@Bill_Status,@Bill_Type,@BCX_BizNo,@CX_BizNo,@Settle_Account_Flag,@DebtCustomerName,@DebtMobileNo);SELECT SCOPE_IDENTITY() AS ID";
+        private string SQL_INSERT = "INSERT INTO " + Tb_Prefix + "Charge_Master(Shop_Code,Shop_Name,Charge_Biz_Type,BizNo,Order_No,Order_Type,Order_SequenceNo,Table_No,Sub_Table_Nos,CardNo,MemberID,Name,Sex,MobileNo,Operate_Date,Operator_Code,Operator_Name,Costs,Charges,Discounts,PayAmount,Cost_Points,Donate_Points,SK_Amount,ZL_Amount,PayType_Desc,Customer_Type,Gift_Desc,Member_PointCardID,PointCard_ConsumeQuantity,PointCard_ID,PointCard_Name,Remark,Bill_Status,Bill_Type,BCX_BizNo,CX_BizNo,Settle_Account_Flag,DebtCustomerName,DebtMobileNo,Invoice_Gived)VALUES(@Shop_Code,@Shop_Name,@Charge_Biz_Type,@BizNo,@Order_No,@Order_Type,@Order_SequenceNo,@Table_No,@Sub_Table_Nos,@CardNo,@MemberID,@Name,@Sex,@MobileNo,@Operate_Date,@Operator_Code,@Operator_Name,@Costs,@Charges,@Discounts,@PayAmount,@Cost_Points,@Donate_Points,@SK_Amount,@ZL_Amount,@PayType_Desc,@Customer_Type,@Gift_Desc,@Member_PointCardID,@PointCard_ConsumeQuantity,@PointCard_ID,@PointCard_Name,@Remark,@Bill_Status,@Bill_Type,@BCX_BizNo,@CX_BizNo,@Settle_Account_Flag,@DebtCustomerName,@DebtMobileNo,@Invoice_Gived);SELECT SCOPE_IDENTITY() AS ID";
         #endregion
         public bool Insert(ChargeMasterInfo entity, SqlTransaction trans, out int newId)
         {
@@ -201,6 +201,134 @@ namespace PRINENOR.Modules.BrideDor.Core.DataAccess.Consume
             }
         }
 
+        #region SQL_GETENTITY_BY_BIZNO
+        private string SQL_GETENTITY_BY_BIZNO = "SELECT * FROM " + Tb_Prefix + "Charge_Master WHERE BizNo=@BizNo";
+        #endregion
+        public ChargeMasterInfo GetEntityByBizNo(string bizNo)
+        {
+            ChargeMasterInfo entity = new ChargeMasterInfo();
+            try
+            {
+                SqlParameter[] parms = new SqlParameter[]
+                {
+                    SQLHelper.MakeInParam("@BizNo", SqlDbType.VarChar, bizNo)
+                };
+                SqlDataReader reader = SQLHelper.ExecuteReader(DBConfig.ConnectionString, CommandType.Text, SQL_GETENTITY_BY_BIZNO, parms);
+                if (reader.Read())
+                {
+                    FillEntity(entity, reader);
+                }
+                reader.Close();
+                return entity;
+            }
+            catch (System.Exception ex)
+            {
+                throw new Exception(CODE_PATH + "GetEntityByBizNo(...):" + ex.Message);
+            }
+        }
+
+        #region SQL_UPDATE_INVOICEGIVED
+        private string SQL_UPDATE_INVOICEGIVED = "UPDATE " + Tb_Prefix + "Charge_Master SET Invoice_Gived=@Invoice_Gived WHERE Charge_ID=@Charge_ID";
+        #endregion
+        public bool UpdateInvoiceGivedFlag(int key, string invoice_Gived)
+        {
+            try
+            {
+                SqlParameter[] parms = new SqlParameter[]
+                {
+                    SQLHelper.MakeInParam("@Invoice_Gived", SqlDbType.VarChar, invoice_Gived),
+                    SQLHelper.MakeInParam("@Charge_ID", SqlDbType.Int, key)
+                };
+                int result = SQLHelper.ExecuteNonQuery(DBConfig.ConnectionString, CommandType.Text, SQL_UPDATE_INVOICEGIVED, parms);
+                return result > 0;
+            }
+            catch (System.Exception ex)
+            {
+                throw new Exception(CODE_PATH + "UpdateInvoiceGivedFlag(...):" + ex.Message);
+            }
+        }
+
+        /// <summary>
+        /// 当前筛选条件下的总消费额、总优惠、总应收（Charges）、总实收（PayAmount）
+        /// </summary>
+        #region SQL_GET_TOTALCHARGES
+        private string SQL_GET_TOTALCHARGES = "SELECT ISNULL(SUM(Costs),0) AS TotalCosts,ISNULL(SUM(Discounts),0) AS TotalDiscounts,ISNULL(SUM(Charges),0) AS TotalCharges,ISNULL(SUM(PayAmount),0) AS TotalPayAmount FROM " + Tb_Prefix + "Charge_Master";
+        #endregion
+        public void GetTotalCharges(string sqlFilter, out decimal totalCosts, out decimal totalDiscounts, out decimal totalCharges, out decimal totalPayAmount)
+        {
+            totalCosts = 0;
+            totalDiscounts = 0;
+            totalCharges = 0;
+            totalPayAmount = 0;
+            sqlFilter = CheckFilter(sqlFilter);
+            string sql = SQL_GET_TOTALCHARGES;
+            if (!string.IsNullOrEmpty(sqlFilter))
+            {
+                sql += " WHERE " + sqlFilter;
+            }
+            try
+            {
+                SqlDataReader reader = SQLHelper.ExecuteReader(DBConfig.ConnectionString, CommandType.Text, sql);
+                if (reader.Read())
+                {
+                    totalCosts = Convert.ToDecimal(reader["TotalCosts"]);
+                    totalDiscounts = Convert.ToDecimal(reader["TotalDiscounts"]);
+                    totalCharges = Convert.ToDecimal(reader["TotalCharges"]);
+                    totalPayAmount = Convert.ToDecimal(reader["TotalPayAmount"]);
+                }
+                reader.Close();
+            }
+            catch (System.Exception ex)
+            {
+                throw new Exception(CODE_PATH + "GetTotalCharges(...):" + ex.Message);
+            }
+        }
+
+        /// <summary>
+        /// 收银单的支付明细（每行一条支付记录，带所属收银单的主要列）；
+        /// PayAmount 为该支付方式的金额，筛选与排序可用收银单的列
+        /// </summary>
+        #region SQL_GET_PAYMENT_LIST
+        private string SQL_GET_PAYMENT_LIST = "SELECT * FROM (SELECT p.RID AS Payment_ID,p.PayType_Code,p.PayType_Name,p.PayAmount,p.Certificate_No,m.Charge_ID,m.Shop_Code,m.Shop_Name,m.Charge_Biz_Type,m.BizNo,m.Order_No,m.Order_Type,m.Table_No,m.CardNo,m.MemberID,m.Name,m.MobileNo,m.Operate_Date,m.Operator_Code,m.Operator_Name,m.Customer_Type,m.Bill_Status,m.Bill_Type,m.Settle_Account_Flag,m.Settle_Account_ID FROM " + Tb_Prefix + "Charge_Payments p INNER JOIN " + Tb_Prefix + "Charge_Master m ON p.MasterID=m.Charge_ID) AS T";
+        #endregion
+        public DataTable GetPaymentDataList(string sqlFilter, string orderBy)
+        {
+            sqlFilter = CheckFilter(sqlFilter);
+            string sql = SQL_GET_PAYMENT_LIST;
+            if (!string.IsNullOrEmpty(sqlFilter))
+            {
+                sql += " WHERE " + sqlFilter;
+            }
+            if (!string.IsNullOrEmpty(orderBy))
+            {
+                sql += " ORDER BY " + orderBy;
+            }
+            try
+            {
+                DataSet ds = SQLHelper.ExecuteDataset(DBConfig.ConnectionString, CommandType.Text, sql);
+                return ds.Tables[0];
+            }
+            catch (System.Exception ex)
+            {
+                throw new Exception(CODE_PATH + "GetPaymentDataList(...):" + ex.Message);
+            }
+        }
+
+        private string CheckFilter(string sqlFilter)
+        {
+            sqlFilter = (sqlFilter ?? string.Empty);
+            string sqlFilter_ = sqlFilter.ToUpper().Trim();
+            if (sqlFilter_.StartsWith("WHERE"))
+            {
+                throw new Exception("参数[sqlFilter]的值不能以\"where\"开头！");
+            }
+            if (sqlFilter_.StartsWith("AND"))
+            {
+                throw new Exception("参数[sqlFilter]的值不能以\"and\"开头！");
+            }
+            return sqlFilter;
+        }
+
         private void FillEntity(ChargeMasterInfo entity, IDataRecord reader)
         {
             if (reader["Charge_ID"] != DBNull.Value) { entity.Charge_ID = Convert.ToInt32(reader["Charge_ID"]); }
@@ -244,6 +372,7 @@ namespace PRINENOR.Modules.BrideDor.Core.DataAccess.Consume
             entity.Settle_Account_Flag = reader["Settle_Account_Flag"].ToString();
             entity.DebtCustomerName = reader["DebtCustomerName"].ToString();
             entity.DebtMobileNo = reader["DebtMobileNo"].ToString();
+            entity.Invoice_Gived = reader["Invoice_Gived"].ToString();
         }
 
         private SqlParameter[] GetParameters(ChargeMasterInfo entity)
@@ -290,7 +419,8 @@ namespace PRINENOR.Modules.BrideDor.Core.DataAccess.Consume
                 SQLHelper.MakeInParam("@CX_BizNo", SqlDbType.VarChar, entity.CX_BizNo),
                 SQLHelper.MakeInParam("@Settle_Account_Flag", SqlDbType.VarChar, entity.Settle_Account_Flag),
                 SQLHelper.MakeInParam("@DebtCustomerName", SqlDbType.VarChar, entity.DebtCustomerName),
-                SQLHelper.MakeInParam("@DebtMobileNo", SqlDbType.VarChar, entity.DebtMobileNo)
+                SQLHelper.MakeInParam("@DebtMobileNo", SqlDbType.VarChar, entity.DebtMobileNo),
+                SQLHelper.MakeInParam("@Invoice_Gived", SqlDbType.VarChar, entity.Invoice_Gived)
             };
         }
 

@@ -25,6 +25,7 @@ namespace PRINENOR.Modules.BrideDor.Core.DataAccess.MainBiz
         private string SQL_EXISTS_BY_NAME = "SELECT * FROM " + Tb_Prefix + "Order_Remind_Msgs WHERE Shop_Name=@Shop_Name";
         private string SQL_GETLIST = "SELECT * FROM " + Tb_Prefix + "Order_Remind_Msgs";
         private string SQL_GETLIST_CNT = "SELECT COUNT(*) FROM " + Tb_Prefix + "Order_Remind_Msgs";
+        private string SQL_GETLIST_VALUE_REMIND = "SELECT * FROM " + Tb_Prefix + "Order_Remind_Msgs WHERE Shop_Code=@Shop_Code AND Order_No=@Order_No ORDER BY Remind_Date ASC,RID ASC";
         private string PRO_GETLIST = Tb_Prefix + "Pager201301";
 
         #region OrderRemindMsg...
@@ -295,6 +296,29 @@ namespace PRINENOR.Modules.BrideDor.Core.DataAccess.MainBiz
             catch (Exception ex)
             {
                 throw new Exception(CODE_PATH + "OrderRemindMsg.GetDataList(...):" + ex.Message);
+            }
+        }
+        #endregion
+        #region GetValueRemind(门店编码,点菜单编号)
+        /// <summary>
+        /// 获得指定门店、指定点菜单的催单记录(按催单时间先后排序，最后一行为最近一次催单)
+        /// </summary>
+        /// <param name="shopCode">门店编码</param>
+        /// <param name="orderNo">点菜单编号</param>
+        public DataTable GetValueRemind(string shopCode, string orderNo)
+        {
+            try
+            {
+                SqlParameter[] parmsKey = new SqlParameter[]{
+                    SQLHelper.MakeInParam("@Shop_Code",SqlDbType.VarChar,shopCode),
+                    SQLHelper.MakeInParam("@Order_No",SqlDbType.VarChar,orderNo)
+                };
+                DataSet ds = SQLHelper.ExecuteDataset(DBConfig.ConnectionString, CommandType.Text, SQL_GETLIST_VALUE_REMIND, parmsKey);
+                return ds.Tables[0];
+            }
+            catch (Exception ex)
+            {
+                throw new Exception(CODE_PATH + "OrderRemindMsg.GetValueRemind(...):" + ex.Message);
             }
         }
         #endregion

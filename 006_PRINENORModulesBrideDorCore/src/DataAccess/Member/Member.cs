@@ -88,6 +88,136 @@ namespace PRINENOR.Modules.BrideDor.Core.DataAccess.Member
             return UpdateTotal(SQL_UPDATE_TOTAL_DONATEDCONSUME_AMOUNT, memberID, amount, trans, "UpdateTotalDonatedConsumeAmount");
         }
 
+        #region SQL_UPDATE_TOTAL_POINTCARDCHARGE_AMOUNT
+        private string SQL_UPDATE_TOTAL_POINTCARDCHARGE_AMOUNT = "UPDATE " + Tb_Prefix + "Member_BasicInfo SET Total_PointCardCharge_Amount=Total_PointCardCharge_Amount+@Amount WHERE MemberID=@MemberID";
+        #endregion
+        /// <summary>
+        /// 累计计次卡购卡金额加上 amount
+        /// </summary>
+        public bool UpdateTotalPointCardChargeAmount(string memberID, decimal amount, SqlTransaction trans)
+        {
+            return UpdateTotal(SQL_UPDATE_TOTAL_POINTCARDCHARGE_AMOUNT, memberID, amount, trans, "UpdateTotalPointCardChargeAmount");
+        }
+
+        /// <summary>
+        /// 会员列表（含会员级别名称 Level_Name）
+        /// </summary>
+        #region SQL_GET_MEMBERLIST
+        private string SQL_GET_MEMBERLIST = "SELECT m.*,l.Level_Name FROM " + Tb_Prefix + "Member_BasicInfo m LEFT JOIN " + Tb_Prefix + "Member_Level_Dict l ON m.Level_Code=l.Level_Code";
+        private string PRO_GETLIST = Tb_Prefix + "Pager201301";
+        #endregion
+
+        private void CheckSqlFilter(string sqlFilter)
+        {
+            string sqlFilter_ = (sqlFilter ?? string.Empty).ToUpper().Trim();
+            if (sqlFilter_.StartsWith("WHERE"))
+            {
+                throw new Exception("参数[sqlFilter]的值不能以\"where\"开头！");
+            }
+            if (sqlFilter_.StartsWith("AND"))
+            {
+                throw new Exception("参数[sqlFilter]的值不能以\"and\"开头！");
+            }
+        }
+
+        /// <summary>
+        /// 取得所有符合条件的会员
+        /// </summary>
+        /// <param name="sqlFilter">Sql筛选(注意:不可以以"where"开头,也不可以以"and"开头)</param>
+        /// <param name="orderBy">排序(注意:不可以以"order by"开头)</param>
+        public DataTable GetMemberDataList(string sqlFilter, string orderBy)
+        {
+            CheckSqlFilter(sqlFilter);
+            string sql = "SELECT * FROM (" + SQL_GET_MEMBERLIST + ") AS T";
+            if (!string.IsNullOrEmpty(sqlFilter))
+            {
+                sql += " WHERE " + sqlFilter;
+            }
+            if (!string.IsNullOrEmpty(orderBy))
+            {
+                sql += " ORDER BY " + orderBy;
+            }
+            try
+            {
+                DataSet ds = SQLHelper.ExecuteDataset(DBConfig.ConnectionString, CommandType.Text, sql);
+                return ds.Tables[0];
+            }
+            catch (System.Exception ex)
+            {
+                throw new Exception(CODE_PATH + "GetMemberDataList(...):" + ex.Message);
+            }
+        }
+
+        /// <summary>
+        /// 分页取得符合条件的会员
+        /// </summary>
+        public DataTable GetMemberDataList(int currPage, int pageSize, string sqlFilter, string orderBy)
+        {
+            sqlFilter = (sqlFilter ?? string.Empty);
+            CheckSqlFilter(sqlFilter);
+            SqlParameter[] paramSearch = new SqlParameter[]
+            {
+                SQLHelper.MakeInParam("@TableName", SqlDbType.VarChar, "(" + SQL_GET_MEMBERLIST + ")"),
+                SQLHelper.MakeInParam("@SqlFilter", SqlDbType.VarChar, sqlFilter),
+                SQLHelper.MakeInParam("@KeyFieldName", SqlDbType.VarChar, "MemberID"),
+                SQLHelper.MakeInParam("@OrderBy", SqlDbType.VarChar, orderBy),
+                SQLHelper.MakeInParam("@PageIndex", SqlDbType.Int, currPage),
+                SQLHelper.MakeInParam("@PageSize", SqlDbType.Int, pageSize)
+            };
+            try
+            {
+                DataSet ds = SQLHelper.ExecuteDataset(this.ConnectionString, CommandType.StoredProcedure, PRO_GETLIST, paramSearch);
+                return ds.Tables[0];
+            }
+            catch (System.Exception ex)
+            {
+                throw new Exception(CODE_PATH + "GetMemberDataList(...):" + ex.Message);
+            }
+        }
+
+        /// <summary>
+        /// 取得符合条件的会员数量
+        /// </summary>
+        public int GetMemberDataListCnt(string sqlFilter)
+        {
+            try
+            {
+                CheckSqlFilter(sqlFilter);
+                string sql = "SELECT COUNT(*) FROM (" + SQL_GET_MEMBERLIST + ") AS T";
+                if (!string.IsNullOrEmpty(sqlFilter))
+                {
+                    sql += " WHERE " + sqlFilter;
+                }
+                return Convert.ToInt32(SQLHelper.ExecuteScalar(this.ConnectionString, CommandType.Text, sql));
+            }
+            catch (System.Exception ex)
+            {
+                throw new Exception(CODE_PATH + "GetMemberDataListCnt(...):" + ex.Message);
+            }
+        }
+
+        /// <summary>
+        /// 取得符合条件的会员账户余额合计
+        /// </summary>
+        public decimal GetTotalAccountBalance(string sqlFilter)
+        {
+            try
+            {
+                CheckSqlFilter(sqlFilter);
+                string sql = "SELECT SUM(Account_Balance) FROM (" + SQL_GET_MEMBERLIST + ") AS T";
+                if (!string.IsNullOrEmpty(sqlFilter))
+                {
+                    sql += " WHERE " + sqlFilter;
+                }
+                object total = SQLHelper.ExecuteScalar(this.ConnectionString, CommandType.Text, sql);
+                return (total == null || total == DBNull.Value) ? 0.0M : Convert.ToDecimal(total);
+            }
+            catch (System.Exception ex)
+            {
+                throw new Exception(CODE_PATH + "GetTotalAccountBalance(...):" + ex.Message);
+            }
+        }
+
         private bool UpdateTotal(string sql, string memberID, decimal amount, SqlTransaction trans, string method)
         {
             try

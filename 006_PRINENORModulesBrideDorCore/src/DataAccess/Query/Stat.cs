@@ -606,5 +606,337 @@ ORDER BY TotalCharges DESC,PointCard_ID ASC";
         /// 商品原物料消耗汇总
         /// </summary>
         private string SQL_GET_MATERIAL_COST_LIST = "SELECT Item_Code,Item_Name,Unit,SUM(Quantity) as TotalQuantity,SUM(Amount) as TotalAmount FROM va_Material_Cost WHERE 1=1 {SQLFilter} GROUP BY Item_Code,Item_Name,Unit";
+
+        #region 销售分析、满意度与配料消耗明细
+
+        /// <summary>
+        /// 检查筛选条件不能以"where"、"and"开头
+        /// </summary>
+        private void CheckSqlFilter(string sqlFilter)
+        {
+            string sqlFilterTrim = (sqlFilter ?? string.Empty).ToUpper().Trim();
+            if (sqlFilterTrim.StartsWith("WHERE"))
+            {
+                throw new Exception("参数[sqlFilter]的值不能以\"where\"开头！");
+            }
+            if (sqlFilterTrim.StartsWith("AND"))
+            {
+                throw new Exception("参数[sqlFilter]的值不能以\"and\"开头！");
+            }
+        }
+
+        /// <summary>
+        /// 把筛选条件套在源SQL外面：SELECT * FROM (源SQL) AS S WHERE 筛选条件
+        /// </summary>
+        private string ApplySqlFilter(string sourceSql, string sqlFilter)
+        {
+            CheckSqlFilter(sqlFilter);
+            string sql = "SELECT * FROM (" + sourceSql + ") AS S";
+            if (!string.IsNullOrEmpty(sqlFilter))
+            {
+                sql += " WHERE " + sqlFilter;
+            }
+            return sql;
+        }
+
+        /// <summary>
+        /// 执行查询并返回第一个结果表
+        /// </summary>
+        private DataTable ExecuteStatSql(string sql, string methodName)
+        {
+            try
+            {
+                DataSet ds = SQLHelper.ExecuteDataset(this.ConnectionString, CommandType.Text, sql);
+                return ds.Tables[0];
+            }
+            catch (Exception e)
+            {
+                throw new Exception(CODE_PATH + "Stat." + methodName + "(...):" + e.Message);
+            }
+        }
+
+        /// <summary>
+        /// 获取分类销售统计(DataTable)：Category_Code,Category_Name,TotalCharges,TotalQuantity
+        /// </summary>
+        /// <param name="sqlFilter">SQL过滤查询条件(收银单字段，如 Shop_Code、Operate_Date),不能以'WHERE'和'AND'开头</param>
+        public DataTable Get_Fenleixiaoshou_DataList(string sqlFilter)
+        {
+            string sql = SQL_GET_FENLEIXIAOSHOU.Replace("{SOURCE}", ApplySqlFilter(SQL_CHARGE_ITEMS_SOURCE, sqlFilter));
+            return ExecuteStatSql(sql, "Get_Fenleixiaoshou_DataList");
+        }
+
+        /// <summary>
+        /// 获取项目销售统计(DataTable)：Category_Code,Category_Name,Item_Code,Item_Name,Unit,TotalCharges,TotalQuantity
+        /// </summary>
+        public DataTable Get_Xiangmuxiaoshou_DataList(string sqlFilter)
+        {
+            string sql = SQL_GET_XIANGMUXIAOSHOU.Replace("{SOURCE}", ApplySqlFilter(SQL_CHARGE_ITEMS_SOURCE, sqlFilter));
+            return ExecuteStatSql(sql, "Get_Xiangmuxiaoshou_DataList");
+        }
+
+        /// <summary>
+        /// 获取付款方式统计(DataTable)：PayType_Code,PayType_Name,TotalCharges,TotalCount
+        /// </summary>
+        public DataTable Get_Fukuanfangshi_DataList(string sqlFilter)
+        {
+            string sql = SQL_GET_FUKUANFANGSHI.Replace("{SOURCE}", ApplySqlFilter(SQL_CHARGE_PAYMENTS_SOURCE, sqlFilter));
+            return ExecuteStatSql(sql, "Get_Fukuanfangshi_DataList");
+        }
+
+        /// <summary>
+        /// 获取按日经营趋势(DataTable)：Stat_Year,Stat_Month,Stat_Day,TotalCount,TotalCosts,TotalCharges,TotalDiscounts,TotalPayAmount
+        /// </summary>
+        public DataTable Get_Jingyingqushi_ByDay_DataList(string sqlFilter)
+        {
+            string sql = SQL_GET_JINGYINGQUSHI_BYDAY.Replace("{SOURCE}", ApplySqlFilter(SQL_CHARGE_MASTER_SOURCE, sqlFilter));
+            return ExecuteStatSql(sql, "Get_Jingyingqushi_ByDay_DataList");
+        }
+
+        /// <summary>
+        /// 获取按月经营趋势(DataTable)：Stat_Year,Stat_Month,TotalCount,TotalCosts,TotalCharges,TotalDiscounts,TotalPayAmount
+        /// </summary>
+        public DataTable Get_Jingyingqushi_ByMonth_DataList(string sqlFilter)
+        {
+            string sql = SQL_GET_JINGYINGQUSHI_BYMONTH.Replace("{SOURCE}", ApplySqlFilter(SQL_CHARGE_MASTER_SOURCE, sqlFilter));
+            return ExecuteStatSql(sql, "Get_Jingyingqushi_ByMonth_DataList");
+        }
+
+        /// <summary>
+        /// 获取消费档次统计(DataTable)：Dangci_No,TotalCount,TotalCharges（Dangci_No 为 1..n，按 dangciBounds 划分：
+        /// 消费金额小于 dangciBounds[0] 为 1，小于 dangciBounds[1] 为 2，……，其余为 n）
+        /// </summary>
+        public DataTable Get_Xiaofeidangci_DataList(string sqlFilter, decimal[] dangciBounds)
+        {
+            string caseSql = "CASE";
+            for (int i = 0; i < dangciBounds.Length; i++)
+            {
+                caseSql += " WHEN Charges<" + dangciBounds[i].ToString(System.Globalization.CultureInfo.InvariantCulture) + " THEN " + (i + 1).ToString();
+            }
+            caseSql += " ELSE " + (dangciBounds.Length + 1).ToString() + " END";
+            string sql = SQL_GET_XIAOFEIDANGCI.Replace("{DANGCI_CASE}", caseSql).Replace("{SOURCE}", ApplySqlFilter(SQL_CHARGE_MASTER_SOURCE, sqlFilter));
+            return ExecuteStatSql(sql, "Get_Xiaofeidangci_DataList");
+        }
+
+        /// <summary>
+        /// 获取已结账订单的开单时间(DataTable)：Order_No,Order_Date,Customer_Quantity,Order_Costs，供消费时段统计
+        /// </summary>
+        /// <param name="sqlFilter">SQL过滤查询条件(订单字段，如 Shop_Code、Order_Date),不能以'WHERE'和'AND'开头</param>
+        public DataTable GetCheckedOutOrderDateList(string sqlFilter)
+        {
+            string sql = ApplySqlFilter(SQL_CHECKEDOUT_ORDER_SOURCE, sqlFilter);
+            return ExecuteStatSql(sql, "GetCheckedOutOrderDateList");
+        }
+
+        /// <summary>
+        /// 获取已结账店内消费订单的开单与结账时间(DataTable)：Order_No,Order_Date,Charge_Date,Customer_Quantity，供用餐时长统计
+        /// </summary>
+        /// <param name="sqlFilter">SQL过滤查询条件,订单表的别名为 o(如 o.Shop_Code),不能以'WHERE'和'AND'开头</param>
+        /// <param name="orderType">订单类型</param>
+        public DataTable GetCheckedOutOrderDurationList(string sqlFilter, string orderType)
+        {
+            CheckSqlFilter(sqlFilter);
+            string sql = SQL_CHECKEDOUT_ORDER_DURATION;
+            if (!string.IsNullOrEmpty(sqlFilter))
+            {
+                sql += " AND " + sqlFilter;
+            }
+            SqlParameter[] parms = {
+                 SQLHelper.MakeInParam("@Order_Type",SqlDbType.VarChar,orderType ?? string.Empty)
+                                       };
+            try
+            {
+                DataSet ds = SQLHelper.ExecuteDataset(this.ConnectionString, CommandType.Text, sql, parms);
+                return ds.Tables[0];
+            }
+            catch (Exception e)
+            {
+                throw new Exception(CODE_PATH + "Stat.GetCheckedOutOrderDurationList(...):" + e.Message);
+            }
+        }
+
+        /// <summary>
+        /// 获取菜品满意度(DataTable)：Item_Code,Item_Name,A,B,C,TotalCount,AP,BP,CP
+        /// （A/B/C 为评价值 1/2/3 的人次，AP/BP/CP 为其百分比）
+        /// </summary>
+        /// <param name="commentColumn">评价字段：Comment_Quality、Comment_Price 或 Comment_Fenliang</param>
+        /// <param name="sqlFilter">SQL过滤查询条件(评价字段，如 Shop_Code、Post_Date、Item_Category),不能以'WHERE'和'AND'开头</param>
+        /// <param name="orderBy">排序，例如:AP DESC</param>
+        public DataTable Get_ChargeItem_MYD_DataList(string commentColumn, string sqlFilter, string orderBy)
+        {
+            if (commentColumn != "Comment_Quality" && commentColumn != "Comment_Price" && commentColumn != "Comment_Fenliang")
+            {
+                throw new Exception("未知的评价字段：" + commentColumn);
+            }
+            if (string.IsNullOrEmpty(orderBy))
+            {
+                orderBy = "AP DESC,Item_Name ASC";
+            }
+            string source = SQL_COMMENT_ITEMS_SOURCE.Replace("{COMMENT_COLUMN}", commentColumn);
+            string sql = SQL_GET_CHARGEITEM_MYD.Replace("{SOURCE}", ApplySqlFilter(source, sqlFilter)).Replace("{OrderBy}", orderBy);
+            return ExecuteStatSql(sql, "Get_ChargeItem_MYD_DataList");
+        }
+
+        /// <summary>
+        /// 获取配料消耗明细记录数
+        /// </summary>
+        public int GetMaterialCostDetailDataListCnt(string sqlFilter)
+        {
+            try
+            {
+                CheckSqlFilter(sqlFilter);
+                string sql = "SELECT COUNT(*) FROM " + SQL_MATERIAL_COST_TABLE;
+                if (!string.IsNullOrEmpty(sqlFilter))
+                {
+                    sql += " WHERE " + sqlFilter;
+                }
+                return Convert.ToInt32(SQLHelper.ExecuteScalar(this.ConnectionString, CommandType.Text, sql));
+            }
+            catch (Exception e)
+            {
+                throw new Exception(CODE_PATH + "Stat.GetMaterialCostDetailDataListCnt(...):" + e.Message);
+            }
+        }
+
+        /// <summary>
+        /// 获取配料消耗明细(DataTable)
+        /// </summary>
+        /// <param name="currPage">当前页码</param>
+        /// <param name="pageSize">页面大小</param>
+        /// <param name="sqlFilter">SQL过滤查询条件,不能以'WHERE'和'AND'开头,例如:1=1</param>
+        /// <param name="orderBy">排序字段,例如:RID asc</param>
+        public DataTable GetMaterialCostDetailDataList(int currPage, int pageSize, string sqlFilter, string orderBy)
+        {
+            sqlFilter = sqlFilter == null ? string.Empty : sqlFilter;
+            CheckSqlFilter(sqlFilter);
+            SqlParameter[] parms = {
+				 SQLHelper.MakeInParam("@TableName",SqlDbType.VarChar,SQL_MATERIAL_COST_TABLE),
+				 SQLHelper.MakeInParam("@SqlFilter",SqlDbType.VarChar,sqlFilter),
+				 SQLHelper.MakeInParam("@KeyFieldName",SqlDbType.VarChar,"RID"),
+				 SQLHelper.MakeInParam("@OrderBy",SqlDbType.VarChar,orderBy),
+				 SQLHelper.MakeInParam("@PageIndex",SqlDbType.Int,currPage),
+				 SQLHelper.MakeInParam("@PageSize",SqlDbType.Int,pageSize)
+									   };
+            try
+            {
+                DataSet ds = SQLHelper.ExecuteDataset(this.ConnectionString, CommandType.StoredProcedure, this.PRO_GETLIST, parms);
+                return ds.Tables[0];
+            }
+            catch (Exception e)
+            {
+                throw new Exception(CODE_PATH + "Stat.GetMaterialCostDetailDataList(...):" + e.Message);
+            }
+        }
+
+        /// <summary>
+        /// 有效的正常收银单（未冲销）
+        /// </summary>
+        private string SQL_CHARGE_MASTER_SOURCE = "SELECT * FROM va_Charge_Master WHERE Bill_Status='1' AND Bill_Type='1'";
+
+        /// <summary>
+        /// 有效的正常收银单的消费明细
+        /// </summary>
+        private string SQL_CHARGE_ITEMS_SOURCE = "SELECT m.Shop_Code,m.Operate_Date,m.Operator_Code,m.Charge_Biz_Type,m.Order_Type,m.Customer_Type,i.Item_Type,i.Item_Category,i.Item_Code,i.Item_Name,i.Unit,i.Quantity,i.Charges FROM va_Charge_Master m INNER JOIN va_Charge_Items i ON m.Charge_ID=i.MasterID WHERE m.Bill_Status='1' AND m.Bill_Type='1'";
+
+        /// <summary>
+        /// 有效的正常收银单的支付明细
+        /// </summary>
+        private string SQL_CHARGE_PAYMENTS_SOURCE = "SELECT m.Shop_Code,m.Operate_Date,m.Operator_Code,m.Charge_Biz_Type,m.Order_Type,m.Customer_Type,p.PayType_Code,p.PayType_Name,p.PayAmount FROM va_Charge_Master m INNER JOIN va_Charge_Payments p ON m.Charge_ID=p.MasterID WHERE m.Bill_Status='1' AND m.Bill_Type='1'";
+
+        /// <summary>
+        /// 分类销售
+        /// </summary>
+        private string SQL_GET_FENLEIXIAOSHOU = @"SELECT T.Item_Category AS Category_Code,
+ISNULL(c.Category_Name,ISNULL(T.Item_Category,'')) AS Category_Name,
+SUM(T.Charges) AS TotalCharges,
+SUM(T.Quantity) AS TotalQuantity
+FROM ({SOURCE}) AS T LEFT JOIN va_ChargeItem_Category_Dict c ON T.Item_Category=c.Category_Code
+GROUP BY T.Item_Category,c.Category_Name
+ORDER BY TotalCharges DESC,Category_Code ASC";
+
+        /// <summary>
+        /// 项目销售
+        /// </summary>
+        private string SQL_GET_XIANGMUXIAOSHOU = @"SELECT T.Item_Category AS Category_Code,
+ISNULL(c.Category_Name,ISNULL(T.Item_Category,'')) AS Category_Name,
+T.Item_Code,
+T.Item_Name,
+T.Unit,
+SUM(T.Charges) AS TotalCharges,
+SUM(T.Quantity) AS TotalQuantity
+FROM ({SOURCE}) AS T LEFT JOIN va_ChargeItem_Category_Dict c ON T.Item_Category=c.Category_Code
+GROUP BY T.Item_Category,c.Category_Name,T.Item_Code,T.Item_Name,T.Unit
+ORDER BY Category_Code ASC,TotalCharges DESC,Item_Code ASC";
+
+        /// <summary>
+        /// 付款方式
+        /// </summary>
+        private string SQL_GET_FUKUANFANGSHI = @"SELECT PayType_Code,PayType_Name,SUM(PayAmount) AS TotalCharges,COUNT(*) AS TotalCount
+FROM ({SOURCE}) AS T
+GROUP BY PayType_Code,PayType_Name
+ORDER BY TotalCharges DESC,PayType_Code ASC";
+
+        /// <summary>
+        /// 按日经营趋势
+        /// </summary>
+        private string SQL_GET_JINGYINGQUSHI_BYDAY = @"SELECT YEAR(Operate_Date) AS Stat_Year,MONTH(Operate_Date) AS Stat_Month,DAY(Operate_Date) AS Stat_Day,
+COUNT(*) AS TotalCount,SUM(Costs) AS TotalCosts,SUM(Charges) AS TotalCharges,SUM(Discounts) AS TotalDiscounts,SUM(PayAmount) AS TotalPayAmount
+FROM ({SOURCE}) AS T
+GROUP BY YEAR(Operate_Date),MONTH(Operate_Date),DAY(Operate_Date)
+ORDER BY Stat_Year ASC,Stat_Month ASC,Stat_Day ASC";
+
+        /// <summary>
+        /// 按月经营趋势
+        /// </summary>
+        private string SQL_GET_JINGYINGQUSHI_BYMONTH = @"SELECT YEAR(Operate_Date) AS Stat_Year,MONTH(Operate_Date) AS Stat_Month,
+COUNT(*) AS TotalCount,SUM(Costs) AS TotalCosts,SUM(Charges) AS TotalCharges,SUM(Discounts) AS TotalDiscounts,SUM(PayAmount) AS TotalPayAmount
+FROM ({SOURCE}) AS T
+GROUP BY YEAR(Operate_Date),MONTH(Operate_Date)
+ORDER BY Stat_Year ASC,Stat_Month ASC";
+
+        /// <summary>
+        /// 消费档次
+        /// </summary>
+        private string SQL_GET_XIAOFEIDANGCI = @"SELECT Dangci_No,COUNT(*) AS TotalCount,SUM(Charges) AS TotalCharges
+FROM (SELECT {DANGCI_CASE} AS Dangci_No,Charges FROM ({SOURCE}) AS T0) AS T
+GROUP BY Dangci_No
+ORDER BY Dangci_No ASC";
+
+        /// <summary>
+        /// 已结账订单
+        /// </summary>
+        private string SQL_CHECKEDOUT_ORDER_SOURCE = "SELECT Order_No,Shop_Code,Order_Type,Order_Date,Customer_Quantity,Order_Costs FROM va_Orders_CheckedOut";
+
+        /// <summary>
+        /// 已结账订单的用餐时长（开单时间至结账时间）
+        /// </summary>
+        private string SQL_CHECKEDOUT_ORDER_DURATION = "SELECT o.Order_No,o.Order_Date,o.Charge_Date,o.Customer_Quantity FROM va_Orders_CheckedOut o WHERE o.Order_Type=@Order_Type AND o.Order_Date IS NOT NULL AND o.Charge_Date IS NOT NULL";
+
+        /// <summary>
+        /// 菜品评价明细（评价字段统一命名为 Comment_Value）
+        /// </summary>
+        private string SQL_COMMENT_ITEMS_SOURCE = "SELECT m.Shop_Code,m.Post_Date,i.Item_Type,i.Item_Category,i.Item_Code,i.Item_Name,i.{COMMENT_COLUMN} AS Comment_Value FROM va_Comment_Master m INNER JOIN va_Comment_Items i ON m.RID=i.MasterID";
+
+        /// <summary>
+        /// 菜品满意度
+        /// </summary>
+        private string SQL_GET_CHARGEITEM_MYD = @"SELECT Item_Code,Item_Name,A,B,C,A+B+C AS TotalCount,
+CASE WHEN A+B+C=0 THEN 0 ELSE ROUND(A*100.0/(A+B+C),2) END AS AP,
+CASE WHEN A+B+C=0 THEN 0 ELSE ROUND(B*100.0/(A+B+C),2) END AS BP,
+CASE WHEN A+B+C=0 THEN 0 ELSE ROUND(C*100.0/(A+B+C),2) END AS CP
+FROM (
+    SELECT Item_Code,Item_Name,
+    SUM(CASE WHEN Comment_Value='1' THEN 1 ELSE 0 END) AS A,
+    SUM(CASE WHEN Comment_Value='2' THEN 1 ELSE 0 END) AS B,
+    SUM(CASE WHEN Comment_Value='3' THEN 1 ELSE 0 END) AS C
+    FROM ({SOURCE}) AS T GROUP BY Item_Code,Item_Name
+) AS T2
+ORDER BY {OrderBy}";
+
+        /// <summary>
+        /// 配料消耗明细
+        /// </summary>
+        private string SQL_MATERIAL_COST_TABLE = "va_Material_Cost";
+
+        #endregion
     }
 }

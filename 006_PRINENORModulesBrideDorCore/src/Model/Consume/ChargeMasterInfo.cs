@@ -50,6 +50,7 @@ namespace PRINENOR.Modules.BrideDor.Core.Model.Consume
         private string _Settle_Account_Flag;
         private string _DebtCustomerName;
         private string _DebtMobileNo;
+        private string _Invoice_Gived;
         private List<ChargeItemInfo> _ChargeItems = new List<ChargeItemInfo>();
         private List<ChargeGiftInfo> _Gifts = new List<ChargeGiftInfo>();
         private List<ChargePaymentInfo> _Payments = new List<ChargePaymentInfo>();
@@ -258,6 +259,14 @@ namespace PRINENOR.Modules.BrideDor.Core.Model.Consume
         {
             get { return (_DebtMobileNo == null) ? string.Empty : _DebtMobileNo; }
             set { _DebtMobileNo = value; }
+        }
+        /// <summary>
+        /// 是否已开发票（Enums.ConsumeCharge.InvoiceGived）
+        /// </summary>
+        public string Invoice_Gived
+        {
+            get { return (_Invoice_Gived == null) ? string.Empty : _Invoice_Gived; }
+            set { _Invoice_Gived = value; }
         }
         public List<ChargeItemInfo> ChargeItems
         {

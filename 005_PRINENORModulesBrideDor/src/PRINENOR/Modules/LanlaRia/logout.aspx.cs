@@ -9,7 +9,6 @@ using System.Web.Script.Serialization;
 using PRINENOR.FX.Core;
 using PRINENOR.FX.WebBase;
 using PRINENOR.FX.Core.Config;
-using PRINENOR.FX.Core.Datacontract;
 using Evvilio.CN.SysMembership.API;
 
 namespace PRINENOR.Modules.LanlaRia

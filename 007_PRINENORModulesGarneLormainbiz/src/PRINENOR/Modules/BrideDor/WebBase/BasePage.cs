@@ -10,7 +10,6 @@ using System.Web.Caching;
 using PRINENOR.Modules.BrideDor.Core.Config;
 using PRINENOR.Modules.BrideDor.Core.SystemInfo;
 using PRINENOR.Modules.BrideDor.Core.Business.Basic;
-using PRINENOR.Modules.BrideDor.Core.Business.Fin;
 
 namespace PRINENOR.Modules.BrideDor.WebBase
 {
@@ -47,7 +46,7 @@ namespace PRINENOR.Modules.BrideDor.WebBase
             this._SystemConfig = (SystemConfig)this.Cache["SYSTEM_BIZCONFIG"];
             if (this._SystemConfig == null)
             {
-                SystemConfig.Load(ref this._SystemConfig);
+                SystemConfig.Load(out this._SystemConfig);
                 this.Cache.Insert("SYSTEM_BIZCONFIG", this._SystemConfig, null, Cache.NoAbsoluteExpiration, TimeSpan.FromMinutes(20));
             }
         }
@@ -478,11 +477,11 @@ namespace PRINENOR.Modules.BrideDor.WebBase
 
         protected virtual string ShowBillStyle(string billStatus, string billType)
         {
-            if (billType == ((int)PRINENOR.Modules.BrideDor.Core.Enums.BillType.RedBill).ToString("d"))
+            if (billType == ((int)PRINENOR.Modules.BrideDor.Core.Enums.BillType.CXBill).ToString("d"))
             {
                 return "class=\"cx_bill\"";
             }
-            else if (billStatus == ((int)PRINENOR.Modules.BrideDor.Core.Enums.BillStatus.Cancel).ToString("d"))
+            else if (billStatus == ((int)PRINENOR.Modules.BrideDor.Core.Enums.BillStatus.Canceled).ToString("d"))
             {
                 return "class=\"bcx_bill\"";
             }
@@ -491,8 +490,8 @@ namespace PRINENOR.Modules.BrideDor.WebBase
 
         protected string ShowCXIcon(string key, string bizNo, string billStatus, string billType)
         {
-            if (billType == ((int)PRINENOR.Modules.BrideDor.Core.Enums.BillType.RedBill).ToString("d") ||
-                billStatus == ((int)PRINENOR.Modules.BrideDor.Core.Enums.BillStatus.Cancel).ToString("d"))
+            if (billType == ((int)PRINENOR.Modules.BrideDor.Core.Enums.BillType.CXBill).ToString("d") ||
+                billStatus == ((int)PRINENOR.Modules.BrideDor.Core.Enums.BillStatus.Canceled).ToString("d"))
                 return "";
             else
              return "<a href=\"#\" onclick=\"javascript:scx('" + key + "','" + bizNo + "');\"><img src=\"/app_themes/icons/undo.png\" alt=\"撤单\"/></a>";
@@ -866,11 +865,11 @@ namespace PRINENOR.Modules.BrideDor.WebBase
 
         protected virtual string ShowBillStyle(string billStatus, string billType)
         {
-            if (billType == ((int)PRINENOR.Modules.BrideDor.Core.Enums.BillType.RedBill).ToString("d"))
+            if (billType == ((int)PRINENOR.Modules.BrideDor.Core.Enums.BillType.CXBill).ToString("d"))
             {
                 return "class=\"cx_bill\"";
             }
-            else if (billStatus == ((int)PRINENOR.Modules.BrideDor.Core.Enums.BillStatus.Cancel).ToString("d"))
+            else if (billStatus == ((int)PRINENOR.Modules.BrideDor.Core.Enums.BillStatus.Canceled).ToString("d"))
             {
                 return "class=\"bcx_bill\"";
             }
@@ -879,8 +878,8 @@ namespace PRINENOR.Modules.BrideDor.WebBase
 
         protected string ShowCXIcon(string key, string bizNo, string billStatus, string billType)
         {
-            if (billType == ((int)PRINENOR.Modules.BrideDor.Core.Enums.BillType.RedBill).ToString("d") ||
-                billStatus == ((int)PRINENOR.Modules.BrideDor.Core.Enums.BillStatus.Cancel).ToString("d"))
+            if (billType == ((int)PRINENOR.Modules.BrideDor.Core.Enums.BillType.CXBill).ToString("d") ||
+                billStatus == ((int)PRINENOR.Modules.BrideDor.Core.Enums.BillStatus.Canceled).ToString("d"))
                 return "";
             else
                 return "<a href=\"#\" onclick=\"javascript:scx('" + key + "','" + bizNo + "');\"><img src=\"/app_themes/icons/undo.png\" alt=\"撤单\"/></a>";

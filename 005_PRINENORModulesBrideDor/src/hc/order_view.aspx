@@ -1,0 +1,19 @@
+<%@ Page Language="C#" AutoEventWireup="true" Inherits="PRINENOR.Modules.BrideDor.hc.order_view" %>
+<html>
+<head><title>单子</title></head>
+<body>
+<form id="Form1" runat="server">
+<% if (orderInfo != null) { %>
+<p>单号 <%= orderInfo.Order_No %> 台号 <%= orderInfo.Table_No %> 序号 <%= orderInfo.Order_SequenceNo %> 人数 <%= orderInfo.Customer_Quantity %> 下单时间 <%= orderInfo.Order_Date %> 备注 <%= orderInfo.Remark %></p>
+<table><tr><th>菜品</th><th>单位</th><th>数量</th><th>做法</th></tr>
+<% foreach (var it in orderInfo.OrderItems) { %><tr><td><%= it.Item_Name %></td><td><%= it.Unit %></td><td><%= it.Quantity %></td><td><%= it.Zuofa %></td></tr><% } %>
+</table>
+<% } %>
+<asp:HiddenField ID="hfKey" runat="server" /><asp:HiddenField ID="hfSQLCondition" runat="server" />
+<input type="submit" id="btnFinish" runat="server" value="完成" formaction="?act=finish" />
+<asp:CheckBox ID="ckbAutoNext" runat="server" Text="自动下一单" />
+<input type="submit" id="btnCxFinish" runat="server" value="撤销完成" formaction="?act=cxfinish" />
+<a href="djorder_list.aspx">返回</a>
+</form>
+</body>
+</html>

@@ -1,0 +1,7 @@
+<%@ Control Language="C#" AutoEventWireup="true" Inherits="PRINENOR.Modules.BrideDor.mainbiz.uc_foodmenu" %>
+<div style="height:<%= MainHeight %>px;overflow:auto">
+<asp:Repeater ID="rpFoodCategory" runat="server"><ItemTemplate><div><b><%# Eval("Category_Name") %></b> <asp:Repeater ID="rpFoodDict" runat="server"><ItemTemplate><a href="#" data-type="<%# Eval("Item_Type") %>" data-category="<%# Eval("Category_Code") %>" data-code="<%# Eval("Item_Code") %>" data-name="<%# Eval("Item_Name") %>" data-unit="<%# Eval("Unit") %>" data-price="<%# Eval("Price") %>" onclick="addItem(this);return false;"><%# ShowLetterIndex(Convert.ToString(Eval("Input_Code"))) %> <%# Eval("Item_Name") %> <%# Eval("Price") %></a> </ItemTemplate></asp:Repeater></div>
+</ItemTemplate></asp:Repeater>
+<asp:Repeater ID="rpChargeItemCategory" runat="server"><ItemTemplate><div><b><%# Eval("Category_Name") %></b> <asp:Repeater ID="rpChargeItemDict" runat="server"><ItemTemplate><a href="#" data-type="<%# Eval("Item_Type") %>" data-category="<%# Eval("Category_Code") %>" data-code="<%# Eval("Item_Code") %>" data-name="<%# Eval("Item_Name") %>" data-unit="<%# Eval("Unit") %>" data-price="<%# Eval("Price") %>" onclick="addItem(this);return false;"><%# ShowLetterIndex(Convert.ToString(Eval("Input_Code"))) %> <%# Eval("Item_Name") %> <%# Eval("Price") %></a> </ItemTemplate></asp:Repeater></div>
+</ItemTemplate></asp:Repeater>
+</div>
