@@ -1,6 +1,7 @@
 #!/usr/bin/env bash
 # Builds every part and runs every test under Mono, with the SQL Server stand-in on a fresh database
-# from db/ (127.0.0.1:14330) and a virtual display for the WinForms parts. Prints "N passed, N failed".
+# from db/ (127.0.0.1:14330), the web site (web/start.sh, 127.0.0.1:8080) and a virtual display for the
+# WinForms parts. Prints "N passed, N failed".
 set -uo pipefail
 cd "$(dirname "$0")"
 export MONO_IOMAP=all
@@ -22,6 +23,11 @@ dotnet build/SqlServer/SqlServer.dll --port 14330 --db "$testdb/test.db" --schem
 pids+=($!)
 for i in $(seq 1 60); do grep -q "listening on" "$testdb/sqlserver.log" && break; sleep 0.5; done
 grep -q "listening on" "$testdb/sqlserver.log" || { cat "$testdb/sqlserver.log"; exit 1; }
+
+# The web back office on 127.0.0.1:8080, over the same database.
+export WEB_RUN=$PWD/build/test-web
+bash web/start.sh >"$testdb/web-start.log" 2>&1 || { cat "$testdb/web-start.log"; exit 1; }
+pids+=($(cat "$WEB_RUN/nginx.master.pid") $(cat "$WEB_RUN/fastcgi.pid"))
 
 passed=0; failed=0; rc=0
 for dll in build/*.Tests/*.Tests.dll; do

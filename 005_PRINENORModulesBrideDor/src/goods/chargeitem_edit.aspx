@@ -1,6 +1,6 @@
 <%@ Page Language="C#" AutoEventWireup="true" Inherits="PRINENOR.Modules.BrideDor.goods.chargeitem_edit" %>
 <html>
-<head><title>商品/服务项目</title><script src="/resources/js/pages.js"></script></head>
+<head><title>商品/服务项目</title></head>
 <body>
 <form id="Form1" runat="server">
 <h3><asp:Label ID="lblFormTitle" runat="server" Text="添加商品/服务项目" /></h3>
