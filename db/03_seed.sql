@@ -76,3 +76,39 @@ INSERT INTO va_System_Params (ConfigKey, ConfigValue) VALUES ('ANONYMOUS_VIPCARD
 GO
 INSERT INTO va_System_Params (ConfigKey, ConfigValue) VALUES ('CACHE16', N'')
 GO
+INSERT INTO va_SMS_Notification_Templates (Template_Key, Template_Value) VALUES ('MEMBER_CHANGECARD_NOTIFICATION_MSG', N'尊敬的会员{MemberName}，您好，您于{DateTime}在我店办理了补卡业务，新卡号为：{NewCardNo}，特此通知！--{CompanyName}{ShopName}')
+GO
+INSERT INTO va_SMS_Notification_Templates (Template_Key, Template_Value) VALUES ('MEMBER_CHANGELEVEL_NOTIFICATION_MSG', N'尊敬的会员{MemberName}，您好，您于{DateTime}由【{OldLevelName}】变更为【{NewLevelName}】，特此通知！--{CompanyName}{ShopName}')
+GO
+INSERT INTO va_SMS_Notification_Templates (Template_Key, Template_Value) VALUES ('MEMBER_FREEZE_NOTIFICATION_MSG', N'尊敬的会员{MemberName}，您好，您的会员卡于{DateTime}被挂失，特此通知！--{CompanyName}{ShopName}')
+GO
+INSERT INTO va_SMS_Notification_Templates (Template_Key, Template_Value) VALUES ('MEMBER_UNFREEZE_NOTIFICATION_MSG', N'尊敬的会员{MemberName}，您好，您的会员卡于{DateTime}被取消挂失，特此通知！--{CompanyName}{ShopName}')
+GO
+INSERT INTO va_SMS_Notification_Templates (Template_Key, Template_Value) VALUES ('WALLETCHARGE_NOTIFICATION_MSG', N'尊敬的会员{MemberName}，您好，您于{DateTime}在我店充值{PayAmount}元，赠送{DonateAmount}元，合计充值{ChargeAmount}元，当前账户余额为：{AccountBalance}，感谢您对本店的支持！--{CompanyName}{ShopName}')
+GO
+INSERT INTO va_SMS_Notification_Templates (Template_Key, Template_Value) VALUES ('WALLETWITHDRAW_NOTIFICATION_MSG', N'尊敬的会员{MemberName}，您好，您于{DateTime}在我店提现{WithdrawAmount}元，当前账户余额为：{AccountBalance}，特此通知！--{CompanyName}{ShopName}')
+GO
+INSERT INTO va_SMS_Notification_Templates (Template_Key, Template_Value) VALUES ('CONSUMECHARGE_NOTIFICATION_MSG', N'尊敬的会员{MemberName}，您好，您于{DateTime}在我店消费{ConsumeAmount}元（付款方式：{PayTypeName}），赠送积分{DonatePoints}分，当前账户余额为：{AccountBalance}，当前积分为：{AccountPoints}，感谢您对本店的支持！--{CompanyName}{ShopName}')
+GO
+INSERT INTO va_SMS_Notification_Templates (Template_Key, Template_Value) VALUES ('CONSUME_POINTCARD_CHARGE_NOTIFICATION_MSG', N'尊敬的会员{MemberName}，您好，您于{DateTime}在我店进行了划次消费（计次卡：{PointCardName}，划次数量：{PointCardConsumeQuantity}），赠送积分{DonatePoints}分，当前积分为：{AccountPoints}，感谢您对本店的支持！--{CompanyName}{ShopName}')
+GO
+INSERT INTO va_SMS_Notification_Templates (Template_Key, Template_Value) VALUES ('CONSUME_POINT_CHARGE_NOTIFICATION_MSG', N'尊敬的会员{MemberName}，您好，您于{DateTime}在我店进行了划次消费，赠送积分{DonatePoints}分，当前账户余额为：{AccountBalance}，当前积分为：{AccountPoints}，感谢您对本店的支持！--{CompanyName}{ShopName}')
+GO
+INSERT INTO va_SMS_Notification_Templates (Template_Key, Template_Value) VALUES ('CONSUME_SIMPLE_CHARGE_NOTIFICATION_MSG', N'尊敬的会员{MemberName}，您好，您于{DateTime}在我店消费{ConsumeAmount}元（付款方式：{PayTypeName}），赠送积分{DonatePoints}分，当前积分为：{AccountPoints}，感谢您对本店的支持！--{CompanyName}{ShopName}')
+GO
+INSERT INTO va_SMS_Notification_Templates (Template_Key, Template_Value) VALUES ('DONATE_CHARGEITEM_NOTIFICATION_MSG', N'尊敬的会员{MemberName}，您好，我店于{DateTime}赠送给您：{DonateItemsDesc}，期待您的再次光临！--{CompanyName}{ShopName}')
+GO
+INSERT INTO va_SMS_Notification_Templates (Template_Key, Template_Value) VALUES ('DONATE_GIFT_NOTIFICATION_MSG', N'尊敬的会员{MemberName}，您好，我店于{DateTime}赠送给您礼品：{DonateItemsDesc}，期待您的再次光临！--{CompanyName}{ShopName}')
+GO
+INSERT INTO va_SMS_Notification_Templates (Template_Key, Template_Value) VALUES ('DONATE_POINT_NOTIFICATION_MSG', N'尊敬的会员{MemberName}，您好，我店于{DateTime}赠送给您{DonatePoints}个积分，当前积分为：{AccountPoints}，期待您的再次光临！--{CompanyName}{ShopName}')
+GO
+INSERT INTO va_SMS_Notification_Templates (Template_Key, Template_Value) VALUES ('DONATE_VOUCHER_NOTIFICATION_MSG', N'尊敬的会员{MemberName}，您好，我店于{DateTime}赠送给您1张面值为{VoucherFaceValue}元的代金券，有效期为：{VoucherExpireDate}，期待您的再次光临！--{CompanyName}{ShopName}')
+GO
+INSERT INTO va_SMS_Notification_Templates (Template_Key, Template_Value) VALUES ('GIFTEXCHANGE_NOTIFICATION_MSG', N'尊敬的会员{MemberName}，您好，您于{DateTime}在我店进行了礼品兑换，兑换清单：{ExchangeItemsDesc}，共花费{CostPoints}个积分，当前剩余积分为：{AccountPoints}分，期待您的再次光临！--{CompanyName}{ShopName}')
+GO
+INSERT INTO va_ChargeItem_Category_Dict (Category_Code, Category_Name, Item_Type, Is_SysDefine, Status) VALUES ('0999', N'系统项目', '1', '1', '1')
+GO
+INSERT INTO va_ChargeItem_Dict (Item_Type, Item_Code, Item_Name, Input_Code, Unit, Create_Date, Category_Code, Commision_Type, Is_Support_SaleStrategy, Is_SysDefine, Is_BackProcess, Is_StockManage, Member_Discount, Status, Shop_Code) VALUES ('1', '00000', N'快速收银专用项目', 'KSSYZYXM', N'次', GETDATE(), '0999', '0', '0', '1', '0', '0', 1, '1', '000')
+GO
+INSERT INTO va_ChargeItem_Dict (Item_Type, Item_Code, Item_Name, Input_Code, Unit, Create_Date, Category_Code, Commision_Type, Is_Support_SaleStrategy, Is_SysDefine, Is_BackProcess, Is_StockManage, Member_Discount, Status, Shop_Code) VALUES ('1', '00001', N'整体优惠项目', 'ZTYHXM', N'次', GETDATE(), '0999', '0', '0', '1', '0', '0', 1, '1', '000')
+GO

@@ -205,7 +205,7 @@ namespace PRINENOR.Modules.GarneLor.mainbiz
             sbHtml.AppendLine("<div class=\"item\">");
 
             sbHtml.AppendLine("<div class=\"itemPic\">");
-            sbHtml.AppendLine("<a onclick=\"viewDetail('" + RID + "');\">" + ShowItemImage(itemImage, imageWidth, imageHeight) + "</a>");
+            sbHtml.AppendLine("<a onclick=\"viewDetail('" + itemCode + "');\">" + ShowItemImage(itemImage, imageWidth, imageHeight) + "</a>");
             sbHtml.AppendLine("<a name=\"" + ShowLetterIndex(inputCode) + "\"></a>");
             sbHtml.AppendLine("</div>");
 

@@ -287,7 +287,7 @@ namespace PRINENOR.Modules.BrideDorPad.mainbiz
 
             sbItemInfo.AppendLine("<div class=\"item\">");
             sbItemInfo.AppendLine("<div class=\"itemPic\">");
-            sbItemInfo.AppendLine("<a onclick=\"viewDetail('" + RID + "');\">" + ShowItemImage(itemImage, imageWidth, imageHeight) + "</a>");
+            sbItemInfo.AppendLine("<a onclick=\"viewDetail('" + itemCode + "');\">" + ShowItemImage(itemImage, imageWidth, imageHeight) + "</a>");
             sbItemInfo.AppendLine("<a name=\"" + ShowLetterIndex(inputCode) + "\"></a>");
             sbItemInfo.AppendLine("</div>");
             sbItemInfo.AppendLine("<div class=\"itemDesc\">");

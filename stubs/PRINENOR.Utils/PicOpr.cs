@@ -4,6 +4,7 @@ using System;
 using System.Drawing;
 using System.Drawing.Drawing2D;
 using System.Drawing.Imaging;
+using System.IO;
 
 namespace PRINENOR.Utils
 {
@@ -16,7 +17,10 @@ namespace PRINENOR.Utils
         /// </summary>
         public static void CreateThumPic(string srcPath, string thumPath, int width, int height, string fileType, string mode)
         {
-            using (Image src = Image.FromFile(srcPath))
+            // Files go through managed streams: the callers' paths use backslashes, which Mono's file IO maps
+            // (MONO_IOMAP) but libgdiplus does not (it reports a file it can't open as OutOfMemory).
+            using (Stream input = File.OpenRead(srcPath))
+            using (Image src = Image.FromStream(input))
             {
                 double scale = Math.Min(1.0, Math.Min((double)width / src.Width, (double)height / src.Height));
                 int w = Math.Max(1, (int)Math.Round(src.Width * scale));
@@ -30,7 +34,10 @@ namespace PRINENOR.Utils
                         g.Clear(Color.White);
                         g.DrawImage(src, 0, 0, w, h);
                     }
-                    thum.Save(thumPath, GetFormat(fileType));
+                    using (Stream output = File.Create(thumPath))
+                    {
+                        thum.Save(output, GetFormat(fileType));
+                    }
                 }
             }
         }

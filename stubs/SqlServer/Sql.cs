@@ -184,8 +184,12 @@ namespace SqlServerStandIn
                     prev = "TOP";
                     continue;
                 }
+                // SQL Server compares a varchar column with a number literal as numbers (Item_Category=0001 matches '0001'):
+                // a literal with numeric affinity makes SQLite convert the column's text the same way.
+                bool numCmp = k.Kind == K.Num && (prev == "=" || prev == "<>" || prev == "!=" || prev == "<" || prev == ">" || prev == "<=" || prev == ">=");
                 prev = k.Text.ToUpperInvariant();
-                if (call && u == "ISNULL") sb.Append("IFNULL");
+                if (numCmp) sb.Append("CAST(" + k.Text + " AS NUMERIC)");
+                else if (call && u == "ISNULL") sb.Append("IFNULL");
                 else if (call && (u == "GETDATE" || u == "SCOPE_IDENTITY") && t[Next(t, nx)].Is(")"))
                 {
                     sb.Append(u == "GETDATE" ? Now : "last_insert_rowid()");

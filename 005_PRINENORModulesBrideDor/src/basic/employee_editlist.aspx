@@ -16,7 +16,7 @@
 <input type="button" value="离职" onclick="listAct('SetDimission')" />
 <div id="list"><asp:Repeater ID="myRepeater" runat="server">
 <HeaderTemplate><table><tr><th></th><th>编号</th><th>姓名</th><th>输入码</th><th>门店</th><th>类型</th><th>状态</th></tr></HeaderTemplate>
-<ItemTemplate><tr><td><input type="checkbox" name="chk" value='<%# Eval("Employee_Code") %>' /></td><td><a href='employee_edit.aspx?employeecode=<%# Eval("Employee_Code") %>'><%# Eval("Employee_Code") %></a></td><td><%# Eval("Employee_Name") %></td><td><%# Eval("Input_Code") %></td><td><%# Eval("Shop_Code") %></td><td><%# Eval("Employee_Type") %></td><td><%# Eval("Status") %></td></tr></ItemTemplate>
+<ItemTemplate><tr><td><input type="checkbox" name="chk" value='<%# Eval("Employee_Code") %>' /></td><td><a href='employee_edit.aspx?employeecode=<%# Eval("Employee_Code") %>'><%# Eval("Employee_Code") %></a></td><td><%# Eval("Employee_Name") %></td><td><%# Eval("Input_Code") %></td><td><%# Eval("Shop_Name") %></td><td><%# PRINENOR.Modules.BrideDor.Core.Enums.EmployeeTypeConverter.Convert_Value_ToText(Convert.ToString(Eval("Employee_Type"))) %></td><td><%# PRINENOR.Modules.BrideDor.Core.Enums.EmployeeStatusConverter.Convert_Value_ToText(Convert.ToString(Eval("Status"))) %></td></tr></ItemTemplate>
 <FooterTemplate></table><%= ShowNoRecordInfo() %><%= pageInfo %></FooterTemplate>
 </asp:Repeater></div>
 <asp:HiddenField ID="hfCurrPage" runat="server" />

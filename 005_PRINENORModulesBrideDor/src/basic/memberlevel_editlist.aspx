@@ -10,7 +10,7 @@
 <input type="button" value="停用" onclick="listAct('Disable')" />
 <div id="list"><asp:Repeater ID="myRepeater" runat="server">
 <HeaderTemplate><table><tr><th></th><th>级别代码</th><th>级别名称</th><th>级别值</th><th>默认</th><th>状态</th></tr></HeaderTemplate>
-<ItemTemplate><tr><td><input type="checkbox" name="chk" value='<%# Eval("Level_Code") %>' /></td><td><a href='memberlevel_edit.aspx?levelCode=<%# Eval("Level_Code") %>'><%# Eval("Level_Code") %></a></td><td><%# Eval("Level_Name") %></td><td><%# Eval("Level_Value") %></td><td><%# Eval("Is_Default") %></td><td><%# Eval("Status") %></td></tr></ItemTemplate>
+<ItemTemplate><tr><td><input type="checkbox" name="chk" value='<%# Eval("Level_Code") %>' /></td><td><a href='memberlevel_edit.aspx?levelCode=<%# Eval("Level_Code") %>'><%# Eval("Level_Code") %></a></td><td><%# Eval("Level_Name") %></td><td><%# Eval("Level_Value") %></td><td><%# PRINENOR.Modules.BrideDor.Core.Enums.MemberLevelConverter.IsDefaultConverter.Convert_Value_ToText(Convert.ToString(Eval("Is_Default"))) %></td><td><%# PRINENOR.Modules.BrideDor.Core.Enums.MemberLevelConverter.StatusConverter.Convert_Value_ToText(Convert.ToString(Eval("Status"))) %></td></tr></ItemTemplate>
 <FooterTemplate></table><%= ShowNoRecordInfo() %></FooterTemplate>
 </asp:Repeater></div>
 </form>

@@ -13,7 +13,7 @@
 <input type="button" value="停用" onclick="listAct('Disable')" />
 <div id="list"><asp:Repeater ID="myRepeater" runat="server">
 <HeaderTemplate><table><tr><th></th><th>门店编号</th><th>门店名称</th><th>输入码</th><th>状态</th></tr></HeaderTemplate>
-<ItemTemplate><tr><td><input type="checkbox" name="chk" value='<%# Eval("Shop_Code") %>' /></td><td><a href='shop_edit.aspx?shopcode=<%# Eval("Shop_Code") %>'><%# Eval("Shop_Code") %></a></td><td><%# Eval("Shop_Name") %></td><td><%# Eval("Input_Code") %></td><td><%# Eval("Status") %></td></tr></ItemTemplate>
+<ItemTemplate><tr><td><input type="checkbox" name="chk" value='<%# Eval("Shop_Code") %>' /></td><td><a href='shop_edit.aspx?shopcode=<%# Eval("Shop_Code") %>'><%# Eval("Shop_Code") %></a></td><td><%# Eval("Shop_Name") %></td><td><%# Eval("Input_Code") %></td><td><%# PRINENOR.Modules.BrideDor.Core.Enums.ShopStatusConverter.Convert_Value_ToText(Convert.ToString(Eval("Status"))) %></td></tr></ItemTemplate>
 <FooterTemplate></table><%= ShowNoRecordInfo() %><%= pageInfo %></FooterTemplate>
 </asp:Repeater></div>
 <asp:HiddenField ID="hfCurrPage" runat="server" />

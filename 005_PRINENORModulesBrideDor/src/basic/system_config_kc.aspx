@@ -13,7 +13,7 @@
 <tr><td>充值撤销时限</td><td><prinenor:TextBox ID="txtWalletChargeCxTimeLimit" runat="server" /></td></tr>
 <tr><td>初次催单时限</td><td><prinenor:TextBox ID="txtOrderRemindFirstTimespan" runat="server" /></td></tr>
 <tr id="Tr1" runat="server"><td>后续催单时限</td><td><prinenor:TextBox ID="txtOrderRemindMinTimespan" runat="server" /></td></tr>
-<tr><td>点餐台菜品展示模式</td><td><asp:DropDownList ID="ddlChargeItemDisplayMode" runat="server"><asp:ListItem Value="1">图片</asp:ListItem><asp:ListItem Value="2">文字</asp:ListItem></asp:DropDownList></td></tr>
+<tr><td>点餐台菜品展示模式</td><td><asp:DropDownList ID="ddlChargeItemDisplayMode" runat="server"><asp:ListItem Value="1">文字</asp:ListItem><asp:ListItem Value="2">图片</asp:ListItem></asp:DropDownList></td></tr>
 <tr><td>是否启用商品库存管理</td><td><asp:DropDownList ID="ddlChargeItem_Apply_StockManage" runat="server"><asp:ListItem Value="1">是</asp:ListItem><asp:ListItem Value="0">否</asp:ListItem></asp:DropDownList></td></tr>
 <tr><td>是否启用礼品库存管理</td><td><asp:DropDownList ID="ddlGift_Apply_StockManage" runat="server"><asp:ListItem Value="1">是</asp:ListItem><asp:ListItem Value="0">否</asp:ListItem></asp:DropDownList></td></tr>
 <tr><td>充值后打印小票</td><td><asp:DropDownList ID="ddlPrintWalletChargeBill" runat="server"><asp:ListItem Value="1">是</asp:ListItem><asp:ListItem Value="0">否</asp:ListItem></asp:DropDownList></td></tr>

@@ -7,7 +7,7 @@
 收银单号 <asp:TextBox ID="txtBizNo" runat="server" />
 <input type="button" value="查询" onclick="location.search = '?bizno=' + encodeURIComponent(this.form.txtBizNo.value)" />
 <% if (chargeInfo != null && !string.IsNullOrEmpty(chargeInfo.BizNo)) { %>
-<p>单号 <%= chargeInfo.BizNo %> 客户 <%= chargeInfo.Name %> 应收 <%= chargeInfo.Costs %> 实收 <%= chargeInfo.Charges %> 支付方式 <%= chargeInfo.PayType_Desc %> 时间 <%= chargeInfo.Operate_Date %></p>
+<p>单号 <%= chargeInfo.BizNo %> 客户 <%= chargeInfo.Name %> 消费总额 <%= chargeInfo.Costs %> 应收 <%= chargeInfo.Charges %> 实收 <%= chargeInfo.PayAmount %> 支付方式 <%= chargeInfo.PayType_Desc %> 时间 <%= chargeInfo.Operate_Date %></p>
 <% } %>
 <asp:Repeater ID="rpChargeItems" runat="server">
 <HeaderTemplate><table><tr><th>项目</th><th>单位</th><th>单价</th><th>数量</th><th>实收</th></tr></HeaderTemplate>

@@ -10,9 +10,10 @@
 <asp:HiddenField ID="hfOrderListPageURL" runat="server" /><asp:HiddenField ID="hfSQLCondition" runat="server" />
 <div id="list"><asp:Repeater ID="myRepeater" runat="server">
 <HeaderTemplate><table><tr><th>单号</th><th>台号</th><th>序号</th><th>人数</th><th>金额</th><th>下单时间</th><th>用时</th><th>状态</th></tr></HeaderTemplate>
-<ItemTemplate><tr><td><a href='order_view.aspx?orderno=<%# Eval("Order_No") %>'><%# Eval("Order_No") %></a></td><td><%# Eval("Table_No") %></td><td><%# Eval("Order_SequenceNo") %></td><td><%# Eval("Customer_Quantity") %></td><td><%# Eval("Order_Costs") %></td><td><%# Eval("Order_Date") %></td><td><%# ShowUsedTime(Convert.ToDateTime(Eval("Order_Date"))) %></td><td><%# Eval("Order_Biz_Status") %></td></tr></ItemTemplate>
+<ItemTemplate><tr><td><a href='order_view.aspx?orderno=<%# Eval("Order_No") %>'><%# Eval("Order_No") %></a></td><td><%# Eval("Table_No") %></td><td><%# Eval("Order_SequenceNo") %></td><td><%# Eval("Customer_Quantity") %></td><td><%# Eval("Order_Costs") %></td><td><%# Eval("Order_Date") %></td><td><%# ShowUsedTime(Convert.ToDateTime(Eval("Order_Date"))) %></td><td><%# PRINENOR.Modules.BrideDor.Core.Enums.OrderConverter.OrderBizStatusConverter.Convert_Value_ToText(Convert.ToString(Eval("Order_Biz_Status"))) %></td></tr></ItemTemplate>
 <FooterTemplate></table>合计 <%= TotalOrderCosts %><%= ShowNoRecordInfo() %></FooterTemplate>
 </asp:Repeater></div>
 </form>
+<script>sessionStorage.setItem('hcSQLCondition', document.getElementById('hfSQLCondition').value);</script>
 </body>
 </html>

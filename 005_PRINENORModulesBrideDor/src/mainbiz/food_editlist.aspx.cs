@@ -387,6 +387,7 @@ namespace PRINENOR.Modules.BrideDor.mainbiz
 
             string qs = "itemtype=" + itemType + "&category=" + itemCategory + "&keywords=" + Server.UrlEncode(keywords) + "&searchfield=" + searchField + "&searchtype=" + searchType + "&status=" + itemStatus;
             if (!string.IsNullOrEmpty(Request.QueryString["pagesize"])) qs+="&pagesize="+Request.QueryString["pagesize"];
+            if (!string.IsNullOrEmpty(Request.QueryString["range"])) qs += "&range=" + Server.UrlEncode(Request.QueryString["range"]);
             Response.Redirect(Request.CurrentExecutionFilePath + "?" + qs,true);
         }
         #endregion

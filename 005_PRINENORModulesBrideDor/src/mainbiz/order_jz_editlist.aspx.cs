@@ -178,7 +178,7 @@ namespace PRINENOR.Modules.BrideDor.mainbiz
                 case "CompletePageTo":
                     if (actName == "CompletePageTo")
                     {
-                        RdCnt = order.GetDataListCnt(SqlCondition);
+                        RdCnt = order.GetDataListCnt(SqlCondition, type);
                     }
                     if (!LoadMainData(int.Parse(pageIndex))) { return; }
 

@@ -16,7 +16,7 @@
 <asp:Repeater ID="myRepeater" runat="server">
 <HeaderTemplate><table border="1"><tr><th>单号</th><th>下单时间</th><th>顾客</th><th>手机号</th><th>地址</th><th>菜品</th><th>单价</th><th>数量</th><th>金额</th><th>做法</th><th>本单金额</th><th>状态</th><th>备注</th><th></th></tr></HeaderTemplate>
 <ItemTemplate><tr><td><%# Eval("Order_No") %></td><td><%# Eval("Order_Date") %></td><td><%# Eval("Customer_Name") %></td><td><%# Eval("MobileNo") %></td><td><%# Eval("Address") %></td><td><%# Eval("Item_Name") %></td><td><%# Eval("Price") %></td><td><%# Eval("Quantity") %></td><td><%# Eval("Amount") %></td><td><%# Eval("Zuofa") %></td><td><%# Eval("Order_Costs") %></td><td><%# OrderConverter.OrderBizStatusConverter.Convert_Value_ToText(Convert.ToString(Eval("Order_Biz_Status"))) %></td><td><%# Eval("Remark") %></td><td><%# ShowModifyIcon(Convert.ToString(Eval("Order_No")), Convert.ToString(Eval("Order_Biz_Status"))) + ShowCXIcon(Convert.ToString(Eval("Order_No")), Convert.ToString(Eval("Order_Biz_Status"))) + ShowSettleIcon(Convert.ToString(Eval("Order_No")), Convert.ToString(Eval("Order_Biz_Status"))) %></td></tr></ItemTemplate>
-<FooterTemplate></table>订单数：<%= OrderCount %> 合计：<%= TotalCosts %><%= pageInfo %><%= ShowNoRecordInfo() %></FooterTemplate>
+<FooterTemplate></table>订单数：<%= OrderCount %><%= pageInfo %><%= ShowNoRecordInfo() %></FooterTemplate>
 </asp:Repeater>
 </div>
 </form>

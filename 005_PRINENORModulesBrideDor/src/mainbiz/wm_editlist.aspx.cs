@@ -584,7 +584,7 @@ namespace PRINENOR.Modules.BrideDor.mainbiz
 
             string gotoUrlParams = "keywords=" + Server.UrlEncode(keyWords) + "&searchfield=" + searchField +
                 "&searchtype=" + seachType + "&begindate=" + beginDate +
-                "&enddate=" + endDate + "&daterule=" + dateRule + "&type=" + type + "&issearch=1";
+                "&enddate=" + endDate + "&daterule=" + dateRule + "&type=" + type + "&bizstatus=" + this.ddlOrderBizStatus.SelectedValue + "&issearch=1";
 
             // 保留查询以外的pagesize
             if (!string.IsNullOrEmpty(Request.QueryString["pagesize"]))

@@ -126,7 +126,7 @@ namespace PRINENOR.Modules.BrideDor.welcome
                     //总消费                  
                     statInfo_qr.TotalConsumeAmount += pay_amount;
                     //未填写堂食外带标识的视作自由消费
-                    if (String.IsNullOrEmpty(order_type))
+                    if (String.IsNullOrEmpty(order_type) || order_type == OrderType.NoOrder.ToString("d"))
                     {
                         // A row whose Order_Type is neither empty nor dine-in nor takeaway still
                         // counts toward TotalConsumeAmount but lands in no sub-total. The three
@@ -249,7 +249,7 @@ namespace PRINENOR.Modules.BrideDor.welcome
                     //消费统计
                     statInfo_zr.TotalConsumeAmount += pay_amount;
                     //未填写堂食外带标识的视作自由消费
-                    if (String.IsNullOrEmpty(order_type))
+                    if (String.IsNullOrEmpty(order_type) || order_type == OrderType.NoOrder.ToString("d"))
                     {
                         statInfo_zr.Ziyou_ConsumeAmount += pay_amount;
                     }

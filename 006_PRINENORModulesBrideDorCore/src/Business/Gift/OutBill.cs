@@ -22,18 +22,20 @@ namespace PRINENOR.Modules.BrideDor.Core.Business.Gift
 
         /// <summary>
         /// 在调用方的事务中出库。明细数量为负时（冲红单）库存加回；
-        /// 出库数量超过门店现有库存时不出库，errorMsg 说明原因并返回 false。
+        /// 启用了收费项目库存管理（系统参数 CHARGEITEM_APPLY_STOCKMANAGE 为 "1"）时，
+        /// 出库数量超过门店现有库存则不出库，errorMsg 说明原因并返回 false；未启用时照常扣减。
         /// </summary>
         public bool ChargeItemOut(OutBillInfo entity, SqlTransaction trans, out string errorMsg)
         {
             errorMsg = null;
             try
             {
+                bool checkStock = Config.SystemConfig.BizConfig.GetConfigItemValueFromDB(Config.SystemConfig.BizConfig.ConfigKey.CHARGEITEM_APPLY_STOCKMANAGE) == "1";
                 foreach (BillItemInfo item in entity.Items)
                 {
                     bool exists;
                     decimal stockCount = outBillObj.GetStockCount(entity.Shop_Code, item.Item_Code, out exists, trans);
-                    if (item.Quantity > 0 && stockCount < item.Quantity)
+                    if (checkStock && item.Quantity > 0 && stockCount < item.Quantity)
                     {
                         errorMsg = "[" + item.Item_Name + "]库存不足（现有库存：" + stockCount.ToString("F2") + "，需出库：" + item.Quantity.ToString("F2") + "）！";
                         return false;

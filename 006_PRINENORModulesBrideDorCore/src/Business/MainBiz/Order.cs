@@ -293,6 +293,8 @@ namespace PRINENOR.Modules.BrideDor.Core.Business.MainBiz
                         }
                         else
                         {
+                            // 非店内就餐单不取序号，但第4步仍要更新当天的序号行：没有时先建好
+                            OrderSequenceNoCreator.GetNewBillNo(entity.Shop_Code, orderDateStr, systemConfig, transBiz.Transaction);
                             entity.Order_SequenceNo = "";
                         }
 
@@ -2987,7 +2989,7 @@ namespace PRINENOR.Modules.BrideDor.Core.Business.MainBiz
         {
             try
             {
-                return orderObj.GetWMItemStat(sqlFilter, type, orderBy);
+                return orderObj.GetWMItemStat(sqlFilter, orderBy, type);
             }
             catch (Exception ex)
             {

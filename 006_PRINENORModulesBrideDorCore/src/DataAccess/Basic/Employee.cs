@@ -149,7 +149,7 @@ namespace PRINENOR.Modules.BrideDor.Core.DataAccess.Basic
         }
 
         #region SQL_GETLIST
-        private string SQL_GETLIST = "SELECT * FROM " + Tb_Prefix + "Employees";
+        private string SQL_GETLIST = "SELECT * FROM (SELECT e.*,s.Shop_Name FROM " + Tb_Prefix + "Employees e LEFT JOIN " + Tb_Prefix + "Shop_Dict s ON e.Shop_Code=s.Shop_Code) AS T";
         #endregion
         public DataTable GetDataList(string sqlFilter, string orderBy)
         {
@@ -200,7 +200,7 @@ namespace PRINENOR.Modules.BrideDor.Core.DataAccess.Basic
             }
             SqlParameter[] paramSearch = new SqlParameter[]
             {
-                SQLHelper.MakeInParam("@TableName", SqlDbType.VarChar, Tb_Prefix + "Employees"),
+                SQLHelper.MakeInParam("@TableName", SqlDbType.VarChar, "(" + SQL_GETLIST + ")"),
                 SQLHelper.MakeInParam("@SqlFilter", SqlDbType.VarChar, sqlFilter),
                 SQLHelper.MakeInParam("@KeyFieldName", SqlDbType.VarChar, "Employee_Code"),
                 SQLHelper.MakeInParam("@OrderBy", SqlDbType.VarChar, orderBy),

@@ -391,7 +391,7 @@ namespace PRINENOR.Modules.BrideDor.Core.DataAccess.MainBiz
                     SQLHelper.MakeInParam("@RID",SqlDbType.Int,changeID)
 				};
 
-                int rowCount = SQLHelper.ExecuteNonQuery(Config.DBConfig.ConnectionString, CommandType.Text, SQL_CHECK_ORDERCHANGES, parms);
+                int rowCount = SQLHelper.ExecuteNonQuery(trans, CommandType.Text, SQL_CHECK_ORDERCHANGES, parms);
                 return (rowCount > 0) ? true : false;
             }
             catch (Exception err)
@@ -412,7 +412,7 @@ namespace PRINENOR.Modules.BrideDor.Core.DataAccess.MainBiz
                     SQLHelper.MakeInParam("@RID",SqlDbType.Int,changeID)
 				};
 
-                int rowCount = SQLHelper.ExecuteNonQuery(Config.DBConfig.ConnectionString, CommandType.Text, SQL_CANCEL_ORDERCHANGES, parms);
+                int rowCount = SQLHelper.ExecuteNonQuery(trans, CommandType.Text, SQL_CANCEL_ORDERCHANGES, parms);
                 return (rowCount > 0) ? true : false;
             }
             catch (Exception err)

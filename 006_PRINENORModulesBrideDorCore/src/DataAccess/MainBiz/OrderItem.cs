@@ -16,7 +16,7 @@ namespace PRINENOR.Modules.BrideDor.Core.DataAccess.MainBiz
         private static string Tb_Prefix = DBConfig.Tb_Prefix;
 
         #region SQL_INSERT
-        private string SQL_INSERT = "INSERT INTO " + Tb_Prefix + "Order_Items(Order_No,Item_Type,Item_Category,Item_Code,Item_Name,Unit,Price,Quantity,Amount,Remark,Waiter_Code,Waiter_Name,Zuofa,Donate_Flag,Is_BackProcess,Biz_Status)VALUES(@Order_No,@Item_Type,@Item_Category,@Item_Code,@Item_Name,@Unit,@Price,@Quantity,@Amount,@Remark,@Waiter_Code,@Waiter_Name,@Zuofa,@Donate_Flag,@Is_BackProcess,@Biz_Status)";
+        private string SQL_INSERT = "INSERT INTO " + Tb_Prefix + "Order_Items(Order_No,Item_Type,Item_Category,Item_Code,Item_Name,Unit,Price,Quantity,Amount,Remark,Waiter_Code,Waiter_Name,Zuofa,Donate_Flag,Is_BackProcess,Biz_Status,Post_Date)VALUES(@Order_No,@Item_Type,@Item_Category,@Item_Code,@Item_Name,@Unit,@Price,@Quantity,@Amount,@Remark,@Waiter_Code,@Waiter_Name,@Zuofa,@Donate_Flag,@Is_BackProcess,@Biz_Status,@Post_Date)";
         #endregion
         public bool Insert(OrderItemInfo entity, SqlTransaction trans)
         {
@@ -151,7 +151,8 @@ namespace PRINENOR.Modules.BrideDor.Core.DataAccess.MainBiz
                 SQLHelper.MakeInParam("@Zuofa", SqlDbType.VarChar, entity.Zuofa),
                 SQLHelper.MakeInParam("@Donate_Flag", SqlDbType.VarChar, entity.Donate_Flag),
                 SQLHelper.MakeInParam("@Is_BackProcess", SqlDbType.VarChar, entity.Is_BackProcess),
-                SQLHelper.MakeInParam("@Biz_Status", SqlDbType.VarChar, entity.Biz_Status)
+                SQLHelper.MakeInParam("@Biz_Status", SqlDbType.VarChar, entity.Biz_Status),
+                SQLHelper.MakeInParam("@Post_Date", SqlDbType.DateTime, entity.Post_Date)
             };
         }
     }

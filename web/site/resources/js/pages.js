@@ -87,7 +87,8 @@ function del(itemName, changeId, itemId) {
 // -price (a menu link, or a row picked in the item drop-down) becomes a row of <tbody id="items"> that
 // carries the fields the page posts (ASP.NET joins same-named fields with commas). data-fields on the
 // tbody names the editable fields shown besides txtQuantity (txtFinalPrice, txtWaiterName, txtZuofa);
-// data-suffix is added to every field name (the tablet pages post hfItemCode2 and so on).
+// data-suffix is added to every field name (the tablet pages post hfItemCode2 and so on); data-hidden
+// ("name=value,...") adds hidden fields to each new row (the row fields of an existing order).
 function addItem(el) {
     var tb = document.getElementById('items'), s, d = el.dataset;
     if (!tb) { if (window.parent !== window && parent.addItem) { parent.addItem(el); } return; }
@@ -97,19 +98,28 @@ function addItem(el) {
     var t = function (n, v) { return '<td><input name="' + n + s + '" value="' + v + '" size="6" onchange="sumItems()" /></td>'; };
     var html = '<td>' + d.name + h('hfItemType', d.type) + h('hfItemCategory', d.category) + h('hfItemCode', d.code)
         + h('hfItemName', d.name) + h('hfUnit', d.unit) + h('hfPrice', d.price) + h('hfAmount', '') + h('hfDonate', '0')
-        + h('hfWaiterCode', '') + '</td><td>' + d.unit + '</td><td>' + d.price + '</td>' + t('txtQuantity', 1);
+        + h('hfWaiterCode', '') + (tb.getAttribute('data-hidden') || '').replace(/([^=,]+)=([^,]*),?/g, function (m, n, v) { return h(n, v); })
+        + '</td><td>' + d.unit + '</td><td>' + d.price + '</td>' + t('txtQuantity', 1);
     for (var i = 0; i < fields.length; i++) {
         if (fields[i]) { html += t(fields[i], fields[i] == 'txtFinalPrice' ? d.price : ''); }
     }
     tr.innerHTML = html + '<td><a href="#" onclick="delItem(this);return false;">删除</a></td>';
     sumItems();
 }
-function delItem(a) { a.parentNode.parentNode.parentNode.removeChild(a.parentNode.parentNode); sumItems(); }
+// A row of the saved order (with data-q and hfOriginalFlag) stays, hidden, and is posted as removed.
+function delItem(a) {
+    var tr = a.parentNode.parentNode, f = function (n) { return tr.querySelector('[name^=' + n + ']'); };
+    if (f('txtQuantity').hasAttribute('data-q') && f('hfOriginalFlag')) {
+        f('hfOriginalFlag').value = '0'; f('hfRowState').value = '0'; f('hfChangedQuantity').value = '-10000'; tr.style.display = 'none';
+    } else { tr.parentNode.removeChild(tr); }
+    sumItems();
+}
 
 // Totals of the item rows: each hfAmount = price x quantity; hfTotalAmount (and txtTotalAmount) = the
 // amount of the rows not given away; hfTotalCharges, txtChargeAmount and hfPayAmount = the same at the
 // final prices. Rows of an existing order: a row whose hfRowState is 0 is left out, and hfChangedQuantity
-// = quantity - the quantity ordered (data-q of txtQuantity).
+// = quantity - the quantity ordered (data-q of txtQuantity), as "0.00" when unchanged (a new row keeps
+// its own value).
 function sumItems() {
     var tb = document.getElementById('items'), s = tb.getAttribute('data-suffix') || '', cost = 0, charge = 0;
     for (var i = 0; i < tb.rows.length; i++) {
@@ -117,8 +127,10 @@ function sumItems() {
         if (!f('hfPrice')) { continue; }
         var price = +f('hfPrice').value, q = +f('txtQuantity').value, fp = f('txtFinalPrice') ? +f('txtFinalPrice').value : price;
         f('hfAmount').value = (price * q).toFixed(2);
-        if (f('hfChangedQuantity')) { f('hfChangedQuantity').value = q - f('txtQuantity').getAttribute('data-q'); }
         if (f('hfRowState') && f('hfRowState').value == '0') { continue; }
+        if (f('hfChangedQuantity') && f('txtQuantity').hasAttribute('data-q')) {
+            f('hfChangedQuantity').value = (q - f('txtQuantity').getAttribute('data-q')).toFixed(2);
+        }
         if (f('hfDonate').value == '0') { cost += price * q; charge += fp * q; }
     }
     setField('hfTotalAmount' + s, cost.toFixed(2)); setField('txtTotalAmount', cost.toFixed(2));
@@ -175,8 +187,48 @@ window.addEventListener('load', function () {
     if (m && !(window.parent !== window && parent.addItem)) { location.replace(m.getAttribute('data-cart') + location.search); }
 });
 
+// Item edit pages: the name's pinyin initials (get_inputcode) fill an empty txtInputCode.
+function fillInputCode(name) {
+    var e = document.getElementsByName('txtInputCode')[0], x = new XMLHttpRequest();
+    if (!e || e.value) { return; }
+    x.open('GET', '../smartdropdownlist_datasrc/get_inputcode.aspx?keywords=' + encodeURIComponent(name.value), true);
+    x.onload = function () { if (x.status == 200 && x.responseText != 'error') { e.value = x.responseText; } };
+    x.send(null);
+}
+
 // The picture upload page (opened from an item's edit page) hands the uploaded file name back to it.
 function onUploaded(fileName) {
     var w = window.opener || window.parent, e = w && w !== window ? w.document.getElementsByName('txtItemImage')[0] : null;
     if (e) { e.value = fileName; }
+}
+
+// Takeaway register: a known mobile number fills the empty customer name and address from the regular
+// customer (get_regularcustomerinfo_json answers JSON, "error" or nothing).
+function fillRegularCustomer(input) {
+    var no = input.value.replace(/^\s+|\s+$/g, ''), x = new XMLHttpRequest();
+    if (!no) { return; }
+    x.open('GET', '../mainbiz/get_regularcustomerinfo_json.aspx?mobileno=' + encodeURIComponent(no), true);
+    x.onload = function () {
+        var c, f = function (name, v) {
+            var e = document.getElementsByName(name)[0], t = document.createElement('textarea');
+            t.innerHTML = v || '';
+            if (e && !e.value) { e.value = t.value; }
+        };
+        try { c = JSON.parse(x.responseText); } catch (err) { return; }
+        f('txtCustomerName', c.Customer_Name); f('txtAddress', c.Address);
+    };
+    x.send();
+}
+
+// Dashboard (welcome_v2): the figures of get_welcome_statdata (a JSON object of strings, or "error") go
+// into the elements with id stat_<key>.
+function loadWelcomeStat() {
+    var x = new XMLHttpRequest();
+    x.open('GET', '/modules/bridedor/welcome/get_welcome_statdata.aspx', true);
+    x.onload = function () {
+        var d, e;
+        try { d = JSON.parse(x.responseText); } catch (err) { return; }
+        for (var k in d) { e = document.getElementById('stat_' + k); if (e) { e.textContent = d[k]; } }
+    };
+    x.send();
 }
