@@ -196,6 +196,8 @@ namespace LanlaRia.PrintService.Host
                         MessageBoxButtons.YesNoCancel,
                         MessageBoxIcon.Question) == System.Windows.Forms.DialogResult.Yes)
                     {
+                        // Under Mono a tray icon still shown at exit keeps the process alive.
+                        this.notifyIcon1.Visible = false;
                         Application.Exit();
                     }
                     break;
