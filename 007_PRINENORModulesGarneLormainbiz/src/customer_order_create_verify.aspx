@@ -6,7 +6,7 @@
 手机号 <input type="text" name="txtMobileNo" />
 授权码 <prinenor:TextBox ID="txtAuthorizationCode" runat="server" />
 <asp:HiddenField ID="hfTableNo" runat="server" /><asp:HiddenField ID="hfCustomerQuantity" runat="server" />
-<input type="button" value="下一步" onclick="setSession({ tableno: 'hfTableNo', mobileno: 'txtMobileNo', authcode: 'txtAuthorizationCode', customerquantity: 'hfCustomerQuantity' })" />
+<input type="button" value="下一步" onclick="post('act=check', function () { setSession({ tableno: 'hfTableNo', mobileno: 'txtMobileNo', authcode: 'txtAuthorizationCode', customerquantity: 'hfCustomerQuantity' }); })" />
 </form>
 </body>
 </html>

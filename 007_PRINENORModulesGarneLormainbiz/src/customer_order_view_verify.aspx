@@ -5,7 +5,7 @@
 <form id="Form1" runat="server">
 餐台 <asp:DropDownList ID="ddlTableNo" runat="server" />
 授权码 <prinenor:TextBox ID="txtAuthorizationCode" runat="server" />
-<input type="button" value="查看" onclick="setSession({ tableno: 'ddlTableNo', authcode: 'txtAuthorizationCode' })" />
+<input type="button" value="查看" onclick="post('act=check', function () { setSession({ tableno: 'ddlTableNo', authcode: 'txtAuthorizationCode' }); })" />
 </form>
 </body>
 </html>

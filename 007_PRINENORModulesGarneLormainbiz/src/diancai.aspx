@@ -4,6 +4,7 @@
 <body>
 <form id="Form1" runat="server">
 <asp:Repeater ID="rpFoodCategories" runat="server"><ItemTemplate><a href="#" onclick="go('category=<%# Eval("Category_Code") %>&itemtype=<%# Eval("Item_Type") %>&letter=');return false;"><%# Eval("Category_Name") %></a> </ItemTemplate></asp:Repeater>
+<p><% for (char c = 'A'; c <= 'Z'; c++) { %><a href="#" onclick="go('letter=<%= c %>');return false;"><%= c %></a> <% } %><a href="#" onclick="go('letter=');return false;">全部</a></p>
 <h3><a id="categoryName" runat="server"></a></h3>
 <div data-cart="neworder_edit.aspx"><asp:Repeater ID="myRepeater" runat="server">
 <ItemTemplate><%# DisplayItem(Eval("RID").ToString(), Eval("Item_Type").ToString(), Eval("Item_Code").ToString(), Eval("Item_Name").ToString(), Eval("Input_Code").ToString(), Eval("Image").ToString(), Eval("Price").ToString(), "120", "90", Eval("Stars").ToString()) %> <a href="#" data-type='<%# Eval("Item_Type") %>' data-category='<%# Eval("Category_Code") %>' data-code='<%# Eval("Item_Code") %>' data-name='<%# Eval("Item_Name") %>' data-unit='<%# Eval("Unit") %>' data-price='<%# Eval("Price") %>' onclick="addItem(this);return false;">点菜</a></ItemTemplate>

@@ -9,6 +9,7 @@
 <FooterTemplate></table></FooterTemplate>
 </asp:Repeater>
 <asp:Repeater ID="rpFoodCategories" runat="server"><ItemTemplate><a href="#" onclick="go('category=<%# Eval("Category_Code") %>&itemtype=<%# Eval("Item_Type") %>&letter=');return false;"><%# Eval("Category_Name") %></a> </ItemTemplate></asp:Repeater>
+<p><% for (char c = 'A'; c <= 'Z'; c++) { %><a href="#" onclick="go('letter=<%= c %>');return false;"><%= c %></a> <% } %><a href="#" onclick="go('letter=');return false;">全部</a></p>
 <h3><a id="categoryName" runat="server"></a></h3>
 <asp:Repeater ID="myRepeater" runat="server">
 <ItemTemplate><div><%# Eval("Item_Name") %> <%# Eval("Price") %>/<%# Eval("Unit") %> <a href="#" data-type='<%# Eval("Item_Type") %>' data-category='<%# Eval("Category_Code") %>' data-code='<%# Eval("Item_Code") %>' data-name='<%# Eval("Item_Name") %>' data-unit='<%# Eval("Unit") %>' data-price='<%# Eval("Price") %>' onclick="addItem(this);return false;">点菜</a></div></ItemTemplate>
