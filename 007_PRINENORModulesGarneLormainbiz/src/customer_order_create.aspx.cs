@@ -37,8 +37,6 @@ namespace PRINENOR.Modules.GarneLor.mainbiz
                     this.ddlCustomerQuantity.Items.Add(new ListItem(i.ToString(), i.ToString()));
                 }
 
-                this.ddlTableNo_SelectedIndexChanged(sender, e);
-
                 string tableNoInQs = this.Request.QueryString["tableno"];
                 if (!string.IsNullOrEmpty(tableNoInQs))
                 {
@@ -51,6 +49,8 @@ namespace PRINENOR.Modules.GarneLor.mainbiz
                     {
                     }
                 }
+
+                this.ddlTableNo_SelectedIndexChanged(sender, e);
             }
         }
         #endregion

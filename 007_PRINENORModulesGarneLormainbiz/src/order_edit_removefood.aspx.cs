@@ -156,6 +156,7 @@ namespace PRINENOR.Modules.GarneLor.mainbiz
 
                     item = new OrderItemInfo();
                     item.RID = valueofRid;
+                    item.Order_No = orderNo;
                     item.Item_Type = valueOfItemType;
                     item.Item_Category = valueOfItemCategory;
                     item.Item_Name = valueOfItemName;

@@ -150,6 +150,7 @@ namespace PRINENOR.Modules.BrideDorPad.mainbiz
 
                     orderItem = new OrderItemInfo();
                     orderItem.RID = rid;
+                    orderItem.Order_No = orderNo;
                     orderItem.Item_Type = itemType;
                     orderItem.Item_Category = itemCategory;
                     orderItem.Item_Name = itemName;
