@@ -55,7 +55,7 @@ namespace Core.Tests
         [Fact]
         public void OrderThatFailsHalfwayLeavesNothingBehind()
         {
-            Scalar("INSERT INTO va_Tables (Table_No, Table_Name, Table_Status, Table_Biz_Status, Shop_Code) VALUES ('RB1', 'RB1', '1', '1', '001')");
+            Scalar("INSERT INTO va_Tables (Table_No, Table_Name, Table_Status, Table_Biz_Status, Table_Type, Shop_Code) VALUES ('RB1', 'RB1', '1', '1', '1', '001')");
             SystemConfig systemConfig;
             SystemConfig.Load(out systemConfig);
             var order = new OrderInfo { Shop_Code = "001", Shop_Name = "总店", Order_Type = "1", Table_No = "RB1", Sub_Table_Nos = "NO-SUCH-TABLE", Order_Date = DateTime.Now, Customer_Quantity = 2 };

@@ -71,7 +71,7 @@ namespace PrintService.Tests
         public static string Table()
         {
             string tableNo = NewNo("T");
-            Exec("INSERT INTO va_Tables (Table_No, Table_Status, Table_Biz_Status, Shop_Code) VALUES (@p0, '1', '1', '001')", tableNo);
+            Exec("INSERT INTO va_Tables (Table_No, Table_Status, Table_Biz_Status, Table_Type, Shop_Code) VALUES (@p0, '1', '1', '1', '001')", tableNo);
             return tableNo;
         }
 
