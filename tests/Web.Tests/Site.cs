@@ -5,6 +5,10 @@ using System.Data.SqlClient;
 using System.Net;
 using System.Net.Http;
 using System.Text;
+using Xunit;
+
+// Some tests switch a system setting for a moment; the classes run one after another so none sees another's switch.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 namespace Web.Tests
 {

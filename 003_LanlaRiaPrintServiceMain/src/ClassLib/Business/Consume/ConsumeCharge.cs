@@ -21,10 +21,12 @@ namespace LanlaRia.PrintService.Main.ClassLib.Business.Consume
             + " WHERE m.Charge_ID=@Charge_ID";
         private string SQL_GETPAYMENTS = "SELECT PayType_Code, PayType_Name, PayAmount FROM " + Tb_Prefix + "Charge_Payments WHERE MasterID=@Charge_ID";
 
-        // Pay type codes of the core (Enums.PayType) and of the cashier pages' cash-like payments.
+        // Pay type codes of the core (Enums.PayType); the other pay types print as cash.
         private const string PAYTYPE_WALLET = "1";
         private const string PAYTYPE_VOUCHER = "3";
         private const string PAYTYPE_DEBT = "4";
+        private const string PAYTYPE_ALIPAY = "8";
+        private const string PAYTYPE_WEIXIN = "9";
 
         /// <summary>The bill with the given Charge_ID; an empty one when there is none.</summary>
         public ConsumeChargeInfo GetEntity(int chargeID)
@@ -52,7 +54,7 @@ namespace LanlaRia.PrintService.Main.ClassLib.Business.Consume
                 info.CardNo = row["CardNo"].ToString();
                 int cardRID;
                 info.CardRID = int.TryParse(row["MemberID"].ToString(), out cardRID) ? cardRID : 0;
-                info.IsReversed = row["Bill_Status"].ToString() != "1";
+                info.IsReversed = row["Bill_Status"].ToString() != "1" || row["Bill_Type"].ToString() != "1";
 
                 DataTable dtbPayments = SQLHelper.ExecuteDataset(DBConfig.ConnectionString, CommandType.Text, SQL_GETPAYMENTS,
                     SQLHelper.MakeInParam("@Charge_ID", SqlDbType.Int, chargeID)).Tables[0];
@@ -64,6 +66,8 @@ namespace LanlaRia.PrintService.Main.ClassLib.Business.Consume
                         case PAYTYPE_WALLET: info.Card_Payment += amount; break;
                         case PAYTYPE_VOUCHER: info.Mall_Coupon_Pay_Amount += amount; break;
                         case PAYTYPE_DEBT: info.Debt_Payment += amount; break;
+                        case PAYTYPE_ALIPAY: info.Alipay_Payment += amount; break;
+                        case PAYTYPE_WEIXIN: info.WeiXin_Payment += amount; break;
                         default: info.Cash_Payment += amount; break;
                     }
                 }
