@@ -40,37 +40,12 @@ namespace LanlaRia.PrintService.Main.Biz
 		/// </summary>
 		public void Print(string orderNo)
 		{
-			OrderInfo orderInfo = new Order().GetEntity(orderNo, false);
-			if (orderInfo == null || string.IsNullOrEmpty(orderInfo.Order_No))
-			{	// 没取到订单
-				Log.WritePrintLog("单号为 " + orderNo + " 的订单不存在！");
-				return;
-			}
+			OrderInfo orderInfo = GridppUtility.GetOrderToPrint(orderNo);
+			if (orderInfo == null) { return; }
 			this.orderNo = orderInfo.Order_No;
 			this.tableNo = orderInfo.Table_No;
 			this.bizNo = orderInfo.Order_SequenceNo;
-
-			try
-			{
-				Report.LoadFromFile(Application.StartupPath + "\\Reports\\WM_Order_Peicai.grf");
-				Report.ParameterByName("pCompanyName").AsString = SystemInfo.CompanyName;
-				Report.ControlByName("mbTableNo").AsMemoBox.Text = orderInfo.Table_No;
-				Report.ControlByName("mbOrderNo").AsMemoBox.Text = orderInfo.Order_No;
-				Report.ControlByName("mbOrderSequenceNo").AsMemoBox.Text = orderInfo.Order_SequenceNo;
-				Report.ControlByName("mbOrderDate").AsMemoBox.Text = orderInfo.Order_Date.ToString("yyyy-MM-dd HH:mm");
-				Report.ControlByName("mbRemark").AsMemoBox.Text = orderInfo.Remark;
-				Report.FetchRecord += new _IGridppReportEvents_FetchRecordEventHandler(Report_FetchRecord);
-
-				if (GridppUtility.PrintToPrinters(Report, "台号为 " + tableNo + " （单号：" + orderNo + "）外卖配菜单",
-					Context.ServiceConfigInfo.OrderPeicaiPrinter, Context.ServiceConfigInfo.OrderPeicaiPrinter2))
-				{
-					new Order().UpdatePrintCount(orderNo);
-				}
-			}
-			catch (Exception ex)
-			{
-				Log.WritePrintLog("台号为 " + tableNo + " （单号：" + orderNo + "）外卖配菜单打印失败：" + ex.Message);
-			}
+			GridppUtility.PrintOrderSlip(Report, orderInfo, "WM_Order_Peicai", "外卖配菜单", Report_FetchRecord);
 		}
 
 		/// <summary>
