@@ -71,6 +71,7 @@ echo $! >"$RUN/fastcgi.pid"
 
 cat >"$RUN/nginx.conf" <<EOF
 daemon off;
+user $(id -un) $(id -gn);
 worker_processes 1;
 pid $RUN/nginx.pid;
 error_log $RUN/logs/nginx-error.log;

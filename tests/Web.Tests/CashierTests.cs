@@ -125,9 +125,13 @@ namespace Web.Tests
         public void CounterSaleRecordsTheBill()
         {
             Assert.Contains("<option value=\"9\">微信</option>", Site.Get(Site.NewClient(), Consume + "charge_kc_v2.aspx").Content.ReadAsStringAsync().Result);
-            string bizNo = BizNo(Charge("charge_kc_v2.aspx", "sk=100&zl=12&invoicegived=0", ChargeForm("5", 88, null, Item("1", "K" + t, "盖饭", 22, 4, 22))));
-            Assert.Equal("2|2|88.00|现金|散客|0", Row("Customer_Type,Order_Type,PayAmount,PayType_Desc,Name,Invoice_Gived", "FROM va_Charge_Master WHERE BizNo=@p0", bizNo));
-            Assert.Equal("盖饭", Site.Scalar("SELECT i.Item_Name FROM va_Charge_Items i INNER JOIN va_Charge_Master m ON m.Charge_ID=i.MasterID WHERE m.BizNo=@p0", bizNo));
+            // Two items for 78.50, paid 76.50: each item row keeps its price and quantity, the 2.00 off is a row of its own.
+            string bizNo = BizNo(Charge("charge_kc_v2.aspx", "sk=80&zl=3.5&invoicegived=0", ChargeForm("5", 76.5m, null, Item("1", "K" + t, "宫保鸡丁", 28, 2, 28), Item("1", "Y" + t, "鱼香肉丝", 22.5m, 1, 22.5m))));
+            Assert.Equal("2|2|78.50|76.50|76.50|现金|散客|0", Row("Customer_Type,Order_Type,Costs,Charges,PayAmount,PayType_Desc,Name,Invoice_Gived", "FROM va_Charge_Master WHERE BizNo=@p0", bizNo));
+            string items = "FROM va_Charge_Items i INNER JOIN va_Charge_Master m ON m.Charge_ID=i.MasterID WHERE m.BizNo=@p0 AND i.Item_Name=@p1";
+            Assert.Equal("28.00|2.00|56.00|56.00", Row("i.Price,i.Quantity,i.Costs,i.Charges", items, bizNo, "宫保鸡丁"));
+            Assert.Equal("22.50|1.00|22.50|22.50", Row("i.Price,i.Quantity,i.Costs,i.Charges", items, bizNo, "鱼香肉丝"));
+            Assert.Equal("-2.00", Row("i.Charges", items, bizNo, "整体优惠项目"));
         }
 
         [Fact]

@@ -304,10 +304,10 @@ namespace Web.Tests
         public void W11_GoodsAndDishesAreImportedFromXlsAndXlsx()
         {
             string head = "项目类型|所属分类|项目名称|单位|单价|提成类型|提成系数/金额|会员折扣";
-            byte[] goods = Workbook(false, head, "商品|导入饮品" + t + "|苹果汁" + t + "|杯|8|按比例计提|0.1|0.9", "服务|导入服务" + t + "|包间费" + t + "|次|100|按金额计提|5|");
+            byte[] goods = Workbook(false, head, "商品|导入饮品" + t + "|苹果汁" + t + "|杯|8|按比例计提|0.1|0.9", "服务|导入服务" + t + "|包间费" + t + "|次|100|||");
             Assert.Contains("共 2 条记录， 全部导入成功！", Import(Goods + "chargeitem_import.aspx", "2", "goods.xls", goods));
             Assert.Equal("2|001|1|0.10|0.90|PGZ" + t, Row("Item_Type,Shop_Code,Commision_Type,Commision_XS,Member_Discount,Input_Code", "FROM va_ChargeItem_Dict WHERE Item_Name=@p0", "苹果汁" + t));
-            Assert.Equal("导入服务" + t + "|1", Row("c.Category_Name,c.Item_Type", "FROM va_ChargeItem_Dict d, va_ChargeItem_Category_Dict c WHERE d.Category_Code=c.Category_Code AND d.Item_Name=@p0", "包间费" + t));
+            Assert.Equal("导入服务" + t + "|1|0|0.00", Row("c.Category_Name,c.Item_Type,d.Commision_Type,d.Commision_XS", "FROM va_ChargeItem_Dict d, va_ChargeItem_Category_Dict c WHERE d.Category_Code=c.Category_Code AND d.Item_Name=@p0", "包间费" + t));
 
             // A second import of the same names fails row by row; the failures are listed on the errors page.
             var c = Site.NewClient();
@@ -316,9 +316,9 @@ namespace Web.Tests
             Assert.Contains("成功导入 0 条，失败 1 条", PostBack(c, page, check, "ddlImportOption", "2", "btnSubmit", "x").Content.ReadAsStringAsync().Result);
             Assert.Contains("系统中已经存在名称为[苹果汁" + t + "]", Html(c, Goods + "chargeitem_importerrors.aspx"));
 
-            byte[] dishes = Workbook(true, "所属分类|菜品名称|单位|单价|提成类型|提成系数/金额|会员折扣", "导入凉菜" + t + "|拍黄瓜" + t + "|份|12|不计提|0|1");
+            byte[] dishes = Workbook(true, "所属分类|菜品名称|单位|单价|提成类型|提成系数/金额|会员折扣", "导入凉菜" + t + "|拍黄瓜" + t + "|份|12|不计提||1");
             Assert.Contains("全部导入成功", Import(Mainbiz + "food_import.aspx", "1", "dishes.xlsx", dishes));
-            Assert.Equal("3|000|12.00", Row("Item_Type,Shop_Code,Price", "FROM va_ChargeItem_Dict WHERE Item_Name=@p0", "拍黄瓜" + t));
+            Assert.Equal("3|000|12.00|0|0.00", Row("Item_Type,Shop_Code,Price,Commision_Type,Commision_XS", "FROM va_ChargeItem_Dict WHERE Item_Name=@p0", "拍黄瓜" + t));
         }
 
         [Fact]

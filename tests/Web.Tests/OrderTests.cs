@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Net.Http;
 using System.Text.RegularExpressions;
 using Xunit;
@@ -326,7 +327,6 @@ namespace Web.Tests
 
             Assert.Contains(orderNo, Callback(c, "bridedor/hc/order_change_list.aspx", "CompletePageTo||1"));
             Assert.Contains(orderNo, Callback(c, "bridedor/hc/order_remindmsgs.aspx", "CompletePageTo||1"));
-            Assert.Contains(orderNo, Callback(c, "bridedor/hc/djorder_list.aspx?issearch=1&daterule=1", "CompletePageTo||1"));
             Assert.Contains(orderNo, Callback(c, "bridedor/mainbiz/djorder_list.aspx?orderby=Order_Date|DESC", "CompletePageTo||1"));
 
             string count = "SELECT COUNT(*) FROM va_Orders WHERE Shop_Code='001' AND Order_Type='1' AND Order_Biz_Status IN('2','3','5','6')";
@@ -334,7 +334,39 @@ namespace Web.Tests
             int shown = int.Parse(Regex.Match(Site.Get(c, "bridedor/mainbiz/djorder_stat.aspx").Content.ReadAsStringAsync().Result, "订单数：(\\d+)").Groups[1].Value);
             int after = Convert.ToInt32(Site.Scalar(count));
             Assert.InRange(shown, Math.Min(before, after), Math.Max(before, after));
-            Assert.Contains("单子总数", Site.Get(c, "bridedor/hc/djorder_stat.aspx").Content.ReadAsStringAsync().Result);
+        }
+
+        /// <summary>The cashier's checkout of a one-dish order (20.00 cash), as charge_by_order_v2 posts it.</summary>
+        private static string Settle(HttpClient c, string orderNo, string dish)
+        {
+            return Site.Post(c, "bridedor/consume/charge_by_order_v2.aspx?act=add&sk=20&zl=0", "hfKey", orderNo, "rblSettleType", "2", "ddlPayTypes", "5",
+                "hfPayAmount", "20", "hfTotalAmount", "20", "hfTotalCharges", "20", "txtRemark", "", "hfStrategyCode", "", "hfVoucherNo", "",
+                "hfItemType", "3", "hfItemCategory", "0001", "hfItemCode", dish, "hfItemName", dish, "hfUnit", "份", "hfPrice", "20", "txtQuantity", "1",
+                "txtFinalPrice", "20", "hfAmount", "20", "txtWaiterName", "", "hfWaiterCode", "", "hfDonate", "0");
+        }
+
+        [Fact]
+        public void KitchenStatAndList_CountSettledOrdersAndShowCanceledOnes()
+        {
+            var c = Site.NewClient();
+            Func<int[]> stat = () => Regex.Match(Site.Get(c, "bridedor/hc/djorder_stat.aspx").Content.ReadAsStringAsync().Result, "单子总数 (\\d+)，今天 (\\d+)，今天以前 (\\d+)")
+                .Groups.Cast<Group>().Skip(1).Select(g => int.Parse(g.Value)).ToArray();
+            int[] before = stat();
+            string tableNo, dish;
+            string today = OpenOrder(c, out tableNo, out dish);
+            Assert.StartsWith("ok|", Settle(c, today, dish));
+            string yesterday = OpenOrder(c, out tableNo, out dish);
+            Assert.StartsWith("ok|", Settle(c, yesterday, dish));
+            Site.Scalar("UPDATE va_Orders_CheckedOut SET Order_Date=@p1 WHERE Order_No=@p0", yesterday, DateTime.Today.AddDays(-1));
+            string canceled = OpenOrder(c, out tableNo, out dish);
+            Assert.Equal("ok", Act(c, Edit, "cxbill", canceled, "hfReasonContent", "顾客取消"));
+
+            Assert.Equal(new[] { before[0] + 2, before[1] + 1, before[2] + 1 }, stat());
+            // The list opens on today's settled orders; 已作废 lists the canceled ones.
+            string list = Callback(c, "bridedor/hc/djorder_list.aspx", "CompletePageTo||1");
+            Assert.Contains(today, list);
+            Assert.DoesNotContain(yesterday, list);
+            Assert.Contains(canceled, Callback(c, "bridedor/hc/djorder_list.aspx?issearch=1&bizstatus=9", "CompletePageTo||1"));
         }
 
         // ---- W16 order history ----

@@ -333,6 +333,8 @@ namespace Web.Tests
             string item = Text(Site.Scalar("SELECT RID FROM va_OrderChange_Items WHERE MasterID=@p0", changes[2]));
             Assert.Equal("ok", Site.Post(waiter, G + "order_changes.aspx?act=del&changeid=" + changes[2] + "&itemid=" + item, "hfKey", orderNo));
             Assert.Equal("0", Text(Site.Scalar("SELECT COUNT(*) FROM va_OrderChange_Items WHERE MasterID=@p0", changes[2])));
+            // Its last dish gone, the request goes too.
+            Assert.Equal("0", Text(Site.Scalar("SELECT COUNT(*) FROM va_Order_Changes WHERE RID=@p0", changes[2])));
             Assert.Equal(m.DishA + ":1," + m.DishB + ":2", ItemQuantities(orderNo));
         }
 

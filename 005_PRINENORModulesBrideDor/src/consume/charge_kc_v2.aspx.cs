@@ -332,10 +332,10 @@ namespace PRINENOR.Modules.BrideDor.consume
                     info.Item_Name = item_name;
                     info.Item_Code = item_code;
                     info.Unit = unit;
-                    info.Price = 0.00M;
-                    info.Quantity = 1.00M;
+                    info.Price = decimal.Parse(price);
+                    info.Quantity = decimal.Parse(quantity);
                     info.Costs = info.Price * info.Quantity;
-                    info.Charges = entity.Charges - client_total_costs;
+                    info.Charges = decimal.Parse(final_price) * info.Quantity;
                     info.Discounts = info.Costs - info.Charges;
                     info.Discount_Desc = "";
                     info.Waiter_Name = waiter_name;

@@ -435,21 +435,11 @@ namespace PRINENOR.Modules.BrideDor.goods
                         itemCategoryCode = newItemCategoryCode;
                     }
 
-                    // With 按比例计提 or 按金额计提 and no value, the coefficient defaults to 0; with an
-                    // empty type and no value, the string stays empty.
-                    if (string.IsNullOrEmpty(commissionXSOrMaxValue) && (commisionType != "不计提"))
+                    // An empty coefficient becomes 0, whatever the commission type.
+                    if (string.IsNullOrEmpty(commissionXSOrMaxValue))
                     {
-                        if (commisionType == "按比例计提")
-                        {
-                            commissionXSOrMaxValue = "0";
-                        }
-                        else if (commisionType == "按金额计提")
-                        {
-                            commissionXSOrMaxValue = "0";
-                        }
+                        commissionXSOrMaxValue = "0";
                     }
-                    // Runs after the defaulting above, which compares the original Chinese text,
-                    // so the two blocks must stay in this order.
                     if (string.IsNullOrEmpty(commisionType))
                         commisionType = Convert.ToInt32(ChargeItemCommisionType.None).ToString("d");
                     else if (commisionType == "不计提")
@@ -477,8 +467,6 @@ namespace PRINENOR.Modules.BrideDor.goods
                         model.Operator_Code = EmployeeID;
                         model.Operator_Name = EmployeeName;
                         model.Commision_Type = commisionType;
-                        // decimal.Parse of an empty value throws here, which happens when both
-                        // commission type and value are empty; the row is then recorded as failed.
                         model.Commision_XS = decimal.Parse(commissionXSOrMaxValue);
                         model.Is_Support_SaleStrategy = Convert.ToInt32(ChargeItemSaleSupport.Yes).ToString("d");
                         model.Is_SysDefine = "0";

@@ -15,6 +15,8 @@ namespace PRINENOR.Modules.BrideDor.hc
     {
         private Order order = new Order();
         public decimal TotalOrderCosts { get; set; }
+        //已结账的单子在 "2" 表，已作废的在 "3" 表
+        private string OrderTableType { get { return this.ddlOrderBizStatus.SelectedValue == ((int)OrderBizStatus.Canceled).ToString("d") ? "3" : "2"; } }
         /// <summary>
         /// 列表页面（PC后台）
         /// </summary>
@@ -102,7 +104,7 @@ namespace PRINENOR.Modules.BrideDor.hc
             try
             {
                 string sortExpression = "Order_No ASC";
-                DataTable dtMainData = order.GetDataList(this.SqlCondition, sortExpression);
+                DataTable dtMainData = order.GetDataList(this.SqlCondition, sortExpression, this.OrderTableType);
 
                 //统计所有单子的资金总额
                 foreach (DataRow row in dtMainData.Rows)
@@ -128,7 +130,7 @@ namespace PRINENOR.Modules.BrideDor.hc
             {
                 if (actName == "CompletePageTo")
                 {
-                    this.RdCnt = order.GetDataListCnt(this.SqlCondition);
+                    this.RdCnt = order.GetDataListCnt(this.SqlCondition, this.OrderTableType);
                 }
 
 

@@ -24,11 +24,11 @@ namespace PRINENOR.Modules.BrideDor.hc
                 string sqlCondition = "Shop_Code='" + this.ShopCode + "' AND Order_Biz_Status='" + ((int)PRINENOR.Modules.BrideDor.Core.Enums.Order.OrderBizStatus.Finished).ToString("d") + "' AND Order_Type='" + ((int)PRINENOR.Modules.BrideDor.Core.Enums.Order.OrderType.Dianneixiaofei).ToString("d") + "'";
                 string sortExpression = "Order_No ASC";
                 //1.单子数
-                DataTable dtMainData = new Order().GetDataList(sqlCondition, sortExpression);
+                DataTable dtMainData = new Order().GetDataList(sqlCondition, sortExpression, "2");
                 this.TotalOrderCount = dtMainData.Rows.Count;
 
                 sqlCondition = "Shop_Code='" + this.ShopCode + "' AND Order_Biz_Status='" + ((int)PRINENOR.Modules.BrideDor.Core.Enums.Order.OrderBizStatus.Finished).ToString("d") + "' AND Order_Type='" + ((int)PRINENOR.Modules.BrideDor.Core.Enums.Order.OrderType.Dianneixiaofei).ToString("d") + "' AND Order_Date>='" + System.DateTime.Today.ToString("yyyy-MM-dd", System.Globalization.CultureInfo.InvariantCulture) + "'";
-                DataTable dtTodayOrderData = new Order().GetDataList(sqlCondition, sortExpression);
+                DataTable dtTodayOrderData = new Order().GetDataList(sqlCondition, sortExpression, "2");
                 this.TodayOrderCount = dtTodayOrderData.Rows.Count;
                 this.BeforeTodayOrderCount = this.TotalOrderCount - this.TodayOrderCount;
 

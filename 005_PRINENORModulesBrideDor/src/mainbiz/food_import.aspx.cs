@@ -480,16 +480,9 @@ namespace PRINENOR.Modules.BrideDor.mainbiz
                     }
 
                     //如果提成系数为空，那么设置为 0
-                    if (string.IsNullOrEmpty(commisionXS) && commisionType != "不计提")
+                    if (string.IsNullOrEmpty(commisionXS))
                     {
-                        if (commisionType == "按比例计提")
-                        {
-                            commisionXS = (0).ToString();
-                        }
-                        else if (commisionType == "按金额计提")
-                        {
-                            commisionXS = (0).ToString();
-                        }
+                        commisionXS = (0).ToString();
                     }
 
                     //将提成类型转换为编码

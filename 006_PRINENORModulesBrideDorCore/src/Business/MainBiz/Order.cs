@@ -956,8 +956,6 @@ namespace PRINENOR.Modules.BrideDor.Core.Business.MainBiz
                 OrderChange orderChangeBiz = new OrderChange();
                 OrderChangeInfo orderChange = orderChangeBiz.GetEntity(
                     changeID, true);
-                // The request is loaded with its items before the delete. The count check below
-                // uses that loaded list, not a fresh read.
                 if (orderChange.Biz_Status == ((int)Enums.Order.OrderChangeBizStatus.Canceled).ToString("d"))
                 {
                     errorMsg = "加菜申请已取消，不能再执行该操作！";
@@ -975,7 +973,7 @@ namespace PRINENOR.Modules.BrideDor.Core.Business.MainBiz
                 // separately. errorMsg is overwritten by each call.
                 orderChangeBiz.DeleteChargeItem(changeItemID, out errorMsg);
 
-                if (orderChange.ChangeItems.Count == 0)
+                if (orderChangeBiz.GetEntity(changeID, true).ChangeItems.Count == 0)
                 {
                     orderChangeBiz.Delete(changeID, out errorMsg);
                 }
