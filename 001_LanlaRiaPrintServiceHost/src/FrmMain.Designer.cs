@@ -218,7 +218,7 @@ namespace LanlaRia.PrintService.Host
             | System.Windows.Forms.AnchorStyles.Right)));
             this.rtbLogContent.Location = new System.Drawing.Point(3, 3);
             this.rtbLogContent.Name = "rtbLogContent";
-            this.rtbLogContent.Size = new System.Drawing.Size(830, 331);
+            this.rtbLogContent.Size = new System.Drawing.Size(629, 331);
             this.rtbLogContent.TabIndex = 0;
             this.rtbLogContent.Text = "";
             // 
