@@ -212,7 +212,7 @@ namespace LanlaRia.PrintService.Host
         {
             try
             {
-                string path = System.IO.Directory.GetCurrentDirectory();
+                string path = System.Windows.Forms.Application.StartupPath;
                 string filePath = path + "\\金鼎餐饮通打印服务程序.exe";
 
                 // Writing under HKLM needs rights to that hive. Without them this throws and the
