@@ -39,10 +39,11 @@ namespace LanlaRia.PrintService.Core
                 else if (fileInfo.Length >= 512000)
                 {
                     // Once the limit is reached, log.txt is renamed to a yyyyMMddHHmm name and the
-                    // next call starts a fresh log.txt. A second rotation within the same minute
+                    // entry is written to a fresh log.txt. A second rotation within the same minute
                     // targets an existing name, and File.Move then throws.
                     string newSystemLogFileName = strSystemLogPath + @"\" + DateTime.Now.ToString("yyyyMMddHHmm", CultureInfo.InvariantCulture) + ".txt";
                     File.Move(strSubSystemLogFile, newSystemLogFileName);
+                    WriteSystemLog(logContent);
                 }
             }
             catch (Exception ex)
@@ -84,6 +85,7 @@ namespace LanlaRia.PrintService.Core
                 {
                     string newSystemLogFileName = strSystemLogPath + @"\" + DateTime.Now.ToString("yyyyMMddHHmm", CultureInfo.InvariantCulture) + ".txt";
                     File.Move(strSubSystemLogFile, newSystemLogFileName);
+                    WritePrintLog(logContent);
                 }
             }
             catch (Exception ex)
