@@ -401,7 +401,7 @@ namespace LanlaRia.PrintService.Main.ClassLib.DataAccess.MainBiz
         private string SQL_DELETE_BY_ORDERNO = "DELETE FROM " + Tb_Prefix + "Order_Items WHERE Order_No=@Order_No";
 
         private string SQL_UPDATE = "UPDATE " + Tb_Prefix + "Order_Items SET " +
-                                "RID=@RID,Order_No=@Order_No,Item_Type=@Item_Type,Item_Code=@Item_Code,Item_Name=@Item_Name,Unit=@Unit,Price=@Price,Quantity=@Quantity,Amount=@Amount,Remark=@Remark,Waiter_Code=@Waiter_Code,Waiter_Name=@Waiter_Name" +
+                                "Order_No=@Order_No,Item_Type=@Item_Type,Item_Category=@Item_Category,Item_Code=@Item_Code,Item_Name=@Item_Name,Unit=@Unit,Price=@Price,Quantity=@Quantity,Amount=@Amount,Remark=@Remark,Waiter_Code=@Waiter_Code,Waiter_Name=@Waiter_Name,Zuofa=@Zuofa,Donate_Flag=@Donate_Flag,Is_BackProcess=@Is_BackProcess,Biz_Status=@Biz_Status,Post_Date=@Post_Date" +
                             " WHERE RID=@RID";
 
         private string SQL_GETENTITY = "SELECT * FROM " + Tb_Prefix + "Order_Items WHERE RID=@RID";
