@@ -416,7 +416,7 @@ namespace LanlaRia.PrintService.Main.ClassLib.DataAccess.MainBiz
         private string SQL_DELETE_BY_ORDERNO = "DELETE FROM " + Tb_Prefix + "Order_Remind_Msgs WHERE Order_No=@Order_No";
 
         private string SQL_UPDATE = "UPDATE " + Tb_Prefix + "Order_Remind_Msgs SET " +
-                                "RID=@RID,Order_No=@Order_No,Shop_Code=@Shop_Code,Shop_Name=@Shop_Name,Table_No=@Table_No,Order_Date=@Order_Date,Reminder_Code=@Reminder_Code,Reminder_Name=@Reminder_Name,Reminder_Type=@Reminder_Type,Remind_Date=@Remind_Date,Print_Count=@Print_Count" +
+                                "Order_No=@Order_No,Order_SequenceNo=@Order_SequenceNo,Shop_Code=@Shop_Code,Shop_Name=@Shop_Name,Table_No=@Table_No,Order_Date=@Order_Date,Reminder_Code=@Reminder_Code,Reminder_Name=@Reminder_Name,Reminder_Type=@Reminder_Type,Remind_Date=@Remind_Date,Print_Count=@Print_Count" +
                             " WHERE RID=@RID";
 
         private string SQL_GETENTITY = "SELECT * FROM " + Tb_Prefix + "Order_Remind_Msgs WHERE RID=@RID";
