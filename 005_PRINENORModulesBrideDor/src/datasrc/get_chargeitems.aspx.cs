@@ -368,7 +368,7 @@ namespace PRINENOR.Modules.BrideDor.datasrc
                         errorInfo = ex.Message;
                     }
                 }
-                return true;
+                return string.IsNullOrEmpty(errorInfo);
             }
             catch (Exception ex) { errorInfo = "执行添加时发生异常：" + ex.Message; return false; }
         }
