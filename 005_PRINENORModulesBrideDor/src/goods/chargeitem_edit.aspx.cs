@@ -433,6 +433,17 @@ namespace PRINENOR.Modules.BrideDor.goods
 
                 oldItemName = chargeItemInfo.Item_Name;
                 oldItemType = chargeItemInfo.Item_Type;
+
+                if (chargeItemInfo.Shop_Code != "000" && chargeItemInfo.Shop_Code != this.ShopCode)
+                {
+                    errorInfo = "01|您没有修改该记录的权限！";
+                    return false;
+                }
+                if (chargeItemInfo.Shop_Code == "000" && !Privilege.HasGlobalDataPrivs(this.UserID))
+                {
+                    errorInfo = "01|您没有管理全局商品/项目字典的权限！";
+                    return false;
+                }
             }
             catch (Exception ex)
             {
