@@ -128,9 +128,9 @@ namespace PRINENOR.Modules.BrideDor.goods
                     lblNote.Text = "数据文件中内容为空！";
                 }
 
-                // Loads items from all shops, so a name that exists only in another shop passes
-                // the check; the import step filters by shop and may then find no code.
-                DataTable dtProducts = new PRINENOR.Modules.BrideDor.Core.Business.Goods.ChargeItemDict().GetDataList("", "RID ASC");
+                // Limited to shared items (shop "000") and this shop's own items, the same set the
+                // import step uses.
+                DataTable dtProducts = new PRINENOR.Modules.BrideDor.Core.Business.Goods.ChargeItemDict().GetDataList("Shop_Code='000' OR Shop_Code='" + EscapeQuote(this.ShopCode) + "'", "RID ASC");
 
                 int rowNoCounter = 1;
                 foreach (DataRow dr in dtExcelData.Rows)
