@@ -262,7 +262,7 @@ namespace Web.Tests
             string page = Goods + "chargeitem_uploadpic.aspx";
             Assert.Contains("文件格式错误!", Upload(c, page, Html(c, page), "upFileObj", "a.txt", png, "Button1", "x"));
             string answer = Upload(c, page, Html(c, page), "upFileObj", "dish.png", png, "Button1", "x");
-            string file = Regex.Match(answer, @"onUploaded\('(\d+\.png)'\)").Groups[1].Value;
+            string file = Regex.Match(answer, @"onUploaded\('(\d+_\w+\.png)'\)").Groups[1].Value;
             Assert.NotEqual("", file);
             foreach (string size in new[] { "src", "s", "m", "l" })
             {

@@ -50,9 +50,9 @@ namespace PRINENOR.Modules.BrideDor.goods
             #region 保存文件
 
 
-            // The new name has one-second resolution, so two uploads in the same second take the
-            // same name and the later one overwrites.
-            fileName = DateTime.Now.ToString("yyyyMMddHHmmss", System.Globalization.CultureInfo.InvariantCulture) + "." + fileType;
+            // The new name is a one-second time stamp followed by a unique suffix, so uploads in the
+            // same second do not share a name.
+            fileName = DateTime.Now.ToString("yyyyMMddHHmmss", System.Globalization.CultureInfo.InvariantCulture) + "_" + Guid.NewGuid().ToString("N") + "." + fileType;
             string fileName_s = fileName;
 
             //生成缩略图
@@ -118,7 +118,7 @@ namespace PRINENOR.Modules.BrideDor.goods
             string scriptName = "onUploaded";
             if (!Page.ClientScript.IsStartupScriptRegistered(GetType(), scriptName))
             {
-                // The callback gets the file name with its extension, e.g. 20240510143015.jpg.
+                // The callback gets the file name with its extension, e.g. 20240510143015_<suffix>.jpg.
                 Page.ClientScript.RegisterStartupScript(GetType(), "", "<script>" + scriptName + "('" + fileName_s + "');</script>");
             }
 
