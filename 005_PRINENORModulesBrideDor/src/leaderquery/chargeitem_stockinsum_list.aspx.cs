@@ -63,9 +63,9 @@ namespace PRINENOR.Modules.BrideDor.leaderquery
                     // Check_Date<'2024-03-16'.
                     string selectEndDate = (endDate.AddDays(1D)).ToString("yyyy-MM-dd", System.Globalization.CultureInfo.InvariantCulture);
 
-                    // A strict > on the first day at midnight leaves out records stamped exactly
+                    // An inclusive >= on the first day at midnight keeps records stamped exactly
                     // at 00:00 of that day.
-                    SqlCondition += " AND Check_Date>'" + selectBeginDate + "' AND Check_Date<'" + selectEndDate + "'";
+                    SqlCondition += " AND Check_Date>='" + selectBeginDate + "' AND Check_Date<'" + selectEndDate + "'";
 
                     return;
                 }
@@ -76,7 +76,7 @@ namespace PRINENOR.Modules.BrideDor.leaderquery
                     IfSearch = true;
                     // The start date is appended as typed once it passes IsDateTime. Unlike the
                     // end date, it is not reformatted to invariant yyyy-MM-dd.
-                    SqlCondition += " AND Check_Date>'" + subtype + "'";
+                    SqlCondition += " AND Check_Date>='" + subtype + "'";
 
                     //回传
                     this.txtBeginDate.Text = subtype;
