@@ -63,9 +63,9 @@ namespace PRINENOR.Modules.BrideDor.leaderquery
                     // Check_Date<'2024-03-16'.
                     string selectEndDate = (endDate.AddDays(1D)).ToString("yyyy-MM-dd", System.Globalization.CultureInfo.InvariantCulture);
 
-                    // A strict > on the first day at midnight leaves out records stamped exactly
-                    // at 00:00 of that day.
-                    SqlCondition += " AND Check_Date>'" + selectBeginDate + "' AND Check_Date<'" + selectEndDate + "'";
+                    // The lower bound is inclusive, so records stamped exactly at 00:00 of the
+                    // first day are kept.
+                    SqlCondition += " AND Check_Date>='" + selectBeginDate + "' AND Check_Date<'" + selectEndDate + "'";
 
                     return;
                 }
@@ -74,9 +74,10 @@ namespace PRINENOR.Modules.BrideDor.leaderquery
                 if (!String.IsNullOrEmpty(subtype) && DataValidator.IsDateTime(subtype))
                 {
                     IfSearch = true;
-                    // The start date is appended as typed once it passes IsDateTime. Unlike the
-                    // end date, it is not reformatted to invariant yyyy-MM-dd.
-                    SqlCondition += " AND Check_Date>'" + subtype + "'";
+                    // The start date is reformatted to invariant yyyy-MM-dd once it passes
+                    // IsDateTime, like the end date, and the bound is inclusive.
+                    string beginDateText = DateTime.Parse(subtype).ToString("yyyy-MM-dd", System.Globalization.CultureInfo.InvariantCulture);
+                    SqlCondition += " AND Check_Date>='" + beginDateText + "'";
 
                     //回传
                     this.txtBeginDate.Text = subtype;
