@@ -123,7 +123,7 @@ namespace PRINENOR.Modules.BrideDor.leaderquery
                     // The upper bound is the day after the chosen end, compared with "<", so costs
                     // at any time on the end date are included.
                     string s_enddate = enddate.AddDays(1).ToString("yyyy-MM-dd", CultureInfo.InvariantCulture);
-                    SqlCondition += " AND Cost_Date>'" + s_begindate + "' AND Cost_Date<'" + s_enddate + "'";
+                    SqlCondition += " AND Cost_Date>='" + s_begindate + "' AND Cost_Date<'" + s_enddate + "'";
                 }
                 else
                 {
@@ -133,7 +133,7 @@ namespace PRINENOR.Modules.BrideDor.leaderquery
                     if (!string.IsNullOrEmpty(s_begindate) && DataValidator.IsDateTime(s_begindate))
                     {
                         this.IfSearch = true;
-                        SqlCondition += " AND Cost_Date>'" + s_begindate + "'";
+                        SqlCondition += " AND Cost_Date>='" + s_begindate + "'";
                         txtBeginDate.Text = s_begindate;
                     }
                     //结束日期
