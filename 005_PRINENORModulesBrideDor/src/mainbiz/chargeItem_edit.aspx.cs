@@ -507,6 +507,28 @@ namespace PRINENOR.Modules.BrideDor.mainbiz
                 return false;
             }
 
+            //00000为系统固定项目，这里不允许编辑
+            if (this.chargeItemInfo.Item_Code == "00000")
+            {
+                errorInfo = "不允许在此处编辑快速收银项目!";
+                return false;
+            }
+
+            // 当前的店长只能维护本店的，总店管理人员可以维护全局的
+            string itemShopCode = string.IsNullOrEmpty(this.chargeItemInfo.Shop_Code) ? "000" : this.chargeItemInfo.Shop_Code;
+
+            if (itemShopCode != "000" && itemShopCode != ShopCode)
+            {
+                errorInfo = "参数shopcode的值无效！";
+                return false;
+            }
+
+            if (itemShopCode == "000" && !Evvilio.CN.SysMembership.API.Privilege.HasGlobalDataPrivs(this.UserID))
+            {
+                errorInfo = "您没有管理全局菜品字典的权限！";
+                return false;
+            }
+
             // 获取菜品原有的名称和类型
             old_itemName = this.chargeItemInfo.Item_Name;
             old_itemType = this.chargeItemInfo.Item_Type;
