@@ -603,7 +603,7 @@ namespace PRINENOR.Modules.BrideDor.mainbiz
                     }
                 }
 
-                return true;
+                return string.IsNullOrEmpty(errorInfo);
             }
             catch (Exception ex)
             {
