@@ -57,7 +57,7 @@ namespace PRINENOR.Modules.BrideDor.mainbiz
                     throw new Exception("没有找到" + key + "的值！");
                 }
                 string itemKeyJson = @"""" + key + @"""";
-                string itemValueJson = @"""" + value + @"""";
+                string itemValueJson = @"""" + HttpUtility.JavaScriptStringEncode(value) + @"""";
                 listAllItemJson.Add(itemKeyJson + ":" + itemValueJson);
             }
             string[] itemsJsonArray = listAllItemJson.ToArray();
