@@ -193,7 +193,7 @@ namespace PRINENOR.Modules.BrideDor.mainbiz
         {
             if (bizStatus == ((int)Core.Enums.Order.OrderChangeBizStatus.NewApply).ToString("d"))
             {
-                return "<input type=\"button\" class=\"btn\" value=\"删除\" onclick=\"del('" + itemName + "','" + masterID + "','"+itemID+"');\" />";
+                return "<input type=\"button\" class=\"btn\" value=\"删除\" onclick=\"del('" + System.Web.HttpUtility.HtmlAttributeEncode(System.Web.HttpUtility.JavaScriptStringEncode(itemName)) + "','" + masterID + "','"+itemID+"');\" />";
             }
             else
             {
