@@ -572,7 +572,7 @@ namespace PRINENOR.Modules.BrideDor.mainbiz
                 }
 
 
-                return true;
+                return String.IsNullOrEmpty(errorInfo);
             }
             catch (Exception exp)
             {
