@@ -209,7 +209,7 @@ namespace PRINENOR.Modules.BrideDor.order
                 p_prices = Request.Form["hfPrice"].Split(',');
                 p_quantities = Request.Form["txtQuantity"].Split(',');
                 p_amounts = Request.Form["hfAmount"].Split(',');
-                p_zuofas = Request.Form["txtZuofa"].Split(',');
+                p_zuofas = Request.Form.GetValues("txtZuofa");
                 p_donates = Request.Form["hfDonate"].Split(',');
                 p_rowIDs = Request.Form["hfRowID"].Split(',');
                 p_originalFlags = Request.Form["hfOriginalFlag"].Split(',');// 是否为初始订单
