@@ -111,9 +111,11 @@ namespace PRINENOR.Modules.BrideDor.welcome
         
             
             // One charge can have several payment rows. Each row adds to the totals, and each
-            // dine-in or takeaway row adds one to the order count. For example, a dine-in bill
-            // paid 30 cash plus 20 by card gives 50 in Diannei_ConsumeAmount, a count of 2 and 30
-            // in CashAmount.
+            // dine-in or takeaway charge adds one to the order count, however many rows it has. For
+            // example, a dine-in bill paid 30 cash plus 20 by card gives 50 in
+            // Diannei_ConsumeAmount, a count of 1 and 30 in CashAmount.
+            HashSet<string> counted_qr = new HashSet<string>();
+            HashSet<string> counted_zr = new HashSet<string>();
             foreach (DataRow dr in dt.Rows)
             {
                 decimal pay_amount = Convert.ToDecimal(dr["PayAmount"]);
@@ -137,12 +139,14 @@ namespace PRINENOR.Modules.BrideDor.welcome
                     else if (order_type == OrderType.Dianneixiaofei.ToString("d"))
                     {
                         statInfo_qr.Diannei_ConsumeAmount += pay_amount;
-                        statInfo_qr.Diannei_kaidan_Quantity += 1;
+                        if (counted_qr.Add(dr["Charge_ID"].ToString()))
+                            statInfo_qr.Diannei_kaidan_Quantity += 1;
                     }
                     else if (order_type == OrderType.Waimai.ToString("d"))
                     {
                         statInfo_qr.Waimai_ConsumeAmount += pay_amount;
-                        statInfo_qr.Waimai_kaidan_Quantity += 1;
+                        if (counted_qr.Add(dr["Charge_ID"].ToString()))
+                            statInfo_qr.Waimai_kaidan_Quantity += 1;
                     }
 
                     //现金
@@ -256,12 +260,14 @@ namespace PRINENOR.Modules.BrideDor.welcome
                     else if (order_type == OrderType.Dianneixiaofei.ToString("d"))
                     {
                         statInfo_zr.Diannei_ConsumeAmount += pay_amount;
-                        statInfo_zr.Diannei_kaidan_Quantity += 1;
+                        if (counted_zr.Add(dr["Charge_ID"].ToString()))
+                            statInfo_zr.Diannei_kaidan_Quantity += 1;
                     }
                     else if (order_type == OrderType.Waimai.ToString("d"))
                     {
                         statInfo_zr.Waimai_ConsumeAmount += pay_amount;
-                        statInfo_zr.Waimai_kaidan_Quantity += 1;
+                        if (counted_zr.Add(dr["Charge_ID"].ToString()))
+                            statInfo_zr.Waimai_kaidan_Quantity += 1;
                     }
 
                     //现金
