@@ -185,9 +185,9 @@ namespace PRINENOR.Modules.BrideDor.Core.Business.Charge
                     errorMsg = "该记录不存在或已经删除！";
                     return false;
                 }
-                // Only a bill already marked Canceled is refused here. A reversal bill itself has
-                // Normal status and is not caught by this check.
-                if (entityOld.Bill_Status == ((int)BillStatus.Canceled).ToString("d"))
+                // A bill already marked Canceled is refused here, and so is a reversal bill itself,
+                // which has Normal status but the reversal type.
+                if (entityOld.Bill_Status == ((int)BillStatus.Canceled).ToString("d") || entityOld.Bill_Type == ((int)BillType.CXBill).ToString("d"))
                 {
                     errorMsg = "该单已经撤销过，不能再次撤销！";
                     return false;
