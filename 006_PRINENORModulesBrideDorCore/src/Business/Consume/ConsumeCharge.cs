@@ -1051,6 +1051,11 @@ namespace PRINENOR.Modules.BrideDor.Core.Business.Consume
                     errorMsg = "该单已经撤销过，不能再次撤销！";
                     return false;
                 }
+                if (chargeInfo.Bill_Type == ((int)Enums.BillType.CXBill).ToString("d"))
+                {
+                    errorMsg = "该单为撤单记录，不能撤销！";
+                    return false;
+                }
                 // The reversal must be made by the shop that made the charge. Table locking below
                 // relies on this shopCode matching the bill.
                 if (shopCode != chargeInfo.Shop_Code)
@@ -1100,7 +1105,10 @@ namespace PRINENOR.Modules.BrideDor.Core.Business.Consume
                 int donatePoints = 0;
                 if (chargeInfo.Customer_Type == ((int)Enums.ConsumeCharge.CustomerType.Member).ToString("d"))
                 {
-                    donatePoints = chargeInfo.Donate_Points;
+                    if (chargeInfo.Charge_Biz_Type != ((int)Enums.ConsumeCharge.ChargeBizType.NormalPointConsumeCharge).ToString("d"))
+                    {
+                        donatePoints = chargeInfo.Donate_Points;
+                    }
                     //1.检查会员信息是否存在
                     PRINENOR.Modules.BrideDor.Core.Model.MemberBasicInfo memberBasicInfo 
                         = new Member().GetEntity(chargeInfo.MemberID);
