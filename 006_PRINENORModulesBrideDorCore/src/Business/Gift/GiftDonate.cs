@@ -98,6 +98,10 @@ namespace PRINENOR.Modules.BrideDor.Core.Business.Gift
                             for (int i = 0; i < entity.DonateItems.Count; i++)
                             {
                                 #region 未删除的时候作为赠送出库到会员明细一条记录
+                                if (entity.DonateItems[i].Item_Type != ((int)ChargeItemType.Product).ToString())
+                                {
+                                    continue;
+                                }
                                 string thisItemType = entity.DonateItems[i].Item_Name;
                                 string thisItemCode = entity.DonateItems[i].Item_Code;
                                 string thisUnit = entity.DonateItems[i].Unit;
