@@ -124,9 +124,9 @@ namespace PRINENOR.Modules.BrideDor.Core.Business.Goods
                 #region 设置分类代码
                 if (autoCreateCategoryCode)
                 {
-                    // Unlike Add, the maximum here comes only from rows whose Item_Type is the
-                    // numeric Food value. Food codes therefore follow their own sequence.
-                    categoryCode = DBUtils.GetMaxValue(DBConfig.Tb_Prefix + "ChargeItem_Category_Dict", "Category_Code", "Item_Type='" + ((int)ChargeItemType.Food).ToString("d") + "'", true).ToString();
+                    // As in Add, the maximum comes from all categories except the '0999' row,
+                    // since food and non-food codes share one code range.
+                    categoryCode = DBUtils.GetMaxValue(DBConfig.Tb_Prefix + "ChargeItem_Category_Dict", "Category_Code", "Category_Code<>'0999'", true).ToString();
                     categoryCode = categoryCode.PadLeft(4, '0');
                     entity.Category_Code = categoryCode;
                 }
