@@ -15,6 +15,7 @@ namespace PRINENOR.Modules.BrideDor.Core.Business.MainBiz
     {
         private const string CODE_PATH = "Core.Appointment.";
         private DataAccess.MainBiz.Appointment appointmentObj;
+        private static readonly object addLock = new object();
 
         
         public Appointment()
@@ -25,77 +26,83 @@ namespace PRINENOR.Modules.BrideDor.Core.Business.MainBiz
         #region 数据操作方法（增、删、改）
 
         /// <summary>
-        /// All entries are checked before any insert. The first table already booked for the same
-        /// shop, date and time slot stops the whole batch with a message, and nothing is written.
+        /// All entries are checked before any insert, one batch at a time. The first table already
+        /// booked, or listed twice, for the same shop, date and time slot stops the whole batch with
+        /// a message, and nothing is written.
         /// </summary>
         public bool Add(List<Model.MainBiz.AppointmentInfo> entityList, out string errorMsg,params object[] args)
         {
             errorMsg = null;
-            //判断是否已存在
-            foreach(Model.MainBiz.AppointmentInfo entity in entityList)
+            lock (addLock)
             {
-                // This check runs outside the transaction below.
-                if (appointmentObj.Exists(entity.Shop_Code, entity.Table_No,entity.Appointment_Date,entity.Appointment_Timespan))
+                HashSet<string> seenSlots = new HashSet<string>();
+                //判断是否已存在
+                foreach(Model.MainBiz.AppointmentInfo entity in entityList)
                 {
-                    // The date uses the invariant culture, so the message text does not change
-                    // with the machine's regional settings. The time slot is shown as its display
-                    // text, not its stored value.
-                    errorMsg = entity.Appointment_Date.ToString("yyyy-MM-dd", CultureInfo.InvariantCulture) + " " +  Enums.AppointmentConverter.TimespanConverter.Convert_Value_ToText(entity.Appointment_Timespan) + " " + entity.Table_No + "号台 已被预订过！";
-                    return false;
-                }
+                    // This check runs outside the transaction below.
+                    if (!seenSlots.Add(entity.Shop_Code + "|" + entity.Table_No + "|" + entity.Appointment_Date.ToString("yyyy-MM-dd", CultureInfo.InvariantCulture) + "|" + entity.Appointment_Timespan)
+                        || appointmentObj.Exists(entity.Shop_Code, entity.Table_No,entity.Appointment_Date,entity.Appointment_Timespan))
+                    {
+                        // The date uses the invariant culture, so the message text does not change
+                        // with the machine's regional settings. The time slot is shown as its display
+                        // text, not its stored value.
+                        errorMsg = entity.Appointment_Date.ToString("yyyy-MM-dd", CultureInfo.InvariantCulture) + " " +  Enums.AppointmentConverter.TimespanConverter.Convert_Value_ToText(entity.Appointment_Timespan) + " " + entity.Table_No + "号台 已被预订过！";
+                        return false;
+                    }
 
-            }
-            try
-            {
+                }
                 try
                 {
-                    using (TransactionWrapper transactionWrapper = new TransactionWrapper())
+                    try
                     {
-                        try
+                        using (TransactionWrapper transactionWrapper = new TransactionWrapper())
                         {
-
-                            // The inserts share one transaction so the batch is all-or-nothing.
-                            transactionWrapper.BeginTrans();
-
-                            foreach(Model.MainBiz.AppointmentInfo entity in entityList)
+                            try
                             {
-                                // A failed insert returns false before Complete is reached, so the
-                                // batch is not committed here.
-                                if (!appointmentObj.Insert(entity, transactionWrapper.Transaction))
+
+                                // The inserts share one transaction so the batch is all-or-nothing.
+                                transactionWrapper.BeginTrans();
+
+                                foreach(Model.MainBiz.AppointmentInfo entity in entityList)
                                 {
-                                    errorMsg = "添加预订记录失败！";
-                                    return false;
+                                    // A failed insert returns false before Complete is reached, so the
+                                    // batch is not committed here.
+                                    if (!appointmentObj.Insert(entity, transactionWrapper.Transaction))
+                                    {
+                                        errorMsg = "添加预订记录失败！";
+                                        return false;
+                                    }
                                 }
+
+
+                                //transactionWrapper.Complete()会提交事务
+                                transactionWrapper.Complete();
+                                return true;
                             }
-
-
-                            //transactionWrapper.Complete()会提交事务
-                            transactionWrapper.Complete();
-                            return true;
+                            catch (Exception)
+                            {
+                                // Rollback comes before rethrow so a partly inserted batch is not left
+                                // open. The two outer catches each add a prefix, so the caller sees
+                                // "Core.Appointment.Appointment.Add(...):Core.Appointment.Order.Add(...):"
+                                // followed by the inner message.
+                                transactionWrapper.Rollback();
+                                throw;
+                            }
+                            finally
+                            {
+                                transactionWrapper.Dispose();
+                            }
                         }
-                        catch (Exception)
-                        {
-                            // Rollback comes before rethrow so a partly inserted batch is not left
-                            // open. The two outer catches each add a prefix, so the caller sees
-                            // "Core.Appointment.Appointment.Add(...):Core.Appointment.Order.Add(...):"
-                            // followed by the inner message.
-                            transactionWrapper.Rollback();
-                            throw;
-                        }
-                        finally
-                        {
-                            transactionWrapper.Dispose();
-                        }
+                    }
+                    catch (Exception ex)
+                    {
+                        throw new Exception(CODE_PATH + "Order.Add(...):" + ex.Message);
                     }
                 }
                 catch (Exception ex)
                 {
-                    throw new Exception(CODE_PATH + "Order.Add(...):" + ex.Message);
+                    throw new Exception(CODE_PATH + "Appointment.Add(...):" + ex.Message);
                 }
-            }
-            catch (Exception ex)
-            {
-                throw new Exception(CODE_PATH + "Appointment.Add(...):" + ex.Message);
             }
         }
         
