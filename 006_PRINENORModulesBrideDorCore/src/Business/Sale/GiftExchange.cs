@@ -144,6 +144,11 @@ namespace PRINENOR.Modules.BrideDor.Core.Business.Sale
                             decimal amount;
                             for (int i = 0; i < entity.Gifts.Count; i++)
                             {
+                                // Only product-type gifts go on the stock-out bill.
+                                if (entity.Gifts[i].Item_Type != ((int)ChargeItemType.Product).ToString("d"))
+                                {
+                                    continue;
+                                }
                                 item_Name = entity.Gifts[i].Item_Name;
                                 item_Code = entity.Gifts[i].Item_Code;
                                 unit = entity.Gifts[i].Unit;
@@ -299,6 +304,14 @@ namespace PRINENOR.Modules.BrideDor.Core.Business.Sale
                 if (shopCode != giftExchangeInfo.Shop_Code)
                 {
                     errorMsg = "不能跨店撤单！";
+                    return false;
+                }
+
+                // A bill that is already cancelled, or is itself a reversal, cannot be reversed.
+                if (giftExchangeInfo.Bill_Status == ((int)BillStatus.Canceled).ToString("d")
+                    || giftExchangeInfo.Bill_Type == ((int)BillType.CXBill).ToString("d"))
+                {
+                    errorMsg = "该单据已经撤单或本身为撤单，不能再次撤单！";
                     return false;
                 }
 
