@@ -122,7 +122,7 @@ namespace PRINENOR.Modules.BrideDor.Core.DataAccess.Basic
                     SQLHelper.MakeInParam("@Table_No",SqlDbType.VarChar, key),
                     SQLHelper.MakeInParam("@Table_Biz_Status",SqlDbType.VarChar, value)
                 };
-                Int32 r = SQLHelper.ExecuteNonQuery(Config.DBConfig.ConnectionString, CommandType.Text, SQL_UPDATE_BIZ_STATUS, parms);
+                Int32 r = SQLHelper.ExecuteNonQuery(trans, CommandType.Text, SQL_UPDATE_BIZ_STATUS, parms);
                 return (r > 0) ? true : false;
             }
             catch (Exception ex)
@@ -160,7 +160,7 @@ namespace PRINENOR.Modules.BrideDor.Core.DataAccess.Basic
                     SQLHelper.MakeInParam("@Table_No",SqlDbType.VarChar, tableNo),
                     SQLHelper.MakeInParam("@Order_No",SqlDbType.VarChar, orderNo)
                 };
-                Int32 r = SQLHelper.ExecuteNonQuery(Config.DBConfig.ConnectionString, CommandType.Text, SQL_UPDATE_ORDERNO, parms);
+                Int32 r = SQLHelper.ExecuteNonQuery(trans, CommandType.Text, SQL_UPDATE_ORDERNO, parms);
                 return (r > 0) ? true : false;
             }
             catch (Exception ex)
@@ -181,7 +181,7 @@ namespace PRINENOR.Modules.BrideDor.Core.DataAccess.Basic
                     SQLHelper.MakeInParam("@Order_No",SqlDbType.VarChar, orderNo),
                     SQLHelper.MakeInParam("@Table_Biz_Status",SqlDbType.VarChar, tableBizStatus)
                 };
-                Int32 r = SQLHelper.ExecuteNonQuery(Config.DBConfig.ConnectionString, CommandType.Text, SQL_BIND_ORDERNO, parms);
+                Int32 r = SQLHelper.ExecuteNonQuery(trans, CommandType.Text, SQL_BIND_ORDERNO, parms);
                 return (r > 0) ? true : false;
             }
             catch (Exception ex)
