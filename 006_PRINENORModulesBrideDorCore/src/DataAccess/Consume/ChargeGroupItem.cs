@@ -24,7 +24,7 @@ namespace PRINENOR.Modules.BrideDor.Core.DataAccess.Consume
         #region 定义Sql和存储过程名称
         private string SQL_INSERT = "INSERT INTO "+Tb_Prefix+"Charge_Group_Items(MasterID,Item_Type,Item_Category,Item_Code,Item_Name,Unit,Price,Quantity)VALUES(@MasterID,@Item_Type,@Item_Category,@Item_Code,@Item_Name,@Unit,@Price,@Quantity)";//插入记录的Sql语句
         private string SQL_DELETE_BY_MASTERID = "DELETE FROM " + Tb_Prefix + "Charge_Group_Items WHERE MasterID=@MasterID";//删除记录的Sql语句
-        private string SQL_UPDATE = "UPDATE " + Tb_Prefix + "Charge_Group_Items SET RID=@RID,MasterID=@MasterID,Item_Type=@Item_Type,Item_Code=@Item_Code,Item_Name=@Item_Name,Unit=@Unit,Price=@Price,Quantity=@Quantity WHERE RID=@RID";//更新记录的Sql语句
+        private string SQL_UPDATE = "UPDATE " + Tb_Prefix + "Charge_Group_Items SET MasterID=@MasterID,Item_Type=@Item_Type,Item_Category=@Item_Category,Item_Code=@Item_Code,Item_Name=@Item_Name,Unit=@Unit,Price=@Price,Quantity=@Quantity WHERE RID=@RID";//更新记录的Sql语句
         private string SQL_GETENTITY = "SELECT * FROM " + Tb_Prefix + "Charge_Group_Items WHERE RID=@RID";//查询单条记录的Sql语句
         private string SQL_EXISTS_BY_ID = "SELECT * FROM " + Tb_Prefix + "Charge_Group_Items WHERE RID=@RID";
         private string SQL_EXISTS_BY_NAME = "SELECT * FROM "+Tb_Prefix+"Charge_Group_Items WHERE Item_Name=@Item_Name";//判断同名记录是否存在
