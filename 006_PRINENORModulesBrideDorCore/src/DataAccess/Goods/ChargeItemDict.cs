@@ -242,7 +242,7 @@ namespace PRINENOR.Modules.BrideDor.Core.DataAccess.Goods
 		private string SQL_EXISTS_BY_NAME = "SELECT * FROM " + Tb_Prefix + "ChargeItem_Dict WHERE Item_Name=@Item_Name";
 		private string SQL_GETLIST = "SELECT * FROM (SELECT dict.*,cat.Category_Name FROM "+Tb_Prefix+"ChargeItem_Dict dict LEFT JOIN "+Tb_Prefix+"ChargeItem_Category_Dict cat on dict.Category_Code=cat.Category_Code) AS T";
 		private string SQL_GET_TOPX_LIST = "SELECT TOP {0} * FROM " + Tb_Prefix + "ChargeItem_Dict";
-		private string SQL_GETLIST_CNT = "SELECT COUNT(*) FROM " + Tb_Prefix + "ChargeItem_Dict";
+		private string SQL_GETLIST_CNT = "SELECT COUNT(*) FROM {0}";
 		private string SQL_GETLIST_FOR_ORDERPOST = "SELECT * FROM " + Tb_Prefix + "ChargeItem_Dict";//点菜模块获取项目列表
 		/// <summary>
 		/// {0}=取几条，{1}=sql过滤条件，@Local_Shop_Code=shopCode
