@@ -18,7 +18,7 @@ namespace PRINENOR.Modules.BrideDor.Core.DataAccess.MainBiz
 		#region SQL语句
 		private string SQL_INSERT = "INSERT INTO "+Tb_Prefix+"Comment_Master(Shop_Code,Order_No,Order_SequenceNo,Table_No,Post_Date,Customer_Name,MobileNo,Comment_Score,Comment_Service,Comment_Waittime,Comment_Content,Comment_IP)VALUES(@Shop_Code,@Order_No,@Order_SequenceNo,@Table_No,@Post_Date,@Customer_Name,@MobileNo,@Comment_Score,@Comment_Service,@Comment_Waittime,@Comment_Content,@Comment_IP);SELECT SCOPE_IDENTITY() AS ID";
 		private string SQL_DELETE = "DELETE FROM "+Tb_Prefix+"Comment_Master WHERE RID=@RID";
-		private string SQL_UPDATE = "UPDATE "+Tb_Prefix+"Comment_Master SET Shop_Code=@Shop_Code,Post_Date=@Post_Date,Customer_Name=@Customer_Name,MobileNo=@MobileNo,Comment_Score=@Comment_Score,Comment_Service=@Comment_Service,Comment_Content=@Comment_Content,Comment_IP=@Comment_IP WHERE RID=@RID";
+		private string SQL_UPDATE = "UPDATE "+Tb_Prefix+"Comment_Master SET Shop_Code=@Shop_Code,Post_Date=@Post_Date,Customer_Name=@Customer_Name,MobileNo=@MobileNo,Comment_Score=@Comment_Score,Comment_Service=@Comment_Service,Comment_Waittime=@Comment_Waittime,Comment_Content=@Comment_Content,Comment_IP=@Comment_IP WHERE RID=@RID";
 		private string SQL_GETENTITY = "SELECT * FROM "+Tb_Prefix+"Comment_Master WHERE RID=@RID";
         private string SQL_GETENTITY_BY_ORDERNO = "SELECT * FROM " + Tb_Prefix + "Comment_Master WHERE Order_No=@Order_No";
 		private string SQL_EXISTS_BY_ID = "SELECT * FROM "+Tb_Prefix+"Comment_Master WHERE RID=@RID";
