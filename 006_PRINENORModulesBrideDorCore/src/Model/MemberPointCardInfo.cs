@@ -59,7 +59,14 @@ namespace PRINENOR.Modules.BrideDor.Core.Model
 
         public string PointCard_ID
         {
-            get { return _PointCard_ID; }
+            get
+            {
+                if (_PointCard_ID == null)
+                {
+                    return String.Empty;
+                }
+                return _PointCard_ID;
+            }
             set { _PointCard_ID = value; }
         }
 
