@@ -18,7 +18,7 @@ namespace PRINENOR.Modules.BrideDor.WebBase
         private SystemConfig _SystemConfig;
         protected SystemConfig SystemConfig{get{return this._SystemConfig;}}
         string shopCode="001";
-        protected string ShopCode
+        protected virtual string ShopCode
         {
             get
             {
@@ -38,7 +38,7 @@ namespace PRINENOR.Modules.BrideDor.WebBase
             base.OnInit(e);
 
             
-            string jsBlock = "var pageName='" + this.Request.CurrentExecutionFilePath + "';" + "var global_shop_code='" + this.shopCode + "';";
+            string jsBlock = "var pageName='" + this.Request.CurrentExecutionFilePath + "';" + "var global_shop_code='" + this.ShopCode + "';";
             this.Page.ClientScript.RegisterStartupScript(
                 this.GetType(), Guid.NewGuid().ToString(), jsBlock, true);
 
@@ -97,7 +97,7 @@ namespace PRINENOR.Modules.BrideDor.WebBase
         protected string UserID { get { return this.userID; } }
         protected string EmployeeID { get { return this.employeeID; } }
         protected string EmployeeName { get { return this.employeeName; } }
-        protected string ShopCode { get { return this.shopCode; } }
+        protected override string ShopCode { get { return this.shopCode; } }
         protected string ShopName { get { return this.shopName; } }
 
         protected override void OnInit(EventArgs e)
