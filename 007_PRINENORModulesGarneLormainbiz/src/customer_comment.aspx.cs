@@ -194,7 +194,13 @@ namespace PRINENOR.Modules.GarneLor.mainbiz
             newInfo.Post_Date = DateTime.Now;
             newInfo.Customer_Name = sCustomerName;
             newInfo.MobileNo = sMobileNo;
-            newInfo.Comment_Score= int.Parse(sScore);
+            int score;
+            if (!int.TryParse(sScore, out score))
+            {
+                errorInfo = "数据赋值及校验失败：“评分”无效!";
+                return false;
+            }
+            newInfo.Comment_Score= score;
             newInfo.Comment_Service = sService;//服务是否满意
             newInfo.Comment_Waittime = sWaittime;// 等餐时间
             newInfo.Comment_Content = sRemark;
