@@ -140,7 +140,7 @@ namespace PRINENOR.Modules.GarneLor.mainbiz
                 string[] hfPrice = Request.Form["hfPrice"].Split(',');
                 string[] txtQuantity = Request.Form["txtQuantity"].Split(',');
                 string[] hfAmount = Request.Form["hfAmount"].Split(',');
-                string[] txtZuofa = Request.Form["txtZuofa"].Split(',');
+                string[] txtZuofa = Request.Form.GetValues("txtZuofa");
                 string[] hfDonate = Request.Form["hfDonate"].Split(',');
 
                 OrderItemInfo orderItem = null;
