@@ -59,7 +59,8 @@ namespace PRINENOR.Modules.GarneLor.mainbiz
 
                 orderInfo = this.order.GetEntity(tableInfo.Order_No, true);
                 if (orderInfo != null
-                    && !string.IsNullOrEmpty(orderInfo.Order_No))
+                    && !string.IsNullOrEmpty(orderInfo.Order_No)
+                    && orderInfo.Order_No == tableAndOrderCookie["OrderNo"])
                 {
                     hfKey.Value = orderInfo.Order_No;
                     hfTableNo.Value = orderInfo.Table_No;
