@@ -139,7 +139,6 @@ namespace PRINENOR.Modules.GarneLor.mainbiz
                 string price = this.Request.Form["hfPrice"];
                 string quantity = this.Request.Form["txtQuantity"];
                 string amount = this.Request.Form["hfAmount"];
-                string remarks = this.Request.Form["txtZuofa"];
                 string donateFlags = this.Request.Form["hfDonate"];
                 string totalAmount = this.Request.Form["hfTotalAmount"];
 
@@ -151,7 +150,7 @@ namespace PRINENOR.Modules.GarneLor.mainbiz
                 string[] prices = price.Split(',');
                 string[] quantities = quantity.Split(',');
                 string[] amounts = amount.Split(',');
-                string[] remarksTexts = remarks.Split(',');
+                string[] remarksTexts = this.Request.Form.GetValues("txtZuofa");
                 string[] donateFlagss = donateFlags.Split(',');
 
                 OrderItemInfo item = null;
