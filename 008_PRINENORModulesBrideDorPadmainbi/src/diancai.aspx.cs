@@ -365,28 +365,18 @@ namespace PRINENOR.Modules.BrideDorPad.mainbiz
                 waiterCode = EmployeeID;
 
                 //获取订单详情表传入的数据
-                itemType = Request.Form["hfItemType2"];
-                itemCategory = Request.Form["hfItemCategory2"];
-                itemName = Request.Form["hfItemName2"];
-                itemCode = Request.Form["hfItemCode2"];
-                unit = Request.Form["hfUnit2"];
-                price = Request.Form["hfPrice2"];
-                quantity = Request.Form["txtQuantity2"];
-                amount = Request.Form["hfAmount2"];
-                zuofa = Request.Form["txtZuofa2"];
-                donateFlag = Request.Form["hfDonate2"];
                 totalAmount = Request.Form["hfTotalAmount2"];
 
-                string[] itemType2 = itemType.Split(',');
-                string[] itemCategory2 = itemCategory.Split(',');
-                string[] itemName2 = itemName.Split(',');
-                string[] itemCode2 = itemCode.Split(',');
-                string[] unit2 = unit.Split(',');
-                string[] price2 = price.Split(',');
-                string[] quantity2 = quantity.Split(',');
-                string[] amount2 = amount.Split(',');
-                string[] zuofa2 = zuofa.Split(',');
-                string[] donateFlag2 = donateFlag.Split(',');
+                string[] itemType2 = Request.Form.GetValues("hfItemType2");
+                string[] itemCategory2 = Request.Form.GetValues("hfItemCategory2");
+                string[] itemName2 = Request.Form.GetValues("hfItemName2");
+                string[] itemCode2 = Request.Form.GetValues("hfItemCode2");
+                string[] unit2 = Request.Form.GetValues("hfUnit2");
+                string[] price2 = Request.Form.GetValues("hfPrice2");
+                string[] quantity2 = Request.Form.GetValues("txtQuantity2");
+                string[] amount2 = Request.Form.GetValues("hfAmount2");
+                string[] zuofa2 = Request.Form.GetValues("txtZuofa2");
+                string[] donateFlag2 = Request.Form.GetValues("hfDonate2");
 
                 OrderItemInfo orderItemInfo = null;
 
