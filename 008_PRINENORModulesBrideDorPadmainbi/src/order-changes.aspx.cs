@@ -266,7 +266,7 @@ namespace PRINENOR.Modules.BrideDorPad.mainbiz
         {
             if (bizStatus == ((int)OrderChangeBizStatus.NewApply).ToString("d"))
             {
-                return "<input type=\"button\" class=\"btn\" value=\"删除\" onclick=\"del('" + itemName + "','"+ masterID +"','" + itemID + "');\" />";
+                return "<input type=\"button\" class=\"btn\" value=\"删除\" onclick=\"del('" + HttpUtility.HtmlAttributeEncode(HttpUtility.JavaScriptStringEncode(itemName)) + "','"+ masterID +"','" + itemID + "');\" />";
             }
 
             return "";
