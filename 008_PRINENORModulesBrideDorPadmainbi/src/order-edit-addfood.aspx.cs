@@ -300,24 +300,22 @@ namespace PRINENOR.Modules.BrideDorPad.mainbiz
             {
                 string itemTypes = Request.Form["hfItemType2"];
                 string itemCategories = Request.Form["hfItemCategory2"];
-                string itemNames = Request.Form["hfItemName2"];
                 string itemCodes = Request.Form["hfItemCode2"];
                 string unites = Request.Form["hfUnit2"];
                 string prices = Request.Form["hfPrice2"];
                 string quantities = Request.Form["txtQuantity2"];
                 string amounts = Request.Form["hfAmount2"];
-                string zuofas = Request.Form["txtZuofa2"];
                 string donateFlags = Request.Form["hfDonate2"];
 
                 string[] aItemTypes = itemTypes.Split(',');
                 string[] aItemCategories = itemCategories.Split(',');
-                string[] aItemNames = itemNames.Split(',');
+                string[] aItemNames = Request.Form.GetValues("hfItemName2");
                 string[] aItemCodes = itemCodes.Split(',');
                 string[] aUnites = unites.Split(',');
                 string[] aPrices = prices.Split(',');
                 string[] aQuantities = quantities.Split(',');
                 string[] aAmounts = amounts.Split(',');
-                string[] aZuofas = zuofas.Split(',');
+                string[] aZuofas = Request.Form.GetValues("txtZuofa2");
                 string[] aDonateFlags = donateFlags.Split(',');
 
                 // 赋值
