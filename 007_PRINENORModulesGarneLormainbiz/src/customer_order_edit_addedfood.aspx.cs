@@ -122,7 +122,7 @@ namespace PRINENOR.Modules.GarneLor.mainbiz
                 string[] arPrices = Request.Form["hfPrice"].Split(',');
                 string[] arQuantities = Request.Form["txtQuantity"].Split(',');
                 string[] arAmounts = Request.Form["hfAmount"].Split(',');
-                string[] arZuofa = Request.Form["txtZuofa"].Split(',');
+                string[] arZuofa = Request.Form.GetValues("txtZuofa");
 
                 string CaipinAmount = Request.Form["hfTotalAmount"];
 

@@ -98,7 +98,6 @@ namespace PRINENOR.Modules.GarneLor.mainbiz
             string hfPrice = string.Empty;
             string txtQuantity = string.Empty;
             string hfAmount = string.Empty;
-            string txtZuofa = string.Empty;
             string hfDonate = string.Empty;
             string hfTotalAmount = string.Empty;
             try
@@ -121,7 +120,6 @@ namespace PRINENOR.Modules.GarneLor.mainbiz
                 hfPrice = Request.Form["hfPrice"];
                 txtQuantity = Request.Form["txtQuantity"];
                 hfAmount = Request.Form["hfAmount"];
-                txtZuofa = Request.Form["txtZuofa"];
                 hfDonate = Request.Form["hfDonate"];
                 hfTotalAmount = Request.Form["hfTotalAmount"];
 
@@ -133,7 +131,7 @@ namespace PRINENOR.Modules.GarneLor.mainbiz
                 string[] aryPrice = hfPrice.Split(',');
                 string[] aryQuantity = txtQuantity.Split(',');
                 string[] aryAmount = hfAmount.Split(',');
-                string[] aryZuofa = txtZuofa.Split(',');
+                string[] aryZuofa = Request.Form.GetValues("txtZuofa");
                 string[] aryDonate = hfDonate.Split(',');
 
                 OrderItemInfo orderItem = null;

@@ -177,7 +177,6 @@ namespace PRINENOR.Modules.GarneLor.mainbiz
                 string prices = Request.Form["hfPrice"];
                 string quantities = Request.Form["txtQuantity"];
                 string amounts = Request.Form["hfAmount"];
-                string zuofas = Request.Form["txtZuofa"];
                 string donates = Request.Form["hfDonate"];
                 string rowIDs = Request.Form["hfRowID"];
                 string originalFlags = Request.Form["hfOriginalFlag"];
@@ -196,7 +195,7 @@ namespace PRINENOR.Modules.GarneLor.mainbiz
                 string[] iPrices = prices.Split(',');
                 string[] iQuantities = quantities.Split(',');
                 string[] iAmounts = amounts.Split(',');
-                string[] iZuofa = zuofas.Split(',');
+                string[] iZuofa = Request.Form.GetValues("txtZuofa");
                 string[] iDonates = donates.Split(',');
                 string[] rIDs = rowIDs.Split(',');
                 string[] oriFlags = originalFlags.Split(',');

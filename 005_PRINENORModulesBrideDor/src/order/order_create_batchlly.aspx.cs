@@ -133,7 +133,6 @@ namespace PRINENOR.Modules.BrideDor.order
                 string hfPrice = Request.Form["hfPrice"];
                 string txtQuantity = Request.Form["txtQuantity"];
                 string hfAmount = Request.Form["hfAmount"];
-                string txtZuofa = Request.Form["txtZuofa"];
                 string hfDonate = Request.Form["hfDonate"];
 
                 #region 检验前端传到后端的总金额是否跟后端计算的总金额一致
@@ -149,7 +148,7 @@ namespace PRINENOR.Modules.BrideDor.order
                 string[] priceArr = hfPrice.Split(',');
                 string[] quantityArr = txtQuantity.Split(',');
                 string[] amountArr = hfAmount.Split(',');
-                string[] zuofaArr = txtZuofa.Split(',');
+                string[] zuofaArr = Request.Form.GetValues("txtZuofa");
                 string[] donateArr = hfDonate.Split(',');
 
                 OrderItemInfo orderItemsInfo = null;

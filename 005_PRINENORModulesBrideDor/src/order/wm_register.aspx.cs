@@ -112,7 +112,6 @@ namespace PRINENOR.Modules.BrideDor.order
                 string hfPrice = Request.Form["hfPrice"];
                 string txtQuantity = Request.Form["txtQuantity"];
                 string hfAmount = Request.Form["hfAmount"];
-                string txtZuofa = Request.Form["txtZuofa"];
 
                 #region 检验前端传到后端的总金额是否跟后端计算的总金额一致
                 string hfTotalAmount = Request.Form["hfTotalAmount"];
@@ -126,7 +125,7 @@ namespace PRINENOR.Modules.BrideDor.order
                 string[] priceArr = hfPrice.Split(',');
                 string[] quantityArr = txtQuantity.Split(',');
                 string[] amountArr = hfAmount.Split(',');
-                string[] zuofaArr = txtZuofa.Split(',');
+                string[] zuofaArr = Request.Form.GetValues("txtZuofa");
 
                 OrderItemInfo orderItemsInfo = null;
 
