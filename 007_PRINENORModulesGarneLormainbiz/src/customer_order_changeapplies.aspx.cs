@@ -267,7 +267,7 @@ namespace PRINENOR.Modules.GarneLor.mainbiz
         {
             if (bizStatus == ((int)OrderChangeBizStatus.NewApply).ToString("d"))
             {
-                return "<input type=\"button\" class=\"btn\" value=\"删除\" onclick=\"del('" + itemName + "'"
+                return "<input type=\"button\" class=\"btn\" value=\"删除\" onclick=\"del('" + HttpUtility.HtmlAttributeEncode(HttpUtility.JavaScriptStringEncode(itemName)) + "'"
                                     + ",'" + masterID + "','" + itemID + "');\" />";
             }
             else
