@@ -206,7 +206,7 @@ namespace PRINENOR.Modules.BrideDor.Core.Business.Gift
                     errorMsg = "该记录不存在或已经删除！";
                     return false;
                 }
-                if (entity.Bill_Status == ((int)BillStatus.Canceled).ToString())
+                if (entity.Bill_Status == ((int)BillStatus.Canceled).ToString() || entity.Bill_Type == ((int)BillType.CXBill).ToString())
                 {
                     errorMsg = "该单已经撤销过，不能再次撤销！";
                     return false;

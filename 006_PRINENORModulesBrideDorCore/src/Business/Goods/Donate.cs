@@ -349,10 +349,9 @@ namespace PRINENOR.Modules.BrideDor.Core.Business.Goods
                     return false;
                 }
 
-                // A bill already marked Canceled cannot be reversed a second time. The reversal
-                // row itself is saved with Normal status, so this check looks only at the
-                // original.
-                if (masterBill.Bill_Status == ((int)BillStatus.Canceled).ToString())
+                // A bill already marked Canceled cannot be reversed a second time, and neither can
+                // the reversal row itself, which is saved with Normal status but the reversal type.
+                if (masterBill.Bill_Status == ((int)BillStatus.Canceled).ToString() || masterBill.Bill_Type == ((int)BillType.CXBill).ToString())
                 {
                     errorMsg = "该单已经撤销过，不能再次撤销！";
                     return false;
