@@ -19,7 +19,7 @@ namespace PRINENOR.Modules.BrideDor.Core.DataAccess.MainBiz
         private string SQL_INSERT = "INSERT INTO " + Tb_Prefix + "Order_Remind_Msgs(Order_No,Order_SequenceNo,Shop_Code,Shop_Name,Table_No,Order_Date,Reminder_Code,Reminder_Name,Reminder_Type,Remind_Date,Print_Count,Device_Type)VALUES(@Order_No,@Order_SequenceNo,@Shop_Code,@Shop_Name,@Table_No,@Order_Date,@Reminder_Code,@Reminder_Name,@Reminder_Type,@Remind_Date,@Print_Count,@Device_Type)";
         private string SQL_DELETE = "DELETE FROM " + Tb_Prefix + "Order_Remind_Msgs WHERE RID=@RID";
         private string SQL_DELETE_BY_ORDERNO = "DELETE FROM " + Tb_Prefix + "Order_Remind_Msgs WHERE Order_No=@Order_No";
-        private string SQL_UPDATE = "UPDATE " + Tb_Prefix + "Order_Remind_Msgs SET RID=@RID,Order_No=@Order_No,Shop_Code=@Shop_Code,Shop_Name=@Shop_Name,Table_No=@Table_No,Order_Date=@Order_Date,Reminder_Code=@Reminder_Code,Reminder_Name=@Reminder_Name,Reminder_Type=@Reminder_Type,Remind_Date=@Remind_Date,Print_Count=@Print_Count WHERE RID=@RID";
+        private string SQL_UPDATE = "UPDATE " + Tb_Prefix + "Order_Remind_Msgs SET Order_No=@Order_No,Order_SequenceNo=@Order_SequenceNo,Shop_Code=@Shop_Code,Shop_Name=@Shop_Name,Table_No=@Table_No,Order_Date=@Order_Date,Reminder_Code=@Reminder_Code,Reminder_Name=@Reminder_Name,Reminder_Type=@Reminder_Type,Remind_Date=@Remind_Date,Print_Count=@Print_Count WHERE RID=@RID";
         private string SQL_GETENTITY = "SELECT * FROM " + Tb_Prefix + "Order_Remind_Msgs WHERE RID=@RID";
         private string SQL_EXISTS_BY_ID = "SELECT * FROM " + Tb_Prefix + "Order_Remind_Msgs WHERE RID=@RID";
         private string SQL_EXISTS_BY_NAME = "SELECT * FROM " + Tb_Prefix + "Order_Remind_Msgs WHERE Shop_Name=@Shop_Name";
