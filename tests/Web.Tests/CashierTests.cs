@@ -249,6 +249,7 @@ namespace Web.Tests
             // A reversed bill is no longer offered, and reversing it again is refused.
             Assert.Equal("", Site.Get(client, Consume + "charge_cx.aspx?act=checkbizno&bizno=" + bizNo).Content.ReadAsStringAsync().Result);
             Assert.Equal("该单已经撤销过，不能再次撤销！", Site.Post(client, Consume + "charge_cx.aspx?act=cxbill", "hfChargeID", id, "hfReasonContent", "x"));
+            Assert.Equal("该单为撤单记录，不能撤销！", Site.Post(client, Consume + "charge_cx.aspx?act=cxbill", "hfChargeID", Bill("Charge_ID", cxNo).ToString(), "hfReasonContent", "x"));
         }
 
         [Fact]

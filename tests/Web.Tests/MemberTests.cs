@@ -154,6 +154,9 @@ namespace Web.Tests
             Assert.StartsWith("ok|", dineIn);
             Site.Scalar("UPDATE va_Charge_Master SET Operate_Date=@p1 WHERE BizNo=@p0; UPDATE va_Charge_Master SET Operate_Date=@p3 WHERE BizNo=@p2",
                 free.Substring(3), yesterday + " 12:00:00", dineIn.Substring(3), dayBefore + " 19:00:00");
+            // The dine-in bill was paid 40 by WeChat and 20 in cash: two payment rows, one order.
+            Site.Scalar("UPDATE va_Charge_Payments SET PayAmount=40 WHERE MasterID=(SELECT Charge_ID FROM va_Charge_Master WHERE BizNo=@p0);"
+                + " INSERT INTO va_Charge_Payments(MasterID,PayType_Code,PayType_Name,PayAmount) SELECT Charge_ID,'5',N'现金',20 FROM va_Charge_Master WHERE BizNo=@p0", dineIn.Substring(3));
             // Yesterday: a new member, a cash top-up of 200 (20 given on top), a point card sold for 300 by WeChat, a cash
             // withdrawal of 50; and a member whose birthday is today.
             Site.Scalar("INSERT INTO va_Member_BasicInfo(MemberID,Member_Name,Operate_Date,Shop_Code,Status,BirthDate) VALUES (@p0,@p0,@p1,'001','1',@p2);"
@@ -166,7 +169,7 @@ namespace Web.Tests
             var expected = new Dictionary<string, decimal>
             {
                 { "zr_zysyje", 60 }, { "zr_xfsk", 60 }, { "zr_xzhy", 1 }, { "zr_czsk", 200 }, { "zr_ccsk", 300 }, { "zr_hytx", 50 },
-                { "zr_xyjy", 60 + 200 - 50 }, { "qr_dnkdbs", 1 }, { "qr_dnsyje", 60 }, { "qr_xfsk", 60 }, { "hysrsl", 1 }
+                { "zr_xyjy", 60 + 200 - 50 }, { "qr_dnkdbs", 1 }, { "qr_dnsyje", 60 }, { "qr_xfsk", 60 }, { "qr_xyjy", 20 }, { "hysrsl", 1 }
             };
             Assert.Equal(23, after.Count);
             foreach (var key in after.Keys)

@@ -72,7 +72,7 @@ namespace Web.Tests
             return Site.Post(c, path + "?act=" + act, f.ToArray());
         }
 
-        /// <summary>The order page's save: every row (code, price, quantity, rid, original flag, row state, changed quantity, biz status).</summary>
+        /// <summary>The order page's save: every row (code, price, quantity, rid, original flag, row state, changed quantity, biz status[, note]).</summary>
         private static string Save(HttpClient c, string orderNo, string version, decimal total, params object[][] rows)
         {
             var f = new List<string> { "hfKey", orderNo, "hfDataVersionNum", version, "hfTableNo", "x", "ddlCustomerQuantity", "3",
@@ -80,7 +80,7 @@ namespace Web.Tests
             foreach (object[] r in rows)
             {
                 f.AddRange(new[] { "hfItemType", "3", "hfItemCategory", "0001", "hfItemCode", (string)r[0], "hfItemName", (string)r[0], "hfUnit", "份",
-                    "hfPrice", r[1].ToString(), "txtQuantity", r[2].ToString(), "hfAmount", "", "txtZuofa", "", "hfDonate", "0",
+                    "hfPrice", r[1].ToString(), "txtQuantity", r[2].ToString(), "hfAmount", "", "txtZuofa", r.Length > 8 ? (string)r[8] : "", "hfDonate", "0",
                     "hfRowID", r[3].ToString(), "hfOriginalFlag", (string)r[4], "hfRowState", (string)r[5], "hfChangedQuantity", (string)r[6], "hfBizStatus", (string)r[7] });
             }
             return Site.Post(c, Edit + "?act=update", f.ToArray());
@@ -169,11 +169,13 @@ namespace Web.Tests
             string soup = NewDish(15m);
             int rid = Convert.ToInt32(Site.Scalar("SELECT RID FROM va_Order_Items WHERE Order_No=@p0", orderNo));
 
-            // The dish goes from 1 to 2, the soup is added.
+            // The dish goes from 1 to 2 with a note that holds a comma, the soup is added.
             string answer = Save(c, orderNo, "0", 55m,
-                new object[] { dish, 20m, 2, rid, "1", "1", "1.00", "1" }, new object[] { soup, 15m, 1, 0, "1", "1", "0", "1" });
+                new object[] { dish, 20m, 2, rid, "1", "1", "1.00", "1", "少辣,多葱" }, new object[] { soup, 15m, 1, 0, "1", "1", "0", "1" });
 
             Assert.Equal("ok", answer);
+            Assert.Equal("少辣,多葱|", Text(Site.Scalar("SELECT Zuofa FROM va_Order_Items WHERE Order_No=@p0 AND Item_Code=@p1", orderNo, dish))
+                + "|" + Text(Site.Scalar("SELECT Zuofa FROM va_Order_Items WHERE Order_No=@p0 AND Item_Code=@p1", orderNo, soup)));
             Assert.Equal("55.00", OrderField(orderNo, "Order_Costs"));
             Assert.Equal("1", OrderField(orderNo, "Data_Version_Num"));
             Assert.Equal(2, Convert.ToInt32(Site.Scalar("SELECT COUNT(*) FROM va_Order_Items WHERE Order_No=@p0", orderNo)));

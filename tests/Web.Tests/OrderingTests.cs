@@ -58,7 +58,7 @@ namespace Web.Tests
                 total += m.Price(code) * q;
                 foreach (string[] p in new[] { new[] { "hfItemType", "3" }, new[] { "hfItemCategory", m.Category }, new[] { "hfItemCode", code },
                     new[] { "hfItemName", code }, new[] { "hfUnit", "份" }, new[] { "hfPrice", m.Price(code).ToString("0.00") }, new[] { "hfAmount", "" },
-                    new[] { "hfDonate", "0" }, new[] { "txtQuantity", q.ToString() }, new[] { "txtZuofa", "少辣" } })
+                    new[] { "hfDonate", "0" }, new[] { "txtQuantity", q.ToString() }, new[] { "txtZuofa", "少辣,不要葱" } })
                 {
                     f.Add(p[0] + suffix);
                     f.Add(p[1]);
@@ -344,13 +344,15 @@ namespace Web.Tests
             var m = new Menu();
             var c = Customer(m, m.AuthCode);
             string orderNo = CustomerOrder(c, m);
-            Func<string> comment = () => Site.Post(c, G + "customer_comment.aspx?act=add", "hfKey", orderNo, "hfTableNo", m.Table, "hfOrderSequenceNo", "1",
-                "txtCustomerName", "食客", "txtMobileNo", "13900001111", "rdScore", "4", "rdService", "1", "rdWaittime", "2", "txtRemark", "好吃",
+            Func<string, string> scored = score => Site.Post(c, G + "customer_comment.aspx?act=add", "hfKey", orderNo, "hfTableNo", m.Table, "hfOrderSequenceNo", "1",
+                "txtCustomerName", "食客", "txtMobileNo", "13900001111", "rdScore", score, "rdService", "1", "rdWaittime", "2", "txtRemark", "好吃",
                 "hfItemType", "3", "hfItemCategory", m.Category, "hfItemName", m.DishA, "hfItemCode", m.DishA, "hfUnit", "份", "hfPrice", "30.00",
                 "hfQuantity", "1", "hfAmount", "30.00", "ddlQuality", "2", "ddlPrice", "1", "ddlFenliang", "3");
+            Func<string> comment = () => scored("4");
             Assert.Equal("该单尚未确认，不能进行评论！", comment());
             Assert.Equal("ok", Site.Post(Site.NewClient(), G + "order_edit_view.aspx?act=check", "hfKey", orderNo));
             Assert.Contains("rdScore", Html(c, G + "customer_comment.aspx"));
+            Assert.Equal("数据赋值及校验失败：“评分”无效!", scored(""));
             Assert.Equal("ok", comment());
             string master = Text(Site.Scalar("SELECT RID FROM va_Comment_Master WHERE Order_No=@p0 AND Comment_Score=4 AND Comment_Content=N'好吃'", orderNo));
             Assert.Equal("2", Text(Site.Scalar("SELECT Comment_Quality FROM va_Comment_Items WHERE MasterID=@p0 AND Comment_Fenliang='3'", master)));
@@ -371,7 +373,8 @@ namespace Web.Tests
             string answer = Post(c, Pad + "diancai.aspx?act=add", Items(m, "2", m.DishA, 1), "hfTableNo", m.Table, "hfCustomerQuantity", "1");
             Assert.StartsWith("ok|", answer);
             string orderNo = answer.Substring(3);
-            Assert.Equal("3|30.00", Field(orderNo, "Device_Type") + "|" + Field(orderNo, "Order_Costs"));
+            Assert.Equal("3|30.00|少辣,不要葱", Field(orderNo, "Device_Type") + "|" + Field(orderNo, "Order_Costs")
+                + "|" + Text(Site.Scalar("SELECT Zuofa FROM va_Order_Items WHERE Order_No=@p0", orderNo)));
             // A busy table goes to its order on 007's order page.
             Assert.Equal("/modules/garnelor/mainbiz/order_manage_nav.aspx", FinalPath(c, Pad + "create_order.aspx?tableno=" + m.Table));
 
