@@ -7,7 +7,7 @@ using Xunit;
 
 namespace Web.Tests
 {
-    /// <summary>W14 dine-in orders, W15 kitchen and W16 order history (issue 8), through the running site.</summary>
+    /// <summary>W14 dine-in orders, W15 kitchen and W16 order history through the running site.</summary>
     public class OrderTests
     {
         private const string Create = "bridedor/order/order_create_batchlly.aspx";

@@ -6,7 +6,7 @@ using Xunit;
 
 namespace Web.Tests
 {
-    /// <summary>G1-G4 waiter and customer ordering (007 garnelor/mainbiz) and D1 tablet ordering (008 bridedorpad/mainbiz), issues 14 and 15.</summary>
+    /// <summary>G1-G4 waiter and customer ordering (007 garnelor/mainbiz) and D1 tablet ordering (008 bridedorpad/mainbiz).</summary>
     public class OrderingTests
     {
         private const string G = "garnelor/mainbiz/";

@@ -6,7 +6,7 @@ using Xunit;
 
 namespace Web.Tests
 {
-    /// <summary>W17 takeaway orders and W23 reservations (issue 9), through the running site.</summary>
+    /// <summary>W17 takeaway orders and W23 reservations through the running site.</summary>
     public class TakeawayTests
     {
         private const string Register = "bridedor/order/wm_register.aspx?act=add";

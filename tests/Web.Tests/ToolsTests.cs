@@ -7,7 +7,7 @@ using Xunit;
 
 namespace Web.Tests
 {
-    /// <summary>W27 SMS notification templates, W28 QR-code tool, W29 log out (issue 13), through the running site.</summary>
+    /// <summary>W27 SMS notification templates, W28 QR-code tool, W29 log out through the running site.</summary>
     public class ToolsTests
     {
         private const string Templates = "bridedor/system/biztransaction/notify_template_edit.aspx";
