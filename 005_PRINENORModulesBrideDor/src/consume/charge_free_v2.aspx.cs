@@ -65,7 +65,7 @@ namespace PRINENOR.Modules.BrideDor.consume
             bizNo = string.Empty;
             errorInfo = string.Empty;
             ChargeMasterInfo chargeMaster = new ChargeMasterInfo();
-            string str3 = "";
+            string voucherNo = "";
             try
             {
                 chargeMaster.Name = base.Request.Form["hfMemberName"];
@@ -84,16 +84,16 @@ namespace PRINENOR.Modules.BrideDor.consume
                     chargeMaster.ZL_Amount = 0.0M;
                 }
                 chargeMaster.Remark = StringHelper.HtmlEncode(base.Request.Form["txtRemark"]);
-                string str = base.Request.Form["hfStrategyCode"];
-                if ((chargeMaster.Charges != chargeMaster.Costs) && !string.IsNullOrEmpty(str))
+                string strategyCode = base.Request.Form["hfStrategyCode"];
+                if ((chargeMaster.Charges != chargeMaster.Costs) && !string.IsNullOrEmpty(strategyCode))
                 {
                     if (string.IsNullOrEmpty(chargeMaster.Remark))
                     {
-                        chargeMaster.Remark = "应用了营销策略（策略代码：" + str + ")";
+                        chargeMaster.Remark = "应用了营销策略（策略代码：" + strategyCode + ")";
                     }
                     else
                     {
-                        chargeMaster.Remark = chargeMaster.Remark + "；应用了营销策略（策略代码：" + str + ")";
+                        chargeMaster.Remark = chargeMaster.Remark + "；应用了营销策略（策略代码：" + strategyCode + ")";
                     }
                 }
                 chargeMaster.Customer_Type = base.Request.Form["rblSettleType"];
@@ -104,12 +104,12 @@ namespace PRINENOR.Modules.BrideDor.consume
                 chargeMaster.Invoice_Gived = base.Request.QueryString["invoicegived"];
                 chargeMaster.DebtCustomerName = base.Request.Form["txtDebtCustomerName"];
                 chargeMaster.DebtMobileNo = base.Request.Form["txtDebtMobileNo"];
-                decimal num2 = 0.0M;
-                decimal num3 = 0.0M;
+                decimal payAmount = 0.0M;
+                decimal couponValue = 0.0M;
                 try
                 {
-                    num2 = decimal.Parse(base.Request.Form["hfPayAmount"]);
-                    if (num2 < 0.0M)
+                    payAmount = decimal.Parse(base.Request.Form["hfPayAmount"]);
+                    if (payAmount < 0.0M)
                     {
                         throw new Exception("支付金额算数溢出！");
                     }
@@ -119,13 +119,13 @@ namespace PRINENOR.Modules.BrideDor.consume
                     errorInfo = "01|支付金额不是有效的数字!";
                     return false;
                 }
-                str3 = base.Request.Form["hfVoucherNo"];
-                if (!string.IsNullOrEmpty(str3))
+                voucherNo = base.Request.Form["hfVoucherNo"];
+                if (!string.IsNullOrEmpty(voucherNo))
                 {
                     try
                     {
-                        num3 = decimal.Parse(base.Request.Form["hfVoucherFaceValue"]);
-                        if (num3 < 0.0M)
+                        couponValue = decimal.Parse(base.Request.Form["hfVoucherFaceValue"]);
+                        if (couponValue < 0.0M)
                         {
                             throw new Exception("代金券面值算数溢出！");
                         }
@@ -136,159 +136,159 @@ namespace PRINENOR.Modules.BrideDor.consume
                         return false;
                     }
                 }
-                List<ChargePaymentInfo> list = new List<ChargePaymentInfo>();
-                ChargePaymentInfo item = null;
-                if (num2 > 0M)
+                List<ChargePaymentInfo> payList = new List<ChargePaymentInfo>();
+                ChargePaymentInfo payment = null;
+                if (payAmount > 0M)
                 {
-                    item = new ChargePaymentInfo();
-                    item.PayAmount = num2;
-                    item.PayType_Code = base.Request.Form["ddlPayTypes"];
-                    item.PayType_Name = PayTypeConverter.Convert_Value_ToText(item.PayType_Code);
-                    item.Certificate_No = "";
-                    list.Add(item);
+                    payment = new ChargePaymentInfo();
+                    payment.PayAmount = payAmount;
+                    payment.PayType_Code = base.Request.Form["ddlPayTypes"];
+                    payment.PayType_Name = PayTypeConverter.Convert_Value_ToText(payment.PayType_Code);
+                    payment.Certificate_No = "";
+                    payList.Add(payment);
                 }
-                if (num3 > 0M)
+                if (couponValue > 0M)
                 {
-                    item = new ChargePaymentInfo();
-                    item.PayAmount = num3;
-                    item.PayType_Code = PayType.Voucher.ToString("d");
-                    item.PayType_Name = PayTypeConverter.Convert_Value_ToText(item.PayType_Code);
-                    item.Certificate_No = str3;
-                    list.Add(item);
+                    payment = new ChargePaymentInfo();
+                    payment.PayAmount = couponValue;
+                    payment.PayType_Code = PayType.Voucher.ToString("d");
+                    payment.PayType_Name = PayTypeConverter.Convert_Value_ToText(payment.PayType_Code);
+                    payment.Certificate_No = voucherNo;
+                    payList.Add(payment);
                 }
-                if ((chargeMaster.Charges == 0M) && (list.Count == 0))
+                if ((chargeMaster.Charges == 0M) && (payList.Count == 0))
                 {
-                    item = new ChargePaymentInfo();
-                    item.PayAmount = num2;
-                    item.PayType_Code = PayType.DebitCard.ToString("d");
-                    item.PayType_Name = PayTypeConverter.Convert_Value_ToText(item.PayType_Code);
-                    item.Certificate_No = "";
-                    list.Add(item);
+                    payment = new ChargePaymentInfo();
+                    payment.PayAmount = payAmount;
+                    payment.PayType_Code = PayType.DebitCard.ToString("d");
+                    payment.PayType_Name = PayTypeConverter.Convert_Value_ToText(payment.PayType_Code);
+                    payment.Certificate_No = "";
+                    payList.Add(payment);
                 }
-                chargeMaster.Payments = list;
-                string str4 = "";
+                chargeMaster.Payments = payList;
+                string pay_type_name = "";
                 if (chargeMaster.Payments.Count == 1)
                 {
-                    str4 = chargeMaster.Payments[0].PayType_Name;
+                    pay_type_name = chargeMaster.Payments[0].PayType_Name;
                 }
                 else if (chargeMaster.Payments.Count > 1)
                 {
-                    foreach (ChargePaymentInfo info2 in list)
+                    foreach (ChargePaymentInfo p in payList)
                     {
-                        str4 = str4 + "," + info2.PayType_Name + "(" + info2.PayAmount.ToString("F2") + ")";
+                        pay_type_name = pay_type_name + "," + p.PayType_Name + "(" + p.PayAmount.ToString("F2") + ")";
                     }
-                    if (str4.StartsWith(","))
+                    if (pay_type_name.StartsWith(","))
                     {
-                        str4 = str4.Remove(0, 1);
+                        pay_type_name = pay_type_name.Remove(0, 1);
                     }
                 }
-                chargeMaster.PayType_Desc = str4;
-                chargeMaster.PayAmount = num2 + num3;
+                chargeMaster.PayType_Desc = pay_type_name;
+                chargeMaster.PayAmount = payAmount + couponValue;
                 chargeMaster.Charges = chargeMaster.PayAmount;
                 chargeMaster.Discounts = chargeMaster.Costs - chargeMaster.PayAmount;
-                string str5 = base.Request.Form["hfItemType"];
-                string str6 = base.Request.Form["hfItemCategory"];
-                string str7 = base.Request.Form["hfItemName"];
-                string str8 = base.Request.Form["hfItemCode"];
-                string str9 = base.Request.Form["hfUnit"];
-                string str10 = base.Request.Form["hfPrice"];
-                string str11 = base.Request.Form["txtFinalPrice"];
-                string str12 = base.Request.Form["txtQuantity"];
-                string str13 = base.Request.Form["hfAmount"];
-                string str14 = base.Request.Form["txtWaiterName"];
-                string str15 = base.Request.Form["hfWaiterCode"];
-                string str16 = base.Request.Form["hfDonate"];
-                string str17 = base.Request.Form["hfTotalAmount"];
-                string str18 = base.Request.Form["hfTotalCharges"];
-                string[] strArray = str5.Split(new char[] { ',' });
-                string[] strArray2 = str6.Split(new char[] { ',' });
-                string[] strArray3 = str7.Split(new char[] { ',' });
-                string[] strArray4 = str8.Split(new char[] { ',' });
-                string[] strArray5 = str9.Split(new char[] { ',' });
-                string[] strArray6 = str10.Split(new char[] { ',' });
-                string[] strArray7 = str11.Split(new char[] { ',' });
-                string[] strArray8 = str12.Split(new char[] { ',' });
-                string[] strArray9 = str13.Split(new char[] { ',' });
-                string[] strArray10 = str14.Split(new char[] { ',' });
-                string[] strArray11 = str15.Split(new char[] { ',' });
-                string[] strArray12 = str16.Split(new char[] { ',' });
-                List<ChargeItemInfo> list2 = new List<ChargeItemInfo>();
-                ChargeItemInfo info3 = null;
-                decimal num4 = decimal.Parse(str17);
-                decimal num5 = decimal.Parse(str18);
-                decimal num6 = 0.0M;
-                for (int i = 0; i < strArray3.Length; i++)
+                string itemTypes = base.Request.Form["hfItemType"];
+                string itemCategories = base.Request.Form["hfItemCategory"];
+                string itemNames = base.Request.Form["hfItemName"];
+                string itemCodes = base.Request.Form["hfItemCode"];
+                string units = base.Request.Form["hfUnit"];
+                string prices = base.Request.Form["hfPrice"];
+                string finalPrices = base.Request.Form["txtFinalPrice"];
+                string quantities = base.Request.Form["txtQuantity"];
+                string amounts = base.Request.Form["hfAmount"];
+                string waiterNames = base.Request.Form["txtWaiterName"];
+                string waiterCodes = base.Request.Form["hfWaiterCode"];
+                string donateFlags = base.Request.Form["hfDonate"];
+                string totalAmounts = base.Request.Form["hfTotalAmount"];
+                string totalCharges = base.Request.Form["hfTotalCharges"];
+                string[] arrItemType = itemTypes.Split(new char[] { ',' });
+                string[] arrItemCategory = itemCategories.Split(new char[] { ',' });
+                string[] arrItemName = itemNames.Split(new char[] { ',' });
+                string[] arrItemCode = itemCodes.Split(new char[] { ',' });
+                string[] arrUnit = units.Split(new char[] { ',' });
+                string[] arrPrice = prices.Split(new char[] { ',' });
+                string[] arrFinalPrice = finalPrices.Split(new char[] { ',' });
+                string[] arrQuantity = quantities.Split(new char[] { ',' });
+                string[] arrAmount = amounts.Split(new char[] { ',' });
+                string[] arrWaiterName = waiterNames.Split(new char[] { ',' });
+                string[] arrWaiterCode = waiterCodes.Split(new char[] { ',' });
+                string[] arrDonate = donateFlags.Split(new char[] { ',' });
+                List<ChargeItemInfo> itemList = new List<ChargeItemInfo>();
+                ChargeItemInfo info = null;
+                decimal.Parse(totalAmounts);
+                decimal sys_total_costs = decimal.Parse(totalCharges);
+                decimal client_total_costs = 0.0M;
+                for (int i = 0; i < arrItemName.Length; i++)
                 {
-                    string str19 = strArray[i];
-                    string str20 = strArray2[i];
-                    string str21 = strArray3[i];
-                    string str22 = strArray4[i];
-                    string str23 = strArray5[i];
-                    string str24 = strArray6[i];
-                    string str25 = strArray7[i];
-                    string str26 = strArray8[i];
-                    string str27 = strArray9[i];
-                    string str28 = strArray10[i];
-                    string str29 = strArray11[i];
-                    string str30 = strArray12[i];
-                    info3 = new ChargeItemInfo();
-                    info3.Item_Type = str19;
-                    info3.Item_Category = str20;
-                    info3.Item_Name = str21;
-                    info3.Item_Code = str22;
-                    info3.Unit = str23;
-                    info3.Price = decimal.Parse(str24);
-                    info3.Quantity = decimal.Parse(str26);
-                    info3.Costs = info3.Price * info3.Quantity;
-                    info3.Charges = decimal.Parse(str25) * info3.Quantity;
-                    info3.Discounts = info3.Costs - info3.Charges;
-                    info3.Discount_Desc = "";
-                    info3.Waiter_Name = str28;
-                    info3.Waiter_Code = str29;
-                    info3.Donate_Flag = str30;
-                    info3.Settle_Account_Flag = OperatorSettleAccountFlag.NotSettleAccount.ToString("d");
-                    if ((info3.Price < 0M) || (info3.Quantity < 0M))
+                    string item_type = arrItemType[i];
+                    string item_category = arrItemCategory[i];
+                    string item_name = arrItemName[i];
+                    string item_code = arrItemCode[i];
+                    string unit = arrUnit[i];
+                    string price = arrPrice[i];
+                    string final_price = arrFinalPrice[i];
+                    string quantity = arrQuantity[i];
+                    string amount = arrAmount[i];
+                    string waiter_name = arrWaiterName[i];
+                    string waiter_code = arrWaiterCode[i];
+                    string donate = arrDonate[i];
+                    info = new ChargeItemInfo();
+                    info.Item_Type = item_type;
+                    info.Item_Category = item_category;
+                    info.Item_Name = item_name;
+                    info.Item_Code = item_code;
+                    info.Unit = unit;
+                    info.Price = decimal.Parse(price);
+                    info.Quantity = decimal.Parse(quantity);
+                    info.Costs = info.Price * info.Quantity;
+                    info.Charges = decimal.Parse(final_price) * info.Quantity;
+                    info.Discounts = info.Costs - info.Charges;
+                    info.Discount_Desc = "";
+                    info.Waiter_Name = waiter_name;
+                    info.Waiter_Code = waiter_code;
+                    info.Donate_Flag = donate;
+                    info.Settle_Account_Flag = OperatorSettleAccountFlag.NotSettleAccount.ToString("d");
+                    if ((info.Price < 0M) || (info.Quantity < 0M))
                     {
                         throw new Exception("单价和数量均不能为负数！");
                     }
-                    if (str30 == ConsumeChargeEnums.ChargeItemDonateFlag.No.ToString("d"))
+                    if (donate == ConsumeChargeEnums.ChargeItemDonateFlag.No.ToString("d"))
                     {
-                        num6 += info3.Charges;
+                        client_total_costs += info.Charges;
                     }
-                    list2.Add(info3);
+                    itemList.Add(info);
                 }
-                if (num6 != chargeMaster.Charges)
+                if (client_total_costs != chargeMaster.Charges)
                 {
-                    info3 = new ChargeItemInfo();
-                    info3.Item_Type = "1";
-                    info3.Item_Category = "0999";
-                    info3.Item_Name = "整体优惠项目";
-                    info3.Item_Code = "00001";
-                    info3.Unit = "次";
-                    info3.Price = 0M;
-                    info3.Quantity = 1M;
-                    info3.Costs = info3.Price * info3.Quantity;
-                    info3.Charges = chargeMaster.Charges - num6;
-                    info3.Discounts = info3.Costs - info3.Charges;
-                    info3.Discount_Desc = "";
-                    info3.Waiter_Name = "";
-                    info3.Waiter_Code = "";
-                    info3.Settle_Account_Flag = OperatorSettleAccountFlag.NotSettleAccount.ToString("d");
-                    list2.Add(info3);
+                    info = new ChargeItemInfo();
+                    info.Item_Type = "1";
+                    info.Item_Category = "0999";
+                    info.Item_Name = "整体优惠项目";
+                    info.Item_Code = "00001";
+                    info.Unit = "次";
+                    info.Price = 0M;
+                    info.Quantity = 1M;
+                    info.Costs = info.Price * info.Quantity;
+                    info.Charges = chargeMaster.Charges - client_total_costs;
+                    info.Discounts = info.Costs - info.Charges;
+                    info.Discount_Desc = "";
+                    info.Waiter_Name = "";
+                    info.Waiter_Code = "";
+                    info.Settle_Account_Flag = OperatorSettleAccountFlag.NotSettleAccount.ToString("d");
+                    itemList.Add(info);
                 }
-                chargeMaster.ChargeItems = list2;
-                List<ChargeGiftInfo> list3 = new List<ChargeGiftInfo>();
-                chargeMaster.Gifts = list3;
-                string str31 = "";
-                foreach (ChargeGiftInfo info4 in list3)
+                chargeMaster.ChargeItems = itemList;
+                List<ChargeGiftInfo> giftList = new List<ChargeGiftInfo>();
+                chargeMaster.Gifts = giftList;
+                string gift_desc = "";
+                foreach (ChargeGiftInfo gift in giftList)
                 {
-                    str31 = str31 + "," + info4.Item_Name + "(" + info4.Quantity.ToString() + ")";
+                    gift_desc = gift_desc + "," + gift.Item_Name + "(" + gift.Quantity.ToString() + ")";
                 }
-                if (str31.StartsWith(","))
+                if (gift_desc.StartsWith(","))
                 {
-                    str31 = str31.Remove(0, 1);
+                    gift_desc = gift_desc.Remove(0, 1);
                 }
-                chargeMaster.Gift_Desc = str31;
+                chargeMaster.Gift_Desc = gift_desc;
                 if (chargeMaster.Customer_Type == ConsumeChargeEnums.CustomerType.Member.ToString("d"))
                 {
                     if (string.IsNullOrEmpty(chargeMaster.Name))
@@ -322,7 +322,7 @@ namespace PRINENOR.Modules.BrideDor.consume
                     errorInfo = "01|[消费金额]该项必须为大于或等于0的数字!";
                     return false;
                 }
-                if (num5 != num6)
+                if (sys_total_costs != client_total_costs)
                 {
                     errorInfo = "服务前端计算的总金额与客户端计算的总金额不相等，暂时不能结算！这可能是由于四舍五入的误差导致的！";
                     return false;
@@ -332,11 +332,11 @@ namespace PRINENOR.Modules.BrideDor.consume
                     errorInfo = "消费清单不能为空！";
                     return false;
                 }
-                ChargePaymentInfo info5 = chargeMaster.Payments.Find(payment => payment.PayType_Code == PayType.Qianfeijizhang.ToString("d"));
-                if ((info5 != null) && (string.IsNullOrEmpty(chargeMaster.DebtCustomerName) || string.IsNullOrEmpty(chargeMaster.DebtMobileNo)))
+                ChargePaymentInfo debtPayment = chargeMaster.Payments.Find(pay => pay.PayType_Code == PayType.Qianfeijizhang.ToString("d"));
+                if ((debtPayment != null) && (string.IsNullOrEmpty(chargeMaster.DebtCustomerName) || string.IsNullOrEmpty(chargeMaster.DebtMobileNo)))
                 {
-                    string str32 = PayTypeConverter.Convert_Value_ToText(info5.PayType_Code);
-                    errorInfo = "当支付方式为“" + str32 + "”时，必须填写“姓名”和“手机号”！";
+                    string payTypeName = PayTypeConverter.Convert_Value_ToText(debtPayment.PayType_Code);
+                    errorInfo = "当支付方式为“" + payTypeName + "”时，必须填写“姓名”和“手机号”！";
                     return false;
                 }
             }
@@ -361,12 +361,12 @@ namespace PRINENOR.Modules.BrideDor.consume
                 chargeMaster.Operator_Name = base.EmployeeName;
                 chargeMaster.Shop_Code = base.ShopCode;
                 chargeMaster.Shop_Name = base.ShopName;
-                string errorInfo2 = null;
-                if (new ConsumeCharge().Charge(chargeMaster, base.SystemConfig, out bizNo, out errorInfo2, new object[0]))
+                string chargeErrorInfo = null;
+                if (new ConsumeCharge().Charge(chargeMaster, base.SystemConfig, out bizNo, out chargeErrorInfo))
                 {
                     return true;
                 }
-                errorInfo = errorInfo2;
+                errorInfo = chargeErrorInfo;
                 return false;
             }
             catch (Exception exception2)
@@ -378,26 +378,26 @@ namespace PRINENOR.Modules.BrideDor.consume
 
         protected void Page_Load(object sender, EventArgs e)
         {
-            string str = base.Request.QueryString["act"];
-            if (!string.IsNullOrEmpty(str))
+            string act = base.Request.QueryString["act"];
+            if (!string.IsNullOrEmpty(act))
             {
-                str = str.ToLower();
-                bool flag = false;
+                act = act.ToLower();
+                bool isOK = false;
                 string bizNo = null;
                 string errorInfo = null;
-                if (str == "add")
+                if (act == "add")
                 {
-                    flag = this.Add(out bizNo, out errorInfo);
+                    isOK = this.Add(out bizNo, out errorInfo);
                 }
-                if (flag)
+                if (isOK)
                 {
                     base.Response.Write("ok|" + bizNo);
                     base.Response.End();
                     return;
                 }
-                if (str != "add")
+                if (act != "add")
                 {
-                    errorInfo = "未知的参数值：act=" + str;
+                    errorInfo = "未知的参数值：act=" + act;
                 }
                 base.ResponseError(errorInfo);
                 return;
