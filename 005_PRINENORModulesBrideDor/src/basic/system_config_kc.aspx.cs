@@ -44,26 +44,25 @@ namespace PRINENOR.Modules.BrideDor.basic
 
         protected void Page_Load(object sender, EventArgs e)
         {
-            string str = base.Request.QueryString["act"];
-            if (!string.IsNullOrEmpty(str))
+            string act = base.Request.QueryString["act"];
+            if (!string.IsNullOrEmpty(act))
             {
-                str = str.ToLower();
+                act = act.ToLower();
                 string errorInfo;
                 string flag;
-                bool flag2 = false;
+                bool result = false;
                 flag = null;
                 errorInfo = null;
-                string str3 = str;
                 // Only "save" is handled; any other act value falls to the else branch and is
                 // reported as an unknown parameter.
-                if ((str3 != null) && (str3 == "save"))
+                if (act == "save")
                 {
-                    flag2 = this.Save(out flag, out errorInfo);
+                    result = this.Save(out flag, out errorInfo);
                 }
-                // flag2 is true whenever Save reached the write phase, even if some writes failed;
+                // result is true whenever Save reached the write phase, even if some writes failed;
                 // flag then tells full success ("1"), partial failure ("2") or nothing saved
                 // ("0").
-                if (flag2)
+                if (result)
                 {
                     if (flag == "0")
                     {
@@ -84,7 +83,7 @@ namespace PRINENOR.Modules.BrideDor.basic
                     // covers unrecognised act values.
                     if (string.IsNullOrEmpty(errorInfo))
                     {
-                        errorInfo = "未知的参数值：act=" + str;
+                        errorInfo = "未知的参数值：act=" + act;
                     }
                     base.ResponseError(errorInfo);
                 }
@@ -201,8 +200,8 @@ namespace PRINENOR.Modules.BrideDor.basic
             string consumeMoneyScale = "";
             string ccTimelimit = "";
             string wcTimelimit = "";
-            string remindTimespan1 = "";
-            string timespan = "";
+            string remindFirstTimespan = "";
+            string remindMinTimespan = "";
             string chargeitemDisplayMode = "";
             string stockManage = "";
             string giftStockManage = "";
@@ -223,8 +222,8 @@ namespace PRINENOR.Modules.BrideDor.basic
                 consumeMoneyScale = base.Request.Form["txtPointXSEqualMoney"];
                 ccTimelimit = base.Request.Form["txtConsumeChargeCxTimeLimit"];
                 wcTimelimit = base.Request.Form["txtWalletChargeCxTimeLimit"];
-                remindTimespan1 = base.Request.Form["txtOrderRemindFirstTimespan"];
-                timespan = base.Request.Form["txtOrderRemindMinTimespan"];
+                remindFirstTimespan = base.Request.Form["txtOrderRemindFirstTimespan"];
+                remindMinTimespan = base.Request.Form["txtOrderRemindMinTimespan"];
                 chargeitemDisplayMode = base.Request.Form["ddlChargeItemDisplayMode"];
                 stockManage = base.Request.Form["ddlChargeItem_Apply_StockManage"];
                 giftStockManage = base.Request.Form["ddlGift_Apply_StockManage"];
@@ -240,8 +239,8 @@ namespace PRINENOR.Modules.BrideDor.basic
                 {
                     // The two point rates must be whole numbers; "1.5" fails int.Parse and is
                     // replaced by the default instead of being rejected.
-                    int num = int.Parse(pointDonate);
-                    if (num < 0)
+                    int checkValue = int.Parse(pointDonate);
+                    if (checkValue < 0)
                     {
                         errorInfo = "“积分兑换系系数1”必须大于或等于0.";
                         return false;
@@ -253,8 +252,8 @@ namespace PRINENOR.Modules.BrideDor.basic
                 }
                 try
                 {
-                    int num2 = int.Parse(consumeMoneyScale);
-                    if (num2 < 0)
+                    int checkValue = int.Parse(consumeMoneyScale);
+                    if (checkValue < 0)
                     {
                         errorInfo = "“积分兑换系系数2”必须大于或等于0.";
                         return false;
@@ -268,8 +267,8 @@ namespace PRINENOR.Modules.BrideDor.basic
                 {
                     // The time limits use float.Parse, so fractional values such as "0.5" are
                     // accepted and stored exactly as typed.
-                    float num3 = float.Parse(ccTimelimit);
-                    if (num3 < 0f)
+                    float checkValue = float.Parse(ccTimelimit);
+                    if (checkValue < 0f)
                     {
                         errorInfo = "“收银撤销时限”必须大于或等于0.";
                         return false;
@@ -281,8 +280,8 @@ namespace PRINENOR.Modules.BrideDor.basic
                 }
                 try
                 {
-                    float num4 = float.Parse(wcTimelimit);
-                    if (num4 < 0f)
+                    float checkValue = float.Parse(wcTimelimit);
+                    if (checkValue < 0f)
                     {
                         errorInfo = "“充值撤销时限”必须大于或等于0.";
                         return false;
@@ -294,8 +293,8 @@ namespace PRINENOR.Modules.BrideDor.basic
                 }
                 try
                 {
-                    float num5 = float.Parse(remindTimespan1);
-                    if (num5 < 0f)
+                    float checkValue = float.Parse(remindFirstTimespan);
+                    if (checkValue < 0f)
                     {
                         errorInfo = "“初次催单时限”必须大于或等于0.";
                         return false;
@@ -303,12 +302,12 @@ namespace PRINENOR.Modules.BrideDor.basic
                 }
                 catch (Exception)
                 {
-                    remindTimespan1 = "5";
+                    remindFirstTimespan = "5";
                 }
                 try
                 {
-                    float num6 = float.Parse(timespan);
-                    if (num6 < 0f)
+                    float checkValue = float.Parse(remindMinTimespan);
+                    if (checkValue < 0f)
                     {
                         errorInfo = "“后续催单时限”必须大于或等于0.";
                         return false;
@@ -316,7 +315,7 @@ namespace PRINENOR.Modules.BrideDor.basic
                 }
                 catch (Exception)
                 {
-                    timespan = "5";
+                    remindMinTimespan = "5";
                 }
                 // Empty dropdown values default to "1". The company text fields and the display
                 // mode get no default and may be written as null.
@@ -358,85 +357,85 @@ namespace PRINENOR.Modules.BrideDor.basic
             // back the ones already saved; each failure adds one message to the list.
             try
             {
-                List<string> list = new List<string>();
+                List<string> errorList = new List<string>();
                 if (!SystemConfig.BizConfig.UpdateConfigItemToDB("COMPANY_NAME", companyName))
                 {
-                    list.Add("保存“单位名称”失败！");
+                    errorList.Add("保存“单位名称”失败！");
                 }
                 if (!SystemConfig.BizConfig.UpdateConfigItemToDB("COMPANY_PHONE", companyPhone))
                 {
-                    list.Add("保存“订台电话”失败！");
+                    errorList.Add("保存“订台电话”失败！");
                 }
                 if (!SystemConfig.BizConfig.UpdateConfigItemToDB("COMPANY_ADDRESS", companyAddress))
                 {
-                    list.Add("保存“单位地址”失败！");
+                    errorList.Add("保存“单位地址”失败！");
                 }
                 if (!SystemConfig.BizConfig.UpdateConfigItemToDB("POINT_XS_CONSUME_DONATE", pointDonate))
                 {
-                    list.Add("保存“每消费1元赠送积分”失败！");
+                    errorList.Add("保存“每消费1元赠送积分”失败！");
                 }
                 if (!SystemConfig.BizConfig.UpdateConfigItemToDB("POINT_XS_EQUAL_MONEY", consumeMoneyScale))
                 {
-                    list.Add("保存“每多少个积分可抵1元消费用”失败！");
+                    errorList.Add("保存“每多少个积分可抵1元消费用”失败！");
                 }
                 if (!SystemConfig.BizConfig.UpdateConfigItemToDB("CONSUMECHARGE_CX_TIMELIMIT", ccTimelimit))
                 {
-                    list.Add("保存“收银撤销时限”失败！");
+                    errorList.Add("保存“收银撤销时限”失败！");
                 }
                 if (!SystemConfig.BizConfig.UpdateConfigItemToDB("WALLETCHARGE_CX_TIMELIMIT", wcTimelimit))
                 {
-                    list.Add("保存“充值撤销时限”失败！");
+                    errorList.Add("保存“充值撤销时限”失败！");
                 }
                 if (!SystemConfig.BizConfig.UpdateConfigItemToDB("CHARGEITEM_DISPLAY_MODE", chargeitemDisplayMode))
                 {
-                    list.Add("保存“点餐台菜品展示模式”失败！");
+                    errorList.Add("保存“点餐台菜品展示模式”失败！");
                 }
                 if (!SystemConfig.BizConfig.UpdateConfigItemToDB("CHARGEITEM_APPLY_STOCKMANAGE", stockManage))
                 {
-                    list.Add("保存“是否启用商品库存管理”失败！");
+                    errorList.Add("保存“是否启用商品库存管理”失败！");
                 }
                 if (!SystemConfig.BizConfig.UpdateConfigItemToDB("GIFT_APPLY_STOCKMANAGE", giftStockManage))
                 {
-                    list.Add("保存“是否启用礼品库存管理”失败！");
+                    errorList.Add("保存“是否启用礼品库存管理”失败！");
                 }
                 if (!SystemConfig.BizConfig.UpdateConfigItemToDB("PRINT_WALLET_CHARGE_BILL", printWalletChargeBill))
                 {
-                    list.Add("保存“充值后是否默认打印小票”失败！");
+                    errorList.Add("保存“充值后是否默认打印小票”失败！");
                 }
                 if (!SystemConfig.BizConfig.UpdateConfigItemToDB("PRINT_CONSUME_CHARGE_BILL", printConsumeChargeBill))
                 {
-                    list.Add("保存“消费后是否默认打印小票”失败！");
+                    errorList.Add("保存“消费后是否默认打印小票”失败！");
                 }
                 if (!SystemConfig.BizConfig.UpdateConfigItemToDB("NOTIFY_MEMBER_WHEN_CHARGED", notifyMemberWhenCharged))
                 {
-                    list.Add("保存“充值后是否默认通知会员”失败！");
+                    errorList.Add("保存“充值后是否默认通知会员”失败！");
                 }
                 if (!SystemConfig.BizConfig.UpdateConfigItemToDB("NOTIFY_MEMBER_WHEN_WITHDRAWED", notifyMemberWhenWithdrawed))
                 {
-                    list.Add("保存“提现后是否默认通知会员”失败！");
+                    errorList.Add("保存“提现后是否默认通知会员”失败！");
                 }
                 if (!SystemConfig.BizConfig.UpdateConfigItemToDB("NOTIFY_MEMBER_WHEN_CONSUMED", notifyMemberWhenConsumed))
                 {
-                    list.Add("保存“消费后是否默认通知会员”失败！");
+                    errorList.Add("保存“消费后是否默认通知会员”失败！");
                 }
-                if (!SystemConfig.BizConfig.UpdateConfigItemToDB("ORDERREMIND_FIRST_TIMESPAN", remindTimespan1))
+                if (!SystemConfig.BizConfig.UpdateConfigItemToDB("ORDERREMIND_FIRST_TIMESPAN", remindFirstTimespan))
                 {
-                    list.Add("保存“初次催单时限”失败！");
+                    errorList.Add("保存“初次催单时限”失败！");
                 }
-                if (!SystemConfig.BizConfig.UpdateConfigItemToDB("ORDERREMIND_MIN_TIMESPAN", timespan))
+                if (!SystemConfig.BizConfig.UpdateConfigItemToDB("ORDERREMIND_MIN_TIMESPAN", remindMinTimespan))
                 {
-                    list.Add("保存“后续催单时限”失败！");
+                    errorList.Add("保存“后续催单时限”失败！");
                 }
-                if (list.Count == 0)
+                if (errorList.Count == 0)
                 {
                     flag = "1";
                 }
-                else if (list.Count > 0)
+                else if (errorList.Count > 0)
                 {
                     flag = "2";
-                    foreach (string str3 in list)
+                    foreach (string item in errorList)
                     {
-                        errorInfo = errorInfo + str3 + "<br/>";
+                        errorInfo = errorInfo + item + "<br/>";
                     }
                 }
                 // The cached config is dropped after any save, including a partial one, so later
