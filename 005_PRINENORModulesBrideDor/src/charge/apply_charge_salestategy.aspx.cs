@@ -24,11 +24,11 @@ namespace PRINENOR.Modules.BrideDor.charge
             // A missing memberID or chargeAmount parameter throws here, outside the try, so the
             // plain "error" reply only covers parse and lookup failures.
             string memberID = base.Request.QueryString["memberID"].Trim();
-            string str2 = base.Request.QueryString["chargeAmount"].Trim();
-            string str3 = string.Empty;
+            string chargeAmount = base.Request.QueryString["chargeAmount"].Trim();
+            string data = string.Empty;
             try
             {
-                str3 = this.LoadData(memberID, decimal.Parse(str2));
+                data = this.LoadData(memberID, decimal.Parse(chargeAmount));
             }
             catch (Exception)
             {
@@ -36,13 +36,13 @@ namespace PRINENOR.Modules.BrideDor.charge
                 // Response.End aborts the thread, so the write below does not run after an error.
                 base.Response.End();
             }
-            base.Response.Write(str3);
+            base.Response.Write(data);
             base.Response.End();
         }
 
         private string LoadData(string memberID, decimal chargeAmount)
         {
-            ChargeSaleStrategyAPI iapi = new ChargeSaleStrategyAPI();
+            ChargeSaleStrategyAPI strategyApi = new ChargeSaleStrategyAPI();
             CustomerVisitInfo customer = new CustomerVisitInfo();
             ChargeSaleStreategyResult result = null;
             MemberBasicInfo entity = new Member().GetEntity(memberID);
@@ -53,7 +53,7 @@ namespace PRINENOR.Modules.BrideDor.charge
             customer.CustomerAge = "";
             customer.ChargeAmount = chargeAmount;
             customer.BizType = SaleStrategy.BizType.Charge.ToString("d");
-            if (iapi.ApplyChargeSaleStrategy(base.Context, base.ShopCode, customer, ref result))
+            if (strategyApi.ApplyChargeSaleStrategy(base.Context, base.ShopCode, customer, ref result))
             {
                 // JSON is built by concatenation; quotes in the strategy code or name are not
                 // escaped. The donation amount is given two decimals, e.g. 50 becomes "50.00".
