@@ -310,10 +310,11 @@ namespace Web.Tests
             Assert.Equal("ok", Act(c, View, "finish", orderNo));
             Assert.Equal("5", OrderField(orderNo, "Order_Biz_Status"));
             Assert.Contains("btnCxFinish", Site.Get(c, View + "?orderno=" + orderNo).Content.ReadAsStringAsync().Result);
+            // The next order is the first of the kitchen list last opened, here the finished orders.
+            Site.Get(c, "bridedor/hc/djorder_list.aspx?issearch=1&bizstatus=5");
+            Assert.Equal(orderNo, Act(c, View, "getnextorder", ""));
             Assert.Equal("ok", Act(c, View, "cxfinish", orderNo));
             Assert.Equal("3", OrderField(orderNo, "Order_Biz_Status"));
-
-            Assert.Equal(orderNo, Act(c, View, "getnextorder", "", "hfSQLCondition", "Table_No='" + tableNo + "'"));
         }
 
         [Fact]

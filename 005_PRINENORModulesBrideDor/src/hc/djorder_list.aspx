@@ -14,6 +14,5 @@
 <FooterTemplate></table>合计 <%= TotalOrderCosts %><%= ShowNoRecordInfo() %></FooterTemplate>
 </asp:Repeater></div>
 </form>
-<script>sessionStorage.setItem('hcSQLCondition', document.getElementById('hfSQLCondition').value);</script>
 </body>
 </html>

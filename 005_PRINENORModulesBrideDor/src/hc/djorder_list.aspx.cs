@@ -91,6 +91,7 @@ namespace PRINENOR.Modules.BrideDor.hc
                 //保存搜索条件
                 hfOrderListPageURL.Value = Request.Url.ToString();
                 hfSQLCondition.Value = this.SqlCondition;
+                Session["HC_ORDERLIST_SQLCONDITION"] = this.SqlCondition;
             }
         }
 

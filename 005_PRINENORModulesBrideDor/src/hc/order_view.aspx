@@ -17,8 +17,7 @@
 <a href="djorder_list.aspx">返回</a>
 </form>
 <script>
-// The next order is looked up with the condition of the order list this order was opened from (djorder_list).
-document.getElementById('hfSQLCondition').value = sessionStorage.getItem('hcSQLCondition') || '';
+// The next order is looked up with the condition of the order list this order was opened from (djorder_list, kept in the session).
 function finished() { var a = document.getElementById('ckbAutoNext'); if (a && a.checked) { nextOrder(); } else { location.reload(); } }
 function nextOrder() {
     var x = new XMLHttpRequest();

@@ -239,7 +239,7 @@ namespace PRINENOR.Modules.BrideDor.hc
             {
                 string curOrderNo = Request.Form["hfKey"];
                 string sort = "Order_No ASC";
-                string sqlCondition = Request.Form["hfSQLCondition"];
+                string sqlCondition = Session["HC_ORDERLIST_SQLCONDITION"] as string;
 
                 Core.Business.MainBiz.Order order = new Core.Business.MainBiz.Order();               
                 DataTable dt = order.GetDataList(sqlCondition, sort);
