@@ -169,16 +169,16 @@ namespace Web.Tests
             string soup = NewDish(15m);
             int rid = Convert.ToInt32(Site.Scalar("SELECT RID FROM va_Order_Items WHERE Order_No=@p0", orderNo));
 
-            // The dish goes from 1 to 2 with a note that holds a comma, the soup is added.
-            string answer = Save(c, orderNo, "0", 55m,
-                new object[] { dish, 20m, 2, rid, "1", "1", "1.00", "1", "少辣,多葱" }, new object[] { soup, 15m, 1, 0, "1", "1", "0", "1" });
+            // The dish goes from 1 to 2 with a note that holds a comma, the soup is added twice, once with a note.
+            string answer = Save(c, orderNo, "0", 70m, new object[] { dish, 20m, 2, rid, "1", "1", "1.00", "1", "少辣,多葱" },
+                new object[] { soup, 15m, 1, 0, "1", "1", "0", "1" }, new object[] { soup, 15m, 1, 0, "1", "1", "0", "1", "不要香菜" });
 
             Assert.Equal("ok", answer);
             Assert.Equal("少辣,多葱|", Text(Site.Scalar("SELECT Zuofa FROM va_Order_Items WHERE Order_No=@p0 AND Item_Code=@p1", orderNo, dish))
                 + "|" + Text(Site.Scalar("SELECT Zuofa FROM va_Order_Items WHERE Order_No=@p0 AND Item_Code=@p1", orderNo, soup)));
-            Assert.Equal("55.00", OrderField(orderNo, "Order_Costs"));
+            Assert.Equal("70.00", OrderField(orderNo, "Order_Costs"));
             Assert.Equal("1", OrderField(orderNo, "Data_Version_Num"));
-            Assert.Equal(2, Convert.ToInt32(Site.Scalar("SELECT COUNT(*) FROM va_Order_Items WHERE Order_No=@p0", orderNo)));
+            Assert.Equal(3, Convert.ToInt32(Site.Scalar("SELECT COUNT(*) FROM va_Order_Items WHERE Order_No=@p0", orderNo)));
             Assert.Equal("1.00", Text(Site.Scalar("SELECT Quantity FROM va_OrderChange_Items WHERE Order_No=@p0 AND Item_Code=@p1 AND Change_Desc=N'加'", orderNo, dish)));
             // The change is checked and not printed: the print service's change poll picks it.
             Assert.Equal("0", Text(Site.Scalar("SELECT Print_Count FROM va_Order_Changes WHERE Order_No=@p0 AND Biz_Status='2'", orderNo)));

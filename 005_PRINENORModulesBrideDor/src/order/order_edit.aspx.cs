@@ -269,23 +269,23 @@ namespace PRINENOR.Modules.BrideDor.order
                     }
                     if (changedQuantity == "0")
                     {
-                        orderItems_byCode.Add(price + "|" + orderItemInfo.Item_Code + "|+", orderItemInfo);
+                        orderItems_byCode.Add(i + "|" + orderItemInfo.Item_Code + "|+", orderItemInfo);
                     }
                     else if (changedQuantity == "-10000")
                     {
-                        orderItems_byCode.Add(price + "|" + orderItemInfo.Item_Code + "|-", orderItemInfo);
+                        orderItems_byCode.Add(i + "|" + orderItemInfo.Item_Code + "|-", orderItemInfo);
                     }
                     else if (decimal.Parse(changedQuantity) > 0)
                     {
                         OrderItemInfo old_orderItemInfo = orderItemInfo.Clone();
                         old_orderItemInfo.Quantity = decimal.Parse(changedQuantity);
-                        orderItems_byCode.Add(price + "|" + orderItemInfo.Item_Code + "|+", old_orderItemInfo);
+                        orderItems_byCode.Add(i + "|" + orderItemInfo.Item_Code + "|+", old_orderItemInfo);
                     }
                     else if (decimal.Parse(changedQuantity) < 0)
                     {
                         OrderItemInfo old_orderItemInfo = orderItemInfo.Clone();
                         old_orderItemInfo.Quantity = decimal.Parse(changedQuantity);
-                        orderItems_byCode.Add(price + "|" + orderItemInfo.Item_Code + "|-", old_orderItemInfo);
+                        orderItems_byCode.Add(i + "|" + orderItemInfo.Item_Code + "|-", old_orderItemInfo);
                     }
                 }
 
