@@ -185,6 +185,14 @@ namespace PRINENOR.Modules.GarneLor.mainbiz
 
             try
             {
+                //1.1 加菜申请及其菜品须属于本订单
+                OrderChangeInfo orderChange = new OrderChange().GetEntity(changeid, true);
+                if (orderChange.Order_No != currKey || !orderChange.ChangeItems.Exists(item => item.RID == itemid))
+                {
+                    errorInfo = "加菜申请不存在或已经删除！";
+                    return false;
+                }
+
                 //2 取得当前时间
                 DateTime changeTime = DateTime.Now;
 

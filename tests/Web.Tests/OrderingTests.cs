@@ -336,6 +336,13 @@ namespace Web.Tests
             // Its last dish gone, the request goes too.
             Assert.Equal("0", Text(Site.Scalar("SELECT COUNT(*) FROM va_Order_Changes WHERE RID=@p0", changes[2])));
             Assert.Equal(m.DishA + ":1," + m.DishB + ":2", ItemQuantities(orderNo));
+
+            // The customer takes back the dish of a new request.
+            Assert.Equal("ok", request());
+            string last = Text(Site.Scalar("SELECT MAX(RID) FROM va_Order_Changes WHERE Order_No=@p0", orderNo));
+            item = Text(Site.Scalar("SELECT RID FROM va_OrderChange_Items WHERE MasterID=@p0", last));
+            Assert.Equal("ok", Site.Post(c, G + "customer_order_changeapplies.aspx?act=del&changeid=" + last + "&itemid=" + item, "hfKey", orderNo));
+            Assert.Equal("0", Text(Site.Scalar("SELECT COUNT(*) FROM va_OrderChange_Items WHERE MasterID=@p0", last)));
         }
 
         [Fact]

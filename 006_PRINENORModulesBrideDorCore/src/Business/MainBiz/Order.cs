@@ -887,7 +887,7 @@ namespace PRINENOR.Modules.BrideDor.Core.Business.MainBiz
                 OrderChangeInfo orderChange = orderChangeBiz.GetEntity(
                     changeID, true);
 
-                if (orderChange == null || orderChange.RID == 0)
+                if (orderChange == null || orderChange.RID == 0 || orderChange.Order_No != order.Order_No)
                 {
                     errorMsg = "加菜申请不存在或已经删除！";
                     return false;
