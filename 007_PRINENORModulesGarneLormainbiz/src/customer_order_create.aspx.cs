@@ -106,6 +106,10 @@ namespace PRINENOR.Modules.GarneLor.mainbiz
 
                 this.lblAppointmentInfo.Text = customerName + "(" + mobileNo + ")";
             }
+            else
+            {
+                this.lblAppointmentInfo.Text = string.Empty;
+            }
 
         }
         #endregion

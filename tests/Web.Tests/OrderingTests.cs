@@ -297,6 +297,18 @@ namespace Web.Tests
             Assert.Contains(orderNo, Html(back, G + "customer_order_edit_view.aspx"));
             var free = new Menu();
             Assert.Equal("/modules/garnelor/mainbiz/customer_order_view_emptytable.aspx", FinalPath(Site.NewClient(), G + "customer_order_view_verify.aspx?act=setsession&tableno=" + free.Table + "&authcode=" + free.AuthCode));
+
+            // A table booked for now shows its guest; choosing a table without booking clears the name.
+            var booked = new Menu();
+            foreach (string timespan in new[] { "", "1", "2", "3" })
+            {
+                Site.Scalar("INSERT INTO va_Appointments (Shop_Code, Table_No, Customer_Name, MobileNo, Appointment_Date, Appointment_Timespan, Status) VALUES ('001', @p0, N'王先生', '13800001111', @p1, @p2, '1')",
+                    booked.Table, DateTime.Today.ToString("yyyy-MM-dd"), timespan);
+            }
+            var guest = Site.NewClient();
+            Assert.Contains("王先生(13800001111)", Html(guest, G + "customer_order_create.aspx?tableno=" + booked.Table));
+            Assert.Contains("<span id=\"lblAppointmentInfo\"></span>",
+                PageForm.PostBack(guest, G + "customer_order_create.aspx?tableno=" + booked.Table, "ddlTableNo", "ddlTableNo", free.Table).Content.ReadAsStringAsync().Result);
         }
 
         [Fact]
