@@ -206,6 +206,7 @@ namespace Web.Tests
             var row = PageForm.Rows(list).Single(r => r.Contains(bizNo));
             Assert.EndsWith("|" + bizNo + "||50.00|5.00|45.00|45.00|支付宝|散客|散客|系统管理员|", row);
             Assert.Contains("共1条记录", list);
+            Assert.DoesNotContain(bizNo, PageForm.Callback(client, Consume + query + "&invoicegived=1", "PageTo||1"));
             Assert.Contains("合计：消费 50.00 优惠 5.00 应收 45.00 实收 45.00", Site.Get(client, Consume + query).Content.ReadAsStringAsync().Result);
 
             var sheet = PageForm.Excel(PageForm.PostBack(Site.NewClient(), Consume + query, "lbnExportToExcel"));

@@ -253,6 +253,21 @@ namespace PRINENOR.Modules.BrideDor.consume
                         catch { }
                     }
 
+                    //设置附加的查询参数：发票状态
+                    int intInvoiceGived = context.GetIntFromQueryString("invoicegived");
+                    if (intInvoiceGived != -1)
+                    {
+                        base.SqlCondition += " AND Invoice_Gived='" + intInvoiceGived.ToString() + "'";
+                        base.IfSearch = true;
+
+                        try
+                        {
+                            this.ddlInvoiceGived.ClearSelection();
+                            this.ddlInvoiceGived.Items.FindByValue(intInvoiceGived.ToString()).Selected = true;
+                        }
+                        catch { }
+                    }
+
                     //设置附加的查询参数:排序字段
                     string strOrderBy = context.GetStringFromQueryString("orderby");
                     strOrderBy = SecurityHelper.FiltrateSqlInjectionCharacters(strOrderBy);
