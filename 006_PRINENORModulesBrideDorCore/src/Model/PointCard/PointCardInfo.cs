@@ -213,14 +213,13 @@ namespace PRINENOR.Modules.BrideDor.Core.Model.PointCard
             model.Shop_Code = this.Shop_Code;
             model.Status = this.Status;
 
-            // A new list is built, so adding or removing items on the copy leaves the original
-            // untouched. The item objects themselves are shared, not cloned, so editing an item's
-            // fields shows through both records.
+            // A new list of cloned items is built, so changing the copy's items leaves the
+            // original untouched.
             List<PointCardChargeItemInfo> newChargeItems = new List<PointCardChargeItemInfo>();
 
             foreach (PointCardChargeItemInfo item in this.ChargeItems)
             {
-                newChargeItems.Add(item);
+                newChargeItems.Add(item.Clone());
             }
 
             model.ChargeItems = newChargeItems;
