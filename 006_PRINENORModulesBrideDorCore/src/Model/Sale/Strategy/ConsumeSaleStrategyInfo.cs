@@ -39,9 +39,9 @@ namespace PRINENOR.Modules.BrideDor.Core.Model.Sale.Strategy
 
         public List<SSDiscountRateRuleInfo> DiscountRateRules { get; set; }
 
-        public CharegeSaleStrategyInfo Clone()
+        public ConsumeSaleStrategyInfo Clone()
         {
-            CharegeSaleStrategyInfo newInfo = new CharegeSaleStrategyInfo();
+            ConsumeSaleStrategyInfo newInfo = new ConsumeSaleStrategyInfo();
             newInfo.StrategyInfo = StrategyInfo.Clone();
             List<SSDonateAmountRuleInfo> damRule = new List<SSDonateAmountRuleInfo>();
             foreach (SSDonateAmountRuleInfo sql in DonateAmountRules)
@@ -69,14 +69,14 @@ namespace PRINENOR.Modules.BrideDor.Core.Model.Sale.Strategy
             {
                 dar.Add(sql);
             }
-            DiscountAmountRules = dar;
+            newInfo.DiscountAmountRules = dar;
 
             List<SSDiscountRateRuleInfo> drr = new List<SSDiscountRateRuleInfo>();
             foreach (SSDiscountRateRuleInfo sql in DiscountRateRules)
             {
                 drr.Add(sql);
             }
-            DiscountRateRules = drr;
+            newInfo.DiscountRateRules = drr;
 
             return newInfo;
         }
